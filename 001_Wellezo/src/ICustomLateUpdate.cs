@@ -1,0 +1,9 @@
+/// <summary>
+/// Unlike ICustomUpdate, this does not extend IUpdateable.
+/// </summary>
+public interface ICustomLateUpdate
+{
+    void CustomLateUpdate();
+    void RegisterForLateUpdate();
+    void UnregisterForLateUpdate();
+}

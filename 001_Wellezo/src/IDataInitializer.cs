@@ -1,0 +1,5 @@
+public interface IDataInitializer
+{
+	//initializes object of this class using JSON data
+	void initializeWithData(string data);
+}

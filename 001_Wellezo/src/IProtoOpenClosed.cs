@@ -1,0 +1,6 @@
+/// <summary>
+/// Protos whose open or closed state comes from evaluating an expression.
+/// </summary>
+public interface IProtoOpenClosed {
+    ProtoExpression openExpression { get; set; }
+}

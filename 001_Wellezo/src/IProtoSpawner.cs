@@ -1,0 +1,6 @@
+/// <summary>
+/// Protos that carry a spawn name used when they are spawned.
+/// </summary>
+public interface IProtoSpawner {
+	string spawnName { get; set; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Marks an event board event pool definition for data validation.
+/// </summary>
+public class ProtoEventBoardEventPoolValidator : DataValidatorAttribute
+{
+    public ProtoEventBoardEventPoolValidator() { }
+}

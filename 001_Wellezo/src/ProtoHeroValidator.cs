@@ -1,0 +1,7 @@
+/// <summary>
+/// Marks a hero definition for data validation.
+/// </summary>
+public class ProtoHeroValidator : DataValidatorAttribute
+{
+    public ProtoHeroValidator() { }
+}

@@ -1,0 +1,13 @@
+#pragma warning disable 1591
+
+namespace Wellezo.Core.UnityUtil 
+{
+    /// <summary>
+    /// Compile-time constants identifying this package.
+    /// </summary>
+    public static class PackageInfo 
+	{
+		public const string PackageName = @"Wellezo.Core.UnityUtil";
+		public const string PackageVersion = @"1.0.45";
+	}
+}
