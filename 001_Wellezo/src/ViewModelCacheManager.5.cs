@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Scene-level holder reached through the static Instance.
 /// </summary>
-public class ViewModelCacheManager : MonoBehaviour {
+public partial class ViewModelCacheManager : MonoBehaviour {
 
     // Singleton.
     public static ViewModelCacheManager Instance = null;

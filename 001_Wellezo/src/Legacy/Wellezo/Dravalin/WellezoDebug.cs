@@ -3,6 +3,7 @@ namespace Legacy.Wellezo.Dravalin
 	using UnityEngine;
 	using System.Runtime.CompilerServices;
 	using System.Diagnostics;
+	using Debug = UnityEngine.Debug;
 
 	public static class WellezoDebug
 	{

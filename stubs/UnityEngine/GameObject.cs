@@ -1,0 +1,175 @@
+// Stand-in for the Unity engine's GameObject: a named node in the scene holding components,
+// with active state and children through its Transform. Messages are run the way the engine runs them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		static readonly List<GameObject> s_roots = new List<GameObject>();
+		readonly List<Component> _components = new List<Component>();
+		bool _activeSelf = true;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			_components.Add(new Transform { _gameObject = this });
+			s_roots.Add(this);
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		public Transform transform { get { return (Transform)_components[0]; } }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
+		public bool activeSelf { get { return _activeSelf; } }
+		public bool activeInHierarchy { get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public void SetActive(bool value)
+		{
+			if (value == _activeSelf) return;
+			bool was = activeInHierarchy;
+			_activeSelf = value;
+			if (was != activeInHierarchy) PropagateActive(activeInHierarchy);
+		}
+
+		internal void PropagateActive(bool active)
+		{
+			if (_destroyed || !_activeSelf) return;
+			foreach (MonoBehaviour mb in _components.OfType<MonoBehaviour>().ToList())
+			{
+				if (active) mb.Activate();
+				else mb.Deactivate();
+			}
+			foreach (Transform child in transform.Children.ToList()) child.gameObject.PropagateActive(active);
+		}
+
+		internal static void SetRoot(GameObject go, bool isRoot)
+		{
+			s_roots.Remove(go);
+			if (isRoot) s_roots.Add(go);
+		}
+
+		internal static List<GameObject> Roots() { return s_roots.ToList(); }
+
+		internal static IEnumerable<GameObject> AllActive()
+		{
+			foreach (GameObject root in s_roots.ToList())
+				foreach (GameObject go in root.SelfAndDescendants())
+					if (go.activeInHierarchy) yield return go;
+		}
+
+		internal IEnumerable<GameObject> SelfAndDescendants()
+		{
+			yield return this;
+			foreach (Transform child in transform.Children.ToList())
+				foreach (GameObject go in child.gameObject.SelfAndDescendants()) yield return go;
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				string[] parts = name.Trim('/').Split('/');
+				GameObject root = AllActive().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0]);
+				Transform found = root == null ? null : root.transform.Find(string.Join("/", parts.Skip(1)));
+				return parts.Length == 1 ? root : found?.gameObject;
+			}
+			return AllActive().FirstOrDefault(g => g.name == name);
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
+		{
+			var c = (Component)Activator.CreateInstance(type, true);
+			c._gameObject = this;
+			_components.Add(c);
+			foreach (object attr in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type required in ((RequireComponent)attr).Types)
+					if (GetComponent(required) == null) AddComponent(required);
+			if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
+			return c;
+		}
+
+		public T GetComponent<T>() { return _components.OfType<T>().FirstOrDefault(); }
+		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
+		public Component GetComponent(string type) { return _components.FirstOrDefault(c => c.GetType().Name == type); }
+		public T[] GetComponents<T>() { return _components.OfType<T>().ToArray(); }
+
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return SelfAndDescendants().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g._components.OfType<T>()).ToArray();
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				T found = t.gameObject.GetComponent<T>();
+				if (found != null) return found;
+			}
+			return default(T);
+		}
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (MonoBehaviour mb in _components.OfType<MonoBehaviour>().ToList()) mb.CallMessage(methodName, value);
+		}
+
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (GameObject go in SelfAndDescendants().ToList()) go.SendMessage(methodName, value, options);
+		}
+
+		internal void RemoveComponent(Component c) { _components.Remove(c); }
+
+		internal override void DestroyNow()
+		{
+			if (_destroyed) return;
+			foreach (Transform child in transform.Children.ToList()) child.gameObject.DestroyNow();
+			bool active = activeInHierarchy;
+			transform.Detach();
+			s_roots.Remove(this);
+			foreach (Component c in _components.ToList()) c.DestroyComponent(active);
+			base.DestroyNow();
+		}
+
+		internal GameObject Clone(Transform parent)
+		{
+			var copy = new GameObject(name + "(Clone)") { layer = layer, tag = tag, _activeSelf = false };
+			copy.transform.SetParent(parent, false);
+			copy.transform.localPosition = transform.localPosition;
+			copy.transform.localScale = transform.localScale;
+			copy.transform.localRotation = transform.localRotation;
+			foreach (Component c in _components.Skip(1))
+			{
+				var cc = (Component)c.CloneShallow();
+				cc._gameObject = copy;
+				copy._components.Add(cc);
+				if (cc is MonoBehaviour mb) mb.ResetLifecycle();
+			}
+			foreach (Transform child in transform.Children.ToList())
+			{
+				GameObject childCopy = child.gameObject.Clone(copy.transform);
+				childCopy.name = child.gameObject.name;
+			}
+			copy.SetActive(_activeSelf);
+			return copy;
+		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+}

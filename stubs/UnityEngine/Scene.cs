@@ -1,0 +1,39 @@
+// Stand-in for the Unity engine's scene components that draw or collide: Camera, colliders and
+// particle systems. Nothing is rendered or simulated; they keep the values the game sets.
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float fieldOfView { get; set; } = 60f;
+		public float orthographicSize { get; set; } = 5f;
+
+		/// <summary>The first enabled camera in the scene, as the engine's main camera.</summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in FindObjectsOfType<Camera>())
+					if (c.enabled) return c;
+				return null;
+			}
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+}

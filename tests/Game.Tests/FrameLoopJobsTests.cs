@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class FrameLoopJobsTests : EngineTest
+	{
+		[Fact]
+		public void CallLaterRunsTheCallbackOnceItsDelayHasPassed()
+		{
+			int calls = 0;
+			WellezoTimer.CallLater(1f, () => calls++);
+
+			EngineLoop.RunFrames(15);
+			Assert.Equal(0, calls);
+
+			EngineLoop.RunFrames(30);
+			Assert.Equal(1, calls);
+		}
+
+		[Fact]
+		public void CallLaterIsCancelledWhenItsTimerObjectIsDestroyed()
+		{
+			int calls = 0;
+			WellezoTimer.CallLater(0.5f, () => calls++);
+			Object.DestroyImmediate(GameObject.Find("WellezoTimer"));
+
+			EngineLoop.RunFrames(30);
+
+			Assert.Equal(0, calls);
+		}
+
+		[Fact]
+		public void GameUpdateBehaviourRunsRegisteredHandlersOnlyWhileItIsInTheScene()
+		{
+			var order = new List<string>();
+			System.Action update = () => order.Add("update");
+			System.Action late = () => order.Add("late");
+			GameUpdateBehaviour.RegisterForUpdate(update);
+			GameUpdateBehaviour.RegisterForLateUpdate(late);
+			try
+			{
+				EngineLoop.RunFrames(1);
+				Assert.Empty(order);
+
+				var host = new GameObject("Updater").AddComponent<GameUpdateBehaviour>();
+				EngineLoop.RunFrames(2);
+				Assert.Equal(new[] { "update", "late", "update", "late" }, order);
+
+				GameUpdateBehaviour.UnRegisterForUpdate(update);
+				host.gameObject.SetActive(false);
+				EngineLoop.RunFrames(1);
+				Assert.Equal(4, order.Count);
+			}
+			finally
+			{
+				GameUpdateBehaviour.UnRegisterForUpdate(update);
+				GameUpdateBehaviour.UnRegisterForLateUpdate(late);
+			}
+		}
+
+		class Waiter : MonoBehaviour
+		{
+			public bool Done;
+
+			public System.Collections.IEnumerator WaitThenMark(float seconds, string key)
+			{
+				yield return CancellableWaitForSeconds.Wait(seconds, key);
+				Done = true;
+			}
+		}
+
+		[Fact]
+		public void CancellableWaitEndsEarlyWhenItsKeyIsCancelled()
+		{
+			var waiter = new GameObject("Waiter").AddComponent<Waiter>();
+			waiter.StartCoroutine(waiter.WaitThenMark(10f, "test-key"));
+
+			EngineLoop.RunFrames(5);
+			Assert.False(waiter.Done);
+
+			CancellableWaitForSeconds.Cancel("test-key");
+			EngineLoop.RunFrames(2);
+
+			Assert.True(waiter.Done);
+			Assert.False(CancellableWaitForSeconds.cancelledKeys.ContainsKey("test-key"));
+		}
+	}
+}
