@@ -1,9 +1,12 @@
 using System;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Does the engine's part: makes the boot GameObject with the game's start component and runs the
-/// engine stand-in's frame loop for a fixed number of frames, then exits.
+/// Does the engine's part: makes the boot GameObject with the game's start component, runs the
+/// engine stand-in's frame loop for a fixed number of frames, quits, and prints what the game
+/// loaded and where it saved.
 /// </summary>
 public static class Program
 {
@@ -11,9 +14,26 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
+		string save = Path.Combine(Application.persistentDataPath, SVGameManager.UserBlobFileName);
+		bool hadSave = File.Exists(save);
+
 		var boot = new GameObject("Boot");
-		boot.AddComponent<GameUpdateBehaviour>();
+		SVGameManager game = boot.AddComponent<SVGameManager>();
 		EngineLoop.RunFrames(Frames);
+
+		Console.WriteLine("Game data: {0} entries", SVProtoDatabase.AllData.Count());
+		foreach (var type in SVProtoDatabase.AllData.GroupBy(d => d.GetType().Name).OrderBy(g => g.Key))
+		{
+			Console.WriteLine("  {0,-22} {1}", type.Key, type.Count());
+		}
+		Console.WriteLine("Loaded: {0}", game.GameLoaded);
+		Console.WriteLine("Player: {0} ({1})", SVGameManager.PlayerIDString, hadSave ? "restored from the save" : "new player");
+		Console.WriteLine("Managers: {0}", string.Join(", ", boot.GetComponents<MonoBehaviour>().Select(m => m.GetType().Name)));
+		Console.WriteLine("Initializers run: {0}", string.Join(", ", SVStartupManager.Completed.Select(t => t.Name)));
+		Console.WriteLine("Level: {0}", SVLevelManager.Instance.Level);
+
+		Application.Quit();
+		Console.WriteLine("Saved to {0}", game.UserBlob.FilePath);
 		Console.WriteLine("Ran {0} frames, {1:F1} seconds of game time.", Time.frameCount, Time.time);
 		return 0;
 	}

@@ -24,6 +24,25 @@ using ProtoBuf;
 public class ProtoData
 {
 	/// <summary>
+	/// Wire tags of the data subtypes whose ProtoDerivedFromData names them here; each is unique
+	/// among the subtypes of its base.
+	/// </summary>
+	public enum Type
+	{
+		ProtoMarketItem = 200,
+		ProtoWorkshop = 203,
+		ProtoObstacles = 207,
+		ProtoRuin = 208,
+		ProtoBuilding = 209,
+		ProtoWorkshopLevel = 210,
+		InAppPurchase = 211,
+		ProtoLandExpansion = 212,
+		ProtoStorageLevel = 213,
+		SeafaringOffer = 214,
+		Motd = 215
+	}
+
+	/// <summary>
 	/// Has no ProtoMember, so protobuf-net never writes or reads it.
 	/// </summary>
 	public string id;

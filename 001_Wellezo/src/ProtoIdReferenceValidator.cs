@@ -8,7 +8,8 @@ using System;
 public class ProtoIdReferenceValidator : DataValidatorAttribute
 {
 	public ProtoIdReferenceValidator() { }
-	public ProtoIdReferenceValidator(Type dataType, bool required = false, Type altDataType = null) { }
+	public ProtoIdReferenceValidator(Type dataType, bool required = false, Type altDataType = null, bool isListOnly = false) { }
+	public ProtoIdReferenceValidator(Type dataType, bool required, Type[] altDataTypes) { }
 
 	/// <summary>
 	/// A method for expressions. It reads the "value" variable and returns true only for a

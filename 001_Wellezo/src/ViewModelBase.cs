@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 
 [Serializable]
 public class ObservableList<T> : List<T>, INotifyPropertyChanged
@@ -92,6 +93,163 @@ public class ObservableList<T> : List<T>, INotifyPropertyChanged
         set {
             base[index] = value;
             NotifyPropertyChanged();
+        }
+    }
+}
+
+/// <summary>
+/// The base of every screen's view model: widgets bind to its public properties and methods by
+/// name and update when it raises PropertyChanged. A view model is set up with Initialize, and
+/// subscribes to the game's events while it is initialized and enabled. Properties marked
+/// [Observe] are polled at their frequency and announced when their value changes.
+/// </summary>
+public class ViewModelBase : UnityEngine.MonoBehaviour, INotifyPropertyChanged, ISubscribe
+{
+    public event PropertyChangedEventHandler PropertyChanged;
+
+    protected ViewModelBase _parent;
+
+    private bool _subscribed;
+
+    private readonly Dictionary<string, object> _observedValues = new Dictionary<string, object>();
+
+    public bool IsInitialized { get; protected set; }
+
+    public void Initialize()
+    {
+        Initialize(null);
+    }
+
+    /// <summary>
+    /// Sets the parent view model and the models shown (either may be null), subscribes to events
+    /// if enabled, and announces every property.
+    /// </summary>
+    public virtual void Initialize(ViewModelBase parent, params object[] models)
+    {
+        _parent = parent;
+        IsInitialized = true;
+        if (isActiveAndEnabled && !_subscribed)
+        {
+            _subscribed = true;
+            SubscribeToEvents();
+        }
+        NotifyAllPropertiesChanged();
+    }
+
+    public void NotifyPropertyChanged(string propertyName)
+    {
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    /// <summary>Announces each public property of the view model, one by one.</summary>
+    public void NotifyAllPropertiesChanged()
+    {
+        foreach (System.Reflection.PropertyInfo property in BindableProperties())
+        {
+            NotifyPropertyChanged(property.Name);
+        }
+    }
+
+    private IEnumerable<System.Reflection.PropertyInfo> BindableProperties()
+    {
+        for (Type type = GetType(); type != typeof(ViewModelBase); type = type.BaseType)
+        {
+            foreach (System.Reflection.PropertyInfo property in type.GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                if (property.GetIndexParameters().Length == 0)
+                {
+                    yield return property;
+                }
+            }
+        }
+    }
+
+    protected void LogError(string message)
+    {
+        UnityEngine.Debug.LogError(GetType().Name + ": " + message);
+    }
+
+    private void OnEnable()
+    {
+        if (IsInitialized && !_subscribed)
+        {
+            _subscribed = true;
+            SubscribeToEvents();
+        }
+        StartCoroutine(ObserveProperties());
+    }
+
+    public virtual void OnDisable()
+    {
+        if (_subscribed)
+        {
+            _subscribed = false;
+            UnsubscribeFromEvents();
+        }
+    }
+
+    protected virtual void OnDestroy()
+    {
+        if (_subscribed)
+        {
+            _subscribed = false;
+            UnsubscribeFromEvents();
+        }
+    }
+
+    public virtual void SubscribeToEvents()
+    {
+    }
+
+    public virtual void UnsubscribeFromEvents()
+    {
+    }
+
+    /// <summary>
+    /// Reads the [Observe] properties every frame, second or minute, as each asks, and announces
+    /// those whose value changed since the last read.
+    /// </summary>
+    private System.Collections.IEnumerator ObserveProperties()
+    {
+        var observed = BindableProperties().Select(p => new KeyValuePair<System.Reflection.PropertyInfo, ObserveAttribute>(p, (ObserveAttribute)Attribute.GetCustomAttribute(p, typeof(ObserveAttribute)))).Where(p => p.Value != null).ToList();
+        if (observed.Count == 0)
+        {
+            yield break;
+        }
+        var nextRead = new Dictionary<string, float>();
+        while (true)
+        {
+            float now = UnityEngine.Time.time;
+            foreach (KeyValuePair<System.Reflection.PropertyInfo, ObserveAttribute> entry in observed)
+            {
+                float due;
+                if (nextRead.TryGetValue(entry.Key.Name, out due) && now < due)
+                {
+                    continue;
+                }
+                nextRead[entry.Key.Name] = now + (entry.Value.frequency == ObserveFrequency.Minute ? 60f : entry.Value.frequency == ObserveFrequency.Second ? 1f : 0f);
+                object value;
+                try
+                {
+                    value = entry.Key.GetValue(this, null);
+                }
+                catch (System.Reflection.TargetInvocationException)
+                {
+                    continue;
+                }
+                object last;
+                if (_observedValues.TryGetValue(entry.Key.Name, out last) && Equals(last, value))
+                {
+                    continue;
+                }
+                bool first = !_observedValues.ContainsKey(entry.Key.Name);
+                _observedValues[entry.Key.Name] = value;
+                if (!first)
+                {
+                    NotifyPropertyChanged(entry.Key.Name);
+                }
+            }
+            yield return null;
         }
     }
 }

@@ -1,4 +1,5 @@
 using ProtoBuf;
+using UnityEngine;
 
 using Debug=System.Diagnostics.Debug;
 

@@ -65,6 +65,13 @@ namespace UnityEngine
 			return condition();
 		}
 
+		/// <summary>Ends the game the way the engine does: every running behaviour gets OnApplicationQuit.</summary>
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToList())
+				if (Runs(mb)) mb.CallMessage("OnApplicationQuit");
+		}
+
 		/// <summary>Destroys every object in the scene and sets the clock back, as a new scene would.</summary>
 		public static void Reset()
 		{

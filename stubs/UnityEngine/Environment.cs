@@ -49,6 +49,8 @@ namespace UnityEngine
 		public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
 		public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Save");
 		public static string version { get { return "1.0"; } }
+
+		public static void Quit() { EngineLoop.Quit(); }
 	}
 
 	public static class Screen

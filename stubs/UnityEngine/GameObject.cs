@@ -11,6 +11,7 @@ namespace UnityEngine
 		static readonly List<GameObject> s_roots = new List<GameObject>();
 		readonly List<Component> _components = new List<Component>();
 		bool _activeSelf = true;
+		bool _isAsset;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -27,7 +28,15 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 		public bool activeSelf { get { return _activeSelf; } }
-		public bool activeInHierarchy { get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return !_isAsset && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+
+		/// <summary>A GameObject that is an asset (a prefab) rather than part of the scene.</summary>
+		internal static GameObject CreateAsset(string name)
+		{
+			var asset = new GameObject(name) { _isAsset = true };
+			s_roots.Remove(asset);
+			return asset;
+		}
 
 		public bool CompareTag(string t) { return tag == t; }
 
@@ -145,7 +154,7 @@ namespace UnityEngine
 
 		internal GameObject Clone(Transform parent)
 		{
-			var copy = new GameObject(name + "(Clone)") { layer = layer, tag = tag, _activeSelf = false };
+			var copy = new GameObject(_isAsset ? name : name + "(Clone)") { layer = layer, tag = tag, _activeSelf = false };
 			copy.transform.SetParent(parent, false);
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localScale = transform.localScale;

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,12 +8,32 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>Starts every test on an empty scene with the clock at zero.</summary>
-	public abstract class EngineTest
+	/// <summary>
+	/// Starts every test on an empty scene with the clock at zero, and a save folder of its own.
+	/// </summary>
+	public abstract class EngineTest : IDisposable
 	{
 		protected EngineTest()
 		{
 			EngineLoop.Reset();
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		}
+
+		/// <summary>Boots the game the way the engine would, and runs frames until it has loaded.</summary>
+		protected static SVGameManager Boot()
+		{
+			var game = new GameObject("Boot").AddComponent<SVGameManager>();
+			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300), "the game did not finish loading");
+			return game;
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+			if (Directory.Exists(Application.persistentDataPath))
+			{
+				Directory.Delete(Application.persistentDataPath, true);
+			}
 		}
 	}
 }

@@ -1,0 +1,249 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using GameServerStandIn;
+using Legacy.Wellezo.Dravalin.ZMiniJSON;
+using UnityEngine;
+
+/// <summary>
+/// The game's start, on the boot scene's GameObject. It loads the game data, reads the player's
+/// save, adds the singleton managers, runs their startup initializers and then raises GameDidLoad.
+/// It keeps the save ("user blob"): components register to be asked for their data on each save
+/// and to be handed it back from the save that was read at start. It also raises the periodic
+/// ticks that timers and checks run on.
+/// </summary>
+public class SVGameManager : MonoBehaviour
+{
+	public const string UserBlobFileName = "userblob";
+
+	private readonly List<Registration> _registrations = new List<Registration>();
+	private Dictionary<string, object> _savedComponents = new Dictionary<string, object>();
+	private SVBlobIO _userBlob;
+	private bool _saveRequested;
+	private float _nextSecondTick = 1f;
+	private int _secondsTicked;
+
+	private class Registration
+	{
+		public IUserBlobCallbacks2 Component;
+		public string Key;
+		public bool DontDestroy;
+	}
+
+	public static SVGameManager Instance { get; private set; }
+
+	public static long PlayerID { get; private set; }
+
+	public static string PlayerIDString
+	{
+		get { return PlayerID.ToString(CultureInfo.InvariantCulture); }
+	}
+
+	/// <summary>Whether the farm shown is a neighbour's.</summary>
+	public static bool VisitMode { get; private set; }
+
+	public static bool VisitModeLoading { get; private set; }
+
+	public static event Action<bool> VisitModeChanging;
+
+	/// <summary>Raised after a save has reached the cloud; saves stay on the device here.</summary>
+	public event Action CloudSyncUploadedSuccessfully;
+
+	/// <summary>Whether every startup initializer has run.</summary>
+	public bool GameLoaded { get; private set; }
+
+	/// <summary>The save file this game reads and writes.</summary>
+	public SVBlobIO UserBlob { get { return _userBlob; } }
+
+	/// <summary>The server the game connects to at start.</summary>
+	public GameServer Server { get; private set; }
+
+	private void Awake()
+	{
+		Instance = this;
+		DontDestroyOnLoad(gameObject);
+		SVProtoDatabase.LoadFromFile(SVProtoDatabase.DataFilePath);
+		ReadUserBlob();
+
+		gameObject.AddComponent<SchedulerManager>();
+		gameObject.AddComponent<GameUpdateBehaviour>();
+		gameObject.AddComponent<SVActionManager>();
+		gameObject.AddComponent<SVLevelManager>();
+	}
+
+	private IEnumerator Start()
+	{
+		Server = new GameServer();
+		NetStatus.Connect(Server);
+		yield return SVStartupManager.RunInitializers();
+		GameLoaded = true;
+		SVEngineNotifications.RaiseGameDidLoad();
+	}
+
+	private void OnApplicationQuit()
+	{
+		SaveUserBlob(true, false);
+	}
+
+	private void OnDestroy()
+	{
+		if (Instance == this)
+		{
+			Instance = null;
+		}
+	}
+
+	private void Update()
+	{
+		if (Time.time >= _nextSecondTick)
+		{
+			_nextSecondTick += 1f;
+			_secondsTicked++;
+			SVGameNotifications.RaiseUITimerUpdate();
+			if (_secondsTicked % 3 == 0)
+			{
+				SVEngineNotifications.RaisePeriodicUpdate3sec();
+				SVGameNotifications.RaisePeriodicUpdate3Sec();
+			}
+			if (_secondsTicked % 9 == 0)
+			{
+				SVGameNotifications.RaisePeriodicUpdate9Sec();
+			}
+		}
+	}
+
+	private void LateUpdate()
+	{
+		if (_saveRequested)
+		{
+			SaveUserBlob(true, false);
+		}
+	}
+
+	/// <summary>
+	/// Reads the save file, if there is one: the player id and each component's data.
+	/// A new player gets an id from the clock.
+	/// </summary>
+	private void ReadUserBlob()
+	{
+		_userBlob = new SVBlobIO(UserBlobFileName, true);
+		_userBlob.ReadContentsFromLocalStorageImmediate(true);
+		var blob = Json.Deserialize(_userBlob.Contents) as Dictionary<string, object>;
+		if (blob == null && !_userBlob.IsNew() && _userBlob.Restore())
+		{
+			blob = Json.Deserialize(_userBlob.Contents) as Dictionary<string, object>;
+		}
+		object playerId, components;
+		if (blob != null && blob.TryGetValue("playerId", out playerId) && blob.TryGetValue("components", out components))
+		{
+			PlayerID = Convert.ToInt64(playerId, CultureInfo.InvariantCulture);
+			_savedComponents = components as Dictionary<string, object> ?? new Dictionary<string, object>();
+		}
+		else
+		{
+			PlayerID = SVTime.CurrentUnixMS();
+			_savedComponents = new Dictionary<string, object>();
+		}
+	}
+
+	private static string KeyOf(IUserBlobCallbacks2 component, string key)
+	{
+		if (!string.IsNullOrEmpty(key))
+		{
+			return key;
+		}
+		var unique = component as IUserBlobCallbacksUniqueIdentifier;
+		return unique != null && !string.IsNullOrEmpty(unique.UniqueIdentifier) ? unique.UniqueIdentifier : component.GetType().Name;
+	}
+
+	/// <summary>
+	/// Registers a component for the save and hands it its saved data (an empty dictionary when
+	/// there is none): under its key (by default its UniqueIdentifier, else its type's name), or
+	/// under its legacy key. Registering again only hands the data back again.
+	/// </summary>
+	public void RegisterComponentForUserBlob(IUserBlobCallbacks2 component, string key = null, bool dontDestroy = true)
+	{
+		string blobKey = KeyOf(component, key);
+		if (!_registrations.Any(r => r.Component == component))
+		{
+			_registrations.Add(new Registration { Component = component, Key = key, DontDestroy = dontDestroy });
+		}
+		object saved;
+		if (!_savedComponents.TryGetValue(blobKey, out saved) && component is IUserBlobCallbackWithLegacyData legacy)
+		{
+			_savedComponents.TryGetValue(legacy.GetLegacyKey(), out saved);
+		}
+		component.RestoreFromBlobData(saved as Dictionary<string, object> ?? new Dictionary<string, object>());
+	}
+
+	/// <summary>Asks for a save at the end of this frame; several requests make one save.</summary>
+	public static void RequestSaveUserBlob()
+	{
+		if (Instance != null)
+		{
+			Instance._saveRequested = true;
+		}
+	}
+
+	/// <summary>
+	/// Asks every registered component for its data (and its summary and progress, where it gives
+	/// them) and writes the save. A component that was destroyed is dropped. The write happens now
+	/// with immediate, else over the next frames; there is no cloud to sync to.
+	/// </summary>
+	public void SaveUserBlob(bool immediate, bool syncToCloud)
+	{
+		_saveRequested = false;
+		_registrations.RemoveAll(r => r.Component is UnityEngine.Object o && o == null);
+		var components = new BlobSaveDictionary();
+		var summaries = new BlobSaveDictionary();
+		var progress = new BlobSaveDictionary();
+		foreach (Registration registration in _registrations)
+		{
+			string key = KeyOf(registration.Component, registration.Key);
+			BlobSaveDictionary data = registration.Component.GetBlobDataToSave();
+			if (data != null)
+			{
+				components.Add(key, data);
+				_savedComponents[key] = Json.Deserialize(Json.Serialize(data));
+			}
+			if (registration.Component is IUserBlobSummaryCallbacks summary)
+			{
+				summaries.Add(key, new BlobSaveDictionary(summary.GetBlobSummaryDataToSave().GetEnumerator()));
+			}
+			if (registration.Component is IUserBlobProgressCallbacks progressCallbacks)
+			{
+				var entry = new BlobSaveDictionary();
+				entry.Add("progress", progressCallbacks.GetBlobProgressToSave());
+				entry.Add("subProgress", progressCallbacks.GetBlobSubProgressToSave());
+				entry.Add("details", new BlobSaveDictionary(progressCallbacks.GetBlobProgressDetailsToSave().GetEnumerator()));
+				progress.Add(key, entry);
+			}
+		}
+		var blob = new BlobSaveDictionary();
+		blob.Add("playerId", PlayerID);
+		blob.Add("savedAt", SVTime.CurrentUnix());
+		blob.Add("components", components);
+		blob.Add("summary", summaries);
+		blob.Add("progress", progress);
+		_userBlob.Contents = Json.Serialize(blob);
+		_userBlob.CompressedContents = null;
+		if (immediate)
+		{
+			_userBlob.WriteContentsToLocalStorageImmediate();
+		}
+		else
+		{
+			StartCoroutine(WriteOverFrames());
+		}
+	}
+
+	private IEnumerator WriteOverFrames()
+	{
+		foreach (object step in _userBlob.WriteContentsToLocalStorageCoroutine(true))
+		{
+			yield return step;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Engine.Utility library, which is not part of this fragment and no registry serves: the
+// game's data validators import its namespace but call nothing in it, so it holds only the namespace.
+namespace Engine.Utility
+{
+	internal static class Namespace
+	{
+	}
+}

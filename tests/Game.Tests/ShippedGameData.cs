@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The source of the game data that ships in 001_Wellezo/Data/GameData/ProtoDatabase.bytes.
+	/// The file is this database as SVProtoSerializer2 writes it; run the tests with
+	/// GAME_DATA_WRITE=1 to write it again after changing the source.
+	/// </summary>
+	public class ShippedGameData
+	{
+		public static ProtoDatabase Source()
+		{
+			var datas = new Dictionary<string, ProtoData>();
+			datas["HardCostCurrency"] = new ProtoSetting { stringValue = "cash" };
+			datas["SoftCostCurrency"] = new ProtoSetting { stringValue = "coins" };
+			datas["SpecialCurrencies"] = new ProtoSetting { stringValue = "tickets" };
+			datas["StartingCoins"] = new ProtoSetting { stringValue = "250" };
+			datas["level_1"] = new ProtoLevel { level = 1, xpRequirement = 0 };
+			datas["level_2"] = new ProtoLevel { level = 2, xpRequirement = 10 };
+			datas["level_3"] = new ProtoLevel { level = 3, xpRequirement = 30 };
+			datas["level_4"] = new ProtoLevel { level = 4, xpRequirement = 60 };
+			datas["coins"] = new ProtoInventoryItem { icon = "icon_coins" };
+			datas["cash"] = new ProtoInventoryItem { icon = "icon_cash" };
+			datas["xp"] = new ProtoInventoryItem { icon = "icon_xp" };
+			datas["tickets"] = new ProtoInventoryItem { icon = "icon_tickets" };
+			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1 };
+			datas["quest_welcome"] = new ProtoQuest
+			{
+				visible = true,
+				questLine = "intro",
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "WaitForSecondsAction", param1 = "1" }
+				}
+			};
+			datas["event_harvest_festival"] = new ProtoCraftingEventV2
+			{
+				levelUnlock = 2,
+				startTimestamp = new ProtoExpression("1767225600"),
+				endTimestamp = new ProtoExpression("1767225600 + 7 * 86400"),
+				lastChanceTimeSeconds = 3600,
+				lastChanceBuyPrice = 25,
+				lastChanceBuyCurrency = "cash",
+				phases = new[]
+				{
+					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
+				}
+			};
+			return new ProtoDatabase { datas = datas };
+		}
+
+		public static byte[] Write(ProtoDatabase database)
+		{
+			using (var stream = new MemoryStream())
+			{
+				new SVProtoSerializer2().Serialize(stream, database);
+				return stream.ToArray();
+			}
+		}
+
+		public static string RepositoryFile(string path)
+		{
+			var dir = new DirectoryInfo(System.AppContext.BaseDirectory);
+			while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+			{
+				dir = dir.Parent;
+			}
+			return Path.Combine(dir.FullName, path);
+		}
+	}
+}
