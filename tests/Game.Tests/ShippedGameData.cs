@@ -18,6 +18,7 @@ namespace Game.Tests
 			datas["SoftCostCurrency"] = new ProtoSetting { stringValue = "coins" };
 			datas["SpecialCurrencies"] = new ProtoSetting { stringValue = "tickets" };
 			datas["StartingCoins"] = new ProtoSetting { stringValue = "250" };
+			datas["HarvestBannerVisible"] = new ProtoSetting { expressionValue = new ProtoExpression("1767225600 + 7 * 86400 > 1767225600 && 'harvest' != 'winter'") };
 			datas["level_1"] = new ProtoLevel { level = 1, xpRequirement = 0 };
 			datas["level_2"] = new ProtoLevel { level = 2, xpRequirement = 10 };
 			datas["level_3"] = new ProtoLevel { level = 3, xpRequirement = 30 };
@@ -26,7 +27,7 @@ namespace Game.Tests
 			datas["cash"] = new ProtoInventoryItem { icon = "icon_cash" };
 			datas["xp"] = new ProtoInventoryItem { icon = "icon_xp" };
 			datas["tickets"] = new ProtoInventoryItem { icon = "icon_tickets" };
-			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1 };
+			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1, visibleExpression = new ProtoExpression("@levelUnlock <= 1 && @sellPrice * 10 >= 20") };
 			datas["quest_welcome"] = new ProtoQuest
 			{
 				visible = true,
