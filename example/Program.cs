@@ -35,6 +35,10 @@ public static class Program
 		ProtoInventoryItem wheat = SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>("wheat");
 		Console.WriteLine("Expression wheat visible: {0}", wheat.visibleExpression.EvaluateOrDefault(false, new ProtoExpressionAutoEvalContext(wheat)));
 
+		Console.WriteLine("Text ({0}): {1}", ZLocManager.Instance.Locale, Legacy.Wellezo.Dravalin.ZLocalization.ZLoc.T2("Dialogs", "Welcome_Player", "playerId", SVGameManager.PlayerIDString));
+		ZLocManager.Instance.SwitchLocale(ZLocManager.Instance.Locale == "fr_FR" ? "en_US" : "fr_FR");
+		Console.WriteLine("Text ({0}): {1}", ZLocManager.Instance.Locale, Legacy.Wellezo.Dravalin.ZLocalization.ZLoc.T2("Dialogs", "Welcome_Player", "playerId", SVGameManager.PlayerIDString));
+
 		Application.Quit();
 		Console.WriteLine("Saved to {0}", game.UserBlob.FilePath);
 		Console.WriteLine("Ran {0} frames, {1:F1} seconds of game time.", Time.frameCount, Time.time);

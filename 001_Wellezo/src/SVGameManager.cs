@@ -71,6 +71,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<GameUpdateBehaviour>();
 		gameObject.AddComponent<SVActionManager>();
 		gameObject.AddComponent<SVLevelManager>();
+		gameObject.AddComponent<ZLocManager>();
 	}
 
 	private IEnumerator Start()

@@ -1,0 +1,14 @@
+using System.Globalization;
+
+/// <summary>
+/// The game's bridge to the device's operating system.
+/// </summary>
+public static class SVPlugin
+{
+	/// <summary>The device's locale, as "en-US"; "en_US" when the device names none.</summary>
+	public static string GetDefaultLocale()
+	{
+		string name = CultureInfo.CurrentUICulture.Name;
+		return string.IsNullOrEmpty(name) ? "en_US" : name;
+	}
+}
