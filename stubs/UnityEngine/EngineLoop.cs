@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float time)> s_destroys = new List<(Object, float)>();
 		static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
+		static readonly System.Collections.Concurrent.ConcurrentQueue<Action> s_posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 
 		class InvokeEntry
 		{
@@ -30,6 +31,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance(FrameStep);
+			Action posted;
+			while (s_posted.TryDequeue(out posted)) posted();
 			List<MonoBehaviour> live = s_behaviours.ToList();
 			foreach (MonoBehaviour mb in live)
 				if (Runs(mb) && !mb.Started) mb.RunStart();
@@ -96,6 +99,9 @@ namespace UnityEngine
 			StopCoroutines(mb);
 			CancelInvoke(mb, null);
 		}
+
+		/// <summary>Runs the action at the start of the next frame, on the thread that runs the frames.</summary>
+		internal static void Post(Action action) { s_posted.Enqueue(action); }
 
 		internal static void ScheduleDestroy(Object obj, float time) { s_destroys.Add((obj, time)); }
 

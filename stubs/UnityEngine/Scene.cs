@@ -7,6 +7,17 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float orthographicSize { get; set; } = 5f;
 
+		/// <summary>
+		/// A point of the viewport (0 to 1 across, 0 to 1 up, z in front of the camera) in the
+		/// world, for a camera that looks down the z axis and shows orthographicSize above its centre.
+		/// </summary>
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float halfHeight = orthographicSize;
+			float halfWidth = halfHeight * Screen.width / Screen.height;
+			return transform.position + new Vector3((position.x - 0.5f) * 2f * halfWidth, (position.y - 0.5f) * 2f * halfHeight, position.z);
+		}
+
 		/// <summary>The first enabled camera in the scene, as the engine's main camera.</summary>
 		public static Camera main
 		{
@@ -17,6 +28,12 @@ namespace UnityEngine
 				return null;
 			}
 		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Collider collider { get; set; }
 	}
 
 	public class Collider : Component

@@ -49,7 +49,7 @@ namespace System.Collections.Generic
         /// A stored null also returns defaultValue, since null fails the "is T" check.
         /// </summary>
         public static T GetOrDefault<T>(this Dictionary<string, T> obj,
-            string key, T defaultValue)
+            string key, T defaultValue = default(T))
         {
 
             if(!obj.ContainsKey(key))
@@ -126,6 +126,25 @@ namespace System.Collections.Generic
             return traverseDict[keys.Last()];
         }
 
+
+        /// <summary>
+        /// The value at the key converted to T as Unbox converts it (a stored long read as an int,
+        /// say); defaultValue when the key is missing or holds null.
+        /// </summary>
+        public static T GetOrDefault<T>(this Dictionary<string, object> obj, string key, T defaultValue = default(T))
+        {
+            object value;
+            if (!obj.TryGetValue(key, out value) || value == null)
+            {
+                return defaultValue;
+            }
+            return Unbox<T>(value);
+        }
+
+        public static bool IsNotNullOrEmpty(this string value)
+        {
+            return !string.IsNullOrEmpty(value);
+        }
 
         /// <summary>
         /// The value is parsed from its ToString text, so "True" and "false" work but 1 or "yes"
