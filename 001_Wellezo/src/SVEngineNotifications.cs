@@ -34,6 +34,8 @@ public static class SVEngineNotifications
 
 	public static void RaiseUICloseDialog(string dialogId) { UICloseDialog?.Invoke(dialogId); }
 
+	public static void RaiseUIFrozen(bool freeze) { UIFrozen?.Invoke(freeze); }
+
 	public static void RaisePeriodicUpdate3sec() { PeriodicUpdate3sec?.Invoke(); }
 
 	public static void RaiseQuestEvent(string questId, SVQuestEventType eventType) { QuestEvent?.Invoke(questId, eventType); }

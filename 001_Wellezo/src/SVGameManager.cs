@@ -72,6 +72,10 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVActionManager>();
 		gameObject.AddComponent<SVLevelManager>();
 		gameObject.AddComponent<ZLocManager>();
+		gameObject.AddComponent<PushNotificationManager>();
+		gameObject.AddComponent<SVUIManager>();
+		gameObject.AddComponent<DialogManager>();
+		gameObject.AddComponent<HUDTweenManager>();
 	}
 
 	private IEnumerator Start()

@@ -277,7 +277,8 @@ public enum MotdCardType
     SpecialPack,
     SpecialPurchase,
     SpecialPurchaseCleanup,
-	Matchmaking
+	Matchmaking,
+	ITSNBonusUpOneLevel
 }
 /// <summary>
 /// Bronze through Diamond are 0 to 4. None is set to -1 explicitly, so its position in the list

@@ -141,11 +141,6 @@ namespace System.Collections.Generic
             return Unbox<T>(value);
         }
 
-        public static bool IsNotNullOrEmpty(this string value)
-        {
-            return !string.IsNullOrEmpty(value);
-        }
-
         /// <summary>
         /// The value is parsed from its ToString text, so "True" and "false" work but 1 or "yes"
         /// throw. A key that is present with a null value is not treated as missing.

@@ -1,0 +1,139 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class DialogTests : EngineTest
+	{
+		[Fact]
+		public void ADialogQueuedThroughDialogManagerOpensWhenTheFirstCloses()
+		{
+			Boot();
+			string closed = null;
+			System.Action<string> onClose = id => closed = id;
+			SVEngineNotifications.UICloseDialog += onClose;
+			try
+			{
+				GameObject first = SVUIManager.Instance.OpenDialogByName("UI-Prefabs/Vault");
+				GameObject second = null;
+				DialogManager.Instance.Add(() => second = SVUIManager.Instance.OpenDialogByName("UI-Prefabs/Market"));
+				Assert.Null(second);
+				Assert.Equal(1, DialogManager.Instance.NumQueuedDialogs());
+
+				first.GetComponent<SVDialog>().CloseDialog();
+
+				Assert.Equal("Vault", closed);
+				Assert.NotNull(second);
+				Assert.Equal("Market", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+				Assert.Equal(0, DialogManager.Instance.NumQueuedDialogs());
+				EngineLoop.RunFrames(1);
+				Assert.True(first == null);
+			}
+			finally
+			{
+				SVEngineNotifications.UICloseDialog -= onClose;
+			}
+		}
+
+		class ClosingListener : MonoBehaviour
+		{
+			public int Closings;
+
+			void OnDialogClosing()
+			{
+				Closings++;
+			}
+		}
+
+		[Fact]
+		public void CustomDialogsAreFoundByTypeAndHearThatTheyClose()
+		{
+			Boot();
+			var listener = SVUIManager.Instance.OpenCustomDialog<ClosingListener>();
+
+			Assert.Same(listener, SVUIManager.Instance.GetOpenDialogByType<ClosingListener>());
+			Assert.True(SVUIManager.Instance.IsDialogTypeOpenOrQueued<ClosingListener>());
+			SVUIManager.Instance.QueueCustomDialog<MotdMainDialog>();
+			Assert.Single(SVUIManager.Instance.GetQueuedDialogs());
+
+			SVUIManager.Instance.CloseDialogsByType<ClosingListener>();
+
+			Assert.Equal(1, listener.Closings);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<ClosingListener>());
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
+			SVUIManager.Instance.CloseAllDialogs();
+			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+		}
+
+		[Fact]
+		public void AToasterShowsItsTextUntilItsTimeIsUpOrItIsDismissed()
+		{
+			Boot();
+			ToasterHelper.ShowInfoToaster("Your crops are ready", 1f);
+			ToasterHelper.ShowGenericActionToaster("Harvest now?", "Go", () => { }, 0f);
+
+			SVToaster info = SVToaster.Shown.First();
+			Assert.Equal("Your crops are ready", info.GetComponentInChildren<UILabel>().text);
+			bool deployed = false;
+			info.DeployComplete += () => deployed = true;
+			EngineLoop.RunFrames(2);
+			Assert.True(deployed);
+			Assert.Equal(2, SVToaster.Shown.Count);
+
+			EngineLoop.RunFrames(40);
+			Assert.Single(SVToaster.Shown);
+
+			SVToaster.DismissAllToasters();
+			Assert.Empty(SVToaster.Shown);
+		}
+
+		[Fact]
+		public void AnAlertBadgeCountsTheAlertsOfItsCategory()
+		{
+			Boot();
+			var badgeObject = new GameObject("QuestBadge");
+			badgeObject.SetActive(false);
+			var badge = badgeObject.AddComponent<SVAlertBadge>();
+			badge.type = SVAlertBadge.AlertType.Category;
+			badge.counterLabel = new GameObject("Count").AddComponent<UILabel>();
+			badgeObject.SetActive(true);
+			badge.Key = "Quest";
+			try
+			{
+				Assert.False(badgeObject.activeSelf);
+
+				SVAlertManager.AddAlert("quest_welcome", "Quest");
+				SVAlertManager.AddAlert("quest_harvest", "Quest");
+				SVAlertManager.AddAlert("cruise_ready", "CruiseShip");
+
+				Assert.True(badgeObject.activeSelf);
+				Assert.Equal("2", badge.counterLabel.text);
+
+				SVAlertManager.RemoveAlertById("quest_welcome");
+				Assert.Equal("1", badge.counterLabel.text);
+			}
+			finally
+			{
+				SVAlertManager.RemoveAlertsByCategory("Quest");
+				SVAlertManager.RemoveAlertsByCategory("CruiseShip");
+			}
+			Assert.False(badgeObject.activeSelf);
+		}
+
+		[Fact]
+		public void AMultifunctionDialogRunsTheCallbackOfThePressedButton()
+		{
+			Boot();
+			int pressed = -1;
+			SVGenericMultifunctionDialog dialog = SVGenericMultifunctionDialog.Open("Leave club?", "You can join again later.", "Stay", "Leave");
+			dialog.SetButtonCallbacks(() => pressed = 0, () => pressed = 1);
+			Assert.Equal("Leave", dialog.Label("Button1").text);
+
+			UICamera.Notify(dialog.transform.Find("Button1").gameObject, "OnClick", null);
+
+			Assert.Equal(1, pressed);
+			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+		}
+	}
+}
