@@ -70,7 +70,11 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SchedulerManager>();
 		gameObject.AddComponent<GameUpdateBehaviour>();
 		gameObject.AddComponent<SVActionManager>();
+		gameObject.AddComponent<ItemManager>();
 		gameObject.AddComponent<SVLevelManager>();
+		gameObject.AddComponent<LootTableManager>();
+		gameObject.AddComponent<FarmStorageManager>();
+		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<ZLocManager>();
 		gameObject.AddComponent<PushNotificationManager>();
 		gameObject.AddComponent<SVUIManager>();

@@ -34,6 +34,8 @@ public static class SVGameNotifications
 
 	public static void RaiseMarketBuy(string itemId, IProtoMarketItem item, object sender) { MarketBuy?.Invoke(itemId, item, sender); }
 
+	public static void RaiseStorageUpgrade(FarmStorageType type) { StorageUpgrade?.Invoke(type); }
+
 	public static void RaiseOpenStorageUI(FarmStorageType type) { OpenStorageUI?.Invoke(type); }
 
 	public static void RaiseTradingExtraSlotsMoreInfo(string action) { TradingExtraSlotsMoreInfo?.Invoke(action); }

@@ -27,7 +27,20 @@ namespace Game.Tests
 			datas["cash"] = new ProtoInventoryItem { icon = "icon_cash" };
 			datas["xp"] = new ProtoInventoryItem { icon = "icon_xp" };
 			datas["tickets"] = new ProtoInventoryItem { icon = "icon_tickets" };
-			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1, visibleExpression = new ProtoExpression("@levelUnlock <= 1 && @sellPrice * 10 >= 20") };
+			datas["egg"] = new ProtoInventoryItem { icon = "icon_egg", sellPrice = 5, levelUnlock = 2, showInBarn = true, hardCashPrice = 2 };
+			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1, showInSilo = true, hardCashPrice = 1, visibleExpression = new ProtoExpression("@levelUnlock <= 1 && @sellPrice * 10 >= 20") };
+			datas["storage_barn_1"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 1, totalItems = 25 };
+			datas["storage_barn_2"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
+			datas["storage_silo_1"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 1, totalItems = 25 };
+			datas["loot_harvest"] = new ProtoLootTable
+			{
+				fixedDrops = new[] { new ProtoFixedLootInfo { item = "wheat", amount = 3 }, new ProtoFixedLootInfo { item = "xp", amountExpression = new ProtoExpression("2 * 5") } },
+				randomDrops = new[]
+				{
+					new ProtoRandomLootInfo { item = "egg", amount = 1, dropRate = 0.5f, xorGroup = "bonus" },
+					new ProtoRandomLootInfo { item = "cash", amount = 1, dropRate = 0.5f, xorGroup = "bonus" }
+				}
+			};
 			datas["quest_welcome"] = new ProtoQuest
 			{
 				visible = true,
