@@ -62,6 +62,12 @@ public static class SVProtoDatabase
 		return s_datas.Where(e => includeSubclasses ? e.Value is T : e.Value.GetType() == typeof(T)).ToDictionary(e => e.Key, e => (T)(object)e.Value);
 	}
 
+	/// <summary>The first workshop of the market group, or null.</summary>
+	public static ProtoWorkshop GetWorkShopByGroupName(string groupName)
+	{
+		return s_datas.Values.OfType<ProtoWorkshop>().FirstOrDefault(w => w.groupName == groupName);
+	}
+
 	public static ProtoSetting GetSetting(string id)
 	{
 		return GetDataByTypeAndId<ProtoSetting>(id);
