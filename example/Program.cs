@@ -19,7 +19,12 @@ public static class Program
 
 		var boot = new GameObject("Boot");
 		SVGameManager game = boot.AddComponent<SVGameManager>();
-		EngineLoop.RunFrames(Frames);
+		SVEngineNotifications.QuestEvent += (questId, eventType) => Console.WriteLine("[Quest] {0} {1}", questId, eventType);
+		for (int frame = 0; frame < Frames; frame++)
+		{
+			EngineLoop.Frame();
+			TapOpenDialog();
+		}
 
 		Console.WriteLine("Game data: {0} entries", SVProtoDatabase.AllData.Count());
 		foreach (var type in SVProtoDatabase.AllData.GroupBy(d => d.GetType().Name).OrderBy(g => g.Key))
@@ -44,5 +49,17 @@ public static class Program
 		Console.WriteLine("Saved to {0}", game.UserBlob.FilePath);
 		Console.WriteLine("Ran {0} frames, {1:F1} seconds of game time.", Time.frameCount, Time.time);
 		return 0;
+	}
+
+	/// <summary>The player's part: taps the first button of a dialog that has come up.</summary>
+	static void TapOpenDialog()
+	{
+		SVDialog dialog = SVUIManager.Instance.GetOpenDialogs().LastOrDefault();
+		Transform button = dialog == null ? null : dialog.transform.Find("Button0");
+		if (button != null)
+		{
+			Console.WriteLine("[Player] taps \"{0}\" on {1}", button.GetComponent<UILabel>().text, dialog.DialogId);
+			UICamera.Notify(button.gameObject, "OnClick", null);
+		}
 	}
 }

@@ -19,4 +19,15 @@ public static class ProtoExpressionExtensions
 			return defaultValue;
 		}
 	}
+
+	/// <summary>The value as it comes (null where it can't be evaluated), for callers that only want its side effects or any type.</summary>
+	public static object EvaluateOrDefault(this ProtoExpression expression, object defaultValue, ProtoExpressionEvalContext context = null)
+	{
+		return EvaluateOrDefault<object>(expression, defaultValue, context);
+	}
+
+	public static bool IsNullOrEmpty(this ProtoExpression expression)
+	{
+		return expression == null || string.IsNullOrEmpty(expression.expression);
+	}
 }

@@ -62,6 +62,7 @@ public class SVActionSequence
 		while (_next < _controllers.Count && !_running.Any(c => c.Blocking))
 		{
 			SVProtoActionController next = _controllers[_next++];
+			Debug.Log(string.Format("[Actions] {0}: {1}", Name, next.GetType().Name));
 			next.Sequence = this;
 			next.Start();
 			if (!next.IsComplete())

@@ -73,6 +73,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<ItemManager>();
 		gameObject.AddComponent<SVLevelManager>();
 		gameObject.AddComponent<LootTableManager>();
+		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<ZLocManager>();

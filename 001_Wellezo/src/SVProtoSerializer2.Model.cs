@@ -40,6 +40,10 @@ public partial class SVProtoSerializer2
 					{
 						model[derived.baseType].AddSubType(derived.tag, type);
 					}
+					if (type.IsDefined(typeof(ProtoContractAttribute), false) && !type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+					{
+						model[type].SetFactory(typeof(SVProtoSerializer2).GetMethod("Create", BindingFlags.Static | BindingFlags.NonPublic).MakeGenericMethod(type));
+					}
 				}
 				s_attributeModel = model;
 			}
@@ -72,6 +76,26 @@ public partial class SVProtoSerializer2
 		}
 		subtypes[tag] = derived;
 		s_bases[derived] = new KeyValuePair<Type, int>(baseType, tag);
+	}
+
+	/// <summary>
+	/// A new instance of a data class: by its parameterless constructor, or else by the one whose
+	/// parameters all have defaults, called with those defaults.
+	/// </summary>
+	private static object Construct(Type type)
+	{
+		ConstructorInfo plain = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		if (plain != null)
+		{
+			return plain.Invoke(null);
+		}
+		ConstructorInfo defaults = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(c => c.GetParameters().All(p => p.IsOptional));
+		return defaults.Invoke(defaults.GetParameters().Select(p => p.DefaultValue).ToArray());
+	}
+
+	private static T Create<T>()
+	{
+		return (T)Construct(typeof(T));
 	}
 
 	private static Type RootOf(Type type)
@@ -206,7 +230,7 @@ public partial class SVProtoSerializer2
 			{
 				if (value == null || !subtype.IsInstanceOfType(value))
 				{
-					value = Activator.CreateInstance(subtype, true);
+					value = Construct(subtype);
 				}
 				var token = ProtoReader.StartSubItem(reader);
 				MethodInfo subtypeReader = ReaderFor(subtype);
@@ -221,7 +245,7 @@ public partial class SVProtoSerializer2
 		}
 		if (value == null)
 		{
-			value = Activator.CreateInstance(level, true);
+			value = Construct(level);
 		}
 		return captured ? MergeLevel(value, level, fields) : value;
 	}

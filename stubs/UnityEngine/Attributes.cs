@@ -62,7 +62,11 @@ namespace UnityEngine
 namespace UnityEngine.Scripting
 {
 	[AttributeUsage(AttributeTargets.All, Inherited = false)]
-	public class PreserveAttribute : Attribute { }
+	public class PreserveAttribute : Attribute
+	{
+		/// <summary>Keep every member of the type too.</summary>
+		public bool AllMembers;
+	}
 }
 
 namespace UnityEngine.Serialization

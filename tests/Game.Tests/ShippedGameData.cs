@@ -45,10 +45,17 @@ namespace Game.Tests
 			{
 				visible = true,
 				questLine = "intro",
+				autoStart = true,
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("welcome_task", "quest_welcome") { type = QuestTaskType.GenericEvent, param = "welcome_read", amount = 1 } },
 				onStartActions = new[]
 				{
-					new SVProtoAction { actionType = "WaitForSecondsAction", param1 = "1" }
-				}
+					new SVProtoAction { actionType = "WaitForSecondsAction", param1 = "1" },
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "Quest_Welcome_Body", param2 = "Okay" },
+					new SVProtoAction { actionType = "EnsureMinimumResource", param1 = "flags", param2 = "SeenWelcome", param3 = "1" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "welcome_read" }
+				},
+				rewards = new[] { new ProtoQuestReward("wheat", 5) }
 			};
 			datas["event_harvest_festival"] = new ProtoCraftingEventV2
 			{

@@ -1,0 +1,56 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>Helpers of the scripted actions: finding scene objects and moving the camera.</summary>
+public static class GameActionUtils
+{
+	/// <summary>Seconds a camera pan takes.</summary>
+	public const float PanSeconds = 0.5f;
+
+	/// <summary>The active object of that name, or null.</summary>
+	public static GameObject FindObjectByName(string name)
+	{
+		return string.IsNullOrEmpty(name) ? null : GameObject.Find(name);
+	}
+
+	/// <summary>
+	/// Pans the main camera over the position (keeping its distance) and then calls onComplete;
+	/// a positive zoom also sets the camera's size. Without a camera, onComplete runs at once.
+	/// </summary>
+	public static void PanCameraUninterrupted(Vector3 position, float zoom, Action onComplete, bool handleFailure = false, bool ignoreAllowControlCheck = false)
+	{
+		Camera camera = Camera.main;
+		if (camera == null || SVGameManager.Instance == null)
+		{
+			onComplete?.Invoke();
+			return;
+		}
+		SVGameManager.Instance.StartCoroutine(Pan(camera, new Vector3(position.x, position.y, camera.transform.position.z), zoom, onComplete));
+	}
+
+	/// <summary>As PanCameraUninterrupted, to the position moved by the offset.</summary>
+	public static void PanCameraUninterruptedOffset(Vector3 position, Vector3 offset, float zoom, Action onComplete)
+	{
+		PanCameraUninterrupted(position + offset, zoom, onComplete);
+	}
+
+	private static IEnumerator Pan(Camera camera, Vector3 target, float zoom, Action onComplete)
+	{
+		Vector3 start = camera.transform.position;
+		for (float t = 0f; t < PanSeconds && camera != null; t += Time.deltaTime)
+		{
+			camera.transform.position = Vector3.Lerp(start, target, t / PanSeconds);
+			yield return null;
+		}
+		if (camera != null)
+		{
+			camera.transform.position = target;
+			if (zoom > 0f)
+			{
+				camera.orthographicSize = zoom;
+			}
+		}
+		onComplete?.Invoke();
+	}
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class QuestTests : EngineTest
+	{
+		[Fact]
+		public void TheWelcomeQuestRunsItsActionsAndCompletesWithItsReward()
+		{
+			var events = new List<string>();
+			System.Action<string, SVQuestEventType> onQuest = (id, type) => events.Add(id + ":" + type);
+			SVEngineNotifications.QuestEvent += onQuest;
+			try
+			{
+				Boot();
+				Assert.True(SVQuestManager.isQuestActive("quest_welcome"));
+				Assert.Equal(new[] { "quest_welcome:ADDED", "quest_welcome:ACTIVE" }, events);
+
+				EngineLoop.RunFrames(15);
+				Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+				EngineLoop.RunFrames(30);
+				SVGenericMultifunctionDialog dialog = SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>();
+				Assert.Equal("Welcome to your farm! Plant, harvest and trade to grow it.", dialog.Label("Body").text);
+				Assert.Equal(0, InventoryHelper.GetFlag("SeenWelcome"));
+
+				UICamera.Notify(dialog.transform.Find("Button0").gameObject, "OnClick", null);
+				EngineLoop.RunFrames(3);
+
+				Assert.Equal(1, InventoryHelper.GetFlag("SeenWelcome"));
+				Assert.True(SVQuestManager.isQuestCompleted("quest_welcome"));
+				Assert.Contains("quest_welcome:PROGRESS", events);
+				Assert.Equal("quest_welcome:COMPLETE", events.Last());
+				Assert.Equal(5, InventoryHelper.Currency.GetCount("wheat"));
+			}
+			finally
+			{
+				SVEngineNotifications.QuestEvent -= onQuest;
+			}
+		}
+
+		[Fact]
+		public void AQuestsStateIsKeptInTheSaveAndAResetQuestStartsAgain()
+		{
+			Boot();
+			SVQuestManager.Instance.CompleteQuestWithId("quest_welcome", false);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
+			EngineLoop.RunFrames(1);
+
+			EngineLoop.Reset();
+			Boot();
+			Assert.True(SVQuestManager.isQuestCompleted("quest_welcome"));
+
+			SVQuestManager.Instance.ResetQuest("quest_welcome");
+			Assert.False(SVQuestManager.isQuestStarted("quest_welcome"));
+			SVQuestManager.Instance.StartQuest(SVQuestManager.Instance.GetQuest("quest_welcome"), true);
+			QuestHooks.RaiseGenericQuestEvent("welcome_read");
+			EngineLoop.RunFrames(1);
+			Assert.True(SVQuestManager.isQuestCompleted("quest_welcome"));
+			Assert.Equal(5, InventoryHelper.Currency.GetCount("wheat"));
+		}
+	}
+}
