@@ -47,6 +47,10 @@ public static class Program
 
 		Application.Quit();
 		Console.WriteLine("Saved to {0}", game.UserBlob.FilePath);
+		Console.WriteLine("Sent to the services: {0} tracked stats ({1}), {2} log lines",
+			game.Server.Services.Received("track").Count,
+			string.Join(", ", game.Server.Services.Received("track").GroupBy(c => c.Split(' ')[0]).Select(g => g.Count() + " " + g.Key)),
+			game.Server.Services.Received("log").Count);
 		Console.WriteLine("Ran {0} frames, {1:F1} seconds of game time.", Time.frameCount, Time.time);
 		return 0;
 	}

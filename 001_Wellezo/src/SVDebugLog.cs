@@ -1,11 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The game's diagnostic log: each line carries a message, a category and a detail, and errors are
-/// marked as such. Sampled lines name the sample they belong to.
+/// marked as such. Every line goes to the console and to the log service; a sampled line reaches
+/// the service only from the players in its sample: SampleRatePercent of them, or for a dynamic
+/// sample the percentage its "SplunkSampleRate_&lt;sample&gt;" setting gives.
 /// </summary>
 public static class SVDebugLog
 {
+	public const int SampleRatePercent = 10;
+
 	public enum SplunkSampleId
 	{
 		Default,
@@ -36,11 +41,37 @@ public static class SVDebugLog
 
 	public static void SplunkLogDynamicSampled(string message, string category, string detail, SplunkSampleId sampleId)
 	{
-		Write(false, message, category, detail, sampleId.ToString());
+		Write(false, message, category, detail, sampleId.ToString(), SVProtoDatabase.GetSettingOrDefault("SplunkSampleRate_" + sampleId, SampleRatePercent));
 	}
 
-	private static void Write(bool isError, string message, string category, string detail, string sample)
+	/// <summary>Whether this player is in the sample: a fixed draw from the player and the sample, below the rate.</summary>
+	public static bool InSample(string sample, int ratePercent)
 	{
+		int draw = (int)((ulong)(SVGameManager.PlayerID ^ (uint)StableHash(sample)) % 100);
+		return draw < ratePercent;
+	}
+
+	private static int StableHash(string text)
+	{
+		int hash = 17;
+		foreach (char c in text)
+		{
+			hash = unchecked(hash * 31 + c);
+		}
+		return hash & 0x7fffffff;
+	}
+
+	private static void Write(bool isError, string message, string category, string detail, string sample, int ratePercent = SampleRatePercent)
+	{
+		if (StatManager.Instance != null && (sample == null || InSample(sample, ratePercent)))
+		{
+			var entry = new Dictionary<string, string> { { "message", message }, { "category", category ?? string.Empty }, { "detail", detail ?? string.Empty } };
+			if (sample != null)
+			{
+				entry["sample"] = sample;
+			}
+			StatManager.Instance.LogService.Log(isError ? "error" : "info", entry);
+		}
 		string line = string.Format("[{0}]{1} {2}{3}", string.IsNullOrEmpty(category) ? "Game" : category, sample == null ? "" : "[" + sample + "]", message, string.IsNullOrEmpty(detail) ? "" : " (" + detail + ")");
 		if (isError)
 		{

@@ -18,6 +18,9 @@ public class SVGameManager : MonoBehaviour
 {
 	public const string UserBlobFileName = "userblob";
 
+	/// <summary>The timing that tracking gets of the game's load, from the start to GameDidLoad.</summary>
+	public const string LoadPerfName = "game_load";
+
 	private readonly List<Registration> _registrations = new List<Registration>();
 	private Dictionary<string, object> _savedComponents = new Dictionary<string, object>();
 	private SVBlobIO _userBlob;
@@ -64,9 +67,12 @@ public class SVGameManager : MonoBehaviour
 	{
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+		Server = new GameServer();
 		SVProtoDatabase.LoadFromFile(SVProtoDatabase.DataFilePath);
 		ReadUserBlob();
 
+		gameObject.AddComponent<StatManager>().InitTrackPerf(LoadPerfName);
+		gameObject.AddComponent<EosManager>();
 		gameObject.AddComponent<SchedulerManager>();
 		gameObject.AddComponent<GameUpdateBehaviour>();
 		gameObject.AddComponent<SVActionManager>();
@@ -85,10 +91,10 @@ public class SVGameManager : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		Server = new GameServer();
 		NetStatus.Connect(Server);
 		yield return SVStartupManager.RunInitializers();
 		GameLoaded = true;
+		StatManager.Instance.CompleteTrackPerf(LoadPerfName);
 		SVEngineNotifications.RaiseGameDidLoad();
 	}
 

@@ -1,13 +1,24 @@
 // Stand-in for the game's server connection: the server is not rebuilt. It keeps the connection
-// state and the server's clock (this machine's clock plus an offset that a test may set), and
-// tells its listener when the connection goes up or down.
+// state and the server's clock (this machine's clock plus an offset that a test may set), tells its
+// listener when the connection goes up or down, holds the experiment assignments a test gives it,
+// and keeps what the game sends its services.
 using System;
+using System.Collections.Generic;
 
 namespace GameServerStandIn
 {
 	public class GameServer
 	{
 		bool _online;
+
+		/// <summary>The tracking and logging services, which keep what the game sends them.</summary>
+		public ServiceEndpoint Services { get; } = new ServiceEndpoint();
+
+		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>
+		public Dictionary<string, int> ExperimentVariants { get; } = new Dictionary<string, int>();
+
+		/// <summary>Game data values the server's experiments override: data id, field path, value.</summary>
+		public List<string[]> ValueOverrides { get; } = new List<string[]>();
 
 		/// <summary>Seconds the server's clock runs ahead of this machine's.</summary>
 		public long TimeOffsetSeconds { get; set; }

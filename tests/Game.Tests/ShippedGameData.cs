@@ -19,6 +19,8 @@ namespace Game.Tests
 			datas["SpecialCurrencies"] = new ProtoSetting { stringValue = "tickets" };
 			datas["StartingCoins"] = new ProtoSetting { stringValue = "250" };
 			datas["HarvestBannerVisible"] = new ProtoSetting { expressionValue = new ProtoExpression("1767225600 + 7 * 86400 > 1767225600 && 'harvest' != 'winter'") };
+			datas["tt_boost_collection_onoff"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["tt_xp_boost_pricing"] = new ProtoExperiment { defaultValue = 2 };
 			datas["level_1"] = new ProtoLevel { level = 1, xpRequirement = 0 };
 			datas["level_2"] = new ProtoLevel { level = 2, xpRequirement = 10 };
 			datas["level_3"] = new ProtoLevel { level = 3, xpRequirement = 30 };
