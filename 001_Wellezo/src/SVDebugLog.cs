@@ -29,7 +29,7 @@ public static class SVDebugLog
 		Write(false, message, category, detail, sampled ? sampleId.ToString() : null);
 	}
 
-	public static void SplunkLogError(string message, string category = "", string detail = "")
+	public static void SplunkLogError(string message, string category = "", string detail = "", SplunkSampleId sampleId = SplunkSampleId.Default)
 	{
 		Write(true, message, category, detail, null);
 	}

@@ -92,6 +92,7 @@ public class SVGameManager : MonoBehaviour
 	private IEnumerator Start()
 	{
 		NetStatus.Connect(Server);
+		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);

@@ -11,4 +11,10 @@ public static class SVPlugin
 		string name = CultureInfo.CurrentUICulture.Name;
 		return string.IsNullOrEmpty(name) ? "en_US" : name;
 	}
+
+	/// <summary>Shows the page in a web view over the game.</summary>
+	public static void OpenWebView(string url)
+	{
+		UnityEngine.Application.OpenURL(url);
+	}
 }

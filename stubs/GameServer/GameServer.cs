@@ -17,6 +17,9 @@ namespace GameServerStandIn
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>
 		public Dictionary<string, int> ExperimentVariants { get; } = new Dictionary<string, int>();
 
+		/// <summary>The runtime configuration the server hands out: values by key.</summary>
+		public Dictionary<string, string> RuntimeConfig { get; } = new Dictionary<string, string>();
+
 		/// <summary>Game data values the server's experiments override: data id, field path, value.</summary>
 		public List<string[]> ValueOverrides { get; } = new List<string[]>();
 

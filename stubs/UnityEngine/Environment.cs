@@ -51,6 +51,11 @@ namespace UnityEngine
 		public static string version { get { return "1.0"; } }
 
 		public static void Quit() { EngineLoop.Quit(); }
+
+		/// <summary>The URLs the game asked the device to open, oldest first; no browser opens here.</summary>
+		public static readonly System.Collections.Generic.List<string> OpenedUrls = new System.Collections.Generic.List<string>();
+
+		public static void OpenURL(string url) { OpenedUrls.Add(url); }
 	}
 
 	public static class Screen

@@ -137,3 +137,44 @@ namespace Game.Tests
 		}
 	}
 }
+
+namespace Game.Tests
+{
+	public class HUDTweenTests : EngineTest
+	{
+		[Fact]
+		public void AHUDElementTweensToItsDeployedPlaceAndBack()
+		{
+			Boot();
+			var element = new GameObject("QuestButton");
+			element.transform.SetParent(SVUIManager.Instance.CurrentHud.transform);
+			var deployed = new GameObject("Deployed");
+			deployed.transform.position = new Vector3(0f, 120f, 0f);
+			var home = new GameObject("Home");
+			var tween = element.AddComponent<HUDTween>();
+			tween.type = HUDTweenType.disperse;
+			tween.deployPosition = deployed.transform;
+			tween.defaultPosition = home.transform;
+			tween.performScaleTransition = true;
+			tween.deployScale = new Vector3(2f, 2f, 1f);
+			EngineLoop.RunFrames(1);
+			bool done = false;
+
+			HUDTween.RaiseTweenWithCallback(HUDTweenType.disperse, () => done = true);
+			EngineLoop.RunFrames(6);
+			Assert.False(done);
+			Assert.True(element.transform.position.y > 1f && element.transform.position.y != 120f);
+			EngineLoop.RunFrames(14);
+
+			Assert.True(done);
+			Assert.Equal(new Vector3(0f, 120f, 0f), element.transform.position);
+			Assert.Equal(new Vector3(2f, 2f, 1f), element.transform.localScale);
+			Assert.Same(element, HUD.getHUDElementByName("QuestButton"));
+
+			HUDTween.RaiseReset(HUDTweenType.disperse);
+			EngineLoop.RunFrames(20);
+			Assert.Equal(Vector3.zero, element.transform.position);
+			Assert.Equal(Vector3.one, element.transform.localScale);
+		}
+	}
+}
