@@ -19,13 +19,22 @@ public abstract class UIBinderBase : MonoBehaviour
 
 	protected virtual void Start()
 	{
+		if (AttachToViewModel())
+		{
+			CheckAndBind();
+		}
+	}
+
+	/// <summary>Finds the view model and listens to it; says whether there is one.</summary>
+	protected bool AttachToViewModel()
+	{
 		ViewModelBinder binder = GetComponentInParent<ViewModelBinder>();
 		hostViewModel = binder != null && binder.ViewModel != null ? binder.ViewModel : GetComponentInParent<ViewModelBase>();
 		if (hostViewModel != null)
 		{
 			hostViewModel.PropertyChanged += HandlePropertyChanged;
-			CheckAndBind();
 		}
+		return hostViewModel != null;
 	}
 
 	protected virtual void OnDestroy()

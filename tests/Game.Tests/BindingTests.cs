@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -70,6 +71,39 @@ namespace Game.Tests
 
 			other.NotifyAllPropertiesChanged();
 			Assert.Equal(4, other.Refreshes);
+		}
+
+		class ToggleViewModel : TestViewModel
+		{
+			public bool MusicOn { get; set; }
+		}
+
+		[Fact]
+		public void ATouchTrackingBinderCountsATapWhileItsToggleIsOn()
+		{
+			SVGameManager game = Boot();
+			var screen = new GameObject("Settings");
+			var viewModel = screen.AddComponent<ToggleViewModel>();
+			GameObject toggle = Child(screen, "MusicToggle");
+			toggle.SetActive(false);
+			var tracking = toggle.AddComponent<UIToggleTouchTrackingBinder>();
+			tracking.ToggleToken = new StatTokenProperty { propertyValue = "MusicOn" };
+			tracking.counterToken = new StatTokenProperty { propertyValue = "settings" };
+			tracking.kingdomToken = new StatTokenProperty { propertyValue = "music" };
+			tracking.phylumToken = new StatTokenProperty { propertyValue = "getTestString", isProperty = true };
+			tracking.value = new StatTokenProperty { propertyValue = "2" };
+			toggle.SetActive(true);
+			viewModel.testString = "menu";
+			EngineLoop.RunFrames(1);
+
+			UICamera.Notify(toggle, "OnClick", null);
+			viewModel.MusicOn = true;
+			viewModel.NotifyAllPropertiesChanged();
+			UICamera.Notify(toggle, "OnClick", null);
+			StatManager.Instance.TrackService.SendImmediately();
+
+			var tracked = game.Server.Services.Received("track").Where(t => t.StartsWith("count")).ToList();
+			Assert.Equal(new[] { "count {\"counter\":\"settings\",\"kingdom\":\"music\",\"phylum\":\"menu\",\"value\":2}" }, tracked);
 		}
 	}
 }
