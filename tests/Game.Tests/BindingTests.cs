@@ -105,5 +105,31 @@ namespace Game.Tests
 			var tracked = game.Server.Services.Received("track").Where(t => t.StartsWith("count")).ToList();
 			Assert.Equal(new[] { "count {\"counter\":\"settings\",\"kingdom\":\"music\",\"phylum\":\"menu\",\"value\":2}" }, tracked);
 		}
+
+		class RewardViewModel : TestViewModel
+		{
+			public System.Collections.Generic.Dictionary<string, int> Loot { get; set; }
+		}
+
+		[Fact]
+		public void ACollectDialogBoundToRewardsGrantsThemWhenCollected()
+		{
+			Boot();
+			var dialog = SVUIManager.Instance.OpenCustomDialog<RewardViewModel>();
+			dialog.gameObject.SetActive(false);
+			var binder = dialog.gameObject.AddComponent<GenericCollectDialogBinder>();
+			binder.bindProperty = "Loot";
+			dialog.Loot = new System.Collections.Generic.Dictionary<string, int> { { "egg", 2 }, { "wheat", 3 } };
+			dialog.gameObject.SetActive(true);
+			EngineLoop.RunFrames(1);
+
+			var collect = dialog.GetComponent<GenericCollectDialog>();
+			Assert.Equal(new[] { "2 egg", "3 wheat" }, dialog.transform.Find("Rewards").Cast<Transform>().Select(t => t.GetComponent<UILabel>().text));
+			UICamera.Notify(dialog.transform.Find("Collect").gameObject, "OnClick", null);
+
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("egg"));
+			Assert.Equal(3, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+		}
 	}
 }
