@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// A reward of an amount of an inventory item, granted into the player's currencies and items.
@@ -59,6 +60,35 @@ public class ItemReward : BaseReward, IRemovableReward
 		{
 			SVGameManager.RequestSaveUserBlob();
 		}
+	}
+
+	/// <summary>Grants the reward through a doober flying from the UI position; the index-th leaves later.</summary>
+	public void GrantWithDoobers(Vector3 uiPosition, int index = 0)
+	{
+		GrantWithDoobers(uiPosition, 0f, index, false);
+	}
+
+	public void GrantWithDoobers(Vector3 uiPosition, float delay, int index, bool allowMaxOverflow)
+	{
+		if (Granted)
+		{
+			return;
+		}
+		Granted = true;
+		UIHelper.DooberReward(ItemId, Quantity, uiPosition, index, true, false, allowMaxOverflow, true, WasBoosted, false, 0.5f);
+	}
+
+	/// <summary>Only shows the reward's doober, granting nothing.</summary>
+	public void DooberWithoutGrant(Vector3 uiPosition, int index, bool destinationIsHud, float delay = 0f, float customSize = 1f)
+	{
+		if (SVUIManager.Instance == null)
+		{
+			return;
+		}
+		SVDoober doober = SVUIManager.Instance.CreateDooberForResource(ItemId, Quantity, uiPosition, delay + index * 0.5f, WasBoosted).GetComponent<SVDoober>();
+		doober.disableGrant = true;
+		doober.DestinationIsHud = destinationIsHud;
+		doober.customSize = customSize;
 	}
 
 	/// <summary>Takes a granted reward back; says whether it was taken.</summary>

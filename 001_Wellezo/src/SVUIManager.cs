@@ -264,6 +264,45 @@ public class SVUIManager : MonoBehaviour
 		return atlas.GetSprite(spriteName) == null ? null : atlas;
 	}
 
+	/// <summary>A doober of the amount of the item at the position, flying after delay seconds.</summary>
+	public GameObject CreateDooberForResource(string itemId, int amount, Vector3 position, float delay, bool wasBoosted = false)
+	{
+		GameObject doober = new GameObject("Doober_" + itemId);
+		doober.transform.SetParent(_uiRoot.transform, false);
+		doober.transform.position = position;
+		SVDoober component = doober.AddComponent<SVDoober>();
+		component.ItemId = itemId;
+		component.Amount = amount;
+		component.PauseTime = delay;
+		ProtoInventoryItem item = SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>(itemId);
+		UIHelper.SetIcon(item == null ? itemId : item.Icon, doober.AddComponent<UISprite>());
+		return doober;
+	}
+
+	/// <summary>
+	/// Sprays the amount of the item as dooberCount doobers (the amount shared out, the rest on the
+	/// first), spread around the position and leaving one after another, interval seconds apart,
+	/// from delay on; with grant false they only fly.
+	/// </summary>
+	public void SprayUIDoobersForResource(string itemId, int amount, int dooberCount, Vector3 position, float delay, bool disperseOnMap, int startIndex, Color textColor, bool destinationIsHud, bool grant, float spread, float interval)
+	{
+		int count = Math.Max(1, Math.Min(dooberCount, amount));
+		for (int i = 0; i < count; i++)
+		{
+			int share = amount / count + (i == 0 ? amount % count : 0);
+			float angle = (startIndex + i) * 2f * Mathf.PI / count;
+			GameObject doober = CreateDooberForResource(itemId, share, position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0f) * spread, delay + i * interval);
+			SVDoober component = doober.GetComponent<SVDoober>();
+			component.DisperseOnMap = disperseOnMap;
+			component.DestinationIsHud = destinationIsHud;
+			component.disableGrant = !grant;
+			if (textColor != default(Color))
+			{
+				component.TextColor = textColor;
+			}
+		}
+	}
+
 	public void PerformActionWithDelay(float seconds, Action action)
 	{
 		StartCoroutine(DelayedAction(seconds, action));

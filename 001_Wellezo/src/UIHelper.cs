@@ -87,4 +87,26 @@ public static class UIHelper
 			clip.Play(animation);
 		}
 	}
+
+	/// <summary>
+	/// Hands the player a reward through a doober from the position: the index-th of a row of
+	/// doobers leaves index times interval seconds after the first. With grant false it only flies.
+	/// </summary>
+	public static void DooberReward(string itemId, int amount, Vector3 position, int index = 0, bool grant = true, bool disperseOnMap = false, bool allowMaxOverflow = false, bool destinationIsHud = false, bool wasBoosted = false, bool hideAmount = false, float interval = 0.5f, System.Action onCollected = null)
+	{
+		if (SVUIManager.Instance == null || amount <= 0)
+		{
+			return;
+		}
+		SVDoober doober = SVUIManager.Instance.CreateDooberForResource(itemId, amount, position, index * interval, wasBoosted).GetComponent<SVDoober>();
+		doober.disableGrant = !grant;
+		doober.DisperseOnMap = disperseOnMap;
+		doober.AllowMaxOverflow = allowMaxOverflow;
+		doober.DestinationIsHud = destinationIsHud;
+		doober.OnCollected = onCollected;
+		if (hideAmount)
+		{
+			doober.TextColor = Color.clear;
+		}
+	}
 }

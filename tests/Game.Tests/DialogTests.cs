@@ -178,3 +178,46 @@ namespace Game.Tests
 		}
 	}
 }
+
+namespace Game.Tests
+{
+	public class DooberTests : EngineTest
+	{
+		[Fact]
+		public void RewardDoobersFlyToTheHudAndGrantOnlyWhenCollected()
+		{
+			Boot();
+			var collected = new System.Collections.Generic.List<string>();
+			System.Action<string> onCollected = id => collected.Add(id);
+			SVDoober.DooberCollected += onCollected;
+			try
+			{
+				UIHelper.DooberReward("egg", 2, new Vector3(10f, 10f, 0f));
+				UIHelper.DooberReward("wheat", 3, new Vector3(10f, 10f, 0f), 1, false);
+				var cell = new GameObject("RewardCell");
+				cell.SetActive(false);
+				var cellModel = cell.AddComponent<ItemRewardCellViewModel>();
+				cell.SetActive(true);
+				cellModel.Initialize(null, new ItemReward("coins", 5));
+				cellModel.DropDoober(true);
+
+				EngineLoop.RunFrames(10);
+				Assert.Equal(0, InventoryHelper.Currency.GetCount("egg"));
+				Assert.Empty(collected);
+
+				EngineLoop.RunFrames(25);
+				Assert.Equal(2, InventoryHelper.Currency.GetCount("egg"));
+				Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
+				Assert.Equal(250, InventoryHelper.Currency.GetCount("coins"));
+
+				EngineLoop.RunFrames(20);
+				Assert.Equal(255, InventoryHelper.Currency.GetCount("coins"));
+				Assert.Equal(new[] { "egg", "wheat", "coins" }, collected);
+			}
+			finally
+			{
+				SVDoober.DooberCollected -= onCollected;
+			}
+		}
+	}
+}
