@@ -50,6 +50,7 @@ public class StateMachineInitializer : MonoBehaviour
 
 	protected void PopulateAllStateMachines()
 	{
+		this.StartStateMachines();
 	}
 
 	/// <summary>
