@@ -9,5 +9,5 @@ public class ProtoIdArrayReferenceValidator : DataValidatorAttribute
 	/// Marker attribute. The arguments are not stored here.
 	/// </summary>
 	public ProtoIdArrayReferenceValidator() { }
-	public ProtoIdArrayReferenceValidator(Type dataType, bool required, Type altDataType = null) { }
+	public ProtoIdArrayReferenceValidator(Type dataType, bool required = false, Type altDataType = null) { }
 }

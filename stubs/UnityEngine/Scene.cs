@@ -50,7 +50,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play(bool withChildren = true) { isPlaying = true; }
+		public void Stop(bool withChildren = true) { isPlaying = false; }
 	}
 }
