@@ -67,6 +67,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ScriptedActionsShowAndHideTheSpeechBubbleOfAnOpenDialog()
+		{
+			Boot();
+			var bubble = SVUIManager.Instance.OpenCustomDialog<DialogSpeechBubble>();
+			bubble.speechBubbleLabel = NGUITools.AddChild(bubble.gameObject).AddComponent<UILabel>();
+			bubble.speechBubbleLabel.gameObject.SetActive(false);
+			var script = new SVActionSequence("Bubble", new[]
+			{
+				new SVProtoAction { actionType = "ShowDialogSpeechBubbleAction", param1 = "Okay", param2 = "Dialogs" },
+			});
+
+			script.Update();
+			Assert.True(script.IsComplete);
+			Assert.Equal("OK", bubble.speechBubbleLabel.text);
+			Assert.True(bubble.speechBubbleLabel.gameObject.activeSelf);
+
+			new SVActionSequence("Hide", new[] { new SVProtoAction { actionType = "HideDialogSpeechBubbleAction" } }).Update();
+			Assert.False(bubble.speechBubbleLabel.gameObject.activeSelf);
+		}
+
+		[Fact]
 		public void AToasterShowsItsTextUntilItsTimeIsUpOrItIsDismissed()
 		{
 			Boot();
