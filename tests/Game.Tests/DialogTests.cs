@@ -88,6 +88,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ScriptedActionsHideTheTutorialBubbleWhenTheirExpressionAllowsItAndTheWorldArrow()
+		{
+			Boot();
+			SVUIManager.Instance.OpenCustomDialog<FTUENotifDialog>();
+			var arrow = new GameObject("Arrow").AddComponent<BouncyArrow>();
+
+			new SVActionSequence("Kept", new[] { new SVProtoAction { actionType = "HideSpeechBubbleAction", expression = new ProtoExpression("false") } }).Update();
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<FTUENotifDialog>());
+
+			var script = new SVActionSequence("Hide", new[]
+			{
+				new SVProtoAction { actionType = "HideSpeechBubbleAction" },
+				new SVProtoAction { actionType = "HideWorldArrowAction" },
+			});
+			script.Update();
+			EngineLoop.RunFrames(1);
+
+			Assert.True(script.IsComplete);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<FTUENotifDialog>());
+			Assert.True(arrow == null);
+		}
+
+		[Fact]
 		public void AToasterShowsItsTextUntilItsTimeIsUpOrItIsDismissed()
 		{
 			Boot();
