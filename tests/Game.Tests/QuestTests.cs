@@ -61,5 +61,18 @@ namespace Game.Tests
 			Assert.True(SVQuestManager.isQuestCompleted("quest_welcome"));
 			Assert.Equal(5, InventoryHelper.Currency.GetCount("wheat"));
 		}
+
+		[Fact]
+		public void TheLoginSeriesHudButtonOpensTheQuestLogAndTracksTheTap()
+		{
+			SVGameManager game = Boot();
+			var button = new GameObject("LoginSeriesButton").AddComponent<LoginSeriesQuestHudButtonAction>();
+
+			UICamera.Notify(button.gameObject, "OnClick", null);
+			StatManager.Instance.TrackService.SendImmediately();
+
+			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.name.StartsWith("QuestLog"));
+			Assert.Contains(game.Server.Services.Received("track"), r => r.Contains("\"hud_clicks\"") && r.Contains("quest_loginseries"));
+		}
 	}
 }
