@@ -263,5 +263,20 @@ namespace Game.Tests
 				SVDoober.DooberCollected -= onCollected;
 			}
 		}
+
+		[Fact]
+		public void ACrossPromotionRewardIsDroppedFlaggedAndClosesItsDialog()
+		{
+			Boot();
+			var dialog = SVUIManager.Instance.OpenCustomDialog<XPromoRewardDialogViewModel>();
+			var cell = NGUITools.AddChild(dialog.gameObject).AddComponent<XPromoRewardViewModel>();
+
+			cell.Initialize(dialog, new XPromoRewardDialogViewModel.XPromoReward { Item = "egg", Amount = 4 });
+			EngineLoop.RunFrames(60);
+
+			Assert.Equal(2, InventoryHelper.GetFlag("fvce_xpromo_reward"));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<XPromoRewardDialogViewModel>());
+			Assert.Equal(4, InventoryHelper.Currency.GetCount("egg"));
+		}
 	}
 }
