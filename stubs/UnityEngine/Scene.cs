@@ -18,6 +18,15 @@ namespace UnityEngine
 			return transform.position + new Vector3((position.x - 0.5f) * 2f * halfWidth, (position.y - 0.5f) * 2f * halfHeight, position.z);
 		}
 
+		/// <summary>Where a world point shows in the viewport; the inverse of ViewportToWorldPoint.</summary>
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			float halfHeight = orthographicSize;
+			float halfWidth = halfHeight * Screen.width / Screen.height;
+			Vector3 offset = position - transform.position;
+			return new Vector3(offset.x / (2f * halfWidth) + 0.5f, offset.y / (2f * halfHeight) + 0.5f, offset.z);
+		}
+
 		/// <summary>The first enabled camera in the scene, as the engine's main camera.</summary>
 		public static Camera main
 		{
@@ -52,5 +61,14 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play(bool withChildren = true) { isPlaying = true; }
 		public void Stop(bool withChildren = true) { isPlaying = false; }
+	}
+
+	/// <summary>
+	/// Static batching merges the meshes under a root for drawing; with nothing drawn there is
+	/// nothing to merge.
+	/// </summary>
+	public static class StaticBatchingUtility
+	{
+		public static void Combine(GameObject staticBatchRoot) { }
 	}
 }

@@ -86,5 +86,28 @@ namespace Game.Tests
 			Assert.True(waiter.Done);
 			Assert.False(CancellableWaitForSeconds.cancelledKeys.ContainsKey("test-key"));
 		}
+
+		[Fact]
+		public void AnAttachedUIFollowsItsObjectOnScreenAndGoesWithIt()
+		{
+			Boot();
+			var camera = new GameObject("Camera").AddComponent<Camera>();
+			var cow = new GameObject("Cow");
+			cow.transform.position = new Vector3(3f, 2f, 0f);
+			var attach = cow.AddComponent<SVAttachUI>();
+			attach.UIPrefab = new GameObject("Bubble");
+			attach.UIOffsetY = 1f;
+
+			EngineLoop.RunFrames(2);
+			Transform bubble = camera.transform.Find("Bubble(Clone)");
+			Assert.True(bubble.position == new Vector3(3f, 3f, 0f));
+			cow.transform.position = new Vector3(-1f, 0f, 0f);
+			EngineLoop.RunFrames(1);
+			Assert.True(bubble.position == new Vector3(-1f, 1f, 0f));
+
+			Object.Destroy(cow);
+			EngineLoop.RunFrames(2);
+			Assert.True(bubble == null);
+		}
 	}
 }
