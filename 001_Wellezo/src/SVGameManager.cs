@@ -81,6 +81,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<LootTableManager>();
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
+		gameObject.AddComponent<NotifyingItems>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();

@@ -37,6 +37,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFirstNotifyingItemIsAnnouncedAfterTheSettingsDelay()
+		{
+			Boot();
+			EngineLoop.RunFrames(1);
+			InventoryHelper.Currency.Add("tickets", 1, "gift");
+			InventoryHelper.Currency.Add("tickets", 1, "gift");
+			InventoryHelper.Currency.Add("egg", 1, "gift");
+
+			EngineLoop.RunFrames(30);
+			Assert.False(SVUIManager.Instance.IsDialogTypeOpenOrQueued<ItemNotifyDialog>());
+			EngineLoop.RunFrames(40);
+			Assert.True(SVUIManager.Instance.IsDialogTypeOpenOrQueued<ItemNotifyDialog>());
+			SVUIManager.Instance.CloseDialogsByType<SVGenericMultifunctionDialog>();
+			EngineLoop.RunFrames(2);
+
+			Assert.Equal("tickets", SVUIManager.Instance.GetOpenDialogByType<ItemNotifyDialog>().Item.id);
+			SVUIManager.Instance.CloseDialogsByType<ItemNotifyDialog>();
+			EngineLoop.RunFrames(120);
+			Assert.False(SVUIManager.Instance.IsDialogTypeOpenOrQueued<ItemNotifyDialog>());
+		}
+
+		[Fact]
 		public void ADeductionThePlayerCantPayIsRefused()
 		{
 			Boot();

@@ -18,6 +18,7 @@ namespace Game.Tests
 			datas["SoftCostCurrency"] = new ProtoSetting { stringValue = "coins" };
 			datas["SpecialCurrencies"] = new ProtoSetting { stringValue = "tickets" };
 			datas["StartingCoins"] = new ProtoSetting { stringValue = "250" };
+			datas["NotifyDelay"] = new ProtoSetting { stringValue = "2" };
 			datas["HarvestBannerVisible"] = new ProtoSetting { expressionValue = new ProtoExpression("1767225600 + 7 * 86400 > 1767225600 && 'harvest' != 'winter'") };
 			datas["tt_boost_collection_onoff"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
 			datas["tt_xp_boost_pricing"] = new ProtoExperiment { defaultValue = 2 };
@@ -28,7 +29,7 @@ namespace Game.Tests
 			datas["coins"] = new ProtoInventoryItem { icon = "icon_coins" };
 			datas["cash"] = new ProtoInventoryItem { icon = "icon_cash" };
 			datas["xp"] = new ProtoInventoryItem { icon = "icon_xp" };
-			datas["tickets"] = new ProtoInventoryItem { icon = "icon_tickets" };
+			datas["tickets"] = new ProtoInventoryItem { icon = "icon_tickets", customNotifyExpression = new ProtoExpression("true") };
 			datas["egg"] = new ProtoInventoryItem { icon = "icon_egg", sellPrice = 5, levelUnlock = 2, showInBarn = true, hardCashPrice = 2 };
 			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1, showInSilo = true, hardCashPrice = 1, visibleExpression = new ProtoExpression("@levelUnlock <= 1 && @sellPrice * 10 >= 20") };
 			datas["storage_barn_1"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 1, totalItems = 25 };
