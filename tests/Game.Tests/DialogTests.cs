@@ -111,6 +111,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSiloCardsPurchaseClosesTheMessagesAndOpensTheMarketAtTheSilo()
+		{
+			Boot();
+			var motd = SVUIManager.Instance.OpenCustomDialog<MotdMainDialog>();
+			var card = NGUITools.AddChild(motd.gameObject).AddComponent<SiloIntroMOTD>();
+			card.MotdMainDialog = motd;
+
+			UICamera.Notify(card.gameObject, "OnPurchaseClick", null);
+			EngineLoop.RunFrames(1);
+
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
+			Assert.Equal("Silo_01", SVUIManager.Instance.GetOpenDialogByType<Market>().ItemId);
+		}
+
+		[Fact]
 		public void AToasterShowsItsTextUntilItsTimeIsUpOrItIsDismissed()
 		{
 			Boot();
