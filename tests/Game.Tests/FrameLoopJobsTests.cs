@@ -109,5 +109,30 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			Assert.True(bubble == null);
 		}
+
+		[Fact]
+		public void AnAnimalPlaysItsAmbientClipWhenShownAndItsReactionOverIt()
+		{
+			Boot();
+			var cow = new GameObject("Cow");
+			cow.SetActive(false);
+			var legacy = NGUITools.AddChild(cow).AddComponent<Animation>();
+			var idle = new AnimationClip { name = "idle_01", length = 2f };
+			var reactionClip = new AnimationClip { name = "react_01", length = 1f };
+			legacy.AddClip(idle, idle.name);
+			legacy.AddClip(reactionClip, reactionClip.name);
+			var ambient = cow.AddComponent<AmbientAnimation>();
+			ambient.animPlayer = cow.AddComponent<AnimationPlayer>();
+			ambient.animClip = idle;
+			var reaction = cow.AddComponent<DooberReactionAnimation>();
+			reaction.dooberAnimation = reactionClip;
+
+			cow.SetActive(true);
+			Assert.True(legacy.IsPlaying("idle_01"));
+			Assert.True(reaction.PlayEffect());
+
+			Assert.True(legacy.IsPlaying("react_01"));
+			Assert.False(legacy.IsPlaying("idle_01"));
+		}
 	}
 }
