@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's scene components that draw or collide: Camera, colliders and
-// particle systems. Nothing is rendered or simulated; they keep the values the game sets.
+// Stand-in for the Unity engine's scene components that draw or collide: Camera, colliders, particle
+// systems and static batching. Nothing is rendered or simulated; they keep the values the game sets.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
