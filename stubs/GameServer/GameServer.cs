@@ -14,6 +14,9 @@ namespace GameServerStandIn
 		/// <summary>The tracking and logging services, which keep what the game sends them.</summary>
 		public ServiceEndpoint Services { get; } = new ServiceEndpoint();
 
+		/// <summary>The players, their friendships and their linked network accounts.</summary>
+		public SocialGraph Social { get; } = new SocialGraph();
+
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>
 		public Dictionary<string, int> ExperimentVariants { get; } = new Dictionary<string, int>();
 

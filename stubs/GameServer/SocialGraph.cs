@@ -1,0 +1,86 @@
+// Stand-in for the game server's social graph and the maker's player directory: the server is not
+// rebuilt. It keeps the players a test or the game tells it of (their public game data), who is
+// friends with whom, and which social network accounts each player has linked; a sign-in through a
+// network succeeds only for an account that was linked here.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServerStandIn
+{
+	/// <summary>A player's public game data, as other players see it.</summary>
+	public class PlayerProfile
+	{
+		public string Id;
+		public string Name;
+		public int Level;
+		public string Picture;
+		public string GuildId;
+		public string AvatarId;
+	}
+
+	public class SocialGraph
+	{
+		readonly Dictionary<string, PlayerProfile> _players = new Dictionary<string, PlayerProfile>();
+		readonly Dictionary<string, HashSet<string>> _friends = new Dictionary<string, HashSet<string>>();
+		readonly Dictionary<string, Dictionary<int, string>> _accounts = new Dictionary<string, Dictionary<int, string>>();
+
+		/// <summary>Adds or replaces a player's public data.</summary>
+		public void SetPlayer(PlayerProfile profile)
+		{
+			_players[profile.Id] = profile;
+		}
+
+		public PlayerProfile Find(string playerId)
+		{
+			PlayerProfile profile;
+			return playerId != null && _players.TryGetValue(playerId, out profile) ? profile : null;
+		}
+
+		public void MakeFriends(string playerId, string otherId)
+		{
+			FriendSet(playerId).Add(otherId);
+			FriendSet(otherId).Add(playerId);
+		}
+
+		public bool AreFriends(string playerId, string otherId)
+		{
+			HashSet<string> set;
+			return _friends.TryGetValue(playerId, out set) && set.Contains(otherId);
+		}
+
+		public IList<string> FriendsOf(string playerId)
+		{
+			HashSet<string> set;
+			return _friends.TryGetValue(playerId, out set) ? set.OrderBy(id => id).ToList() : new List<string>();
+		}
+
+		/// <summary>Links a network account (network id, account id) to a player.</summary>
+		public void LinkAccount(string playerId, int network, string accountId)
+		{
+			Dictionary<int, string> accounts;
+			if (!_accounts.TryGetValue(playerId, out accounts)) _accounts[playerId] = accounts = new Dictionary<int, string>();
+			accounts[network] = accountId;
+		}
+
+		/// <summary>The player's account on the network, or null when none is linked.</summary>
+		public string AccountOf(string playerId, int network)
+		{
+			Dictionary<int, string> accounts;
+			string accountId;
+			return _accounts.TryGetValue(playerId, out accounts) && accounts.TryGetValue(network, out accountId) ? accountId : null;
+		}
+
+		/// <summary>The player whose account on the network this is, or null.</summary>
+		public string PlayerOfAccount(int network, string accountId)
+		{
+			return _accounts.Where(a => a.Value.TryGetValue(network, out string id) && id == accountId).Select(a => a.Key).FirstOrDefault();
+		}
+
+		HashSet<string> FriendSet(string playerId)
+		{
+			HashSet<string> set;
+			if (!_friends.TryGetValue(playerId, out set)) _friends[playerId] = set = new HashSet<string>();
+			return set;
+		}
+	}
+}
