@@ -1,0 +1,5 @@
+/// <summary>A player the social graph recommends as a friend.</summary>
+public class GraphRecommendedFriend
+{
+	public string PlayerId;
+}
