@@ -35,6 +35,7 @@ namespace Game.Tests
 			datas["storage_barn_1"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 1, totalItems = 25 };
 			datas["storage_barn_2"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
 			datas["storage_silo_1"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 1, totalItems = 25 };
+			datas["twitter_share"] = new ProtoTwitterPackage();
 			datas["loot_harvest"] = new ProtoLootTable
 			{
 				fixedDrops = new[] { new ProtoFixedLootInfo { item = "wheat", amount = 3 }, new ProtoFixedLootInfo { item = "xp", amountExpression = new ProtoExpression("2 * 5") } },
