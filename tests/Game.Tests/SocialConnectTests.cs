@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTwitterButtonConnectsThroughTwitterSignInAndASecondTapLogsOut()
+		public void TheTwitterButtonConnectsThroughTwitterSignInKeepsTheTokenAndLogsOut()
 		{
 			Boot();
 			var twitter = AddButton<ButtonConnectToTwitter>();
@@ -40,6 +40,14 @@ namespace Game.Tests
 			Assert.Equal("Log out of Twitter", label.text);
 			Assert.True(TwitterManager.Instance.HasCachedAccessToken());
 			Assert.True(twitter.button.isEnabled);
+			EngineLoop.RunFrames(1);
+
+			EngineLoop.Reset();
+			Boot();
+			twitter = AddButton<ButtonConnectToTwitter>();
+			label = twitter.buttonLabel = twitter.gameObject.AddComponent<UILabel>();
+			EngineLoop.RunFrames(1);
+			Assert.Equal("Log out of Twitter", label.text);
 
 			Tap(twitter);
 			Assert.Equal("Connect Twitter", label.text);
