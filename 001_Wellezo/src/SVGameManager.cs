@@ -82,6 +82,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
+		gameObject.AddComponent<Legacy.Wellezo.Dravalin.DRAVALINComponent>();
 		gameObject.AddComponent<SocialManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();

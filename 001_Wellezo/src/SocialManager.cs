@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameServerStandIn;
+using Legacy.Wellezo.Dravalin;
 using UnityEngine;
 
 /// <summary>
@@ -67,6 +68,10 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 		if (Instance == null || !Instance._connected.Remove(snid))
 		{
 			return;
+		}
+		if (snid == ZDKSNID.Facebook)
+		{
+			WellezoMiSocial.Logout(snid, null, null, true);
 		}
 		foreach (Friend friend in Instance._players.Values)
 		{
@@ -155,9 +160,24 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 		SignIn(snid, done);
 	}
 
-	/// <summary>Signs in through the network's own sign-in; the game server links the account.</summary>
+	/// <summary>
+	/// Signs in through the network's own sign-in; the game server links the account. Facebook
+	/// signs in through the social SDK, which finds the player's Facebook friends who play.
+	/// </summary>
 	private void SignIn(ZDKSNID snid, Action<bool> done)
 	{
+		if (snid == ZDKSNID.Facebook)
+		{
+			WellezoMiSocial.Connect(snid, delegate(List<string> friends)
+			{
+				done(true);
+				GetGameDataForFriends(friends, null, null, true);
+			}, delegate
+			{
+				done(false);
+			});
+			return;
+		}
 		string accountId = Server.Social.AccountOf(SVGameManager.PlayerIDString, (int)snid);
 		if (accountId == null)
 		{

@@ -19,6 +19,7 @@ namespace Game.Tests
 			datas["SpecialCurrencies"] = new ProtoSetting { stringValue = "tickets" };
 			datas["StartingCoins"] = new ProtoSetting { stringValue = "250" };
 			datas["NotifyDelay"] = new ProtoSetting { stringValue = "2" };
+			datas["FBConnectIncentiveAmount"] = new ProtoSetting { stringValue = "10" };
 			datas["HarvestBannerVisible"] = new ProtoSetting { expressionValue = new ProtoExpression("1767225600 + 7 * 86400 > 1767225600 && 'harvest' != 'winter'") };
 			datas["tt_boost_collection_onoff"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
 			datas["tt_xp_boost_pricing"] = new ProtoExperiment { defaultValue = 2 };

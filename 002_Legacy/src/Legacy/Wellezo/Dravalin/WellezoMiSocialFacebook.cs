@@ -234,7 +234,7 @@ namespace Legacy.Wellezo.Dravalin {
             if (((session == null) || (session.Zid == 0L)) || string.IsNullOrEmpty(session.SessionToken)) {
                 callback(null);
             } else {
-                string url = "https://graph.facebook.com/v2.5/" + session.UserId + "/apprequests";
+                string url = WellezoConstants.FacebookGraphUrl + session.UserId + "/apprequests";
                 url = url + "?access_token=" + session.SessionToken;
                 WellezoHttpCall call = DRAVALINComponent.Singleton.gameObject.AddComponent<WellezoHttpCall>();
                 call.ZGCallExternalEncodedPayload(url, string.Empty, "GET", delegate(HTTP.Request r) {
@@ -262,7 +262,7 @@ namespace Legacy.Wellezo.Dravalin {
         public void DeleteRequest(string requestId) {
             WellezoUsersession session = WellezoUsersessionManager.Singleton.GetSession(ZDKSNID.Facebook, false);
             if (((session != null) && (session.Zid != 0L)) && !string.IsNullOrEmpty(session.SessionToken)) {
-                string url = "https://graph.facebook.com/v2.5/" + requestId + "?access_token=" + session.SessionToken;
+                string url = WellezoConstants.FacebookGraphUrl + requestId + "?access_token=" + session.SessionToken;
                 WellezoHttpCall call = DRAVALINComponent.Singleton.gameObject.AddComponent<WellezoHttpCall>();
                 call.ZGCallExternalEncodedPayload(url, string.Empty, "DELETE", delegate(HTTP.Request r) {
                     UnityEngine.Object.Destroy(call);
@@ -277,7 +277,7 @@ namespace Legacy.Wellezo.Dravalin {
         /// </summary>
         private void CallFriends(Dictionary<string, Dictionary<string, string>> ret, int retry, int offset, int limit, WellezoMiSocial.CacheFriendsCallback cacheFriends) {
             string token = Preferences.GetString("facebookToken", string.Empty);
-            string url = "https://graph.facebook.com/v2.5/me/friends?limit=" + limit + "&offset=" + offset + "&fields=id,name,installed&access_token=" + token;
+            string url = WellezoConstants.FacebookGraphUrl + "me/friends?limit=" + limit + "&offset=" + offset + "&fields=id,name,installed&access_token=" + token;
             // offset is advanced before the request. Retries use oldOffset so they fetch the same
             // page again, while a successful page moves on to offset plus limit.
             int oldOffset = offset;
@@ -335,7 +335,7 @@ namespace Legacy.Wellezo.Dravalin {
                                             // overwrites the earlier entry instead of being added
                                             // again.
                                             ret[fbid] = data;
-                                            data["pic"] = "http://graph.facebook.com/v2.5/" + fbid + "/picture?type=square&width=64&height=64";
+                                            data["pic"] = WellezoConstants.FacebookGraphUrl + fbid + "/picture?type=square&width=64&height=64";
                                             // The "1:" prefix marks the id as belonging to this
                                             // network in the snUid form used elsewhere.
                                             data["snUid"] = "1:" + fbid;
@@ -371,7 +371,7 @@ namespace Legacy.Wellezo.Dravalin {
 
         private void CallInvitableFriends(Dictionary<string, Dictionary<string, string>> ret, int retry, int limit, WellezoMiSocial.CacheInvitableFriendsCallback cacheInvitableFriends) {
             string token = Preferences.GetString("facebookToken", string.Empty);
-            string url = "https://graph.facebook.com/v2.5/me/invitable_friends?limit=" + limit + "&fields=id,name,picture&access_token=" + token;
+            string url = WellezoConstants.FacebookGraphUrl + "me/invitable_friends?limit=" + limit + "&fields=id,name,picture&access_token=" + token;
             this.CallInvitableFriends(ret, retry, url, cacheInvitableFriends);
         }
 
@@ -507,7 +507,7 @@ namespace Legacy.Wellezo.Dravalin {
             } else {
                 // The email field is requested only for variant 2, matching the permission choice
                 // made in Login and EnsureRead.
-                string url = (FB_Email_Permission_Variant == 2) ? ("https://graph.facebook.com/v2.5/me?fields=id,name,gender,age_range,email,location&access_token=" + token) : ("https://graph.facebook.com/v2.5/me?fields=id,name,gender,age_range,location&access_token=" + token);
+                string url = (FB_Email_Permission_Variant == 2) ? (WellezoConstants.FacebookGraphUrl + "me?fields=id,name,gender,age_range,email,location&access_token=" + token) : (WellezoConstants.FacebookGraphUrl + "me?fields=id,name,gender,age_range,location&access_token=" + token);
                 RunAfterInit(delegate {
                     try {
                         FB.API(url, Facebook.Unity.HttpMethod.GET, delegate (Facebook.Unity.IGraphResult result) {
@@ -585,7 +585,7 @@ namespace Legacy.Wellezo.Dravalin {
                                                         WellezoMiSocial.Email = email;
                                                     }
                                                 }
-                                                WellezoMiSocial.PictureURL = "http://graph.facebook.com/v2.5/" + snuid + "/picture?type=large";
+                                                WellezoMiSocial.PictureURL = WellezoConstants.FacebookGraphUrl + snuid + "/picture?type=large";
                                                 TrackEventActivatedApp();
                                                 // Set only after every step has succeeded, so a
                                                 // failed attempt with the same token will fetch the
@@ -639,7 +639,7 @@ namespace Legacy.Wellezo.Dravalin {
                                 callback(false);
                             }
                         } else {
-                            string url = "https://graph.facebook.com/v2.5/" + actionPath;
+                            string url = WellezoConstants.FacebookGraphUrl + actionPath;
                             // The object, token and optional arguments are joined as key=value
                             // pairs separated by "&", with keys and values used exactly as given.
                             string args = objectType + "=" + objectPath + "&access_token=" + session.SessionToken;
@@ -688,7 +688,7 @@ namespace Legacy.Wellezo.Dravalin {
                         callback(false);
                     }
                 } else {
-                    string url = "https://graph.facebook.com/v2.5/" + session.UserId + "/permissions";
+                    string url = WellezoConstants.FacebookGraphUrl + session.UserId + "/permissions";
                     url = url + "?access_token=" + session.SessionToken;
                     try {
                         FB.API(url, Facebook.Unity.HttpMethod.GET, delegate (Facebook.Unity.IGraphResult result) {

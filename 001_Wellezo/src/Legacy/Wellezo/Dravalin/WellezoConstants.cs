@@ -1,0 +1,21 @@
+namespace Legacy.Wellezo.Dravalin
+{
+	/// <summary>The game's ids at the maker's services and the social networks, and their addresses.</summary>
+	public static class WellezoConstants
+	{
+		/// <summary>The game's id at the maker's services.</summary>
+		public const string AppId = "5001";
+
+		/// <summary>The game's app id at Facebook's sign-in.</summary>
+		public const string FacebookAppId = "5001001";
+
+		/// <summary>
+		/// The Graph API's address with its version, from the runtime configuration; by default a
+		/// service on this machine.
+		/// </summary>
+		public static string FacebookGraphUrl
+		{
+			get { return SVZRuntime.GetOrDefault("FacebookGraphUrl", "http://127.0.0.1/v2.5/"); }
+		}
+	}
+}
