@@ -84,6 +84,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<NotifyingItems>();
 		gameObject.AddComponent<Legacy.Wellezo.Dravalin.DRAVALINComponent>();
 		gameObject.AddComponent<SocialManager>();
+		gameObject.AddComponent<DeviceManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
@@ -98,6 +99,7 @@ public class SVGameManager : MonoBehaviour
 		NetStatus.Connect(Server);
 		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
+		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);
 		SVEngineNotifications.RaiseGameDidLoad();

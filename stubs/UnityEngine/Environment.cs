@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Random, Application, Screen and SystemInfo: plain values for a
-// desktop host. Random is seeded so that runs repeat.
+// desktop host. Random is seeded so that runs repeat; the device id can be set, as if the game moved
+// to another device.
 using System;
 using System.IO;
 
@@ -68,6 +69,6 @@ namespace UnityEngine
 	{
 		public static string deviceModel { get { return "Desktop"; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
+		public static string deviceUniqueIdentifier { get; set; } = Environment.MachineName;
 	}
 }
