@@ -82,8 +82,10 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
+		gameObject.AddComponent<Legacy.Wellezo.Dravalin.DRAVALINComponent>();
 		gameObject.AddComponent<SocialManager>();
 		gameObject.AddComponent<TwitterManager>();
+		gameObject.AddComponent<DeviceManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
@@ -98,6 +100,7 @@ public class SVGameManager : MonoBehaviour
 		NetStatus.Connect(Server);
 		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
+		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);
 		SVEngineNotifications.RaiseGameDidLoad();
