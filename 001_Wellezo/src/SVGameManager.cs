@@ -83,6 +83,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
 		gameObject.AddComponent<SocialManager>();
+		gameObject.AddComponent<SocialGiftManager>();
+		gameObject.AddComponent<Invitesv2Manager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();

@@ -17,6 +17,14 @@ namespace GameServerStandIn
 		/// <summary>The players, their friendships and their linked network accounts.</summary>
 		public SocialGraph Social { get; } = new SocialGraph();
 
+		/// <summary>The market: the gifts and rewards players list for one another.</summary>
+		public Market Market { get; }
+
+		public GameServer()
+		{
+			Market = new Market(this);
+		}
+
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>
 		public Dictionary<string, int> ExperimentVariants { get; } = new Dictionary<string, int>();
 

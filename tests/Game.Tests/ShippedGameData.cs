@@ -20,6 +20,10 @@ namespace Game.Tests
 			datas["StartingCoins"] = new ProtoSetting { stringValue = "250" };
 			datas["NotifyDelay"] = new ProtoSetting { stringValue = "2" };
 			datas["HarvestBannerVisible"] = new ProtoSetting { expressionValue = new ProtoExpression("1767225600 + 7 * 86400 > 1767225600 && 'harvest' != 'winter'") };
+			datas["Gift_WL_inventory"] = new ProtoSetting { stringValue = "wheat,5;egg" };
+			datas["Gift_WL_inventory_InviteReward"] = new ProtoSetting { stringValue = "coins,50" };
+			datas["SocialGiftExpirationSeconds"] = new ProtoSetting { stringValue = "604800" };
+			datas["InvitesV2MaxStoryMoments"] = new ProtoSetting { stringValue = "5" };
 			datas["tt_boost_collection_onoff"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
 			datas["tt_xp_boost_pricing"] = new ProtoExperiment { defaultValue = 2 };
 			datas["level_1"] = new ProtoLevel { level = 1, xpRequirement = 0 };

@@ -1,8 +1,13 @@
 /// <summary>Checks on strings that read as words.</summary>
-public static class StringExtensions
+public static class SVExtensions
 {
 	public static bool IsNotNullOrEmpty(this string value)
 	{
 		return !string.IsNullOrEmpty(value);
+	}
+
+	public static bool IsNullOrEmpty(this string value)
+	{
+		return string.IsNullOrEmpty(value);
 	}
 }
