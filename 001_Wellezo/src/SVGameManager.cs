@@ -86,6 +86,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SocialManager>();
 		gameObject.AddComponent<TwitterManager>();
 		gameObject.AddComponent<DeviceManager>();
+		gameObject.AddComponent<SocialGiftManager>();
+		gameObject.AddComponent<Invitesv2Manager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
