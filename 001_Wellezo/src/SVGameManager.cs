@@ -83,6 +83,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
 		gameObject.AddComponent<SocialManager>();
+		gameObject.AddComponent<AvatarManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();

@@ -100,6 +100,7 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 				FarmName = profile != null ? profile.Name : null,
 				Picture = PictureURL,
 				GuildId = profile != null ? profile.GuildId : null,
+				AvatarId = AvatarManager.Instance != null ? AvatarManager.Instance.SelectedAvatarId : null,
 			};
 		}
 	}

@@ -1,7 +1,7 @@
 // Stand-in for the game server's social graph and the maker's player directory: the server is not
 // rebuilt. It keeps the players a test or the game tells it of (their public game data), who is
 // friends with whom, and which social network accounts each player has linked; a sign-in through a
-// network succeeds only for an account that was linked here.
+// network succeeds only for an account that was linked here, and the clubs (guilds) players belong to.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,11 +18,31 @@ namespace GameServerStandIn
 		public string AvatarId;
 	}
 
+	/// <summary>A club (guild) as other players see it.</summary>
+	public class Club
+	{
+		public string Id;
+		public string Banner;
+	}
+
 	public class SocialGraph
 	{
 		readonly Dictionary<string, PlayerProfile> _players = new Dictionary<string, PlayerProfile>();
 		readonly Dictionary<string, HashSet<string>> _friends = new Dictionary<string, HashSet<string>>();
 		readonly Dictionary<string, Dictionary<int, string>> _accounts = new Dictionary<string, Dictionary<int, string>>();
+		readonly Dictionary<string, Club> _clubs = new Dictionary<string, Club>();
+
+		/// <summary>Adds or replaces a club's public data.</summary>
+		public void SetClub(Club club)
+		{
+			_clubs[club.Id] = club;
+		}
+
+		public Club FindClub(string clubId)
+		{
+			Club club;
+			return clubId != null && _clubs.TryGetValue(clubId, out club) ? club : null;
+		}
 
 		/// <summary>Adds or replaces a player's public data.</summary>
 		public void SetPlayer(PlayerProfile profile)

@@ -73,6 +73,10 @@ namespace Game.Tests
 					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
 				}
 			};
+			datas["Avatar_default"] = new ProtoAvatar();
+			datas["Avatar_farmer"] = new ProtoAvatar { currency = "coins", amount = 100, icon = "avatar_farmer" };
+			datas["Avatar_captain"] = new ProtoAvatar { currency = "cash", amount = 5, icon = "avatar_captain" };
+			datas["UIManagerData"] = new ProtoUIManagerData { prefabNameFromComponentType = new Dictionary<string, string> { { "AvatarCustomizationViewModel", "AvatarCustomization" } } };
 			return new ProtoDatabase { datas = datas };
 		}
 
