@@ -27,6 +27,7 @@ public class OpenSocialCenterAction : SVProtoActionController
 			// that tab.
 			commDlg.SetDefaultTab(tabId);
 			SVUIManager.Instance.QueueOrOpenDialog(dialogPrefab, true, null, null);
+			_isComplete = true;
 		}
 	}
 }

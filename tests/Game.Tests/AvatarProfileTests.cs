@@ -1,0 +1,108 @@
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class AvatarProfileTests : EngineTest
+	{
+		[Fact]
+		public void TheFriendsOnTheGameServerShowTheirLevelPictureAndClubInTheProfilePicture()
+		{
+			Boot();
+			SocialGraph social = SVGameManager.Instance.Server.Social;
+			string me = SVGameManager.PlayerIDString;
+			social.SetPlayer(new PlayerProfile { Id = me, Name = "Me" });
+			social.SetPlayer(new PlayerProfile { Id = "42", Name = "Ann", Level = 7, Picture = "pic_ann", GuildId = "club_1" });
+			social.SetPlayer(new PlayerProfile { Id = "43", Name = "Bob", Level = 3 });
+			social.SetClub(new Club { Id = "club_1", Banner = "flag_03" });
+			social.MakeFriends(me, "42");
+			social.LinkAccount(me, (int)Wellezo.Core.Util.Snid.WellezoWithFriends, "acct");
+			SocialManager.Instance.Connect(Wellezo.Core.Util.Snid.WellezoWithFriends);
+
+			Assert.Null(SocialManager.Instance.GetFriendByPID("43"));
+			var picture = new GameObject("Picture").AddComponent<FriendProfileImageViewModel>();
+			picture.Initialize(null, SocialManager.Instance.GetFriendByPID("42"));
+
+			Assert.Equal(7, picture.getLevel);
+			Assert.Equal("pic_ann", picture.getAvatarURL);
+			Assert.True(picture.isFriend);
+			Assert.Equal(string.Empty, picture.getClubIcon);
+			Assert.Equal("flag_03", picture.getClubIcon);
+		}
+
+		[Fact]
+		public void TheAvatarCardOpensThePickerWhereABoughtAvatarIsEquippedAndKeptOverARestart()
+		{
+			Boot();
+			var motd = SVUIManager.Instance.OpenCustomDialog<MotdMainDialog>();
+			var card = NGUITools.AddChild(motd.gameObject).AddComponent<AvatarMOTDViewModel>();
+			card.MotdMainDialog = motd;
+			EngineLoop.RunFrames(1);
+
+			card.OnEditClick();
+			EngineLoop.RunFrames(1);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
+			var picker = SVUIManager.Instance.GetOpenDialogByType<AvatarCustomizationViewModel>();
+			Assert.Equal(new[] { "Avatar_default", "Avatar_farmer", "Avatar_captain" }, picker.GetAvailableAvatars);
+			var farmer = NGUITools.AddChild(picker.gameObject).AddComponent<AvatarCardViewModel>();
+			farmer.Initialize(picker, "Avatar_farmer");
+			var captain = NGUITools.AddChild(picker.gameObject).AddComponent<AvatarCardViewModel>();
+			captain.Initialize(picker, "Avatar_captain");
+
+			Assert.True(captain.NeedButtonConfirm);
+			captain.OnButtonTap();
+			Assert.Equal(CustomAvatar.AVATARSTATE.BOUGHT, captain.GetState);
+			farmer.OnButtonTap();
+			farmer.OnButtonTap();
+			Assert.Equal(150, InventoryHelper.Currency.GetCount("coins"));
+			Assert.True(farmer.IsCurrent);
+			Assert.Equal("avatar_bg_01", farmer.GetBackgroundSprite);
+			picker.GetComponent<SVDialog>().CloseDialog();
+			EngineLoop.RunFrames(1);
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<RichProfileDialog>());
+
+			EngineLoop.Reset();
+			Boot();
+			Assert.Equal("Avatar_farmer", SocialManager.Instance.PlayerAsFriend.AvatarId);
+			Assert.Equal(CustomAvatar.AVATARSTATE.UNLOCKED, AvatarManager.Instance.GetAvatarById("Avatar_default").State);
+			Assert.Equal(150, InventoryHelper.Currency.GetCount("coins"));
+		}
+
+		[Fact]
+		public void TheOpenSocialCenterActionOpensTheCommunityDialogOnItsTabAndCompletes()
+		{
+			Boot();
+			var script = new SVActionSequence("Social", new[] { new SVProtoAction { actionType = "OpenSocialCenterAction", param1 = "friends" } });
+
+			script.Update();
+			EngineLoop.RunFrames(1);
+
+			Assert.True(script.IsComplete);
+			Assert.Equal("friends", SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>().SelectedTab);
+		}
+
+		[Fact]
+		public void OfflineThePickerClosesAndNeitherItNorTheSocialCenterOpensButTheNoConnectionToasterShows()
+		{
+			Boot();
+			SVUIManager.Instance.OpenCustomDialog<AvatarCustomizationViewModel>().Initialize(null);
+			var card = NGUITools.AddChild(SVUIManager.Instance.UIRoot.gameObject).AddComponent<AvatarMOTDViewModel>();
+			EngineLoop.RunFrames(1);
+
+			SVGameManager.Instance.Server.Online = false;
+			EngineLoop.RunFrames(1);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<AvatarCustomizationViewModel>());
+			card.OnEditClick();
+			var script = new SVActionSequence("Social", new[] { new SVProtoAction { actionType = "OpenSocialCenterAction", param1 = "friends" } });
+			script.Update();
+			EngineLoop.RunFrames(20);
+
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<AvatarCustomizationViewModel>());
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>());
+			Assert.False(script.IsComplete);
+			Assert.Equal(2, SVToaster.Shown.Count(t => t.GetComponentInChildren<UILabel>().text == "You're offline. Try again later."));
+		}
+	}
+}
