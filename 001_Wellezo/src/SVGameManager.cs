@@ -88,6 +88,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DeviceManager>();
 		gameObject.AddComponent<SocialGiftManager>();
 		gameObject.AddComponent<Invitesv2Manager>();
+		gameObject.AddComponent<AvatarManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
