@@ -88,6 +88,9 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DeviceManager>();
 		gameObject.AddComponent<SocialGiftManager>();
 		gameObject.AddComponent<Invitesv2Manager>();
+		gameObject.AddComponent<PlayerPurchaseTracker>();
+		gameObject.AddComponent<Legacy.Wellezo.Dravalin.GameMECOManager>();
+		gameObject.AddComponent<InAppPurchaseInitializer>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
@@ -102,6 +105,7 @@ public class SVGameManager : MonoBehaviour
 		NetStatus.Connect(Server);
 		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
+		DRAVALINPackageManager.Authenticate(new Wellezo.Dravalin.Services.Common.ServiceSession(PlayerIDString, Server.SignIn(PlayerIDString), Server.Now + SVTime.kSecondsInDay), true);
 		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);

@@ -1,7 +1,7 @@
 // Stand-in for the game's server connection: the server is not rebuilt. It keeps the connection
 // state and the server's clock (this machine's clock plus an offset that a test may set), tells its
 // listener when the connection goes up or down, holds the experiment assignments a test gives it,
-// and keeps what the game sends its services.
+// signs players in to the services with a token it keeps, and keeps what the game sends its services.
 using System;
 using System.Collections.Generic;
 
@@ -40,6 +40,15 @@ namespace GameServerStandIn
 		public long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + TimeOffsetSeconds; } }
 
 		public event Action<bool> ConnectionChanged;
+
+		/// <summary>The services' session tokens, by player id.</summary>
+		public Dictionary<string, string> SessionTokens { get; } = new Dictionary<string, string>();
+
+		/// <summary>Signs the player in to the services: a new session token, kept as the player's.</summary>
+		public string SignIn(string playerId)
+		{
+			return SessionTokens[playerId] = Guid.NewGuid().ToString("N");
+		}
 
 		public bool Online
 		{

@@ -79,7 +79,28 @@ namespace Game.Tests
 					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
 				}
 			};
+			datas["starterpack_01"] = StarterPack("starterpack_01", 2000, 10);
+			datas["starterpack_02"] = StarterPack("starterpack_02", 1200, 6);
+			datas["starterpack_03"] = StarterPack("starterpack_03", 800, 4);
+			datas["coins_small"] = new ProtoInAppPurchase { itemCode = "coins_small", cardType = IAPCardType.Coins, showToUser = true, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 300) } };
+			datas["flashsale_coins"] = new ProtoInAppPurchase { itemCode = "flashsale_coins", cardType = IAPCardType.Coins, showToUser = true, isSaleItem = true, percentOff = 50, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 6000) } };
 			return new ProtoDatabase { datas = datas };
+		}
+
+		/// <summary>A pack of the escalating starter offer, at full price.</summary>
+		static ProtoInAppPurchase StarterPack(string itemCode, int coins, int cash)
+		{
+			return new ProtoInAppPurchase
+			{
+				itemCode = itemCode,
+				cardType = IAPCardType.StarterPack,
+				showToUser = true,
+				trackAsStarterPack = true,
+				dynamicGroup = "starter",
+				dynamicPricing = 1,
+				dynamicDiscount = 100,
+				currencyAmounts = new[] { new KeyValuePair<string, int>("coins", coins), new KeyValuePair<string, int>("cash", cash) }
+			};
 		}
 
 		public static byte[] Write(ProtoDatabase database)

@@ -43,4 +43,19 @@ namespace Wellezo.Core.Util
 
 		public new ErrorInfo<TError> ErrorInfo { get { return (ErrorInfo<TError>)error; } }
 	}
+
+	/// <summary>An outcome that carries a value when it succeeds and an error value of type TError when it fails.</summary>
+	public class Result<TValue, TError> : Result<TError>
+	{
+		public Result(TValue value)
+		{
+			Value = value;
+		}
+
+		public Result(ErrorInfo<TError> error) : base(error)
+		{
+		}
+
+		public TValue Value { get; private set; }
+	}
 }

@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using Legacy.Wellezo.Dravalin;
+using Legacy.Wellezo.Dravalin.ZMiniJSON;
+using UnityEngine;
+using Wellezo.Payments.IAP;
+using Wellezo.Payments.IAP.Impl;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StoreTests : EngineTest
+	{
+		static ProtoInAppPurchase Iap(string id)
+		{
+			return SVProtoDatabase.GetDataByTypeAndId<ProtoInAppPurchase>(id);
+		}
+
+		static List<string> ListenForResults()
+		{
+			var results = new List<string>();
+			GameMECOManager.OnPurchaseIAPProductCallback += (result, productId, transaction, moreInfo) => results.Add(result + " " + productId);
+			return results;
+		}
+
+		static void Restart()
+		{
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+		}
+
+		[Fact]
+		public void TheStoresProductsLoadWithTheirPricesFromTheStart()
+		{
+			Boot();
+
+			Assert.True(InAppPurchaseInitializer.Initialized);
+			InAppPurchaserBase purchaser = InAppPurchasePackage.Instance.InAppPurchaser;
+			Assert.Equal(5, purchaser.PurchasableItems.Count);
+			Assert.Equal("$4.99", purchaser.PurchasableItemsByProductCode["starterpack_01"].DisplayPrice);
+			Assert.Equal("$9.99", purchaser.PurchasableItemsByProductId["flashsale_coins"].DisplayPrice);
+		}
+
+		[Fact]
+		public void APurchaseIsGrantedOnlyWhenPaidAndCountedAcrossARestart()
+		{
+			Boot();
+			List<string> results = ListenForResults();
+			var granted = new List<string>();
+			GameMECOManager.PurchaseSuccessful += (itemCode, iap) => granted.Add(itemCode);
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Equal(new[] { "cancelled coins_small" }, results);
+			Assert.Equal(coins, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(0, PlayerPurchaseTracker.Instance.getTotalTransactions());
+
+			InAppPurchasePackage.Instance.Store.AppStore.ApprovePurchases = true;
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Equal("success coins_small", results.Last());
+			Assert.Equal(new[] { "coins_small" }, granted);
+			Assert.Equal(coins + 300, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Single(InAppPurchasePackage.Instance.Store.AppStore.Finished);
+			Assert.Equal(1, PlayerPurchaseTracker.Instance.getTotalTransactions());
+
+			Restart();
+			Assert.Equal(1, PlayerPurchaseTracker.Instance.getTotalTransactions());
+			Assert.NotEqual(0, PlayerPurchaseTracker.Instance.getLastTransactionTimestamp());
+			Assert.False(PlayerPurchaseTracker.IsMarkedAsCheater());
+		}
+
+		[Fact]
+		public void ATransactionAnsweredAgainIsNotGrantedTwiceAndMarksACheater()
+		{
+			Boot();
+			List<string> results = ListenForResults();
+			PlatformStore store = InAppPurchasePackage.Instance.Store;
+			store.AppStore.ApprovePurchases = true;
+			Dictionary<string, object> answer = null;
+			store.TransactionUpdated += t => answer = answer ?? new Dictionary<string, object> { { "transaction_id", t.TransactionId }, { "product_id", t.ProductId }, { "state", "purchased" } };
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			store.OnPurchaseCallback(new PluginCallbackResult(answer));
+
+			Assert.Equal("failed coins_small", results.Last());
+			Assert.Equal(coins, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(1, PlayerPurchaseTracker.Instance.getTotalTransactions());
+			Assert.True(PlayerPurchaseTracker.IsMarkedAsCheater());
+		}
+
+		[Fact]
+		public void APurchaseTheStoreDoesNotListFails()
+		{
+			Boot();
+			List<string> results = ListenForResults();
+			var unlisted = new ProtoInAppPurchase { itemCode = "gems_huge" };
+
+			GameMECOManager.Singleton.PurchaseItem(unlisted, 0, "store");
+
+			Assert.Equal(new[] { "failed gems_huge" }, results);
+		}
+	}
+}
