@@ -37,6 +37,7 @@ public static class Program
 		Console.WriteLine("Initializers run: {0}", string.Join(", ", SVStartupManager.Completed.Select(t => t.Name)));
 		Console.WriteLine("Level: {0}", SVLevelManager.Instance.Level);
 		Console.WriteLine("Store: {0}", string.Join(", ", Wellezo.Payments.IAP.InAppPurchasePackage.Instance.InAppPurchaser.PurchasableItems.Select(i => i.ProductCode + " " + i.DisplayPrice)));
+		Console.WriteLine("Starter pack: {0}", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
 		Console.WriteLine("Holdings: {0}", string.Join(", ", InventoryHelper.Currency.Items.OrderBy(i => i.Key).Select(i => i.Key + " " + i.Value)));
 		Console.WriteLine("Expression HarvestBannerVisible: {0}", SVProtoDatabase.GetSetting("HarvestBannerVisible").expressionValue.EvaluateOrDefault(false));
 		ProtoInventoryItem wheat = SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>("wheat");

@@ -24,13 +24,9 @@ public class MotdMainDialog : MonoBehaviour
 		{
 			return null;
 		}
-		if (!ignoreRequirements)
+		if (!ignoreRequirements && !motd.CheckRequirements())
 		{
-			int level = SVLevelManager.Instance == null ? 1 : SVLevelManager.Instance.Level;
-			if (level < motd.levelRequirement || !motd.customRequirements.EvaluateOrDefault(true, new ProtoExpressionAutoEvalContext(motd)))
-			{
-				return null;
-			}
+			return null;
 		}
 		MotdMainDialog opened = null;
 		SVUIManager.Instance.QueueOrOpenDialog(SVUIManager.Instance.GetCustomDialogPrefab<MotdMainDialog>(), queue, (dialog, data) =>

@@ -120,6 +120,13 @@ public class ProtoMotd : ProtoData
         }
     }
     
+    /// <summary>Whether the player meets the card's level requirement and its custom requirements.</summary>
+    public bool CheckRequirements()
+    {
+        int level = SVLevelManager.Instance == null ? 1 : SVLevelManager.Instance.Level;
+        return level >= levelRequirement && customRequirements.EvaluateOrDefault(true, new ProtoExpressionAutoEvalContext(this));
+    }
+
     public static bool IsOfflineVisible(MotdCardType cardType)
     {
         // Every card type not listed here can be shown offline. A new purchase-related card type

@@ -91,6 +91,9 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<PlayerPurchaseTracker>();
 		gameObject.AddComponent<Legacy.Wellezo.Dravalin.GameMECOManager>();
 		gameObject.AddComponent<InAppPurchaseInitializer>();
+		gameObject.AddComponent<IAPManager>();
+		gameObject.AddComponent<IAPDynamicStarterPack>();
+		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();

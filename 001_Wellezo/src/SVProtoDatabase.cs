@@ -62,6 +62,17 @@ public static class SVProtoDatabase
 		return s_datas.Where(e => includeSubclasses ? e.Value is T : e.Value.GetType() == typeof(T)).ToDictionary(e => e.Key, e => (T)(object)e.Value);
 	}
 
+	/// <summary>Every entry of type T by id, as GetDataByType gives them, in an SODictionary.</summary>
+	public static SODictionary<T> GetSODictionaryByType<T>(bool includeSubclasses)
+	{
+		var result = new SODictionary<T>();
+		foreach (KeyValuePair<string, T> entry in GetDataByType<T>(includeSubclasses))
+		{
+			result[entry.Key] = entry.Value;
+		}
+		return result;
+	}
+
 	/// <summary>The first workshop of the market group, or null.</summary>
 	public static ProtoWorkshop GetWorkShopByGroupName(string groupName)
 	{

@@ -79,11 +79,19 @@ namespace Game.Tests
 					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
 				}
 			};
+			datas["BuyPage_EscalatingStarterPack_OnOff"] = new ProtoSetting { expressionValue = new ProtoExpression("true") };
+			datas["BuyPage_Starter_NumEscalations"] = new ProtoSetting { stringValue = "2" };
+			datas["BuyPage_Starter_Pricing"] = new ProtoSetting { stringValue = "0" };
+			datas["BuyPage_Starter_CooldownHours"] = new ProtoSetting { stringValue = "24" };
+			datas["BuyPage_Starter_Discount"] = new ProtoSetting { stringValue = "100" };
+			datas["BuyPage_Starter_ResetOnOff"] = new ProtoSetting { stringValue = "1" };
+			datas["tt_starterpack_UIrevamp"] = new ProtoExperiment { defaultValue = 1 };
 			datas["starterpack_01"] = StarterPack("starterpack_01", 2000, 10);
 			datas["starterpack_02"] = StarterPack("starterpack_02", 1200, 6);
 			datas["starterpack_03"] = StarterPack("starterpack_03", 800, 4);
 			datas["coins_small"] = new ProtoInAppPurchase { itemCode = "coins_small", cardType = IAPCardType.Coins, showToUser = true, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 300) } };
 			datas["flashsale_coins"] = new ProtoInAppPurchase { itemCode = "flashsale_coins", cardType = IAPCardType.Coins, showToUser = true, isSaleItem = true, percentOff = 50, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 6000) } };
+			datas["motd_starterpack"] = new ProtoMotd { cardType = MotdCardType.StarterPackAndroid, cardDataProtoId = "starterpack_01", levelRequirement = 1, autopopCooldownSeconds = 86400 };
 			return new ProtoDatabase { datas = datas };
 		}
 

@@ -101,5 +101,45 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { "failed gems_huge" }, results);
 		}
+
+		/// <summary>Moves the starter pack's saved clock back, as if the player came back that much later.</summary>
+		static void ComeBackLater(long seconds)
+		{
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			var save = new SVBlobIO(SVGameManager.UserBlobFileName, true);
+			save.ReadContentsFromLocalStorageImmediate(true);
+			var blob = (Dictionary<string, object>)Json.Deserialize(save.Contents);
+			var pack = (Dictionary<string, object>)((Dictionary<string, object>)blob["components"])["IAPDynamicStarterPack"];
+			pack["es"] = System.Convert.ToInt64(pack["es"]) - seconds;
+			save.Contents = Json.Serialize(blob);
+			save.CompressedContents = null;
+			save.WriteContentsToLocalStorageImmediate();
+			Boot();
+		}
+
+		[Fact]
+		public void TheStarterPackEscalatesAfterItsCooldownAcrossARestartAndAPayerGetsNone()
+		{
+			Boot();
+			ProtoInAppPurchase first = IAPDynamicStarterPack.Instance.GetCurrentStarterPack();
+			Assert.Equal("starterpack_01", first.id);
+			new GameObject("cell").AddComponent<InAppPurchaseCell>().Show(first);
+			Assert.Equal("starterpack_01", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
+
+			ComeBackLater(24 * 3600);
+			Assert.Equal("starterpack_02", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
+			var hud = new GameObject("hud");
+			hud.AddComponent<SVDataScript>().Data = SVProtoDatabase.GetDataByID("motd_starterpack");
+			StarterPackMotdRepopButton repop = hud.AddComponent<StarterPackMotdRepopButton>();
+			StarterPackTimeBadgeViewModel badge = hud.AddComponent<StarterPackTimeBadgeViewModel>();
+			EngineLoop.RunFrames(2);
+			Assert.True(repop.isActive);
+			Assert.True(badge.isActive);
+
+			InAppPurchasePackage.Instance.Store.AppStore.ApprovePurchases = true;
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Null(IAPDynamicStarterPack.Instance.GetCurrentStarterPack());
+		}
 	}
 }

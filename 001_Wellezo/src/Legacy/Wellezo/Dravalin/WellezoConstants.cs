@@ -9,6 +9,12 @@ namespace Legacy.Wellezo.Dravalin
 		/// <summary>The game's app id at Facebook's sign-in.</summary>
 		public const string FacebookAppId = "5001001";
 
+		/// <summary>Whether the device is an Amazon Kindle, whose store sells through Amazon.</summary>
+		public static bool IsKindle
+		{
+			get { return UnityEngine.SystemInfo.deviceModel.StartsWith("Amazon", System.StringComparison.Ordinal); }
+		}
+
 		/// <summary>
 		/// The Graph API's address with its version, from the runtime configuration; by default a
 		/// service on this machine.
