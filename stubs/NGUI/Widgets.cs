@@ -55,6 +55,8 @@ public class UISprite : UIBasicSprite
 
 	public UISpriteData GetAtlasSprite() { return atlas == null ? null : atlas.GetSprite(spriteName); }
 
+	protected virtual void Awake() { }
+
 	public override void MakePixelPerfect()
 	{
 		UISpriteData sprite = GetAtlasSprite();

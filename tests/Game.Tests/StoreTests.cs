@@ -141,5 +141,16 @@ namespace Game.Tests
 			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
 			Assert.Null(IAPDynamicStarterPack.Instance.GetCurrentStarterPack());
 		}
+
+		[Fact]
+		public void TheFlashSaleHudShowsTheSaleDiscountAndTheFreeGiftSpriteItsIcon()
+		{
+			Boot();
+			var hud = new GameObject("hud");
+
+			Assert.Equal(FlashSaleType.Preset, IAPManager.GetFlashSaleType());
+			Assert.Equal(50, hud.AddComponent<FlashSaleHudViewModel>().DiscountPercent);
+			Assert.Equal("icon_egg", hud.AddComponent<FreeGiftWithPurchaseSprite>().spriteName);
+		}
 	}
 }
