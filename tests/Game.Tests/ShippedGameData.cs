@@ -83,7 +83,37 @@ namespace Game.Tests
 			datas["Avatar_farmer"] = new ProtoAvatar { currency = "coins", amount = 100, icon = "avatar_farmer" };
 			datas["Avatar_captain"] = new ProtoAvatar { currency = "cash", amount = 5, icon = "avatar_captain" };
 			datas["UIManagerData"] = new ProtoUIManagerData { prefabNameFromComponentType = new Dictionary<string, string> { { "AvatarCustomizationViewModel", "AvatarCustomization" } } };
+			datas["BuyPage_EscalatingStarterPack_OnOff"] = new ProtoSetting { expressionValue = new ProtoExpression("true") };
+			datas["BuyPage_Starter_NumEscalations"] = new ProtoSetting { stringValue = "2" };
+			datas["BuyPage_Starter_Pricing"] = new ProtoSetting { stringValue = "0" };
+			datas["BuyPage_Starter_CooldownHours"] = new ProtoSetting { stringValue = "24" };
+			datas["BuyPage_Starter_Discount"] = new ProtoSetting { stringValue = "100" };
+			datas["BuyPage_Starter_ResetOnOff"] = new ProtoSetting { stringValue = "1" };
+			datas["tt_starterpack_UIrevamp"] = new ProtoExperiment { defaultValue = 1 };
+			datas["starterpack_01"] = StarterPack("starterpack_01", 2000, 10);
+			datas["starterpack_02"] = StarterPack("starterpack_02", 1200, 6);
+			datas["starterpack_03"] = StarterPack("starterpack_03", 800, 4);
+			datas["coins_small"] = new ProtoInAppPurchase { itemCode = "coins_small", cardType = IAPCardType.Coins, showToUser = true, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 300) } };
+			datas["flashsale_coins"] = new ProtoInAppPurchase { itemCode = "flashsale_coins", cardType = IAPCardType.Coins, showToUser = true, isSaleItem = true, percentOff = 50, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 6000) } };
+			datas["motd_starterpack"] = new ProtoMotd { cardType = MotdCardType.StarterPackAndroid, cardDataProtoId = "starterpack_01", levelRequirement = 1, autopopCooldownSeconds = 86400 };
+			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
 			return new ProtoDatabase { datas = datas };
+		}
+
+		/// <summary>A pack of the escalating starter offer, at full price.</summary>
+		static ProtoInAppPurchase StarterPack(string itemCode, int coins, int cash)
+		{
+			return new ProtoInAppPurchase
+			{
+				itemCode = itemCode,
+				cardType = IAPCardType.StarterPack,
+				showToUser = true,
+				trackAsStarterPack = true,
+				dynamicGroup = "starter",
+				dynamicPricing = 1,
+				dynamicDiscount = 100,
+				currencyAmounts = new[] { new KeyValuePair<string, int>("coins", coins), new KeyValuePair<string, int>("cash", cash) }
+			};
 		}
 
 		public static byte[] Write(ProtoDatabase database)
