@@ -1,18 +1,200 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameServerStandIn;
+using Legacy.Wellezo.Dravalin.GuildsModelV2;
+using Legacy.Wellezo.Dravalin.GuildsV2;
 
 /// <summary>
-/// A club (guild) as the social views show it, looked up on the game server by id. The answers are
-/// kept, so the views' repeated reads ask the server once per club.
+/// A club (guild) as the club views show it: its details and members as the guilds service last
+/// answered them, and the requests its members make of the service (refresh, leave, edit, promote,
+/// demote, kick, create).
 /// </summary>
 public class AllianceInfo
 {
 	private static readonly Dictionary<string, AllianceInfo> s_cache = new Dictionary<string, AllianceInfo>();
 	private static GameServer s_cachedFrom;
 
+	private GuildDataModel _guild;
+
+	public AllianceInfo(GuildDataModel guild)
+	{
+		_guild = guild;
+		Members = new List<AllianceMemberInfo>();
+		Requesters = guild.Requesters;
+	}
+
+	public AllianceInfo(FullGuildDataModel full) : this(full.Guild)
+	{
+		SetMembers(full.Members);
+	}
+
+	public string Id { get { return _guild.GuildId; } }
+	public string Name { get { return _guild.Name; } }
+	public string Description { get { return _guild.Description; } }
+
 	/// <summary>The sprite of the club's flag.</summary>
-	public string BannerIcon { get; private set; }
+	public string BannerIcon { get { return _guild.BannerIcon; } }
+
+	/// <summary>The locale the club chats in.</summary>
+	public string Language { get { return _guild.Language; } }
+	public long LevelRequirement { get { return _guild.LevelRequirement; } }
+	public GuildInviteStatus InviteStatus { get { return _guild.InviteStatus; } }
+	public int MemberCount { get { return _guild.MemberCount; } }
+	public int MedianMemberMADBucket { get { return _guild.MedianMemberMADBucket; } }
+	public int MedianMemberLoginBucket { get { return _guild.MedianMemberLoginBucket; } }
+	public int MedianMemberLevelBucket { get { return _guild.MedianMemberLevelBucket; } }
+
+	/// <summary>The members, as the last refresh of them answered.</summary>
+	public List<AllianceMemberInfo> Members { get; private set; }
+
+	/// <summary>The players who asked to join, as the last refresh of them answered.</summary>
+	public List<string> Requesters { get; private set; }
+
+	public GuildDataModel GetGuildDataModel()
+	{
+		return _guild;
+	}
+
+	public AllianceMemberInfo GetMemberByPid(string playerId)
+	{
+		return Members.FirstOrDefault(m => m.Id == playerId);
+	}
+
+	/// <summary>This player as a member of the club, or null.</summary>
+	public AllianceMemberInfo LocalPlayer
+	{
+		get { return GetMemberByPid(SVGameManager.PlayerIDString); }
+	}
+
+	public bool LocalPlayerIsLeader
+	{
+		get { return LocalPlayer != null && LocalPlayer.IsLeader; }
+	}
+
+	public bool LocalPlayerIsModerator
+	{
+		get { return LocalPlayer != null && LocalPlayer.IsModerator; }
+	}
+
+	public long LocalPlayerJoinDate
+	{
+		get { return LocalPlayer != null ? LocalPlayer.JoinDate : 0; }
+	}
+
+	/// <summary>Takes the club's details and members as the service answered them.</summary>
+	public void Update(FullGuildDataModel full)
+	{
+		_guild = full.Guild;
+		Requesters = _guild.Requesters;
+		SetMembers(full.Members);
+	}
+
+	/// <summary>Reads the club's details and members again from the service.</summary>
+	public void Refresh(AllianceResultCallback callback)
+	{
+		GuildsService.Get(Id, delegate (CallbackArgs<FullGuildDataModel> result)
+		{
+			if (result.Result == Result.Success)
+			{
+				Update(result.ResponseContainer.Data);
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	public void RefreshMembers(AllianceResultCallback callback)
+	{
+		Refresh(callback);
+	}
+
+	/// <summary>Reads the players who asked to join (all of them, or only new ones) from the service.</summary>
+	public void RefreshRequesters(AllianceResultCallback callback, bool onlyNew)
+	{
+		List<string> before = Requesters;
+		Refresh(delegate (CallbackArgs result)
+		{
+			if (onlyNew && before != null && Requesters != null)
+			{
+				Requesters = Requesters.Except(before).ToList();
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	/// <summary>This player leaves the club; on success the manager's current club is gone.</summary>
+	public void Leave(AllianceResultCallback callback)
+	{
+		GuildsService.Leave(Id, delegate (CallbackArgs result)
+		{
+			if (result.Result == Result.Success)
+			{
+				AllianceManager.SetCurrentAlliance(null, false);
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	public void EditDetails(string description, string flagSprite, int minLevel, string locale, bool isOpen, AllianceResultCallback callback)
+	{
+		GuildsService.Edit(Id, description, flagSprite, minLevel, locale, !isOpen, delegate (CallbackArgs result)
+		{
+			if (result.Result == Result.Success)
+			{
+				Refresh(callback);
+				return;
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	public void PromoteMemberToLeader(string playerId, AllianceResultCallback callback)
+	{
+		SetRole(playerId, AllianceMemberInfo.RoleLeader, callback);
+	}
+
+	public void PromoteMemberToModerator(string playerId, AllianceResultCallback callback)
+	{
+		SetRole(playerId, AllianceMemberInfo.RoleModerator, callback);
+	}
+
+	public void DemoteMemberToModerator(string playerId, AllianceResultCallback callback)
+	{
+		SetRole(playerId, AllianceMemberInfo.RoleModerator, callback);
+	}
+
+	public void DemoteMemberToMember(string playerId, AllianceResultCallback callback)
+	{
+		SetRole(playerId, "MEMBER", callback);
+	}
+
+	public void KickMember(string playerId, string playerName, AllianceResultCallback callback)
+	{
+		SetRole(playerId, null, callback);
+	}
+
+	private void SetRole(string playerId, string role, AllianceResultCallback callback)
+	{
+		GuildsService.SetRole(Id, playerId, role, delegate (CallbackArgs result)
+		{
+			if (result.Result == Result.Success)
+			{
+				Refresh(null);
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	private void SetMembers(GuildMembersDataModel members)
+	{
+		Members = members.Members.Select(m => new AllianceMemberInfo(Id, m)).ToList();
+	}
+
+	/// <summary>Creates a club led by this player.</summary>
+	public static void Create(string name, string description, string flagSprite, int minLevel, string locale, bool isPrivate, Action<CallbackArgs<GuildCreateResponseDataModel>> callback)
+	{
+		GuildsService.Create(name, description, flagSprite, minLevel, locale, isPrivate, callback);
+	}
 
 	/// <summary>
 	/// Gives the club's info to the callback, from the kept answers or else from the server; null
@@ -27,13 +209,15 @@ public class AllianceInfo
 			s_cachedFrom = server;
 		}
 		AllianceInfo info = null;
-		if (id != null && !s_cache.TryGetValue(id, out info) && server != null && NetStatus.IsOnline())
+		if (id != null && !s_cache.TryGetValue(id, out info))
 		{
-			Club club = server.Social.FindClub(id);
-			if (club != null)
+			GuildsService.Get(id, delegate (CallbackArgs<FullGuildDataModel> result)
 			{
-				s_cache[id] = info = new AllianceInfo { BannerIcon = club.Banner };
-			}
+				if (result.Result == Result.Success)
+				{
+					s_cache[id] = info = new AllianceInfo(result.ResponseContainer.Data);
+				}
+			});
 		}
 		callback?.Invoke(info);
 	}

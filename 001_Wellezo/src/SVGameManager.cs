@@ -102,6 +102,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVUIManager>();
 		gameObject.AddComponent<DialogManager>();
 		gameObject.AddComponent<HUDTweenManager>();
+		AllianceManager.Initialize();
 	}
 
 	private IEnumerator Start()

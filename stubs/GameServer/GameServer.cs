@@ -20,9 +20,13 @@ namespace GameServerStandIn
 		/// <summary>The market: the gifts and rewards players list for one another.</summary>
 		public Market Market { get; }
 
+		/// <summary>The guilds service: the clubs, their members, join requests and invites.</summary>
+		public Guilds Guilds { get; }
+
 		public GameServer()
 		{
 			Market = new Market(this);
+			Guilds = new Guilds(this);
 		}
 
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>

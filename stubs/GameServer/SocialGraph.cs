@@ -23,6 +23,18 @@ namespace GameServerStandIn
 	{
 		public string Id;
 		public string Banner;
+		public string Name;
+		public string Description;
+		public string Language;
+		public int LevelRequirement;
+		public bool Closed;
+		/// <summary>The members' roles (LEADER, MODERATOR or MEMBER) by player id, in joining order.</summary>
+		public Dictionary<string, string> Roles = new Dictionary<string, string>();
+		public Dictionary<string, long> JoinDates = new Dictionary<string, long>();
+		/// <summary>The players who asked to join the closed club.</summary>
+		public List<string> Requesters = new List<string>();
+		/// <summary>The club's medians of its members' values (MAD, login and level buckets).</summary>
+		public int[] MedianBuckets = new int[3];
 	}
 
 	public class SocialGraph
@@ -37,6 +49,9 @@ namespace GameServerStandIn
 		{
 			_clubs[club.Id] = club;
 		}
+
+		/// <summary>Every club, in no set order.</summary>
+		public IEnumerable<Club> Clubs { get { return _clubs.Values; } }
 
 		public Club FindClub(string clubId)
 		{

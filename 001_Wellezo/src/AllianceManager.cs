@@ -1,0 +1,313 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Legacy.Wellezo.Dravalin.GuildsModelV2;
+using Legacy.Wellezo.Dravalin.GuildsV2;
+
+/// <summary>
+/// The player's co-op (beach club): the club they are in as the guilds service last answered it,
+/// joining, the club lists the views browse, the club dialog and chat, the helping hands'
+/// cooldowns (kept in the player's save) and the events the club views and the cruise ship follow.
+/// Started by the game's start, which refreshes it once the game has loaded.
+/// </summary>
+public static class AllianceManager
+{
+	/// <summary>The flag that counts how often the recommended co-ops card was shown.</summary>
+	public const string TimesSeenRecommendedCoopGemMOTD = "TimesSeenRecommendedCoopGemMOTD";
+
+	/// <summary>How many clubs a player can be in the most members of.</summary>
+	public const int MaximumMembersPerAlliance = 30;
+
+	/// <summary>The number of helping hands a player can send.</summary>
+	public const int kNumEdicts = 3;
+
+	/// <summary>The name of the beach club building on the farm.</summary>
+	public const string kBeachClubObjectName = "BeachClub";
+
+	private const string kEligibilityLevelSetting = "AllianceEligibilityLevel";
+	private const string kCreationCostSetting = "AllianceCreationCost";
+	private const string kEdictCooldownSetting = "AllianceEdictCooldownSeconds";
+
+	private static readonly SaveData s_save = new SaveData();
+
+	public static AllianceInfo CurrentAlliance { get; private set; }
+
+	public static bool InAlliance
+	{
+		get { return CurrentAlliance != null; }
+	}
+
+	/// <summary>Whether the service has answered which club the player is in since the start.</summary>
+	public static bool IsAllianceInitialized { get; private set; }
+
+	/// <summary>The club the featured list shows at the top.</summary>
+	public static GuildDataModel GuildOfTheMoment;
+
+	/// <summary>Set while the club dialog shows the first-time intro.</summary>
+	public static bool showFTUEAlliance;
+
+	/// <summary>Asks the club views to poll the service again at their next update.</summary>
+	public static bool forcePollRequest;
+
+	/// <summary>When each helping hand can be sent again (unix seconds), kept in the player's save.</summary>
+	public static long[] EdictAvailableTimes = new long[kNumEdicts];
+
+	public static event Action AllianceJoin;
+	public static event Action AllianceQuit;
+	public static event Action AllianceInitialized;
+	public static event Action CurrentAllianceChanged;
+	public static event Action RequestAccepted;
+	public static event AllianceResultCallback PromotedToLeader;
+	public static event AllianceResultCallback DemotedToMember;
+	public static event Action KickedFromAlliance;
+
+	/// <summary>The level from which a player can join a club.</summary>
+	public static int AllianceEligibilityLevel
+	{
+		get { return SVProtoDatabase.GetSettingOrDefault(kEligibilityLevelSetting, 1); }
+	}
+
+	public static bool IsUnlocked
+	{
+		get { return SVLevelManager.Instance != null && SVLevelManager.Instance.Level >= AllianceEligibilityLevel; }
+	}
+
+	/// <summary>What creating a club costs, by currency, from the setting "currency,amount;…".</summary>
+	public static Dictionary<string, int> AllianceCreationRequirements
+	{
+		get
+		{
+			var requirements = new Dictionary<string, int>();
+			ProtoSetting setting = SVProtoDatabase.GetSetting(kCreationCostSetting);
+			foreach (string entry in ((string)setting ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] parts = entry.Split(',');
+				requirements[parts[0].Trim()] = parts.Length > 1 ? int.Parse(parts[1].Trim()) : 1;
+			}
+			return requirements;
+		}
+	}
+
+	public static int AllianceCreationCost
+	{
+		get { return AllianceCreationRequirements.Values.FirstOrDefault(); }
+	}
+
+	/// <summary>How long a sent helping hand takes to come back.</summary>
+	public static long AllianceEdictCooldownSeconds
+	{
+		get { return SVProtoDatabase.GetSettingOrDefault(kEdictCooldownSetting, 3600); }
+	}
+
+	/// <summary>Called by the game's start: keeps the helping hands in the save and refreshes once the game has loaded.</summary>
+	public static void Initialize()
+	{
+		CurrentAlliance = null;
+		IsAllianceInitialized = false;
+		EdictAvailableTimes = new long[kNumEdicts];
+		SVGameManager.Instance.RegisterComponentForUserBlob(s_save);
+		SVEngineNotifications.GameDidLoad -= OnGameDidLoad;
+		SVEngineNotifications.GameDidLoad += OnGameDidLoad;
+	}
+
+	private static void OnGameDidLoad()
+	{
+		Refresh(null);
+	}
+
+	/// <summary>
+	/// Asks the service which club the player is in. A club that is gone without the player
+	/// leaving it means they were kicked.
+	/// </summary>
+	public static void Refresh(AllianceResultCallback callback)
+	{
+		GuildsService.GetMine(delegate (CallbackArgs<FullGuildDataModel> result)
+		{
+			if (result.Result != Result.NetworkFail)
+			{
+				FullGuildDataModel mine = result.ResponseContainer.Data;
+				bool kicked = CurrentAlliance != null && (mine == null || mine.Guild.GuildId != CurrentAlliance.Id);
+				AllianceMemberInfo before = CurrentAlliance != null ? CurrentAlliance.LocalPlayer : null;
+				if (mine != null && CurrentAlliance != null && mine.Guild.GuildId == CurrentAlliance.Id)
+				{
+					CurrentAlliance.Update(mine);
+					AllianceMemberInfo after = CurrentAlliance.LocalPlayer;
+					if (before != null && after != null && !before.IsLeader && after.IsLeader && PromotedToLeader != null)
+					{
+						PromotedToLeader(result);
+					}
+					else if (before != null && after != null && before.IsLeader && !after.IsLeader && DemotedToMember != null)
+					{
+						DemotedToMember(result);
+					}
+				}
+				else
+				{
+					SetCurrentAlliance(mine == null ? null : new AllianceInfo(mine), kicked);
+				}
+				if (!IsAllianceInitialized)
+				{
+					IsAllianceInitialized = true;
+					AllianceInitialized?.Invoke();
+				}
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	/// <summary>Makes the club the player's, raising the join, quit (and kicked) and changed events.</summary>
+	public static void SetCurrentAlliance(AllianceInfo alliance, bool kicked)
+	{
+		AllianceInfo before = CurrentAlliance;
+		CurrentAlliance = alliance;
+		if (before != null)
+		{
+			AllianceQuit?.Invoke();
+			if (kicked)
+			{
+				KickedFromAlliance?.Invoke();
+			}
+		}
+		if (alliance != null)
+		{
+			AllianceJoin?.Invoke();
+		}
+		if (before != alliance)
+		{
+			CurrentAllianceChanged?.Invoke();
+		}
+	}
+
+	/// <summary>Joins the club (or asks to join a closed one); on joining, the club becomes the player's.</summary>
+	public static void JoinAlliance(AllianceInfo alliance, Action<CallbackArgs<GuildMembersDataModel>> callback)
+	{
+		GuildsService.Join(alliance.Id, SVLevelManager.Instance.Level, delegate (CallbackArgs<GuildMembersDataModel> result)
+		{
+			if (result.ResponseCodeAsEnum == ResultCode.REQUEST_JOIN_OPEN_GUILD_SUCCEEDED || result.ResponseCodeAsEnum == ResultCode.REQUEST_JOIN_INVITE_ACCEPTED)
+			{
+				StatManager.Instance.TrackCount("game_actions", "beach_club", "join_co-op", alliance.Id, 1);
+				Refresh(delegate
+				{
+					callback?.Invoke(result);
+				});
+				return;
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	/// <summary>The clubs with the most members that the player is not in, at most count of them.</summary>
+	public static void FeaturedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
+	{
+		Search(g => CurrentAlliance == null || g.Guild.GuildId != CurrentAlliance.Id, 0, int.MaxValue, delegate (CallbackArgs result, List<AllianceInfo> found)
+		{
+			List<AllianceInfo> featured = found == null ? null : found.OrderByDescending(a => a.MemberCount).Take(count).ToList();
+			if (featured != null && featured.Count > 0 && GuildOfTheMoment == null)
+			{
+				GuildOfTheMoment = featured[0].GetGuildDataModel();
+			}
+			callback?.Invoke(found != null, featured);
+		});
+	}
+
+	/// <summary>
+	/// Open clubs with room that the player can join at their level, best matches first (by the
+	/// matchmaking score), at most count of them.
+	/// </summary>
+	public static void RecommendedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
+	{
+		int level = SVLevelManager.Instance.Level;
+		Search(g => g.Guild.InviteStatus == GuildInviteStatus.OPEN && g.Guild.LevelRequirement <= level && g.Guild.MemberCount < MaximumMembersPerAlliance
+			&& (CurrentAlliance == null || g.Guild.GuildId != CurrentAlliance.Id), 0, int.MaxValue, delegate (CallbackArgs result, List<AllianceInfo> found)
+		{
+			callback?.Invoke(found != null, found == null ? null : found.OrderByDescending(MatchScore).Take(count).ToList());
+		});
+	}
+
+	/// <summary>The clubs whose name matches the pattern ("*" for all), a page at a time.</summary>
+	public static void BrowseByKnights(string namePattern, int offset, int limit, GetAllianceListCallback callback)
+	{
+		Search(g => namePattern == "*" || g.Guild.Name.IndexOf(namePattern, StringComparison.OrdinalIgnoreCase) >= 0, offset, limit, callback);
+	}
+
+	private static void Search(Func<FullGuildDataModel, bool> filter, int offset, int limit, GetAllianceListCallback callback)
+	{
+		GuildsService.Search(filter, offset, limit, delegate (CallbackArgs result, List<FullGuildDataModel> found)
+		{
+			callback(result, found == null ? null : found.Select(g => new AllianceInfo(g)).ToList());
+		});
+	}
+
+	private static float MatchScore(AllianceInfo alliance)
+	{
+		return alliance.Language == ZLocManager.Instance.Locale ? 1f : 0f;
+	}
+
+	/// <summary>Whether the club intro (the opt-in first-time flow) was already shown.</summary>
+	public static bool IsAllianceOptIntroNotActive()
+	{
+		return InventoryHelper.GetFlag("SeenAllianceIntroOpt") > 0;
+	}
+
+	/// <summary>The beach club building on the farm, which the club button pans to.</summary>
+	public static GameObject GetBeachClubGO()
+	{
+		return GameObject.Find(kBeachClubObjectName);
+	}
+
+	/// <summary>Opens the community dialog on the club's chat.</summary>
+	public static void GotoClubChat()
+	{
+		if (!InAlliance)
+		{
+			return;
+		}
+		SVDialog prefab = SVUIManager.Instance.GetCustomDialogPrefab<CommunityDialog>();
+		prefab.GetComponent<CommunityDialog>().SetDefaultTab("chat");
+		SVUIManager.Instance.QueueOrOpenDialog(prefab, false);
+	}
+
+	/// <summary>Goes to the club's chat a frame later, once the dialogs that joined are closed.</summary>
+	public static IEnumerator DelayedGotoChat()
+	{
+		yield return null;
+		GotoClubChat();
+	}
+
+	/// <summary>Tells the player why the service refused, by its code.</summary>
+	public static void ShowErrorResultDialog(ResultCode code)
+	{
+		ShowErrorDialog(code.ToString());
+	}
+
+	public static void ShowErrorDialog(string error)
+	{
+		SVGenericDialog.OpenLocalized("AllianceManager_ErrorTitle", "AllianceManager_Error_" + error, "AllianceCommon_OK");
+	}
+
+	/// <summary>The helping hands' cooldowns, in the player's save.</summary>
+	private class SaveData : IUserBlobCallbacks2
+	{
+		public void Awake()
+		{
+		}
+
+		public BlobSaveDictionary GetBlobDataToSave()
+		{
+			var data = new BlobSaveDictionary();
+			data.Add("edictAvailableTimes", string.Join(",", EdictAvailableTimes));
+			return data;
+		}
+
+		public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
+		{
+			string[] times = membersAndValues.GetOrDefault("edictAvailableTimes", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < times.Length && i < EdictAvailableTimes.Length; i++)
+			{
+				EdictAvailableTimes[i] = long.Parse(times[i]);
+			}
+		}
+	}
+}
