@@ -213,14 +213,14 @@ public static class AllianceManager
 	}
 
 	/// <summary>
-	/// Open clubs with room that the player can join at their level, best matches first (by the
-	/// matchmaking score), at most count of them.
+	/// Open clubs with room that the player can join at their level (but the player's own club
+	/// with excludeCurrentAlliance), best matches first (by the matchmaking score), at most count of them.
 	/// </summary>
-	public static void RecommendedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
+	public static void RecommendedAlliances(int count, Action<bool, List<AllianceInfo>> callback, bool excludeCurrentAlliance)
 	{
 		int level = SVLevelManager.Instance.Level;
 		Search(g => g.Guild.InviteStatus == GuildInviteStatus.OPEN && g.Guild.LevelRequirement <= level && g.Guild.MemberCount < MaximumMembersPerAlliance
-			&& (CurrentAlliance == null || g.Guild.GuildId != CurrentAlliance.Id), 0, int.MaxValue, delegate (CallbackArgs result, List<AllianceInfo> found)
+			&& (!excludeCurrentAlliance || CurrentAlliance == null || g.Guild.GuildId != CurrentAlliance.Id), 0, int.MaxValue, delegate (CallbackArgs result, List<AllianceInfo> found)
 		{
 			callback?.Invoke(found != null, found == null ? null : found.OrderByDescending(MatchScore).Take(count).ToList());
 		});
