@@ -245,6 +245,21 @@ public static class AllianceManager
 		return alliance.Language == ZLocManager.Instance.Locale ? 1f : 0f;
 	}
 
+	/// <summary>
+	/// Sends the message to the club's chat as this player, with their name, level and role; the
+	/// callback says whether the messaging connection took it.
+	/// </summary>
+	public static void SendCustomMessageToChat(string guildId, AllianceChatMessage message, Action<bool> callback)
+	{
+		Friend player = SocialManager.Instance.PlayerAsFriend;
+		AllianceMemberInfo member = CurrentAlliance != null && CurrentAlliance.Id == guildId ? CurrentAlliance.LocalPlayer : null;
+		message.Body["playerName"] = player.FarmName ?? string.Empty;
+		message.Body["level"] = player.Level;
+		message.Body["role"] = member != null ? member.Role : "MEMBER";
+		bool sent = SVConversationInfo.Get(guildId + "_chat").Send(message.Body);
+		callback?.Invoke(sent);
+	}
+
 	/// <summary>Whether the club intro (the opt-in first-time flow) was already shown.</summary>
 	public static bool IsAllianceOptIntroNotActive()
 	{

@@ -6,6 +6,7 @@ using UnityEngine;
 
 using Legacy.Wellezo.Dravalin;
 using Legacy.Wellezo.Dravalin.Resources;
+using ZMiniJSON = Legacy.Wellezo.Dravalin.ZMiniJSON;
 
 public class SVConversationManager : MonoBehaviour
 {

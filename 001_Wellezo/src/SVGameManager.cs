@@ -102,7 +102,10 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVUIManager>();
 		gameObject.AddComponent<DialogManager>();
 		gameObject.AddComponent<HUDTweenManager>();
+		gameObject.AddComponent<SVZoomClient>();
+		gameObject.AddComponent<SVConversationManager>();
 		AllianceManager.Initialize();
+		AllianceChatManager.Initialize();
 	}
 
 	private IEnumerator Start()
@@ -110,7 +113,7 @@ public class SVGameManager : MonoBehaviour
 		NetStatus.Connect(Server);
 		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
-		DRAVALINPackageManager.Authenticate(new Wellezo.Dravalin.Services.Common.ServiceSession(PlayerIDString, Server.SignIn(PlayerIDString), Server.Now + SVTime.kSecondsInDay), true);
+		SVWellezoAuthInitializer.SignIn(Server);
 		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);

@@ -23,10 +23,14 @@ namespace GameServerStandIn
 		/// <summary>The guilds service: the clubs, their members, join requests and invites.</summary>
 		public Guilds Guilds { get; }
 
+		/// <summary>The messaging server: the conversations (club chats) and their messages.</summary>
+		public Chat Chat { get; }
+
 		public GameServer()
 		{
 			Market = new Market(this);
 			Guilds = new Guilds(this);
+			Chat = new Chat(this);
 		}
 
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>

@@ -68,6 +68,7 @@ namespace GameServerStandIn
 			bool wasLeader = club.Roles[playerId] == "LEADER";
 			club.Roles.Remove(playerId);
 			club.JoinDates.Remove(playerId);
+			SetProfileGuild(playerId, null);
 			if (wasLeader && club.Roles.Count > 0) club.Roles[club.Roles.Keys.First()] = "LEADER";
 			return "SUCCESS";
 		}
@@ -133,6 +134,14 @@ namespace GameServerStandIn
 			club.Roles[playerId] = role;
 			club.JoinDates[playerId] = _server.Now;
 			club.Requesters.Remove(playerId);
+			SetProfileGuild(playerId, club.Id);
+		}
+
+		/// <summary>Other players see the player's club in their public data.</summary>
+		void SetProfileGuild(string playerId, string clubId)
+		{
+			PlayerProfile profile = _server.Social.Find(playerId);
+			if (profile != null) profile.GuildId = clubId;
 		}
 	}
 }

@@ -35,5 +35,39 @@ namespace Game.Tests
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
 			Assert.Equal("chat", SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>().SelectedTab);
 		}
+
+		[Fact]
+		public void AClubChatMessageReachesTheOtherMemberAndTheirAnswerShowsAsAChatTile()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			Club club = ClubOf("200", "Sunny Club");
+			string conversation = club.Id + "_chat";
+			server.Chat.Join("200", conversation);
+			var pushedTo200 = new System.Collections.Generic.List<string>();
+			server.Chat.Pushed += (to, from, notice) => { if (to == "200") pushedTo200.Add(notice); };
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
+			var panel = new GameObject("ClubChat").AddComponent<BeachClubChatContents>();
+			panel.ChatTilePrefab = new GameObject("ChatTile");
+			EngineLoop.RunFrames(1);
+
+			panel.OnSendClicked();
+			var input = SVUIManager.Instance.GetOpenDialogByType<BeachClubChatInputDialogUnity>();
+			input.textInput = input.gameObject.AddComponent<UIInput>();
+			input.textInput.value = "Hello club";
+			input.OnSendClicked();
+			Assert.Equal("Hello club", server.Chat.Messages(conversation)[0].Body["text"]);
+			Assert.Contains("Hello club", Assert.Single(pushedTo200));
+
+			server.Chat.Post("200", conversation, new System.Collections.Generic.Dictionary<string, object> { { "type", "chat" }, { "text", "Welcome!" }, { "playerName", "Ann" }, { "role", "LEADER" } });
+			Assert.Equal(1, AllianceChatManager.GetNewMessageCount(AllianceChatConversationType.Chat));
+			EngineLoop.RunFrames(1);
+			var tile = Assert.IsType<BeachClubChatTile>(panel.Tiles[1]);
+			Assert.Equal("Welcome!", tile.MessageText);
+			Assert.Equal("AllianceCommon_AllianceLeader", tile.RoleLocKey);
+			Assert.False(tile.FromSelf);
+			Assert.True(panel.Tiles[0].FromSelf);
+			Assert.Equal(0, AllianceChatManager.GetNewMessageCount(AllianceChatConversationType.Chat));
+		}
 	}
 }

@@ -23,5 +23,14 @@ namespace Legacy.Wellezo.Dravalin
 		{
 			get { return SVZRuntime.GetOrDefault("FacebookGraphUrl", "http://127.0.0.1/v2.5/"); }
 		}
+
+		/// <summary>Whether the messaging server knows players by their game player id (rather than their account id).</summary>
+		public const bool ConversationServerUsesPlayerIDForThisGame = true;
+
+		/// <summary>The messaging server's host, from the runtime configuration; by default this machine.</summary>
+		public static string ZoomHost
+		{
+			get { return SVZRuntime.GetOrDefault("ZoomHost", "127.0.0.1"); }
+		}
 	}
 }

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The club chat panel: it joins the player's club chat, shows each message as a tile (a chat
+/// tile for what members write, a help tile for help requests when it has one), sends what the player writes,
+/// and sends the player's helping hands.
+/// </summary>
+public class BeachClubChatContents : ViewModelBase
+{
+	public const string HelpRequestType = "requestHero";
+
+	public GameObject ChatGrid;
+	public GameObject ChatTilePrefab;
+	public GameObject HelpTilePrefab;
+
+	private readonly AllianceChatController _controller = new AllianceChatController(AllianceChatConversationType.Chat);
+	private readonly List<BeachClubBaseChatTile> _tiles = new List<BeachClubBaseChatTile>();
+	private SVSingleConversationMessageCursor _cursor;
+
+	/// <summary>The tiles shown, oldest first.</summary>
+	public IList<BeachClubBaseChatTile> Tiles
+	{
+		get { return _tiles.AsReadOnly(); }
+	}
+
+	private void Update()
+	{
+		_controller.Refresh(false);
+		SVConversationInfo conversation = _controller.Conversation;
+		if (conversation == null)
+		{
+			return;
+		}
+		if (_cursor == null || _cursor.ConversationInfo != conversation)
+		{
+			foreach (BeachClubBaseChatTile tile in _tiles)
+			{
+				Destroy(tile.gameObject);
+			}
+			_tiles.Clear();
+			_cursor = new SVSingleConversationMessageCursor(conversation);
+		}
+		foreach (SVConversationMessage message in _cursor.NextMessages)
+		{
+			AddTile(new AllianceChatMessage(message));
+		}
+		AllianceChatManager.MarkRead(AllianceChatConversationType.Chat);
+	}
+
+	private void AddTile(AllianceChatMessage message)
+	{
+		bool isHelp = message.Type == HelpRequestType;
+		GameObject tileObject = NGUITools.AddChild(ChatGrid != null ? ChatGrid : gameObject, isHelp && HelpTilePrefab != null ? HelpTilePrefab : ChatTilePrefab);
+		BeachClubBaseChatTile tile = tileObject.GetComponent<BeachClubBaseChatTile>() ?? tileObject.AddComponent<BeachClubChatTile>();
+		tile.Initialize(this, message);
+		_tiles.Add(tile);
+	}
+
+	/// <summary>Opens the dialog where the player writes a message.</summary>
+	public void OnSendClicked()
+	{
+		SVUIManager.Instance.OpenCustomDialog<BeachClubChatInputDialogUnity>().Initialize(this);
+	}
+
+	/// <summary>Sends what the player wrote to the club chat.</summary>
+	public void OnUnitySendChatFromDialog(string text)
+	{
+		if (AllianceManager.CurrentAlliance == null)
+		{
+			return;
+		}
+		AllianceChatMessage message = new AllianceChatMessage("chat");
+		message.Text = text;
+		AllianceManager.SendCustomMessageToChat(AllianceManager.CurrentAlliance.Id, message, null);
+	}
+
+	/// <summary>
+	/// Asks the club for help with the farm hand; the callback gets null once it is sent, else why not.
+	/// </summary>
+	public void SendHelpingHand(string farmHand, Action<string> callback)
+	{
+		if (AllianceManager.CurrentAlliance == null)
+		{
+			callback("AllianceManager_Error_NOT_A_MEMBER");
+			return;
+		}
+		AllianceChatMessage message = new AllianceChatMessage(HelpRequestType);
+		message.Body["hero"] = farmHand;
+		AllianceManager.SendCustomMessageToChat(AllianceManager.CurrentAlliance.Id, message, delegate (bool sent)
+		{
+			callback(sent ? null : "AllianceManager_Error_OFFLINE");
+		});
+	}
+}

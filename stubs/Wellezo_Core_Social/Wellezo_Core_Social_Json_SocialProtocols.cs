@@ -1,8 +1,0 @@
-// Stand-in for the maker's social protocols JSON library, which is not part of this fragment and no registry serves: the club
-// views import its namespace but call nothing in it, so it holds only the namespace.
-namespace Wellezo.Core.Social.Json.SocialProtocols
-{
-	internal static class Namespace
-	{
-	}
-}
