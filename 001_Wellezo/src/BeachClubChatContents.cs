@@ -4,13 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// The club chat panel: it joins the player's club chat, shows each message as a tile (a chat
-/// tile for what members write, a help tile for help requests when it has one), sends what the player writes,
-/// and sends the player's helping hands.
+/// tile for what members write, a help tile for help requests when it has one) and sends what
+/// the player writes.
 /// </summary>
-public class BeachClubChatContents : ViewModelBase
+public class BeachClubChatContents : AllianceChatPanel
 {
-	public const string HelpRequestType = "requestHero";
-
 	public GameObject ChatGrid;
 	public GameObject ChatTilePrefab;
 	public GameObject HelpTilePrefab;
@@ -74,23 +72,5 @@ public class BeachClubChatContents : ViewModelBase
 		AllianceChatMessage message = new AllianceChatMessage("chat");
 		message.Text = text;
 		AllianceManager.SendCustomMessageToChat(AllianceManager.CurrentAlliance.Id, message, null);
-	}
-
-	/// <summary>
-	/// Asks the club for help with the farm hand; the callback gets null once it is sent, else why not.
-	/// </summary>
-	public void SendHelpingHand(string farmHand, Action<string> callback)
-	{
-		if (AllianceManager.CurrentAlliance == null)
-		{
-			callback("AllianceManager_Error_NOT_A_MEMBER");
-			return;
-		}
-		AllianceChatMessage message = new AllianceChatMessage(HelpRequestType);
-		message.Body["hero"] = farmHand;
-		AllianceManager.SendCustomMessageToChat(AllianceManager.CurrentAlliance.Id, message, delegate (bool sent)
-		{
-			callback(sent ? null : "AllianceManager_Error_OFFLINE");
-		});
 	}
 }

@@ -38,6 +38,12 @@ public class SVConversationInfo
 		return info;
 	}
 
+	/// <summary>Forgets every conversation, as a new messaging connection starts with none.</summary>
+	public static void ClearAll()
+	{
+		s_conversations.Clear();
+	}
+
 	/// <summary>A message the messaging server pushed, for the conversation it belongs to if it is joined.</summary>
 	public static void ZoomMessageReceived(SVConversationMessage message)
 	{

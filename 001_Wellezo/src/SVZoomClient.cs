@@ -37,6 +37,7 @@ public class SVZoomClient : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
+		SVConversationInfo.ClearAll();
 		SVStartupManager.AddInitializer(new SVInitializerCoroutine(StartupInitializer));
 	}
 

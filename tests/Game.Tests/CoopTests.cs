@@ -69,5 +69,51 @@ namespace Game.Tests
 			Assert.True(panel.Tiles[0].FromSelf);
 			Assert.Equal(0, AllianceChatManager.GetNewMessageCount(AllianceChatConversationType.Chat));
 		}
+
+		/// <summary>Opens the helping hand dialog over the club chat panel, with its farm hand cells.</summary>
+		static HelpingHandDialog OpenHelpingHands(BeachClubChatContents panel)
+		{
+			var dialog = SVUIManager.Instance.OpenCustomDialog<HelpingHandDialog>();
+			dialog.InfoStateContainer = NGUITools.AddChild(dialog.gameObject);
+			dialog.FunctionalStateContainer = NGUITools.AddChild(dialog.gameObject);
+			dialog.HelpingHandsGridObject = NGUITools.AddChild(dialog.gameObject);
+			dialog.HelpingHandCellPrefab = new GameObject("Cell");
+			dialog.HelpingHandCellPrefab.AddComponent<HelpingHandDonateCell>();
+			dialog.Setup(panel, true);
+			EngineLoop.RunFrames(1);
+			return dialog;
+		}
+
+		[Fact]
+		public void HelpingHandsAskTheClubForHelpUntilTheirCooldownsWhichLastOverARestart()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			Club club = ClubOf("200", "Sunny Club");
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
+			var panel = new GameObject("ClubChat").AddComponent<BeachClubChatContents>();
+			for (int i = 0; i < AllianceManager.kNumEdicts; i++)
+			{
+				HelpingHandDialog hands = OpenHelpingHands(panel);
+				Assert.Equal(AllianceManager.kNumEdicts - i, hands.HandsToSend);
+				hands.HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().OnClick();
+				EngineLoop.RunFrames(2);
+				Assert.Null(SVUIManager.Instance.GetOpenDialogByType<HelpingHandDialog>());
+			}
+			Assert.Equal(AllianceManager.kNumEdicts, server.Chat.Messages(club.Id + "_chat").Count);
+			Assert.Equal("farmhand_01", server.Chat.Messages(club.Id + "_chat")[0].Body["hero"]);
+			long lastReady = AllianceManager.EdictAvailableTimes[AllianceManager.kNumEdicts - 1];
+			Assert.InRange(lastReady - SVTime.CurrentUnix(), 3 * 3600 - 5, 3 * 3600);
+			Assert.InRange(LocalNotificationManager.Instance.GetLocalNotification("notif_edict_ready_farmhand_01").timestamp, lastReady - 1, lastReady);
+
+			OpenHelpingHands(panel).HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().OnClick();
+			Assert.Equal(AllianceManager.kNumEdicts, server.Chat.Messages(club.Id + "_chat").Count);
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>());
+
+			EngineLoop.Reset();
+			Boot();
+			Assert.Equal(lastReady, AllianceManager.EdictAvailableTimes[AllianceManager.kNumEdicts - 1]);
+			Assert.Equal(0, OpenHelpingHands(new GameObject("ClubChat").AddComponent<BeachClubChatContents>()).HandsToSend);
+		}
 	}
 }

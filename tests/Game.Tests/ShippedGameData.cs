@@ -103,6 +103,7 @@ namespace Game.Tests
 			datas["BeachClubMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
 			datas["BeachClubEgoMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
 			datas["MOTD_RecommendedCoOpsGem_Reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
+			datas["farmhand_01"] = new ProtoHero { canLend = true };
 			return new ProtoDatabase { datas = datas };
 		}
 
