@@ -22,4 +22,26 @@ public abstract class BaseInboxMessage
 	{
 		IsOpened = true;
 	}
+
+	/// <summary>Whether the sender's game data could not be had, so the message can't show who sent it.</summary>
+	public bool CouldNotFindSender { get; private set; }
+
+	/// <summary>Fetches the sender's game data unless it is known, then calls back.</summary>
+	protected void TryPrimeSender(System.Action callback)
+	{
+		if (SenderId == null || Sender != null || SocialManager.Instance == null)
+		{
+			callback?.Invoke();
+			return;
+		}
+		SocialManager.Instance.GetGameDataForFriends(new System.Collections.Generic.List<string> { SenderId }, delegate
+		{
+			CouldNotFindSender = Sender == null;
+			callback?.Invoke();
+		}, delegate
+		{
+			CouldNotFindSender = true;
+			callback?.Invoke();
+		});
+	}
 }

@@ -106,6 +106,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVConversationManager>();
 		AllianceManager.Initialize();
 		AllianceChatManager.Initialize();
+		AllianceInviteManager.Initialize();
 	}
 
 	private IEnumerator Start()

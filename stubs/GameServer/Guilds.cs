@@ -113,12 +113,13 @@ namespace GameServerStandIn
 			return "SUCCESS";
 		}
 
-		/// <summary>A member invites another player to the club.</summary>
+		/// <summary>A member invites another player to the club; the invitee's invites conversation gets the invite.</summary>
 		public string Invite(string playerId, string clubId, string inviteeId)
 		{
 			Club club = _server.Social.FindClub(clubId);
 			if (club == null || !club.Roles.ContainsKey(playerId)) return "NOT_A_MEMBER";
 			Invites(inviteeId).Add(clubId);
+			_server.Chat.Post(playerId, "invites_" + inviteeId, new Dictionary<string, object> { { "type", "clubInvite" }, { "guildId", clubId } });
 			return "SUCCESS";
 		}
 

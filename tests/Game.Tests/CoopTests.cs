@@ -115,5 +115,25 @@ namespace Game.Tests
 			Assert.Equal(lastReady, AllianceManager.EdictAvailableTimes[AllianceManager.kNumEdicts - 1]);
 			Assert.Equal(0, OpenHelpingHands(new GameObject("ClubChat").AddComponent<BeachClubChatContents>()).HandsToSend);
 		}
+
+		[Fact]
+		public void AClubInviteReachesTheInboxAndJoiningFromItJoinsTheClosedClub()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			server.Social.SetPlayer(new PlayerProfile { Id = "200", Name = "Ann", Level = 3 });
+			Club club = ClubOf("200", "Closed Club", closed: true);
+			Assert.Equal("SUCCESS", server.Guilds.Invite("200", club.Id, SVGameManager.PlayerIDString));
+
+			BeachClubInviteMessage invite = Assert.Single(AllianceInviteManager.InboxMessages);
+			Assert.Equal("Ann", invite.Sender.FarmName);
+			Assert.InRange(invite.SecondsUntilExpiration, AllianceInviteManager.ClubInviteTTL - 5, AllianceInviteManager.ClubInviteTTL);
+			AllianceInviteManager.AcceptInvite(invite.Invite, null);
+
+			Assert.Equal(club.Id, AllianceManager.CurrentAlliance.Id);
+			Assert.Equal("MEMBER", club.Roles[SVGameManager.PlayerIDString]);
+			Assert.False(invite.IsActive);
+			Assert.Empty(AllianceInviteManager.InboxMessages);
+		}
 	}
 }
