@@ -41,9 +41,11 @@ public class AllianceInfo
 	public long LevelRequirement { get { return _guild.LevelRequirement; } }
 	public GuildInviteStatus InviteStatus { get { return _guild.InviteStatus; } }
 	public int MemberCount { get { return _guild.MemberCount; } }
-	public int MedianMemberMADBucket { get { return _guild.MedianMemberMADBucket; } }
-	public int MedianMemberLoginBucket { get { return _guild.MedianMemberLoginBucket; } }
-	public int MedianMemberLevelBucket { get { return _guild.MedianMemberLevelBucket; } }
+
+	/// <summary>The medians of the members' matchmaking buckets, as the club last stored them.</summary>
+	public int medianMADBucket { get { return _guild.MedianMemberMADBucket; } }
+	public int medianLoginsBucket { get { return _guild.MedianMemberLoginBucket; } }
+	public int medianLevelBucket { get { return _guild.MedianMemberLevelBucket; } }
 
 	/// <summary>The members, as the last refresh of them answered.</summary>
 	public List<AllianceMemberInfo> Members { get; private set; }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Legacy.Wellezo.Dravalin;
 using Legacy.Wellezo.Dravalin.GuildsModelV2;
 using Legacy.Wellezo.Dravalin.GuildsV2;
 
@@ -54,8 +55,11 @@ public static class AllianceManager
 	/// <summary>When each helping hand can be sent again (unix seconds), kept in the player's save.</summary>
 	public static long[] EdictAvailableTimes = new long[kNumEdicts];
 
-	public static event Action AllianceJoin;
-	public static event Action AllianceQuit;
+	/// <summary>Raised when the player is in a club: its id, and whether the player leads it.</summary>
+	public static event Action<string, bool> AllianceJoin;
+
+	/// <summary>Raised when the player is no longer in the club of the id.</summary>
+	public static event Action<string> AllianceQuit;
 	public static event Action AllianceInitialized;
 	public static event Action CurrentAllianceChanged;
 	public static event Action RequestAccepted;
@@ -164,7 +168,7 @@ public static class AllianceManager
 		CurrentAlliance = alliance;
 		if (before != null)
 		{
-			AllianceQuit?.Invoke();
+			AllianceQuit?.Invoke(before.Id);
 			if (kicked)
 			{
 				KickedFromAlliance?.Invoke();
@@ -172,7 +176,7 @@ public static class AllianceManager
 		}
 		if (alliance != null)
 		{
-			AllianceJoin?.Invoke();
+			AllianceJoin?.Invoke(alliance.Id, alliance.LocalPlayerIsLeader);
 		}
 		if (before != alliance)
 		{
@@ -213,16 +217,18 @@ public static class AllianceManager
 	}
 
 	/// <summary>
-	/// Open clubs with room that the player can join at their level (but the player's own club
-	/// with excludeCurrentAlliance), best matches first (by the matchmaking score), at most count of them.
+	/// The clubs the finder suggests for the player (by the matchmaking settings: invite status,
+	/// the player's language and level, members in range, nearest to the player's buckets by the
+	/// weights), at most count of them; but the player's own club with excludeCurrentAlliance.
 	/// </summary>
 	public static void RecommendedAlliances(int count, Action<bool, List<AllianceInfo>> callback, bool excludeCurrentAlliance)
 	{
-		int level = SVLevelManager.Instance.Level;
-		Search(g => g.Guild.InviteStatus == GuildInviteStatus.OPEN && g.Guild.LevelRequirement <= level && g.Guild.MemberCount < MaximumMembersPerAlliance
-			&& (!excludeCurrentAlliance || CurrentAlliance == null || g.Guild.GuildId != CurrentAlliance.Id), 0, int.MaxValue, delegate (CallbackArgs result, List<AllianceInfo> found)
+		FinderV2.Guild.RecommendedCoOps(MatchmakingHelper.Buckets.GetCurrentMADBucket(), MatchmakingHelper.Buckets.GetCurrentLoginsBucket(), MatchmakingHelper.Buckets.GetCurrentLevelBucket(),
+			MatchmakingHelper.Weights.MADBucketWeight, MatchmakingHelper.Weights.LoginsBucketWeight, MatchmakingHelper.Weights.LevelBucketWeight, SVLevelManager.Instance.Level,
+			MatchmakingHelper.Recommended.guildInviteStatus, ZLocManager.Instance.Locale, MatchmakingHelper.Recommended.minimumNumberOfMembers, MatchmakingHelper.Recommended.maximumNumberOfMembers, count,
+			excludeCurrentAlliance && CurrentAlliance != null ? CurrentAlliance.Id : string.Empty, delegate (bool success, List<FullGuildDataModel> found)
 		{
-			callback?.Invoke(found != null, found == null ? null : found.OrderByDescending(MatchScore).Take(count).ToList());
+			callback?.Invoke(success, success ? found.Select(g => new AllianceInfo(g)).ToList() : null);
 		});
 	}
 
@@ -238,11 +244,6 @@ public static class AllianceManager
 		{
 			callback(result, found == null ? null : found.Select(g => new AllianceInfo(g)).ToList());
 		});
-	}
-
-	private static float MatchScore(AllianceInfo alliance)
-	{
-		return alliance.Language == ZLocManager.Instance.Locale ? 1f : 0f;
 	}
 
 	/// <summary>

@@ -25,6 +25,12 @@ public static class DRAVALINPackageManager
 		}
 	}
 
+	/// <summary>The common services package, for requests made as the signed-in player.</summary>
+	public static readonly IServicesCommonPackage ServicesCommon = new ServicesCommonPackage(new ServicesSettings(WellezoConstants.AppId));
+
+	/// <summary>The common services package, for requests made as the game itself.</summary>
+	public static readonly IServicesCommonPackage ServicesCommonAppAuth = new ServicesCommonPackage(new ServicesSettings(WellezoConstants.AppId));
+
 	/// <summary>Tells the packages that the services signed the player in with the session.</summary>
 	public static void Authenticate(ServiceSession session, bool autoFlag)
 	{

@@ -104,9 +104,11 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<HUDTweenManager>();
 		gameObject.AddComponent<SVZoomClient>();
 		gameObject.AddComponent<SVConversationManager>();
+		gameObject.AddComponent<EngagementTracker>();
 		AllianceManager.Initialize();
 		AllianceChatManager.Initialize();
 		AllianceInviteManager.Initialize();
+		MatchmakingManager.Initialize();
 	}
 
 	private IEnumerator Start()

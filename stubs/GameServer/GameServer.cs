@@ -26,11 +26,16 @@ namespace GameServerStandIn
 		/// <summary>The messaging server: the conversations (club chats) and their messages.</summary>
 		public Chat Chat { get; }
 
+		/// <summary>The finder search service, on this machine: the game's documents and the club search.</summary>
+		public Finder Finder { get; }
+
 		public GameServer()
 		{
 			Market = new Market(this);
 			Guilds = new Guilds(this);
 			Chat = new Chat(this);
+			Finder = new Finder(this);
+			RuntimeConfig["FinderUrl"] = Finder.Url;
 		}
 
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>

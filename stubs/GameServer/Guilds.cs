@@ -130,6 +130,24 @@ namespace GameServerStandIn
 			return set;
 		}
 
+		/// <summary>The club as the service sends it: its details, member count, medians and join requests.</summary>
+		public static Dictionary<string, object> GuildJson(Club club)
+		{
+			return new Dictionary<string, object>
+			{
+				{ "guildId", club.Id }, { "name", club.Name }, { "description", club.Description }, { "bannerIcon", club.Banner },
+				{ "language", club.Language }, { "levelRequirement", club.LevelRequirement }, { "inviteStatus", club.Closed ? "CLOSED" : "OPEN" },
+				{ "memberCount", club.Roles.Count }, { "medianMadBucket", club.MedianBuckets[0] }, { "medianLoginBucket", club.MedianBuckets[1] },
+				{ "medianLevelBucket", club.MedianBuckets[2] }, { "requesters", club.Requesters.Cast<object>().ToList() }
+			};
+		}
+
+		/// <summary>The club's members as the service sends them: each one's id, role and joining time.</summary>
+		public static List<object> MembersJson(Club club)
+		{
+			return club.Roles.Select(r => (object)new Dictionary<string, object> { { "playerId", r.Key }, { "role", r.Value }, { "joinDate", club.JoinDates[r.Key] } }).ToList();
+		}
+
 		void AddMember(Club club, string playerId, string role)
 		{
 			club.Roles[playerId] = role;

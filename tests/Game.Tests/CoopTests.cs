@@ -7,11 +7,17 @@ namespace Game.Tests
 	public class CoopTests : EngineTest
 	{
 		/// <summary>Another player (another id on the server) creates a club.</summary>
-		static Club ClubOf(string playerId, string name, bool closed = false, int level = 0)
+		static Club ClubOf(string playerId, string name, bool closed = false, int level = 0, string language = "en_US", int[] buckets = null)
 		{
-			var club = new Club { Name = name, Description = "Sun and sand", Banner = "flag_02", Language = "en_US", Closed = closed, LevelRequirement = level };
+			var club = new Club { Name = name, Description = "Sun and sand", Banner = "flag_02", Language = language, Closed = closed, LevelRequirement = level, MedianBuckets = buckets ?? new int[3] };
 			Assert.Equal("SUCCESS", SVGameManager.Instance.Server.Guilds.Create(playerId, club));
 			return club;
+		}
+
+		/// <summary>Runs frames until the condition holds, giving the finder's answers (over HTTP) time to come.</summary>
+		static bool RunUntilAnswered(System.Func<bool> condition)
+		{
+			return EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(2); return condition(); }, 2500);
 		}
 
 		[Fact]
@@ -24,8 +30,7 @@ namespace Game.Tests
 			var motd = SVUIManager.Instance.OpenCustomDialog<MotdMainDialog>();
 			var card = NGUITools.AddChild(motd.gameObject).AddComponent<RecommendedCoOpsGemMOTD>();
 			card.MotdMainDialog = motd;
-			EngineLoop.RunFrames(1);
-			Assert.True(card.IsInitialized);
+			Assert.True(RunUntilAnswered(() => card.IsInitialized));
 
 			card.OnJoinGemClubButton();
 			Assert.True(EngineLoop.RunUntil(() => InventoryHelper.Currency.GetCount("cash") == 5, 300));
@@ -134,6 +139,27 @@ namespace Game.Tests
 			Assert.Equal("MEMBER", club.Roles[SVGameManager.PlayerIDString]);
 			Assert.False(invite.IsActive);
 			Assert.Empty(AllianceInviteManager.InboxMessages);
+		}
+
+		[Fact]
+		public void TheFinderStoresThePlayersDocumentAndSuggestsTheClubsNearestTheirBuckets()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			Assert.True(RunUntilAnswered(() => MatchmakingManager.PlayerDocument != null));
+			var document = server.Finder.Document(MatchmakingManager.PlayersIndex, SVGameManager.PlayerIDString);
+			Assert.Equal(1L, document["level"]);
+			Assert.Equal(0L, document["LevelBucket"]);
+			Assert.Equal(1L, document["_version"]);
+			Club far = ClubOf("200", "Far Club", buckets: new[] { 3, 3, 3 });
+			Club near = ClubOf("201", "Near Club", buckets: new[] { 0, 0, 1 });
+			ClubOf("202", "French Club", language: "fr_FR");
+
+			System.Collections.Generic.List<AllianceInfo> found = null;
+			AllianceManager.RecommendedAlliances(5, (ok, alliances) => found = alliances, true);
+			Assert.True(RunUntilAnswered(() => found != null));
+			Assert.Equal(new[] { near.Id, far.Id }, found.ConvertAll(a => a.Id));
+			Assert.True(MatchmakingHelper.Buckets.GetMatchScore(found[0]) < MatchmakingHelper.Buckets.GetMatchScore(found[1]));
 		}
 	}
 }

@@ -103,6 +103,11 @@ namespace Game.Tests
 			datas["BeachClubMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
 			datas["BeachClubEgoMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
 			datas["MOTD_RecommendedCoOpsGem_Reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
+			datas["Matchmaking"] = new ProtoMatchmaking
+			{
+				MADBuckets = "5;20;50", LoginsBuckets = "3;7;14", LevelBuckets = "2;3;5", MADWeightFallback = "0.3", LoginsWeightFallback = "0.5", CurrentLevelWeightFallback = "0.2",
+				minimumNumberOfMembers = 1, maximumNumberOfMembers = 29, guildInviteStatus = "OPEN"
+			};
 			datas["farmhand_01"] = new ProtoHero { canLend = true };
 			return new ProtoDatabase { datas = datas };
 		}

@@ -24,6 +24,12 @@ namespace Legacy.Wellezo.Dravalin
 			get { return SVZRuntime.GetOrDefault("FacebookGraphUrl", "http://127.0.0.1/v2.5/"); }
 		}
 
+		/// <summary>The finder search service's address, from the runtime configuration; by default this machine.</summary>
+		public static string FinderUrl
+		{
+			get { return SVZRuntime.GetOrDefault("FinderUrl", "http://127.0.0.1"); }
+		}
+
 		/// <summary>Whether the messaging server knows players by their game player id (rather than their account id).</summary>
 		public const bool ConversationServerUsesPlayerIDForThisGame = true;
 

@@ -34,6 +34,12 @@ namespace Wellezo.Core.Tasks
 			return task.ContinueWith(callback, TaskContinuationOptions.ExecuteSynchronously).Unwrap();
 		}
 
+		/// <summary>Runs the callback once the task ends (in any state).</summary>
+		public static Task Callback<T>(this Task<T> task, Action<Task<T>> callback)
+		{
+			return task.ContinueWith(callback, TaskContinuationOptions.ExecuteSynchronously);
+		}
+
 		/// <summary>Runs the callback once the task ends (in any state) and gives the task it returns.</summary>
 		public static Task<TResult> Callback<TResult>(this Task task, Func<Task, Task<TResult>> callback)
 		{

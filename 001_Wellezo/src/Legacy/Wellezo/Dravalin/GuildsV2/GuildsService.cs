@@ -29,7 +29,7 @@ namespace Legacy.Wellezo.Dravalin.GuildsV2
 			GameServerStandIn.Guilds guilds = Service();
 			var club = new Club { Name = name, Description = description, Banner = banner, LevelRequirement = levelRequirement, Language = language, Closed = closed };
 			string code = guilds == null ? null : guilds.Create(PlayerId, club);
-			callback(new CallbackArgs<GuildCreateResponseDataModel>(code, code == "SUCCESS" ? GuildJson(club) : null, code == "INVALID_NAME" ? "name cannot be null or taken" : null));
+			callback(new CallbackArgs<GuildCreateResponseDataModel>(code, code == "SUCCESS" ? GameServerStandIn.Guilds.GuildJson(club) : null, code == "INVALID_NAME" ? "name cannot be null or taken" : null));
 		}
 
 		/// <summary>The club (with its members) that this player is in; NOT_A_MEMBER when none.</summary>
@@ -68,7 +68,7 @@ namespace Legacy.Wellezo.Dravalin.GuildsV2
 			GameServerStandIn.Guilds guilds = Service();
 			string code = guilds == null ? null : guilds.Join(PlayerId, guildId, level);
 			Club club = guilds == null ? null : SVGameManager.Instance.Server.Social.FindClub(guildId);
-			callback(new CallbackArgs<GuildMembersDataModel>(code, club == null ? null : MembersJson(club)));
+			callback(new CallbackArgs<GuildMembersDataModel>(code, club == null ? null : GameServerStandIn.Guilds.MembersJson(club)));
 		}
 
 		public static void Leave(string guildId, Action<CallbackArgs> callback)
@@ -90,25 +90,9 @@ namespace Legacy.Wellezo.Dravalin.GuildsV2
 			callback(new CallbackArgs(guilds == null ? null : guilds.Edit(PlayerId, guildId, description, banner, levelRequirement, language, closed)));
 		}
 
-		private static Dictionary<string, object> GuildJson(Club club)
-		{
-			return new Dictionary<string, object>
-			{
-				{ "guildId", club.Id }, { "name", club.Name }, { "description", club.Description }, { "bannerIcon", club.Banner },
-				{ "language", club.Language }, { "levelRequirement", club.LevelRequirement }, { "inviteStatus", club.Closed ? "CLOSED" : "OPEN" },
-				{ "memberCount", club.Roles.Count }, { "medianMadBucket", club.MedianBuckets[0] }, { "medianLoginBucket", club.MedianBuckets[1] }, { "medianLevelBucket", club.MedianBuckets[2] },
-				{ "requesters", club.Requesters.Cast<object>().ToList() }
-			};
-		}
-
-		private static List<object> MembersJson(Club club)
-		{
-			return club.Roles.Select(r => (object)new Dictionary<string, object> { { "playerId", r.Key }, { "role", r.Value }, { "joinDate", club.JoinDates[r.Key] } }).ToList();
-		}
-
 		private static Dictionary<string, object> FullJson(Club club)
 		{
-			return new Dictionary<string, object> { { "guild", GuildJson(club) }, { "members", MembersJson(club) } };
+			return new Dictionary<string, object> { { "guild", GameServerStandIn.Guilds.GuildJson(club) }, { "members", GameServerStandIn.Guilds.MembersJson(club) } };
 		}
 	}
 }
