@@ -33,6 +33,9 @@ public static class AllianceManager
 
 	private static readonly SaveData s_save = new SaveData();
 
+	/// <summary>The player's role in their club as the last refresh answered it.</summary>
+	private static string s_localRole;
+
 	public static AllianceInfo CurrentAlliance { get; private set; }
 
 	public static bool InAlliance
@@ -109,6 +112,7 @@ public static class AllianceManager
 	public static void Initialize()
 	{
 		CurrentAlliance = null;
+		s_localRole = null;
 		IsAllianceInitialized = false;
 		EdictAvailableTimes = new long[kNumEdicts];
 		SVGameManager.Instance.RegisterComponentForUserBlob(s_save);
@@ -133,16 +137,16 @@ public static class AllianceManager
 			{
 				FullGuildDataModel mine = result.ResponseContainer.Data;
 				bool kicked = CurrentAlliance != null && (mine == null || mine.Guild.GuildId != CurrentAlliance.Id);
-				AllianceMemberInfo before = CurrentAlliance != null ? CurrentAlliance.LocalPlayer : null;
 				if (mine != null && CurrentAlliance != null && mine.Guild.GuildId == CurrentAlliance.Id)
 				{
 					CurrentAlliance.Update(mine);
-					AllianceMemberInfo after = CurrentAlliance.LocalPlayer;
-					if (before != null && after != null && !before.IsLeader && after.IsLeader && PromotedToLeader != null)
+					bool wasLeader = s_localRole == AllianceMemberInfo.RoleLeader;
+					s_localRole = CurrentAlliance.LocalPlayer != null ? CurrentAlliance.LocalPlayer.Role : null;
+					if (!wasLeader && CurrentAlliance.LocalPlayerIsLeader && PromotedToLeader != null)
 					{
 						PromotedToLeader(result);
 					}
-					else if (before != null && after != null && before.IsLeader && !after.IsLeader && DemotedToMember != null)
+					else if (wasLeader && !CurrentAlliance.LocalPlayerIsLeader && DemotedToMember != null)
 					{
 						DemotedToMember(result);
 					}
@@ -166,6 +170,7 @@ public static class AllianceManager
 	{
 		AllianceInfo before = CurrentAlliance;
 		CurrentAlliance = alliance;
+		s_localRole = alliance != null && alliance.LocalPlayer != null ? alliance.LocalPlayer.Role : null;
 		if (before != null)
 		{
 			AllianceQuit?.Invoke(before.Id);

@@ -152,7 +152,7 @@ namespace GameServerStandIn
 		{
 			club.Roles[playerId] = role;
 			club.JoinDates[playerId] = _server.Now;
-			club.Requesters.Remove(playerId);
+			foreach (Club other in _server.Social.Clubs) other.Requesters.Remove(playerId);
 			SetProfileGuild(playerId, club.Id);
 		}
 

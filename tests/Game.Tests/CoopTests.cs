@@ -161,5 +161,51 @@ namespace Game.Tests
 			Assert.Equal(new[] { near.Id, far.Id }, found.ConvertAll(a => a.Id));
 			Assert.True(MatchmakingHelper.Buckets.GetMatchScore(found[0]) < MatchmakingHelper.Buckets.GetMatchScore(found[1]));
 		}
+
+		[Fact]
+		public void TheLeaderHandsOverPromotesDemotesAndKicksAndAClosedClubOnlyTakesARequest()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			string me = SVGameManager.PlayerIDString;
+			Club closed = ClubOf("200", "Closed Club", closed: true);
+			var asked = new System.Collections.Generic.List<string>();
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = closed.Id }), r => asked.Add(r.ResponseCode));
+			Assert.Equal(new[] { "REQUEST_JOIN_CLOSED_GUILD_SUCCEEDED" }, asked);
+			Assert.Null(AllianceManager.CurrentAlliance);
+			Assert.Equal(new[] { me }, closed.Requesters);
+
+			AllianceInfo.Create("My Club", "Ours", "flag_01", 1, "en_US", false, r => asked.Add(r.ResponseCode));
+			AllianceInfo.Create("Second Club", "", "flag_01", 1, "en_US", false, r => asked.Add(r.ResponseCode));
+			Assert.Equal(new[] { "SUCCESS", "ALREADY_IN_GUILD" }, asked.GetRange(1, 2));
+			Assert.Empty(closed.Requesters);
+			AllianceManager.Refresh(null);
+			AllianceInfo mine = AllianceManager.CurrentAlliance;
+			Assert.True(mine.LocalPlayerIsLeader);
+			Assert.Equal("REQUEST_JOIN_OPEN_GUILD_SUCCEEDED", server.Guilds.Join("201", mine.Id, 5));
+			Assert.Equal("REQUEST_JOIN_OPEN_GUILD_SUCCEEDED", server.Guilds.Join("202", mine.Id, 5));
+
+			var results = new System.Collections.Generic.List<Legacy.Wellezo.Dravalin.GuildsV2.Result>();
+			mine.PromoteMemberToModerator("201", r => results.Add(r.Result));
+			Assert.True(mine.GetMemberByPid("201").IsModerator);
+			mine.KickMember("202", "Bob", r => results.Add(r.Result));
+			Assert.Null(mine.GetMemberByPid("202"));
+			int demoted = 0;
+			AllianceManager.DemotedToMember += r => demoted++;
+			mine.PromoteMemberToLeader("201", r => results.Add(r.Result));
+			AllianceManager.Refresh(null);
+			Assert.Equal(1, demoted);
+			Assert.True(mine.LocalPlayerIsModerator);
+			mine.KickMember("201", "Ann", r => results.Add(r.Result));
+			Assert.Equal(new[] { Legacy.Wellezo.Dravalin.GuildsV2.Result.Success, Legacy.Wellezo.Dravalin.GuildsV2.Result.Success, Legacy.Wellezo.Dravalin.GuildsV2.Result.Success, Legacy.Wellezo.Dravalin.GuildsV2.Result.MethodFail }, results);
+
+			int kicked = 0;
+			AllianceManager.KickedFromAlliance += () => kicked++;
+			Assert.Equal("SUCCESS", server.Guilds.SetRole("201", mine.Id, me, null));
+			AllianceManager.Refresh(null);
+			Assert.Equal(1, kicked);
+			Assert.Null(AllianceManager.CurrentAlliance);
+			Assert.False(server.Social.FindClub(mine.Id).Roles.ContainsKey(me));
+		}
 	}
 }
