@@ -62,6 +62,12 @@ namespace Legacy.Wellezo.Dravalin
 			{ ZDKSNID.Facebook, new WellezoMiSocialFacebook() },
 		};
 
+		/// <summary>Whether the SDK has any network channel set up.</summary>
+		public static bool AnyChannels()
+		{
+			return s_channels.Count > 0;
+		}
+
 		/// <summary>The player's profile on the network they signed in to last.</summary>
 		public static string PlayerName;
 		public static string PictureURL;
