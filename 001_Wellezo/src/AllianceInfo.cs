@@ -47,6 +47,32 @@ public class AllianceInfo
 	public int medianLoginsBucket { get { return _guild.MedianMemberLoginBucket; } }
 	public int medianLevelBucket { get { return _guild.MedianMemberLevelBucket; } }
 
+	/// <summary>When the club's medians were last stored, in server seconds; 0 for never.</summary>
+	public long lastPlayerValueUpdate { get { return _guild.LastPlayerValueUpdate; } }
+
+	/// <summary>The medians of the buckets the members stored in their summaries.</summary>
+	public int MedianMemberMADBucket()
+	{
+		return MedianMemberBucket(MatchmakingHelper.Buckets.getMADBucketKey);
+	}
+
+	public int MedianMemberLoginBucket()
+	{
+		return MedianMemberBucket(MatchmakingHelper.Buckets.getLoginsBucketKey);
+	}
+
+	public int MedianMemberLevelBucket()
+	{
+		return MedianMemberBucket(MatchmakingHelper.Buckets.getLevelBucketKey);
+	}
+
+	/// <summary>The (lower) median of the members' buckets of the key; -1 when none stored one.</summary>
+	private int MedianMemberBucket(string key)
+	{
+		List<int> buckets = Members.Select(m => m.GetBucket(key)).Where(b => b.HasValue).Select(b => b.Value).OrderBy(b => b).ToList();
+		return buckets.Count == 0 ? -1 : buckets[(buckets.Count - 1) / 2];
+	}
+
 	/// <summary>The members, as the last refresh of them answered.</summary>
 	public List<AllianceMemberInfo> Members { get; private set; }
 

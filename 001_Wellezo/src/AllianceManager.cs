@@ -151,15 +151,66 @@ public static class AllianceManager
 						DemotedToMember(result);
 					}
 				}
+				else if (mine == null)
+				{
+					SetCurrentAlliance(null, kicked);
+				}
 				else
 				{
-					SetCurrentAlliance(mine == null ? null : new AllianceInfo(mine), kicked);
+					AllianceInfo joined = new AllianceInfo(mine);
+					StoreMemberSummary(joined);
+					SetCurrentAlliance(joined, kicked);
+				}
+				if (CurrentAlliance != null)
+				{
+					StoreMemberSummary(CurrentAlliance);
 				}
 				if (!IsAllianceInitialized)
 				{
 					IsAllianceInitialized = true;
 					AllianceInitialized?.Invoke();
 				}
+			}
+			callback?.Invoke(result);
+		});
+	}
+
+	/// <summary>Stores the player's matchmaking buckets in their member summary, for the club's medians.</summary>
+	private static void StoreMemberSummary(AllianceInfo alliance)
+	{
+		var summary = new Dictionary<string, object>
+		{
+			{ MatchmakingHelper.Buckets.getMADBucketKey, MatchmakingHelper.Buckets.GetCurrentMADBucket() },
+			{ MatchmakingHelper.Buckets.getLoginsBucketKey, MatchmakingHelper.Buckets.GetCurrentLoginsBucket() },
+			{ MatchmakingHelper.Buckets.getLevelBucketKey, MatchmakingHelper.Buckets.GetCurrentLevelBucket() }
+		};
+		AllianceMemberInfo local = alliance.LocalPlayer;
+		if (local == null || summary.All(v => local.GetBucket(v.Key) == (int)v.Value))
+		{
+			return;
+		}
+		GuildsService.SetMemberValues(alliance.Id, summary, null, delegate (CallbackArgs<GuildDataModel> result)
+		{
+			if (result.Result == Result.Success)
+			{
+				alliance.RefreshMembers(null);
+			}
+		});
+	}
+
+	/// <summary>Stores the club's medians of its members' buckets, stamped now.</summary>
+	public static void UpdateAllianceMedianPlayerValueBuckets(int madBucket, int loginBucket, int levelBucket, Action<CallbackArgs<GuildDataModel>> callback)
+	{
+		if (CurrentAlliance == null)
+		{
+			callback?.Invoke(new CallbackArgs<GuildDataModel>("NOT_A_MEMBER", null));
+			return;
+		}
+		GuildsService.SetMemberValues(CurrentAlliance.Id, null, new[] { madBucket, loginBucket, levelBucket }, delegate (CallbackArgs<GuildDataModel> result)
+		{
+			if (result.Result == Result.Success && CurrentAlliance != null)
+			{
+				CurrentAlliance.Refresh(null);
 			}
 			callback?.Invoke(result);
 		});

@@ -14,12 +14,23 @@ public class AllianceMemberInfo
 	public string Role { get; private set; }
 	public long JoinDate { get; private set; }
 
+	/// <summary>The member's summary: their matchmaking values by key.</summary>
+	public System.Collections.Generic.Dictionary<string, object> Summary { get; private set; }
+
 	public AllianceMemberInfo(string guildId, GuildMembersDataModel.Member member)
 	{
 		GuildId = guildId;
 		Id = member.PlayerId;
 		Role = member.Role;
 		JoinDate = member.JoinDate;
+		Summary = member.Summary;
+	}
+
+	/// <summary>The member's bucket of the summary key, or null when they have not stored it.</summary>
+	public int? GetBucket(string key)
+	{
+		object value;
+		return Summary != null && Summary.TryGetValue(key, out value) ? System.Convert.ToInt32(value) : (int?)null;
 	}
 
 	public bool IsLeader

@@ -3,6 +3,7 @@ using Legacy.Wellezo.Dravalin.Foundation;
 using Legacy.Wellezo.Dravalin.GuildsModelV2;
 using Legacy.Wellezo.Dravalin.GuildsV2;
 using Legacy.Wellezo.Dravalin.Serialization;
+using Solid;
 using Solid.State;
 using System;
 

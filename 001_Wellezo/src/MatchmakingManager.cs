@@ -20,6 +20,33 @@ public static class MatchmakingManager
 		return SVProtoDatabase.GetDataByType<ProtoMatchmaking>(true).Values.FirstOrDefault();
 	}
 
+	/// <summary>Whether the settings turn the collection of the players' matchmaking values on.</summary>
+	public static bool IsMatchmakingDataCollectionOn()
+	{
+		ProtoMatchmaking settings = GetMatchmakingSettings();
+		return settings != null && string.Equals(settings.masterOnOff, "on", System.StringComparison.OrdinalIgnoreCase);
+	}
+
+	/// <summary>Whether the player was in a co-op when matchmaking ramped up, from the settings' flag.</summary>
+	public static ProtoUser.MMRAMPED getInCoOpWhenMatchmakingRampedState()
+	{
+		return (ProtoUser.MMRAMPED)InventoryHelper.GetFlag(RampedStateFlag);
+	}
+
+	public static void setInCoOpWhenMatchmakingRampedState(bool inCoOp)
+	{
+		InventoryHelper.SetFlag(RampedStateFlag, (int)(inCoOp ? ProtoUser.MMRAMPED.IN_COOP : ProtoUser.MMRAMPED.NOT_IN_COOP));
+	}
+
+	private static string RampedStateFlag
+	{
+		get
+		{
+			ProtoMatchmaking settings = GetMatchmakingSettings();
+			return settings != null && !string.IsNullOrEmpty(settings.coOpStateDuringRampFlag) ? settings.coOpStateDuringRampFlag : "MatchmakingRampedCoOpState";
+		}
+	}
+
 	public static void Initialize()
 	{
 		PlayerDocument = null;

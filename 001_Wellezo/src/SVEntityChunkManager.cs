@@ -9,8 +9,12 @@ public static class SVEntityChunkManager
 	/// <summary>Raised once the farm's entities, those added since the save included, are in.</summary>
 	public static event Action LoadAddedEntitiesComplete;
 
+	/// <summary>Whether the farm's entities are in.</summary>
+	public static bool AllEntitiesLoaded { get; private set; }
+
 	public static void RaiseLoadAddedEntitiesComplete()
 	{
+		AllEntitiesLoaded = true;
 		if (LoadAddedEntitiesComplete != null)
 		{
 			LoadAddedEntitiesComplete();

@@ -109,6 +109,8 @@ public class SVGameManager : MonoBehaviour
 		AllianceChatManager.Initialize();
 		AllianceInviteManager.Initialize();
 		MatchmakingManager.Initialize();
+		AlliancePlayerValuesManager.CleanupStateMachine();
+		AlliancePlayerValuesManager.InitializeStateMachine();
 	}
 
 	private IEnumerator Start()

@@ -102,6 +102,20 @@ namespace GameServerStandIn
 			return "SUCCESS";
 		}
 
+		/// <summary>A member stores their summary, or the club's medians of its members' buckets (stamped now).</summary>
+		public string SetMemberValues(string playerId, string clubId, Dictionary<string, object> summary, int[] medianBuckets)
+		{
+			Club club = _server.Social.FindClub(clubId);
+			if (club == null || !club.Roles.ContainsKey(playerId)) return "NOT_A_MEMBER";
+			if (summary != null) club.Summaries[playerId] = summary;
+			if (medianBuckets != null)
+			{
+				club.MedianBuckets = medianBuckets;
+				club.LastPlayerValueUpdate = _server.Now;
+			}
+			return "SUCCESS";
+		}
+
 		/// <summary>A leader accepts a player's request to join the closed club.</summary>
 		public string Accept(string playerId, string clubId, string requesterId)
 		{
@@ -138,14 +152,18 @@ namespace GameServerStandIn
 				{ "guildId", club.Id }, { "name", club.Name }, { "description", club.Description }, { "bannerIcon", club.Banner },
 				{ "language", club.Language }, { "levelRequirement", club.LevelRequirement }, { "inviteStatus", club.Closed ? "CLOSED" : "OPEN" },
 				{ "memberCount", club.Roles.Count }, { "medianMadBucket", club.MedianBuckets[0] }, { "medianLoginBucket", club.MedianBuckets[1] },
-				{ "medianLevelBucket", club.MedianBuckets[2] }, { "requesters", club.Requesters.Cast<object>().ToList() }
+				{ "medianLevelBucket", club.MedianBuckets[2] }, { "lastPlayerValueUpdate", club.LastPlayerValueUpdate },
+				{ "requesters", club.Requesters.Cast<object>().ToList() }
 			};
 		}
 
-		/// <summary>The club's members as the service sends them: each one's id, role and joining time.</summary>
+		/// <summary>The club's members as the service sends them: each one's id, role, joining time and summary.</summary>
 		public static List<object> MembersJson(Club club)
 		{
-			return club.Roles.Select(r => (object)new Dictionary<string, object> { { "playerId", r.Key }, { "role", r.Value }, { "joinDate", club.JoinDates[r.Key] } }).ToList();
+			return club.Roles.Select(r => (object)new Dictionary<string, object>
+			{
+				{ "playerId", r.Key }, { "role", r.Value }, { "joinDate", club.JoinDates[r.Key] }, { "summary", club.Summaries.TryGetValue(r.Key, out var summary) ? summary : null }
+			}).ToList();
 		}
 
 		void AddMember(Club club, string playerId, string role)

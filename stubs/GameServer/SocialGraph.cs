@@ -33,8 +33,11 @@ namespace GameServerStandIn
 		public Dictionary<string, long> JoinDates = new Dictionary<string, long>();
 		/// <summary>The players who asked to join the closed club.</summary>
 		public List<string> Requesters = new List<string>();
-		/// <summary>The club's medians of its members' values (MAD, login and level buckets).</summary>
+		/// <summary>The club's medians of its members' values (MAD, login and level buckets), and when they were stored.</summary>
 		public int[] MedianBuckets = new int[3];
+		public long LastPlayerValueUpdate;
+		/// <summary>Each member's summary (their matchmaking values), by player id.</summary>
+		public Dictionary<string, Dictionary<string, object>> Summaries = new Dictionary<string, Dictionary<string, object>>();
 	}
 
 	public class SocialGraph

@@ -2,7 +2,8 @@
 // game's calls. A machine holds one instance of each configured state, enters the initial state on
 // Start, and on a trigger that the current state permits exits it, enters the target and raises
 // Transitioned. A trigger fired while a transition runs is handled after it; a trigger the current
-// state does not permit is ignored.
+// state does not permit is ignored. States enter with the machine's context, which is the machine itself
+// when none was given.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +39,8 @@ namespace Solid.State
 		StateConfiguration _current;
 		bool _transitioning;
 
-		public SolidMachine() { }
+		/// <summary>A machine with no context of its own: its states get the machine itself as their context.</summary>
+		public SolidMachine() { Context = this; }
 
 		public SolidMachine(object context) { Context = context; }
 

@@ -207,5 +207,27 @@ namespace Game.Tests
 			Assert.Null(AllianceManager.CurrentAlliance);
 			Assert.False(server.Social.FindClub(mine.Id).Roles.ContainsKey(me));
 		}
+
+		[Fact]
+		public void OnJoiningTheMembersValuesManagerStoresTheMediansOfTheMembersBucketsWithTheClub()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			Club club = ClubOf("200", "Sunny Club");
+			foreach (string member in new[] { "201", "202" }) server.Guilds.Join(member, club.Id, 5);
+			foreach (var values in new[] { ("200", 3), ("201", 3), ("202", 1) })
+			{
+				var summary = new System.Collections.Generic.Dictionary<string, object> { { "MADBucket", values.Item2 }, { "LoginsBucket", values.Item2 }, { "LevelBucket", values.Item2 } };
+				server.Guilds.SetMemberValues(values.Item1, club.Id, summary, null);
+			}
+			Assert.Equal("NotInCoOp", AlliancePlayerValuesManager.GetStateName());
+
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
+			Assert.Equal(new[] { 1, 1, 1 }, club.MedianBuckets);
+			Assert.Equal(0, club.Summaries[SVGameManager.PlayerIDString]["LevelBucket"]);
+			Assert.InRange(club.LastPlayerValueUpdate, server.Now - 5, server.Now);
+			Assert.Equal("Idle", AlliancePlayerValuesManager.GetStateName());
+			Assert.Equal(1, AllianceManager.CurrentAlliance.medianMADBucket);
+		}
 	}
 }

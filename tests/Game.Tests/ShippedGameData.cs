@@ -106,7 +106,7 @@ namespace Game.Tests
 			datas["Matchmaking"] = new ProtoMatchmaking
 			{
 				MADBuckets = "5;20;50", LoginsBuckets = "3;7;14", LevelBuckets = "2;3;5", MADWeightFallback = "0.3", LoginsWeightFallback = "0.5", CurrentLevelWeightFallback = "0.2",
-				minimumNumberOfMembers = 1, maximumNumberOfMembers = 29, guildInviteStatus = "OPEN"
+				minimumNumberOfMembers = 1, maximumNumberOfMembers = 29, guildInviteStatus = "OPEN", masterOnOff = "on", alliancePlayerValuesUpdateFrequency = 86400
 			};
 			datas["farmhand_01"] = new ProtoHero { canLend = true };
 			return new ProtoDatabase { datas = datas };

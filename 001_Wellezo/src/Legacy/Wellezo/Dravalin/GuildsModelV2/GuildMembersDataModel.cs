@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 {
-	/// <summary>A club's members as the guilds service answers them: each player's role and joining time.</summary>
+	/// <summary>A club's members as the guilds service answers them: each player's role, joining time and summary.</summary>
 	public class GuildMembersDataModel : ILoadJson
 	{
 		public class Member
@@ -11,6 +11,9 @@ namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 			public string PlayerId;
 			public string Role;
 			public long JoinDate;
+
+			/// <summary>The member's summary: their matchmaking values by key.</summary>
+			public Dictionary<string, object> Summary;
 		}
 
 		public List<Member> Members = new List<Member>();
@@ -30,7 +33,8 @@ namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 				{
 					return false;
 				}
-				Members.Add(new Member { PlayerId = dict.GetOrDefault("playerId", string.Empty), Role = dict.GetOrDefault("role", "MEMBER"), JoinDate = Convert.ToInt64(dict.GetOrDefault<object>("joinDate", 0)) });
+				Members.Add(new Member { PlayerId = dict.GetOrDefault("playerId", string.Empty), Role = dict.GetOrDefault("role", "MEMBER"), JoinDate = Convert.ToInt64(dict.GetOrDefault<object>("joinDate", 0)),
+					Summary = dict.GetOrDefault<object>("summary", null) as Dictionary<string, object> ?? new Dictionary<string, object>() });
 			}
 			return true;
 		}

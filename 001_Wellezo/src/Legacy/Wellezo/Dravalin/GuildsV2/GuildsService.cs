@@ -84,6 +84,17 @@ namespace Legacy.Wellezo.Dravalin.GuildsV2
 			callback(new CallbackArgs(guilds == null ? null : guilds.SetRole(PlayerId, guildId, memberId, role)));
 		}
 
+		/// <summary>
+		/// Stores this member's summary, or the club's medians of its members' buckets (either may be
+		/// null); answers the club.
+		/// </summary>
+		public static void SetMemberValues(string guildId, Dictionary<string, object> summary, int[] medianBuckets, Action<CallbackArgs<GuildDataModel>> callback)
+		{
+			GameServerStandIn.Guilds guilds = Service();
+			string code = guilds == null ? null : guilds.SetMemberValues(PlayerId, guildId, summary, medianBuckets);
+			callback(new CallbackArgs<GuildDataModel>(code, code == "SUCCESS" ? GameServerStandIn.Guilds.GuildJson(SVGameManager.Instance.Server.Social.FindClub(guildId)) : null));
+		}
+
 		public static void Edit(string guildId, string description, string banner, int levelRequirement, string language, bool closed, Action<CallbackArgs> callback)
 		{
 			GameServerStandIn.Guilds guilds = Service();
