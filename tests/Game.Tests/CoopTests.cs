@@ -229,5 +229,33 @@ namespace Game.Tests
 			Assert.Equal("Idle", AlliancePlayerValuesManager.GetStateName());
 			Assert.Equal(1, AllianceManager.CurrentAlliance.medianMADBucket);
 		}
+
+		[Fact]
+		public void TheBrowsePanelListsTheClubsAsCardsAndJoinsThePickedOne()
+		{
+			Boot();
+			Club first = ClubOf("200", "Alpha Club");
+			Club second = ClubOf("201", "Beta Club", closed: true);
+			Club third = ClubOf("202", "Gamma Club");
+			var panelObject = NGUITools.AddChild(new GameObject("Coop").AddComponent<AllianceV2PanelManager>().gameObject);
+			var browse = panelObject.AddComponent<AllianceV2BrowsePanel>();
+			var pages = panelObject.AddComponent<SVStreamingScrollPanelDataManager>();
+			pages.pageSize = 2;
+			pages.grid = NGUITools.AddChild(panelObject).AddComponent<UIGrid>();
+			pages.cellPrefab = new GameObject("Card");
+			pages.cellPrefab.AddComponent<AllianceV2AllianceCard>();
+			browse.JoinClicked += (alliance, callback) => AllianceManager.JoinAlliance(alliance, null);
+			EngineLoop.RunFrames(1);
+			pages.FetchNextPage();
+
+			var cards = pages.grid.GetComponentsInChildren<AllianceV2AllianceCard>();
+			Assert.Equal(new[] { first.Id, second.Id, third.Id }, System.Array.ConvertAll(cards, c => c.AllianceInfo.Id));
+			Assert.All(cards, c => Assert.True(c.ShowJoinButton));
+			cards[2].OnJoinClicked();
+			Assert.Equal(third.Id, AllianceManager.CurrentAlliance.Id);
+			browse.Refresh();
+			EngineLoop.RunFrames(1);
+			Assert.False(pages.grid.GetComponentsInChildren<AllianceV2AllianceCard>()[0].ShowJoinButton);
+		}
 	}
 }
