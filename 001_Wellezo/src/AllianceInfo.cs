@@ -21,7 +21,6 @@ public class AllianceInfo
 	{
 		_guild = guild;
 		Members = new List<AllianceMemberInfo>();
-		Requesters = guild.Requesters;
 	}
 
 	public AllianceInfo(FullGuildDataModel full) : this(full.Guild)
@@ -76,14 +75,6 @@ public class AllianceInfo
 	/// <summary>The members, as the last refresh of them answered.</summary>
 	public List<AllianceMemberInfo> Members { get; private set; }
 
-	/// <summary>The players who asked to join, as the last refresh of them answered.</summary>
-	public List<string> Requesters { get; private set; }
-
-	public GuildDataModel GetGuildDataModel()
-	{
-		return _guild;
-	}
-
 	public AllianceMemberInfo GetMemberByPid(string playerId)
 	{
 		return Members.FirstOrDefault(m => m.Id == playerId);
@@ -105,16 +96,10 @@ public class AllianceInfo
 		get { return LocalPlayer != null && LocalPlayer.IsModerator; }
 	}
 
-	public long LocalPlayerJoinDate
-	{
-		get { return LocalPlayer != null ? LocalPlayer.JoinDate : 0; }
-	}
-
 	/// <summary>Takes the club's details and members as the service answered them.</summary>
 	public void Update(FullGuildDataModel full)
 	{
 		_guild = full.Guild;
-		Requesters = _guild.Requesters;
 		SetMembers(full.Members);
 	}
 
@@ -134,20 +119,6 @@ public class AllianceInfo
 	public void RefreshMembers(AllianceResultCallback callback)
 	{
 		Refresh(callback);
-	}
-
-	/// <summary>Reads the players who asked to join (all of them, or only new ones) from the service.</summary>
-	public void RefreshRequesters(AllianceResultCallback callback, bool onlyNew)
-	{
-		List<string> before = Requesters;
-		Refresh(delegate (CallbackArgs result)
-		{
-			if (onlyNew && before != null && Requesters != null)
-			{
-				Requesters = Requesters.Except(before).ToList();
-			}
-			callback?.Invoke(result);
-		});
 	}
 
 	/// <summary>This player leaves the club; on success the manager's current club is gone.</summary>

@@ -9,8 +9,8 @@ using Legacy.Wellezo.Dravalin.GuildsV2;
 
 /// <summary>
 /// The player's co-op (beach club): the club they are in as the guilds service last answered it,
-/// joining, the club lists the views browse, the club dialog and chat, the helping hands'
-/// cooldowns (kept in the player's save) and the events the club views and the cruise ship follow.
+/// joining, the club lists the views browse, the club chat, the helping hands' cooldowns (kept in
+/// the player's save) and the events the club views and the cruise ship follow.
 /// Started by the game's start, which refreshes it once the game has loaded.
 /// </summary>
 public static class AllianceManager
@@ -18,23 +18,22 @@ public static class AllianceManager
 	/// <summary>The flag that counts how often the recommended co-ops card was shown.</summary>
 	public const string TimesSeenRecommendedCoopGemMOTD = "TimesSeenRecommendedCoopGemMOTD";
 
-	/// <summary>How many clubs a player can be in the most members of.</summary>
+	/// <summary>The most members a club can have.</summary>
 	public const int MaximumMembersPerAlliance = 30;
 
 	/// <summary>The number of helping hands a player can send.</summary>
 	public const int kNumEdicts = 3;
 
-	/// <summary>The name of the beach club building on the farm.</summary>
-	public const string kBeachClubObjectName = "BeachClub";
-
 	private const string kEligibilityLevelSetting = "AllianceEligibilityLevel";
-	private const string kCreationCostSetting = "AllianceCreationCost";
 	private const string kEdictCooldownSetting = "AllianceEdictCooldownSeconds";
 
 	private static readonly SaveData s_save = new SaveData();
 
 	/// <summary>The player's role in their club as the last refresh answered it.</summary>
 	private static string s_localRole;
+
+	/// <summary>The closed clubs the player asked to join.</summary>
+	private static readonly HashSet<string> s_requested = new HashSet<string>();
 
 	public static AllianceInfo CurrentAlliance { get; private set; }
 
@@ -45,12 +44,6 @@ public static class AllianceManager
 
 	/// <summary>Whether the service has answered which club the player is in since the start.</summary>
 	public static bool IsAllianceInitialized { get; private set; }
-
-	/// <summary>The club the featured list shows at the top.</summary>
-	public static GuildDataModel GuildOfTheMoment;
-
-	/// <summary>Set while the club dialog shows the first-time intro.</summary>
-	public static bool showFTUEAlliance;
 
 	/// <summary>Asks the club views to poll the service again at their next update.</summary>
 	public static bool forcePollRequest;
@@ -81,27 +74,6 @@ public static class AllianceManager
 		get { return SVLevelManager.Instance != null && SVLevelManager.Instance.Level >= AllianceEligibilityLevel; }
 	}
 
-	/// <summary>What creating a club costs, by currency, from the setting "currency,amount;…".</summary>
-	public static Dictionary<string, int> AllianceCreationRequirements
-	{
-		get
-		{
-			var requirements = new Dictionary<string, int>();
-			ProtoSetting setting = SVProtoDatabase.GetSetting(kCreationCostSetting);
-			foreach (string entry in ((string)setting ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-			{
-				string[] parts = entry.Split(',');
-				requirements[parts[0].Trim()] = parts.Length > 1 ? int.Parse(parts[1].Trim()) : 1;
-			}
-			return requirements;
-		}
-	}
-
-	public static int AllianceCreationCost
-	{
-		get { return AllianceCreationRequirements.Values.FirstOrDefault(); }
-	}
-
 	/// <summary>How long a sent helping hand takes to come back.</summary>
 	public static long AllianceEdictCooldownSeconds
 	{
@@ -113,6 +85,7 @@ public static class AllianceManager
 	{
 		CurrentAlliance = null;
 		s_localRole = null;
+		s_requested.Clear();
 		IsAllianceInitialized = false;
 		EdictAvailableTimes = new long[kNumEdicts];
 		SVGameManager.Instance.RegisterComponentForUserBlob(s_save);
@@ -127,7 +100,7 @@ public static class AllianceManager
 
 	/// <summary>
 	/// Asks the service which club the player is in. A club that is gone without the player
-	/// leaving it means they were kicked.
+	/// leaving it means they were kicked; a closed club they asked to join, that a leader accepted.
 	/// </summary>
 	public static void Refresh(AllianceResultCallback callback)
 	{
@@ -160,6 +133,10 @@ public static class AllianceManager
 					AllianceInfo joined = new AllianceInfo(mine);
 					StoreMemberSummary(joined);
 					SetCurrentAlliance(joined, kicked);
+					if (s_requested.Remove(joined.Id))
+					{
+						RequestAccepted?.Invoke();
+					}
 				}
 				if (CurrentAlliance != null)
 				{
@@ -254,21 +231,11 @@ public static class AllianceManager
 				});
 				return;
 			}
-			callback?.Invoke(result);
-		});
-	}
-
-	/// <summary>The clubs with the most members that the player is not in, at most count of them.</summary>
-	public static void FeaturedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
-	{
-		Search(g => CurrentAlliance == null || g.Guild.GuildId != CurrentAlliance.Id, 0, int.MaxValue, delegate (CallbackArgs result, List<AllianceInfo> found)
-		{
-			List<AllianceInfo> featured = found == null ? null : found.OrderByDescending(a => a.MemberCount).Take(count).ToList();
-			if (featured != null && featured.Count > 0 && GuildOfTheMoment == null)
+			if (result.ResponseCodeAsEnum == ResultCode.REQUEST_JOIN_CLOSED_GUILD_SUCCEEDED)
 			{
-				GuildOfTheMoment = featured[0].GetGuildDataModel();
+				s_requested.Add(alliance.Id);
 			}
-			callback?.Invoke(found != null, featured);
+			callback?.Invoke(result);
 		});
 	}
 
@@ -317,18 +284,6 @@ public static class AllianceManager
 		callback?.Invoke(sent);
 	}
 
-	/// <summary>Whether the club intro (the opt-in first-time flow) was already shown.</summary>
-	public static bool IsAllianceOptIntroNotActive()
-	{
-		return InventoryHelper.GetFlag("SeenAllianceIntroOpt") > 0;
-	}
-
-	/// <summary>The beach club building on the farm, which the club button pans to.</summary>
-	public static GameObject GetBeachClubGO()
-	{
-		return GameObject.Find(kBeachClubObjectName);
-	}
-
 	/// <summary>Opens the community dialog on the club's chat.</summary>
 	public static void GotoClubChat()
 	{
@@ -346,17 +301,6 @@ public static class AllianceManager
 	{
 		yield return null;
 		GotoClubChat();
-	}
-
-	/// <summary>Tells the player why the service refused, by its code.</summary>
-	public static void ShowErrorResultDialog(ResultCode code)
-	{
-		ShowErrorDialog(code.ToString());
-	}
-
-	public static void ShowErrorDialog(string error)
-	{
-		SVGenericDialog.OpenLocalized("AllianceManager_ErrorTitle", "AllianceManager_Error_" + error, "AllianceCommon_OK");
 	}
 
 	/// <summary>The helping hands' cooldowns, in the player's save.</summary>

@@ -144,7 +144,7 @@ namespace GameServerStandIn
 			return set;
 		}
 
-		/// <summary>The club as the service sends it: its details, member count, medians and join requests.</summary>
+		/// <summary>The club as the service sends it: its details, member count and medians.</summary>
 		public static Dictionary<string, object> GuildJson(Club club)
 		{
 			return new Dictionary<string, object>
@@ -152,8 +152,7 @@ namespace GameServerStandIn
 				{ "guildId", club.Id }, { "name", club.Name }, { "description", club.Description }, { "bannerIcon", club.Banner },
 				{ "language", club.Language }, { "levelRequirement", club.LevelRequirement }, { "inviteStatus", club.Closed ? "CLOSED" : "OPEN" },
 				{ "memberCount", club.Roles.Count }, { "medianMadBucket", club.MedianBuckets[0] }, { "medianLoginBucket", club.MedianBuckets[1] },
-				{ "medianLevelBucket", club.MedianBuckets[2] }, { "lastPlayerValueUpdate", club.LastPlayerValueUpdate },
-				{ "requesters", club.Requesters.Cast<object>().ToList() }
+				{ "medianLevelBucket", club.MedianBuckets[2] }, { "lastPlayerValueUpdate", club.LastPlayerValueUpdate }
 			};
 		}
 

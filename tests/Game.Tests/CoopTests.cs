@@ -163,27 +163,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLeaderHandsOverPromotesDemotesAndKicksAndAClosedClubOnlyTakesARequest()
+		public void AClosedClubTakesARequestUntilAcceptedAndTheLeaderEditsHandsOverPromotesDemotesAndKicks()
 		{
 			Boot();
 			GameServer server = SVGameManager.Instance.Server;
 			string me = SVGameManager.PlayerIDString;
+			Club other = ClubOf("199", "Other Club", closed: true);
 			Club closed = ClubOf("200", "Closed Club", closed: true);
 			var asked = new System.Collections.Generic.List<string>();
-			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = closed.Id }), r => asked.Add(r.ResponseCode));
-			Assert.Equal(new[] { "REQUEST_JOIN_CLOSED_GUILD_SUCCEEDED" }, asked);
+			foreach (Club club in new[] { other, closed })
+			{
+				AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), r => asked.Add(r.ResponseCode));
+			}
+			Assert.Equal(new[] { "REQUEST_JOIN_CLOSED_GUILD_SUCCEEDED", "REQUEST_JOIN_CLOSED_GUILD_SUCCEEDED" }, asked);
 			Assert.Null(AllianceManager.CurrentAlliance);
-			Assert.Equal(new[] { me }, closed.Requesters);
+			int accepted = 0;
+			AllianceManager.RequestAccepted += () => accepted++;
+			Assert.Equal("SUCCESS", server.Guilds.Accept("200", closed.Id, me));
+			AllianceManager.Refresh(null);
+			Assert.Equal(1, accepted);
+			Assert.Equal(closed.Id, AllianceManager.CurrentAlliance.Id);
+			Assert.Empty(other.Requesters);
+			AllianceManager.CurrentAlliance.Leave(r => asked.Add(r.ResponseCode));
+			Assert.Null(AllianceManager.CurrentAlliance);
 
 			AllianceInfo.Create("My Club", "Ours", "flag_01", 1, "en_US", false, r => asked.Add(r.ResponseCode));
 			AllianceInfo.Create("Second Club", "", "flag_01", 1, "en_US", false, r => asked.Add(r.ResponseCode));
-			Assert.Equal(new[] { "SUCCESS", "ALREADY_IN_GUILD" }, asked.GetRange(1, 2));
-			Assert.Empty(closed.Requesters);
+			Assert.Equal(new[] { "SUCCESS", "SUCCESS", "ALREADY_IN_GUILD" }, asked.GetRange(2, 3));
 			AllianceManager.Refresh(null);
 			AllianceInfo mine = AllianceManager.CurrentAlliance;
 			Assert.True(mine.LocalPlayerIsLeader);
 			Assert.Equal("REQUEST_JOIN_OPEN_GUILD_SUCCEEDED", server.Guilds.Join("201", mine.Id, 5));
 			Assert.Equal("REQUEST_JOIN_OPEN_GUILD_SUCCEEDED", server.Guilds.Join("202", mine.Id, 5));
+			mine.EditDetails("Sun all day", "flag_05", 3, "fr_FR", false, null);
+			Assert.Equal("Sun all day", mine.Description);
+			Assert.Equal(Legacy.Wellezo.Dravalin.GuildsModelV2.GuildInviteStatus.CLOSED, mine.InviteStatus);
 
 			var results = new System.Collections.Generic.List<Legacy.Wellezo.Dravalin.GuildsV2.Result>();
 			mine.PromoteMemberToModerator("201", r => results.Add(r.Result));

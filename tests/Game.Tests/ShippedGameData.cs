@@ -98,10 +98,7 @@ namespace Game.Tests
 			datas["motd_starterpack"] = new ProtoMotd { cardType = MotdCardType.StarterPackAndroid, cardDataProtoId = "starterpack_01", levelRequirement = 1, autopopCooldownSeconds = 86400 };
 			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
 			datas["AllianceEligibilityLevel"] = new ProtoSetting { stringValue = "2" };
-			datas["AllianceCreationCost"] = new ProtoSetting { stringValue = "coins,100" };
 			datas["AllianceEdictCooldownSeconds"] = new ProtoSetting { stringValue = "3600" };
-			datas["BeachClubMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
-			datas["BeachClubEgoMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
 			datas["MOTD_RecommendedCoOpsGem_Reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
 			datas["Matchmaking"] = new ProtoMatchmaking
 			{

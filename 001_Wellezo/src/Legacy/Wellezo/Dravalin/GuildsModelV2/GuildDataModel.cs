@@ -17,7 +17,6 @@ namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 		public int MedianMemberMADBucket;
 		public int MedianMemberLoginBucket;
 		public int MedianMemberLevelBucket;
-		public List<string> Requesters;
 		public long LastPlayerValueUpdate;
 
 		public bool LoadJson(object json)
@@ -39,8 +38,6 @@ namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 			MedianMemberLoginBucket = Convert.ToInt32(dict.GetOrDefault<object>("medianLoginBucket", 0));
 			MedianMemberLevelBucket = Convert.ToInt32(dict.GetOrDefault<object>("medianLevelBucket", 0));
 			LastPlayerValueUpdate = Convert.ToInt64(dict.GetOrDefault<object>("lastPlayerValueUpdate", 0));
-			var requesters = dict.GetOrDefault<object>("requesters", null) as List<object>;
-			Requesters = requesters == null ? new List<string>() : requesters.ConvertAll(Convert.ToString);
 			return true;
 		}
 	}
