@@ -50,6 +50,7 @@ public class StateMachineInitializer : MonoBehaviour
 
 	protected void PopulateAllStateMachines()
 	{
+		this.InitializeMachine<ProtoConnect4EventV2, Connect4EventV2Manager>();
 		this.StartStateMachines();
 	}
 

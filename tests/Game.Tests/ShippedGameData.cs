@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -72,6 +73,52 @@ namespace Game.Tests
 				{
 					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
 				}
+			};
+			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["c4_crops"] = new ProtoConnect4CategorySet { items = new[] { new ProtoConnect4CategoryItem { item = "wheat", weight = 1, amountExp = new ProtoExpression("2"), pointsUnit = 1, coinsUnit = 2, xpUnit = 1 } } };
+			datas["c4_board_1"] = new ProtoConnect4OfferSet { buyThroughPrice = 20, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
+			datas["c4_board_2"] = new ProtoConnect4OfferSet { buyThroughPrice = 30, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
+			datas["c4_prize_1x"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			datas["c4_prize_2x"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 20 } } };
+			datas["c4_prize_3x"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 30 } } };
+			datas["c4_phase_1_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
+			datas["c4_phase_2_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "egg", amount = 3 } } };
+			datas["c4_intro"] = new ProtoQuest
+			{
+				questLine = "c4_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("c4_intro_task", "c4_intro") { type = QuestTaskType.GenericEvent, param = "c4_intro_read", amount = 1 } }
+			};
+			datas["c4_end"] = new ProtoQuest
+			{
+				questLine = "c4_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("c4_end_task", "c4_end") { type = QuestTaskType.GenericEvent, param = "c4_end_read", amount = 1 } }
+			};
+			datas["c4_bingo"] = new ProtoConnect4EventV2
+			{
+				levelUnlock = 1,
+				startTimestamp = new ProtoExpression("1893456000"),
+				endTimestamp = new ProtoExpression("1893456000 + 14 * 86400"),
+				introFTUEQuestId = "c4_intro",
+				endFTUEQuestId = "c4_end",
+				GemDialog = "UI-Prefabs-F2M/Bingo_Main",
+				RewardDialog = "UI-Prefabs-F2M/Bingo_PhaseReward",
+				CleanupDialog = "UI-Prefabs-F2M/Bingo_Cleanup",
+				CleanupDialogWithNoCoin = "UI-Prefabs-F2M/Bingo_CleanupNoCoin",
+				phases = new[]
+				{
+					new ProtoConnect4EventV2Phase { phaseId = "c4_phase_1", rewardsLootTableId = "c4_phase_1_reward", mileStonePoints = new ProtoExpression("20") },
+					new ProtoConnect4EventV2Phase { phaseId = "c4_phase_2", rewardsLootTableId = "c4_phase_2_reward", mileStonePoints = new ProtoExpression("40") }
+				},
+				offerSets = new[] { "c4_board_1", "c4_board_2" },
+				eventPointsItem = "c4_points",
+				pointsReward1x = new ProtoExpression("5"),
+				pointsReward2x = new ProtoExpression("12"),
+				pointsReward3x = new ProtoExpression("20"),
+				prizeBoxReward1x = "c4_prize_1x",
+				prizeBoxReward2x = "c4_prize_2x",
+				prizeBoxReward3x = "c4_prize_3x"
 			};
 			return new ProtoDatabase { datas = datas };
 		}

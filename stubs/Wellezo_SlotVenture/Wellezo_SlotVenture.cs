@@ -1,0 +1,8 @@
+// Stand-in for the maker's Wellezo.SlotVenture.UI.ViewModels library, which is not part of this fragment: the Connect4 event's
+// states name its namespace but call nothing in it, so it holds only the namespace.
+namespace Wellezo.SlotVenture.UI.ViewModels
+{
+	internal static class Namespace
+	{
+	}
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class Connect4EventTests : EngineTest
+	{
+		const string EventId = "c4_bingo";
+
+		static string State()
+		{
+			return StateMachineManager.GetStateName(EventId);
+		}
+
+		static void MoveServerTimeTo(SVGameManager game, long time)
+		{
+			game.Server.TimeOffsetSeconds = time - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		/// <summary>Boots, opens the shipped event on the server's clock and plays its intro tutorial.</summary>
+		static Connect4EventV2Manager.EventContext StartEvent(SVGameManager game)
+		{
+			MoveServerTimeTo(game, Connect4EventV2Manager.Instance.Connect4Context.StartTimestamp + 60);
+			EngineLoop.RunFrames(2);
+			QuestHooks.RaiseGenericQuestEvent("c4_intro_read");
+			EngineLoop.RunFrames(1);
+			return Connect4EventV2Manager.Instance.Connect4Context;
+		}
+
+		[Fact]
+		public void AShippedConnect4EventOpensAtItsStartTimeAndRunsItsTutorialThenItsFirstPhase()
+		{
+			SVGameManager game = Boot();
+			Assert.Equal("Connect4EventV2NotStartedState", State());
+			MoveServerTimeTo(game, Connect4EventV2Manager.Instance.Connect4Context.StartTimestamp - 60);
+			EngineLoop.RunFrames(2);
+			Assert.Equal("Connect4EventV2NotStartedState", State());
+
+			MoveServerTimeTo(game, Connect4EventV2Manager.Instance.Connect4Context.StartTimestamp + 60);
+			EngineLoop.RunFrames(2);
+			Assert.Equal("Connect4EventV2TutorialState", State());
+			Assert.True(SVQuestManager.isQuestActive("c4_intro"));
+			Assert.True(Connect4EventV2Manager.Instance.FTUEStarted);
+
+			QuestHooks.RaiseGenericQuestEvent("c4_intro_read");
+			EngineLoop.RunFrames(1);
+			Assert.Equal("Connect4EventV2ActiveState", State());
+			Assert.Equal(PhaseStates.InProgress, Connect4EventV2Manager.Instance.Connect4Context.CurrentPhase.state);
+			Assert.Equal("c4_board_2", Connect4EventV2Manager.Instance.Connect4Context.OfferSetManager.ActiveOfferSet.Id);
+		}
+
+		[Fact]
+		public void FillingARowSolvesTheBoardGrantsTheSubRewardWithTheSetsPointsAndLoadsTheNextSet()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4OfferSet board = context.OfferSetManager.ActiveOfferSet;
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			InventoryHelper.Currency.Add("wheat", 8, "test");
+
+			foreach (Connect4Offer offer in board.Offers.Take(4))
+			{
+				Connect4EventV2PurchaseManager.SellOffer(context, offer, Vector3.zero, offer.Points, false);
+			}
+			EngineLoop.RunFrames(90);
+			Assert.Equal("Connect4EventV2SubRewardState", State());
+			Assert.Equal(1, board.NumConnect4s);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.Equal(8, InventoryHelper.Currency.GetCount("c4_points"));
+
+			GameObject chest = SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "Bingo_EndOfRound_Reward").gameObject;
+			chest.AddComponent<Connect4EventV2SubRewardViewModel>().collect();
+
+			Assert.Equal("Connect4EventV2ActiveState", State());
+			Assert.Equal(8 + 5, InventoryHelper.Currency.GetCount("c4_points"));
+			Assert.Equal(coins + 4 * 4 + 10, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(1, Connect4EventV2Manager.Instance.SingleBingoCount);
+			Assert.Equal("c4_board_1", context.OfferSetManager.ActiveOfferSet.Id);
+			Assert.DoesNotContain(context.OfferSetManager.ActiveOfferSet.Offers, o => o.State == Connect4OfferState.Complete);
+		}
+
+		[Fact]
+		public void TheEventsStateAndScoreSurviveARestartAndItsExpressionAnswersFromTheMachine()
+		{
+			SVGameManager game = Boot();
+			StartEvent(game);
+			InventoryHelper.Currency.Add("c4_points", 25, "test");
+			Assert.Equal("Connect4EventV2RewardState", State());
+			EngineLoop.RunFrames(1);
+
+			EngineLoop.Reset();
+			Boot();
+			new GameObject("Camera").AddComponent<Camera>();
+			Assert.Equal("Connect4EventV2RewardState", State());
+			Assert.Equal(25, Connect4EventV2Manager.Instance.Connect4Context.currentScore);
+			Assert.True(new ProtoExpression("isStateMachineActiveForMe('c4_bingo')").EvaluateOrDefault(false));
+			Connect4EventV2_RewardViewModel reward = SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>();
+			reward.collect();
+			Assert.Equal(1, Connect4EventV2Manager.Instance.Connect4Context.PhaseIndex);
+			Assert.Equal("Connect4EventV2ActiveState", State());
+		}
+	}
+}
