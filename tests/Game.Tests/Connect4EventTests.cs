@@ -100,5 +100,80 @@ namespace Game.Tests
 			Assert.Equal(1, Connect4EventV2Manager.Instance.Connect4Context.PhaseIndex);
 			Assert.Equal("Connect4EventV2ActiveState", State());
 		}
+	
+
+		[Fact]
+		public void APhasesScoreOpensItsRewardWhichGrantsOnceAndAfterTheLastPhaseTheEventEndsAndIsCleanedUp()
+		{
+			SVGameManager game = Boot();
+			new GameObject("Camera").AddComponent<Camera>();
+			Connect4EventV2Manager.EventContext context = StartEvent(game);
+			int cash = InventoryHelper.Currency.GetCount("cash");
+
+			InventoryHelper.Currency.Add("c4_points", 20, "test");
+			Assert.Equal("Connect4EventV2RewardState", State());
+			Connect4EventV2_RewardViewModel reward = SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>();
+			Assert.Equal(5, reward.PeekRewards()["cash"]);
+			reward.collect();
+			reward.collect();
+			Assert.Equal(cash + 5, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal(1, context.PhaseIndex);
+			Assert.Equal("Connect4EventV2ActiveState", State());
+
+			InventoryHelper.Currency.Add("c4_points", 20, "test");
+			Assert.Equal("Connect4EventV2EndSequenceState", State());
+			Assert.True(SVQuestManager.isQuestActive("c4_end"));
+			QuestHooks.RaiseGenericQuestEvent("c4_end_read");
+			EngineLoop.RunFrames(1);
+			SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>().collect();
+			Assert.Equal("Connect4EventV2CompleteState", State());
+			Assert.True(context.DidWinEvent);
+			Assert.Equal(3, InventoryHelper.Currency.GetCount("egg"));
+
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			MoveServerTimeTo(game, context.EndTimestamp + 60);
+			EngineLoop.RunFrames(2);
+			Assert.Equal("Connect4EventV2NotStartedState", State());
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("c4_points"));
+			Assert.Equal(coins + 40, InventoryHelper.Currency.GetCount("coins"));
+			Assert.True(SVUIManager.Instance.IsDialogTypeOpenOrQueued<ItemsCleanedUpViewModel>());
+			Assert.False(Connect4EventV2Manager.Instance.FTUEStarted);
+			Assert.Equal(0, context.PhaseIndex);
+		}
+
+		[Fact]
+		public void BuyingThroughTheBoardPaysItsHardCurrencyPriceOnceAndIsRefusedWithoutEnough()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4OfferSet board = context.OfferSetManager.ActiveOfferSet;
+			string needed = null;
+			Action<string, string, int, Action> onNeedMore = (source, what, amount, onClose) => needed = what + ":" + amount;
+			SVEngineNotifications.NeedMorePremiumCurrency += onNeedMore;
+			try
+			{
+				InventoryHelper.Currency.Add("cash", 29 - InventoryHelper.Currency.GetCount("cash"), "test");
+				Connect4EventV2PurchaseManager.BuyThroughActiveOfferSet(context);
+				Assert.Equal("connect4_offersetbuythrough:30", needed);
+				Assert.False(board.DidBuythrough);
+				Assert.Equal(29, InventoryHelper.Currency.GetCount("cash"));
+
+				InventoryHelper.Currency.Add("cash", 6, "test");
+				Connect4EventV2PurchaseManager.BuyThroughActiveOfferSet(context);
+				UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().transform.Find("Button0").gameObject, "OnClick", null);
+				EngineLoop.RunFrames(2);
+				Assert.Equal(5, InventoryHelper.Currency.GetCount("cash"));
+				Assert.True(board.DidBuythrough);
+				Assert.Equal("Connect4EventV2SubRewardState", State());
+
+				SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "Bingo_EndOfRound_Reward").gameObject.AddComponent<Connect4EventV2SubRewardViewModel>().collect();
+				Assert.Equal(20, InventoryHelper.Currency.GetCount("c4_points"));
+				Assert.Equal(1, Connect4EventV2Manager.Instance.TripleBingoBuyThrough);
+				Assert.Equal(5, InventoryHelper.Currency.GetCount("cash"));
+			}
+			finally
+			{
+				SVEngineNotifications.NeedMorePremiumCurrency -= onNeedMore;
+			}
+		}
 	}
 }
