@@ -36,6 +36,22 @@ public abstract class BaseCraftingEventV2RewardState<TriggerType, ContextType> :
 	}
 
 	/// <summary>
+	/// Leaving the reward is its collect: the phase's loot table is granted and the phase advances.
+	/// </summary>
+	protected override void DoExiting()
+	{
+		foreach (BaseReward reward in LootTableManager.Instance.RollRewards(LootTableId))
+		{
+			if (reward is IGrantableReward)
+			{
+				(reward as IGrantableReward).Grant(false);
+			}
+		}
+		AdvancePhase();
+		SVGameManager.RequestSaveUserBlob();
+	}
+
+	/// <summary>
 	/// Opens the event's reward dialog with a view model of type T.
 	/// </summary>
 	protected void OpenRewardDialog<T>() where T : ViewModelBase

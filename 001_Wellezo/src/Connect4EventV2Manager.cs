@@ -9,7 +9,8 @@ using Solid.State;
 /// The Connect4 ("bingo") event: boards of orders whose solved lines pay sub rewards and event
 /// points, and phases whose scores pay the phase rewards. One machine per shipped
 /// ProtoConnect4EventV2; the last one made is Instance. Once the server time passes the event's
-/// end, the machine moves to the ended state, which cleans the event up.
+/// end, the machine moves to the ended state, which cleans the event up. The event starts for
+/// the player on its own once it is open to all.
 /// </summary>
 public class Connect4EventV2Manager : EventTypeV2Manager
 {
@@ -344,6 +345,10 @@ public class Connect4EventV2Manager : EventTypeV2Manager
 			DataLoadedFromEOS = true;
 		}
 		base.Update();
+		if (GetState() is Connect4EventV2ActiveForAllState)
+		{
+			(GetState() as Connect4EventV2ActiveForAllState).StartEventIfEligible();
+		}
 		if (_machine.IsStarted && NetStatus.GetServerAuthoritativeTime(Context.ID) >= Connect4Context.EndTimestamp)
 		{
 			_machine.Trigger(Trigger.EndEvent);

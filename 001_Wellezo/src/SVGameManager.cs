@@ -85,6 +85,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<NotifyingItems>();
 		gameObject.AddComponent<SocialManager>();
 		gameObject.AddComponent<DooberInventorySync>();
+		gameObject.AddComponent<EventV2Manager>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
 		gameObject.AddComponent<PushNotificationManager>();

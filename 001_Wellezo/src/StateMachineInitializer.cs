@@ -51,6 +51,8 @@ public class StateMachineInitializer : MonoBehaviour
 	protected void PopulateAllStateMachines()
 	{
 		this.InitializeMachine<ProtoConnect4EventV2, Connect4EventV2Manager>();
+		this.InitializeMachine<ProtoCraftingEventV2, CraftingEventV2Manager>();
+		this.InitializeMachine<ProtoCoopEventV2, CoopEventV2Manager>();
 		this.StartStateMachines();
 	}
 

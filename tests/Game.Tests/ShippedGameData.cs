@@ -69,10 +69,23 @@ namespace Game.Tests
 				lastChanceTimeSeconds = 3600,
 				lastChanceBuyPrice = 25,
 				lastChanceBuyCurrency = "cash",
+				RewardDialog = "UI-Prefabs-F2M/Crafting_Reward",
 				phases = new[]
 				{
-					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
+					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", rewardsLootTableId = "loot_harvest", buyThroughDiscount = 0.5f }
 				}
+			};
+			datas["coop_barn_raising"] = new ProtoCoopEventV2
+			{
+				levelUnlock = 1,
+				startTimestamp = new ProtoExpression("1893456000"),
+				endTimestamp = new ProtoExpression("1893456000 + 14 * 86400"),
+				challenges = new[]
+				{
+					new ProtoCoopChallenge { challengeId = "coop_week_1", startTime = new ProtoExpression("1893456000"), duration = new ProtoExpression("7 * 86400") },
+					new ProtoCoopChallenge { challengeId = "coop_week_2", startTime = new ProtoExpression("1893456000 + 7 * 86400"), duration = new ProtoExpression("7 * 86400") }
+				},
+				themes = new[] { new ProtoCoopChallengeTheme { themeId = "theme_orchard" }, new ProtoCoopChallengeTheme { themeId = "theme_dairy" } }
 			};
 			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
 			datas["c4_crops"] = new ProtoConnect4CategorySet { items = new[] { new ProtoConnect4CategoryItem { item = "wheat", weight = 1, amountExp = new ProtoExpression("2"), pointsUnit = 1, coinsUnit = 2, xpUnit = 1 } } };
