@@ -175,5 +175,22 @@ namespace Game.Tests
 				SVEngineNotifications.NeedMorePremiumCurrency -= onNeedMore;
 			}
 		}
+	
+
+		[Fact]
+		public void AnOrderThatCompletesARowAColumnAndADiagonalAtOnceWinsTheTripleSubReward()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4OfferSet board = context.OfferSetManager.ActiveOfferSet;
+			foreach (int cell in new[] { 1, 2, 3, 4, 8, 12, 5, 10, 15, 0 })
+			{
+				Assert.Equal("Connect4EventV2ActiveState", State());
+				Connect4EventV2PurchaseManager.SellOffer(context, board.Offers[cell], Vector3.zero, 0, false);
+			}
+			Assert.Equal(3, board.NumConnect4s);
+			Assert.Equal(20, board.GetRewardPoints());
+			EngineLoop.RunFrames(2);
+			Assert.Equal(30, Connect4EventV2Manager.Instance.RewardsEarned.Single().Quantity);
+		}
 	}
 }
