@@ -79,6 +79,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<ItemManager>();
 		gameObject.AddComponent<SVLevelManager>();
 		gameObject.AddComponent<LootTableManager>();
+		gameObject.AddComponent<SVSoundManager>();
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
@@ -96,6 +97,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<IAPDynamicStarterPack>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<DooberInventorySync>();
+		gameObject.AddComponent<EventV2Manager>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
 		gameObject.AddComponent<PushNotificationManager>();
