@@ -52,6 +52,6 @@ public class BoostModInstantFinish : ProtoBoostModifier
     public override void InitializeFromConfig(Dictionary<string, object> config)
     {
         base.InitializeFromConfig(config);
-        this.itemId = System.Collections.Generic.ZyngaUtil.GetOrDefault(config, "itemId", (string)null);
+        this.itemId = System.Collections.Generic.WellezoUtil.GetOrDefault(config, "itemId", (string)null);
     }
 }

@@ -55,6 +55,52 @@ public class LootTableManager : MonoBehaviour
 		return ToRewards(Results(lootTableId, random));
 	}
 
+	/// <summary>
+	/// One roll of the table that the arguments name, by item, with the boosts that apply to it
+	/// (the arguments' overriding boosts, else the active ones) applied in turn. What each boost
+	/// added goes into boostDoobers when it is given. Never null.
+	/// </summary>
+	public Dictionary<string, int> RollDoobers(LootArgs lootArgs, Dictionary<Boost, Dictionary<string, int>> boostDoobers)
+	{
+		System.Random random;
+		if (!_random.TryGetValue(lootArgs.LootTableName, out random))
+		{
+			_random[lootArgs.LootTableName] = random = new System.Random(lootArgs.LootTableName.GetHashCode());
+		}
+		return ApplyBoosts(lootArgs, Results(lootArgs.LootTableName, random), boostDoobers);
+	}
+
+	/// <summary>What the table surely gives, by item, with its boosts applied. Never null.</summary>
+	public Dictionary<string, int> PeekDoobers(LootArgs lootArgs)
+	{
+		return ApplyBoosts(lootArgs, Results(lootArgs.LootTableName, null), null);
+	}
+
+	private static Dictionary<string, int> ApplyBoosts(LootArgs lootArgs, Dictionary<string, int> results, Dictionary<Boost, Dictionary<string, int>> boostDoobers)
+	{
+		List<Boost> boosts = lootArgs.BoostOverrides ?? (BoostManager.Instance == null ? new List<Boost>() : BoostManager.Instance.ActiveBoosts.ToList());
+		foreach (Boost boost in boosts)
+		{
+			var before = new Dictionary<string, int>(results);
+			boost.ApplyBoost(results, BoostModifierType.Doobers, lootArgs.LootTableName);
+			var added = new Dictionary<string, int>();
+			foreach (KeyValuePair<string, int> result in results)
+			{
+				int was;
+				before.TryGetValue(result.Key, out was);
+				if (result.Value != was)
+				{
+					added[result.Key] = result.Value - was;
+				}
+			}
+			if (boostDoobers != null && added.Count > 0)
+			{
+				boostDoobers[boost] = added;
+			}
+		}
+		return results;
+	}
+
 	private static Dictionary<string, int> Results(string lootTableId, System.Random random)
 	{
 		var results = new Dictionary<string, int>();

@@ -79,6 +79,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<ItemManager>();
 		gameObject.AddComponent<SVLevelManager>();
 		gameObject.AddComponent<LootTableManager>();
+		gameObject.AddComponent<BoostManager>();
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();

@@ -251,6 +251,17 @@ public class ProtoInventoryItem : ProtoData, IProtoItem
 	[ProtoMember(91, IsRequired = false)]
 	public long endTradeTimeStamp;
 
+	[ProtoMember(92, IsRequired = false)]
+	public bool isEventPoint { get; set; }
+
+	/// <summary>
+	/// Minutes the item takes to make: its creation time.
+	/// </summary>
+	public float timeMinutes()
+	{
+		return creationTimeSeconds / 60.0f;
+	}
+
 	/// <summary>
 	/// Having no ProtoMember, itemIndex stays out of the serialized data and keeps whatever value
 	/// is assigned at runtime.

@@ -97,6 +97,35 @@ namespace Game.Tests
 			datas["flashsale_coins"] = new ProtoInAppPurchase { itemCode = "flashsale_coins", cardType = IAPCardType.Coins, showToUser = true, isSaleItem = true, percentOff = 50, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 6000) } };
 			datas["motd_starterpack"] = new ProtoMotd { cardType = MotdCardType.StarterPackAndroid, cardDataProtoId = "starterpack_01", levelRequirement = 1, autopopCooldownSeconds = 86400 };
 			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
+			datas["festival_points"] = new ProtoInventoryItem { icon = "icon_festival_points", isEventPoint = true, forEventId = "event_harvest_festival" };
+			datas["loot_animal"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 5 } } };
+			datas["Boost_Harvest_2X"] = new ProtoBoost
+			{
+				duration = 3600,
+				currency = "cash",
+				price = new ProtoExpression("10"),
+				icon = "icon_boost_harvest",
+				mods = new ProtoBoostModifier[]
+				{
+					new BoostModDoobers { sourceIds = new[] { "loot_harvest" }, itemId = "wheat", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 },
+					new BoostModCost { currencyId = "coins", operation = BoostModCost.Operation.MULTIPLY, amount = 50 }
+				}
+			};
+			datas["event_harvest_festival_Boost_EventPoints_50"] = new ProtoBoost
+			{
+				duration = 7200,
+				groupId = "event_harvest_festival",
+				currency = "cash",
+				price = new ProtoExpression("5"),
+				icon = "icon_boost_points",
+				mods = new ProtoBoostModifier[] { new BoostModEventPoints { amount = 50 } }
+			};
+			datas["Animal_XP_2X_Boost"] = new ProtoBoost
+			{
+				duration = 43200,
+				icon = "icon_boost_animal_xp",
+				mods = new ProtoBoostModifier[] { new BoostModDoobers { sourceIds = new[] { "loot_animal" }, itemId = "xp", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 } }
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
