@@ -75,5 +75,28 @@ namespace Game.Tests
 			Assert.Equal(10, LootTableManager.Instance.PeekDoobers(overrides)["xp"]);
 			Assert.Equal(3, LootTableManager.Instance.PeekDoobers(new LootArgs("loot_harvest") { BoostOverrides = new List<Boost>() })["wheat"]);
 		}
+
+		[Fact]
+		public void BuyingABoostInTheBoostSlotSpendsItsPriceOnceAndIsRefusedWithoutEnoughCurrency()
+		{
+			Boot();
+			var needMore = new List<int>();
+			SVEngineNotifications.NeedMorePremiumCurrency += (source, context, amount, onClose) => needMore.Add(amount);
+			InventoryHelper.Currency.Add("cash", 15 - InventoryHelper.Currency.GetCount("cash"), "test");
+			var slot = new GameObject("BoostSlot").AddComponent<BoostSlotViewModel>();
+			slot.Initialize(null, BoostManager.GetProtoBoostByID("Boost_Harvest_2X"));
+			Assert.Equal(10, slot.getBoostCost);
+			Assert.Equal("cash", slot.getBoostCostCurrency);
+
+			slot.OnPurchaseClick();
+			Assert.Equal(5, InventoryHelper.Currency.GetCount("cash"));
+			Boost bought = BoostManager.GetActiveBoostById("Boost_Harvest_2X");
+			Assert.NotNull(bought);
+
+			slot.OnPurchaseClick();
+			Assert.Equal(5, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Same(bought, BoostManager.GetActiveBoostById("Boost_Harvest_2X"));
+			Assert.Equal(new[] { 5 }, needMore);
+		}
 	}
 }

@@ -15,6 +15,12 @@ namespace Legacy.Wellezo.Dravalin
 			get { return UnityEngine.SystemInfo.deviceModel.StartsWith("Amazon", System.StringComparison.Ordinal); }
 		}
 
+		/// <summary>The player's locale, as the texts are shown in (en_US, fr_FR, …).</summary>
+		public static string LocaleCode
+		{
+			get { return ZLocManager.Instance != null ? ZLocManager.Instance.Locale : ZLocManager.DefaultLocale; }
+		}
+
 		/// <summary>
 		/// The Graph API's address with its version, from the runtime configuration; by default a
 		/// service on this machine.
