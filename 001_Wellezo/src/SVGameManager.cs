@@ -95,6 +95,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<InAppPurchaseInitializer>();
 		gameObject.AddComponent<IAPManager>();
 		gameObject.AddComponent<IAPDynamicStarterPack>();
+		gameObject.AddComponent<AnimalXPBoostManager>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();

@@ -38,6 +38,7 @@ namespace AppStoreStandIn
 			new Product("starterpack_03", "Starter Pack", 1.99m),
 			new Product("coins_small", "Pile of Coins", 0.99m),
 			new Product("flashsale_coins", "Chest of Coins", 9.99m),
+			new Product("animal_xp_boost_experiment_medium", "Animal XP Boost", 1.99m),
 		};
 
 		private readonly Dictionary<string, string> _open = new Dictionary<string, string>();

@@ -126,6 +126,13 @@ namespace Game.Tests
 				icon = "icon_boost_animal_xp",
 				mods = new ProtoBoostModifier[] { new BoostModDoobers { sourceIds = new[] { "loot_animal" }, itemId = "xp", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 } }
 			};
+			datas["tt_xp_boost_master"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["tt_xp_boost_active_duration"] = new ProtoExperiment { defaultValue = 1 };
+			datas["tt_xp_boost_dollar_spend"] = new ProtoExperiment { defaultValue = 1 };
+			datas["AnimalXPBoostMin"] = new ProtoSetting { stringValue = "1" };
+			datas["AnimalXPBoostMax"] = new ProtoSetting { stringValue = "15" };
+			datas["FTUE_Screenshot"] = new ProtoQuest { questLine = "intro" };
+			datas["animal_xp_boost_experiment_medium"] = new ProtoInAppPurchase { itemCode = "animal_xp_boost_experiment_medium", cardType = IAPCardType.Consumables };
 			return new ProtoDatabase { datas = datas };
 		}
 

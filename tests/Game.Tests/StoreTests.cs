@@ -37,7 +37,7 @@ namespace Game.Tests
 
 			Assert.True(InAppPurchaseInitializer.Initialized);
 			InAppPurchaserBase purchaser = InAppPurchasePackage.Instance.InAppPurchaser;
-			Assert.Equal(5, purchaser.PurchasableItems.Count);
+			Assert.Equal(6, purchaser.PurchasableItems.Count);
 			Assert.Equal("$4.99", purchaser.PurchasableItemsByProductCode["starterpack_01"].DisplayPrice);
 			Assert.Equal("$9.99", purchaser.PurchasableItemsByProductId["flashsale_coins"].DisplayPrice);
 		}
