@@ -1,12 +1,23 @@
+using System;
 using UnityEngine;
 
 /// <summary>
 /// The community dialog, whose tabs hold the social features. It opens on its default tab, which a
-/// caller may set on the prefab before opening it.
+/// caller may set on the prefab before opening it; once started it raises OnCommunityDialogStarted,
+/// and selecting one of its tabs shows that tab.
 /// </summary>
 public class CommunityDialog : MonoBehaviour
 {
 	private string _defaultTab;
+
+	public static CommunityDialog Instance { get; private set; }
+
+	/// <summary>Raised when an opened dialog has started, so its tabs can be selected.</summary>
+	public static event Action OnCommunityDialogStarted;
+
+	public ToggleTab BoostTab;
+
+	public ToggleTab BoostCollectionTab;
 
 	/// <summary>The tab shown, by id.</summary>
 	public string SelectedTab { get; private set; }
@@ -16,8 +27,41 @@ public class CommunityDialog : MonoBehaviour
 		_defaultTab = tabId;
 	}
 
+	private void Awake()
+	{
+		Instance = this;
+		if (BoostTab == null)
+		{
+			BoostTab = AddTab("Boosts");
+		}
+		if (BoostCollectionTab == null)
+		{
+			BoostCollectionTab = AddTab("BoostCollection");
+		}
+	}
+
+	/// <summary>A tab the prefab lacks, made as a child named after its id.</summary>
+	private ToggleTab AddTab(string tabId)
+	{
+		GameObject tab = NGUITools.AddChild(gameObject);
+		tab.name = tabId;
+		tab.AddComponent<SVTab>();
+		ToggleTab toggle = tab.AddComponent<ToggleTab>();
+		toggle.Selected += selected => SelectedTab = selected.name;
+		return toggle;
+	}
+
 	private void Start()
 	{
 		SelectedTab = _defaultTab;
+		OnCommunityDialogStarted?.Invoke();
+	}
+
+	private void OnDestroy()
+	{
+		if (Instance == this)
+		{
+			Instance = null;
+		}
 	}
 }

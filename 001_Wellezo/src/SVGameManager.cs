@@ -96,6 +96,9 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<IAPManager>();
 		gameObject.AddComponent<IAPDynamicStarterPack>();
 		gameObject.AddComponent<AnimalXPBoostManager>();
+		gameObject.AddComponent<SocialBoostManager>();
+		gameObject.AddComponent<BoostCollectionManager>();
+		gameObject.AddComponent<SocialBoostHistoryManager>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<StateMachineInitializer>();

@@ -1,4 +1,4 @@
-// Stand-in for the maker's market service (gifts and invite rewards between players): the service
+// Stand-in for the maker's market service (gifts, invite rewards and boosts between players): the service
 // is not rebuilt. It keeps the items that players list for one another (owner, target player,
 // type, entity data, state, buys) and answers from them: a player's incoming items, a buy (which
 // closes the item) and an owner's close.
@@ -18,6 +18,7 @@ namespace GameServerStandIn
 		public string BuyerId;
 		public int Buys;
 		public long StartTime;
+		public long EndTime;
 		public Dictionary<string, object> Data;
 	}
 

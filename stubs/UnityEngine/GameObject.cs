@@ -148,7 +148,7 @@ namespace UnityEngine
 			bool active = activeInHierarchy;
 			transform.Detach();
 			s_roots.Remove(this);
-			foreach (Component c in _components.ToList()) c.DestroyComponent(active);
+			foreach (Component c in Enumerable.Reverse(_components.ToList())) c.DestroyComponent(active);
 			base.DestroyNow();
 		}
 

@@ -133,6 +133,41 @@ namespace Game.Tests
 			datas["AnimalXPBoostMax"] = new ProtoSetting { stringValue = "15" };
 			datas["FTUE_Screenshot"] = new ProtoQuest { questLine = "intro" };
 			datas["animal_xp_boost_experiment_medium"] = new ProtoInAppPurchase { itemCode = "animal_xp_boost_experiment_medium", cardType = IAPCardType.Consumables };
+			datas["BoostCollectionLevelUnlock"] = new ProtoSetting { stringValue = "2" };
+			datas["boost_points"] = new ProtoInventoryItem { icon = "icon_boost_points" };
+			datas["Boost_Collection_Bronze_Reward"] = new ProtoInventoryItem { icon = "icon_boost_bronze" };
+			datas["Boost_Collection_Series_01"] = new ProtoQuest
+			{
+				autoStart = true,
+				autoComplete = true,
+				requirements = new ProtoExpression("isBoostCollectionActive()"),
+				tasks = new[] { new ProtoQuestTask("boost_points_task", "Boost_Collection_Series_01") { type = QuestTaskType.ResourceChanged, param = "boost_points", amount = 10 } },
+				rewards = new[] { new ProtoQuestReward("Boost_Collection_Bronze_Reward", 1) }
+			};
+			datas["SocialBoostsBottleCostMultiplier"] = new ProtoSetting { stringValue = "1" };
+			datas["SocialBoost_Bottle"] = new ProtoInventoryItem { icon = "icon_bottle" };
+			datas["SocialBoost_Harvest"] = new ProtoInventoryItem { icon = "icon_social_boost_harvest" };
+			datas["SocialBoostManager"] = new ProtoSocialBoostManager
+			{
+				levelLock = 1,
+				buyOffers = new[]
+				{
+					new SocialBoostBuyOffer { item = "SocialBoost_Bottle", costCurrency = "coins", costCountExpression = new ProtoExpression("100"), cooldown = 3600, scrollCount = 3, guaranteedType = ProtoBoostConfig.Rarity.RARE, guaranteedCount = 1 },
+					new SocialBoostBuyOffer { item = "SocialBoost_Bottle", costCurrency = "cash", costCountExpression = new ProtoExpression("10"), scrollCount = 10, guaranteedType = ProtoBoostConfig.Rarity.ULTRA_RARE, guaranteedCount = 1 }
+				}
+			};
+			datas["Social_Boost_Harvest"] = new ProtoBoostConfig
+			{
+				item = "SocialBoost_Harvest",
+				target = "loot_harvest",
+				template = string.Empty,
+				templateParams = new Dictionary<string, string>(),
+				groupType = ProtoBoostConfig.Group.SOCIAL_BOOST,
+				duration = 3600,
+				icon = "icon_social_boost_harvest",
+				additionalActivationCosts = new KeyValuePair<string, int>[0],
+				socialboostType = "harvest"
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 

@@ -21,6 +21,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 		public MarketV2ItemState? State;
 		public int? Buys;
 		public long? StartTime;
+		public long? EndTime;
 
 		public T GetEntity<T>() where T : MarketV2EntityBase
 		{
@@ -45,13 +46,15 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 			BuyerId = dict.GetOrDefault<string>("buyerId", null);
 			Buys = dict.GetNullableInt32("buys");
 			StartTime = dict.GetOrDefault("startTime", 0L);
+			EndTime = dict.GetOrDefault("endTime", 0L);
 			State = ParseOrNull<MarketV2ItemState>(dict.GetOrDefault<string>("state", null));
 			MarketV2EntityType? type = ParseOrNull<MarketV2EntityType>(dict.GetOrDefault<string>("type", null));
 			if (type != Type || _entity == null)
 			{
 				Type = type;
 				_entity = type == MarketV2EntityType.Gift ? new MarketV2EntitySocial(this)
-					: type == MarketV2EntityType.InviteReward ? new MarketV2EntityInviteReward(this) : null;
+					: type == MarketV2EntityType.InviteReward ? new MarketV2EntityInviteReward(this)
+					: type == MarketV2EntityType.Boost ? new MarketV2EntityBoost(this) : null;
 			}
 			if (_entity != null && !_entity.LoadFromDict(dict.GetOrDefault<Dictionary<string, object>>("entity", null)))
 			{
@@ -68,6 +71,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 			dict["buyerId"] = BuyerId;
 			dict["buys"] = Buys;
 			dict["startTime"] = StartTime;
+			dict["endTime"] = EndTime;
 			dict["state"] = State == null ? null : State.ToString();
 			dict["type"] = Type == null ? null : Type.ToString();
 			dict["entity"] = _entity == null ? null : _entity.SaveToDict();

@@ -83,7 +83,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 			var json = new Dictionary<string, object>
 			{
 				{ "marketId", item.Id }, { "ownerId", item.OwnerId }, { "targetId", item.TargetId }, { "buyerId", item.BuyerId },
-				{ "type", item.Type }, { "state", item.State }, { "buys", item.Buys }, { "startTime", item.StartTime }, { "entity", item.Data }
+				{ "type", item.Type }, { "state", item.State }, { "buys", item.Buys }, { "startTime", item.StartTime }, { "endTime", item.EndTime }, { "entity", item.Data }
 			};
 			var model = new MarketDataModel();
 			model.LoadJson(Json.Serialize(json));

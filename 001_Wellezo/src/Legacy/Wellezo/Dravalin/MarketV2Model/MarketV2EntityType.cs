@@ -4,6 +4,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 	public enum MarketV2EntityType
 	{
 		Gift,
-		InviteReward
+		InviteReward,
+		Boost
 	}
 }
