@@ -80,6 +80,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVLevelManager>();
 		gameObject.AddComponent<LootTableManager>();
 		gameObject.AddComponent<SVSoundManager>();
+		gameObject.AddComponent<BoostManager>();
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
@@ -95,6 +96,10 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<InAppPurchaseInitializer>();
 		gameObject.AddComponent<IAPManager>();
 		gameObject.AddComponent<IAPDynamicStarterPack>();
+		gameObject.AddComponent<AnimalXPBoostManager>();
+		gameObject.AddComponent<SocialBoostManager>();
+		gameObject.AddComponent<BoostCollectionManager>();
+		gameObject.AddComponent<SocialBoostHistoryManager>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<EventV2Manager>();
