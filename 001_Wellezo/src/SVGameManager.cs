@@ -70,6 +70,7 @@ public class SVGameManager : MonoBehaviour
 		Server = new GameServer();
 		SVProtoDatabase.LoadFromFile(SVProtoDatabase.DataFilePath);
 		ReadUserBlob();
+		RegisterComponentForUserBlob(new FeatureTOS.TOSDialog.Acknowledgement(), "TOSDialog");
 
 		gameObject.AddComponent<StatManager>().InitTrackPerf(LoadPerfName);
 		gameObject.AddComponent<EosManager>();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FeatureTOS;
 
 // Due to script serialization when protobufs are loaded, must also preserve the members of these classes
 [Preserve(AllMembers = true)]

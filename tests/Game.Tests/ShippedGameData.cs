@@ -67,6 +67,19 @@ namespace Game.Tests
 				},
 				rewards = new[] { new ProtoQuestReward("wheat", 5) }
 			};
+			datas["quest_tos"] = new ProtoQuest
+			{
+				questLine = "ftue",
+				isFTUE = true,
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("tos_task", "quest_tos") { type = QuestTaskType.GenericEvent, param = "tos_done", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowToSDialogAction" },
+					new SVProtoAction { actionType = "DespawnTemporaryPrefab" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "tos_done" }
+				}
+			};
 			datas["event_harvest_festival"] = new ProtoCraftingEventV2
 			{
 				levelUnlock = 2,
