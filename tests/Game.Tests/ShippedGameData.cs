@@ -111,6 +111,7 @@ namespace Game.Tests
 			datas["coins_small"] = new ProtoInAppPurchase { itemCode = "coins_small", cardType = IAPCardType.Coins, showToUser = true, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 300) } };
 			datas["flashsale_coins"] = new ProtoInAppPurchase { itemCode = "flashsale_coins", cardType = IAPCardType.Coins, showToUser = true, isSaleItem = true, percentOff = 50, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 6000) } };
 			datas["motd_starterpack"] = new ProtoMotd { cardType = MotdCardType.StarterPackAndroid, cardDataProtoId = "starterpack_01", levelRequirement = 1, autopopCooldownSeconds = 86400 };
+			datas["motd_elbowgrease"] = new ProtoMotd { cardType = MotdCardType.ElbowGrease, levelRequirement = 2 };
 			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
 			datas["coop_barn_raising"] = new ProtoCoopEventV2
 			{

@@ -1,3 +1,4 @@
+using System.Linq;
 using FeatureTOS;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,38 @@ namespace Game.Tests
 			EngineLoop.RunFrames(3);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>());
 			Assert.True(SVQuestManager.isQuestCompleted("quest_tos"));
+		}
+			[Fact]
+		public void TheElbowGreaseAndSpeedSeedButtonsOpenTheirCardDialogIntroOrSocialCenter()
+		{
+			SVGameManager game = Boot();
+			var elbowGrease = new GameObject("ElbowGrease").AddComponent<ButtonOpenElbowGrease>();
+			elbowGrease.dialogPrefab = SVUIManager.Instance.GetCustomDialogPrefab("UI-Prefabs/ElbowGrease");
+			UICamera.Notify(elbowGrease.gameObject, "OnClick", null);
+			Assert.Equal("ElbowGrease", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+			SVUIManager.Instance.CloseAllDialogs();
+
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			UICamera.Notify(elbowGrease.gameObject, "OnClick", null);
+			Assert.Equal(MotdCardType.ElbowGrease, SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>().Cards.Single().MotdData.cardType);
+			Assert.Single(SVUIManager.Instance.GetOpenDialogs());
+			SVUIManager.Instance.CloseAllDialogs();
+
+			var speedSeed = new GameObject("SpeedSeed").AddComponent<ButtonOpenSpeedSeed>();
+			game.Server.Online = false;
+			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			Assert.Single(SVToaster.Shown);
+			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+
+			game.Server.Online = true;
+			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
+			SVUIManager.Instance.CloseAllDialogs();
+
+			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>());
 		}
 	}
 }
