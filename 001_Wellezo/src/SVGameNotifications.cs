@@ -32,6 +32,10 @@ public static class SVGameNotifications
 
 	public static void RaiseStarterPackChanged() { StarterPackChanged?.Invoke(); }
 
+	public static void RaiseMarketOpen(string categoryId, int categoryItemCount) { MarketOpen?.Invoke(categoryId, categoryItemCount); }
+
+	public static void RaiseMarketClose() { MarketClose?.Invoke(); }
+
 	public static void RaiseMarketBuy(string itemId, IProtoMarketItem item, object sender) { MarketBuy?.Invoke(itemId, item, sender); }
 
 	public static void RaiseStorageUpgrade(FarmStorageType type) { StorageUpgrade?.Invoke(type); }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class TutorialTests : EngineTest
+	public class TutorialAndUITests : EngineTest
 	{
 		[Fact]
 		public void TheTermsQuestWaitsForTheTermsDialogOnceAndRemovesTheTutorialsObject()
@@ -68,6 +68,26 @@ namespace Game.Tests
 			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
 			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>());
+		}
+			[Fact]
+		public void TheSettingsButtonHidesWhileTheMarketIsOpenUnlessItsResourceKeepsItHidden()
+		{
+			Boot();
+			var settings = new GameObject("GameSettings").AddComponent<GameSettingsButton>();
+			Collider collider = settings.gameObject.AddComponent<BoxCollider>();
+			var locked = new GameObject("LockedSettings").AddComponent<GameSettingsButton>();
+			locked.gameObject.AddComponent<ToggleActivateByResource>().resourceId = "SettingsUnlocked";
+			EngineLoop.RunFrames(1);
+			Assert.False(locked.gameObject.activeSelf);
+
+			Market.OpenDialog("Silo_01");
+			Assert.False(settings.gameObject.activeSelf);
+			collider.enabled = false;
+
+			SVUIManager.Instance.GetOpenDialogByType<Market>().GetComponent<SVDialog>().CloseDialog();
+			Assert.True(settings.gameObject.activeSelf);
+			Assert.True(collider.enabled);
+			Assert.False(locked.gameObject.activeSelf);
 		}
 	}
 }
