@@ -9,6 +9,7 @@ using UnityEngine;
 /// them, the HUD and the toasters' and tooltips' layer. A dialog opens from its prefab (a prefab that
 /// the game does not hold is a blank placeholder carrying the dialog's component), raising UIOpenDialog
 /// with its id; closing it raises UICloseDialog once it is gone, and opens the next queued dialog.
+/// The back key closes the newest dialog unless its handler refuses.
 /// </summary>
 public class SVUIManager : MonoBehaviour
 {
@@ -56,6 +57,36 @@ public class SVUIManager : MonoBehaviour
 		{
 			Instance = null;
 			s_touchDisabled = 0;
+		}
+	}
+
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			OnHardwareBackButtonPressed();
+		}
+	}
+
+	/// <summary>
+	/// The back key (Esc, or Android's back button) goes to the newest open dialog: its
+	/// IHardwareBackButtonHandlers may refuse it or keep the dialog open; otherwise it closes.
+	/// </summary>
+	public void OnHardwareBackButtonPressed()
+	{
+		SVDialog dialog = GetOpenDialogs().LastOrDefault();
+		if (dialog == null)
+		{
+			return;
+		}
+		var flags = new BackButtonFlags { BackButtonEnabled = true, CloseDialogInEngine = true };
+		foreach (IHardwareBackButtonHandler handler in dialog.GetComponentsInChildren<IHardwareBackButtonHandler>(true))
+		{
+			handler.OnHardwareBackButtonPressed(ref flags);
+		}
+		if (flags.BackButtonEnabled && flags.CloseDialogInEngine)
+		{
+			CloseDialog(dialog.gameObject);
 		}
 	}
 

@@ -83,6 +83,7 @@ namespace UnityEngine
 			s_coroutines.Clear();
 			s_destroys.Clear();
 			s_invokes.Clear();
+			Input.Reset();
 			Time.Restart();
 		}
 

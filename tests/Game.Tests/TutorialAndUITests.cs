@@ -89,5 +89,22 @@ namespace Game.Tests
 			Assert.True(collider.enabled);
 			Assert.False(locked.gameObject.activeSelf);
 		}
+			[Fact]
+		public void TheBackKeyClosesTheNewestDialogUnlessItsHandlerRefusesIt()
+		{
+			Boot();
+			Market.OpenDialog("Silo_01");
+			var reward = SVUIManager.Instance.OpenCustomDialog<Connect4EventV2_RewardViewModel>();
+
+			Input.PressKey(KeyCode.Escape);
+			EngineLoop.RunFrames(1);
+			Assert.Equal(2, SVUIManager.Instance.GetOpenDialogs().Count());
+			Assert.Equal("Collect your reward first!", SVToaster.Shown.Single().GetComponentInChildren<UILabel>().text);
+
+			reward.GetComponent<SVDialog>().CloseDialog();
+			Input.PressKey(KeyCode.Escape);
+			EngineLoop.RunFrames(1);
+			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+		}
 	}
 }
