@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using FeatureTOS;
 using UnityEngine;
@@ -105,6 +106,69 @@ namespace Game.Tests
 			Input.PressKey(KeyCode.Escape);
 			EngineLoop.RunFrames(1);
 			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
+		}
+			class TabsViewModel : ViewModelBase
+		{
+			public ProtoTabContent[] getTabs
+			{
+				get { return new[] { new ProtoTabContent { title = "Friends", contentName = "FriendsList" }, new ProtoTabContent { title = "Clubs", contentName = "ClubsList" } }; }
+			}
+		}
+
+		class NumbersPanel : MonoBehaviour, ISVStreamingScrollPanel
+		{
+			public readonly List<int> Fetches = new List<int>();
+
+			public void PerformFetch(int fetchOffset, int fetchLimit, SVStreamingScrollPanelDataManager.FetchDataCallback callback)
+			{
+				Fetches.Add(fetchOffset);
+				callback(fetchOffset, fetchLimit, Enumerable.Range(fetchOffset, System.Math.Max(0, System.Math.Min(fetchLimit, 7 - fetchOffset))).Cast<object>().ToList());
+			}
+
+			public void PopulateCell(GameObject cell, object data)
+			{
+				(cell.GetComponent<UILabel>() ?? cell.AddComponent<UILabel>()).text = data.ToString();
+			}
+		}
+
+		[Fact]
+		public void ABoundTabControlShowsTheViewModelsTabsAndAStreamingPanelItsCellsAPageAtATime()
+		{
+			var screen = new GameObject("Screen");
+			var viewModel = screen.AddComponent<TabsViewModel>();
+			viewModel.Initialize(null);
+			var tabs = NGUITools.AddChild(screen).AddComponent<UITabControl>();
+			GameObject friends = NGUITools.AddChild(tabs.gameObject);
+			friends.name = "FriendsList";
+			GameObject clubs = NGUITools.AddChild(tabs.gameObject);
+			clubs.name = "ClubsList";
+			tabs.gameObject.AddComponent<UITabControlBinder>().itemSource = "getTabs";
+
+			var panel = NGUITools.AddChild(clubs).AddComponent<NumbersPanel>();
+			var streaming = panel.gameObject.AddComponent<SVStreamingScrollPanelDataManager>();
+			streaming.grid = NGUITools.AddChild(panel.gameObject).AddComponent<UIGrid>();
+			streaming.cellPrefab = new GameObject("CellPrefab");
+			streaming.pageSize = 3;
+			EngineLoop.RunFrames(1);
+
+			Assert.Equal(new[] { "Friends", "Clubs" }, tabs.TabButtons.Select(b => b.GetComponent<UILabel>().text));
+			Assert.True(friends.activeSelf);
+			Assert.False(clubs.activeSelf);
+			UICamera.Notify(tabs.TabButtons[1], "OnClick", null);
+			Assert.True(clubs.activeSelf);
+			Assert.False(friends.activeSelf);
+
+			EngineLoop.RunFrames(1);
+			Assert.Equal(new[] { "0", "1", "2" }, streaming.grid.GetChildList().Select(c => c.GetComponent<UILabel>().text));
+			streaming.FetchNextPage();
+			streaming.FetchNextPage();
+			streaming.FetchNextPage();
+			Assert.Equal(new[] { 0, 3, 6 }, panel.Fetches);
+			Assert.Equal(7, streaming.grid.GetChildList().Count);
+
+			streaming.Reset(true);
+			Assert.Equal(new[] { 0, 3, 6, 0 }, panel.Fetches);
+			Assert.Equal(3, streaming.grid.GetChildList().Count);
 		}
 	}
 }
