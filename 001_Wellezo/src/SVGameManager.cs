@@ -51,7 +51,7 @@ public class SVGameManager : MonoBehaviour
 
 	public static event Action<bool> VisitModeChanging;
 
-	/// <summary>Raised after a save has reached the cloud; saves stay on the device here.</summary>
+	/// <summary>Raised after a save has reached the storage server.</summary>
 	public event Action CloudSyncUploadedSuccessfully;
 
 	/// <summary>Whether every startup initializer has run.</summary>
@@ -81,6 +81,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVLevelManager>();
 		gameObject.AddComponent<LootTableManager>();
 		gameObject.AddComponent<SVSoundManager>();
+		gameObject.AddComponent<MobileStorageManager>();
+		gameObject.AddComponent<CurrencyTransactionsBlobManager>();
 		gameObject.AddComponent<SVQuestManager>();
 		gameObject.AddComponent<FarmStorageManager>();
 		gameObject.AddComponent<NotifyingItems>();
@@ -155,7 +157,7 @@ public class SVGameManager : MonoBehaviour
 	{
 		if (_saveRequested)
 		{
-			SaveUserBlob(true, false);
+			SaveUserBlob(true, true);
 		}
 	}
 
@@ -227,7 +229,8 @@ public class SVGameManager : MonoBehaviour
 	/// <summary>
 	/// Asks every registered component for its data (and its summary and progress, where it gives
 	/// them) and writes the save. A component that was destroyed is dropped. The write happens now
-	/// with immediate, else over the next frames; there is no cloud to sync to.
+	/// with immediate, else over the next frames; with syncToCloud the save also goes to the storage
+	/// server, and CloudSyncUploadedSuccessfully is raised once it is there.
 	/// </summary>
 	public void SaveUserBlob(bool immediate, bool syncToCloud)
 	{
@@ -273,6 +276,10 @@ public class SVGameManager : MonoBehaviour
 		else
 		{
 			StartCoroutine(WriteOverFrames());
+		}
+		if (syncToCloud && MobileStorageManager.Instance != null)
+		{
+			MobileStorageManager.Instance.SaveBlob(UserBlobFileName, _userBlob.Contents, PlayerIDString, (zids, response) => CloudSyncUploadedSuccessfully?.Invoke(), null);
 		}
 	}
 

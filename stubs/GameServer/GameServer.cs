@@ -17,6 +17,9 @@ namespace GameServerStandIn
 		/// <summary>The players, their friendships and their linked network accounts.</summary>
 		public SocialGraph Social { get; } = new SocialGraph();
 
+		/// <summary>The storage server: the players' blobs.</summary>
+		public Storage Storage { get; } = new Storage();
+
 		/// <summary>The market: the gifts and rewards players list for one another.</summary>
 		public Market Market { get; }
 
