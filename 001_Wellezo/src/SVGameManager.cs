@@ -68,6 +68,7 @@ public class SVGameManager : MonoBehaviour
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 		Server = new GameServer();
+		Legacy.Wellezo.Dravalin.WebService.SetRequestFactory(typeof(Wellezo.Core.Net.UnityWebRequestImplementation.UnityWebRequestWebRequest));
 		SVProtoDatabase.LoadFromFile(SVProtoDatabase.DataFilePath);
 		ReadUserBlob();
 		RegisterComponentForUserBlob(new FeatureTOS.TOSDialog.Acknowledgement(), "TOSDialog");

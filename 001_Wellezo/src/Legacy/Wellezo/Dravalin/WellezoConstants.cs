@@ -23,5 +23,14 @@ namespace Legacy.Wellezo.Dravalin
 		{
 			get { return SVZRuntime.GetOrDefault("FacebookGraphUrl", "http://127.0.0.1/v2.5/"); }
 		}
+
+		/// <summary>
+		/// The address of the maker's graph2 proxy, which ZSR requests go to, from the runtime
+		/// configuration; by default a service on this machine.
+		/// </summary>
+		public static string DapiV2Url
+		{
+			get { return SVZRuntime.GetOrDefault("DapiV2Url", "http://127.0.0.1/"); }
+		}
 	}
 }

@@ -8,6 +8,7 @@ using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
 using HTTP;
 using Wellezo.Dravalin;
+using Wellezo.Core.Net;
 
 namespace Legacy.Wellezo.Dravalin
 {
@@ -71,7 +72,7 @@ namespace Legacy.Wellezo.Dravalin
             {
                 throw new System.ArgumentException("illegal format for pluginMethod");
             }
-            string newUri = "https://api.gameservice.example/" + ZId_splitString[0] + "/" + ZId_splitString[1];
+            string newUri = WellezoConstants.DapiV2Url + ZId_splitString[0] + "/" + ZId_splitString[1];
 
             return new ZSRRequest("POST", newUri, parameters, sessionToken, callback);
         }
