@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -66,6 +67,19 @@ namespace Game.Tests
 				},
 				rewards = new[] { new ProtoQuestReward("wheat", 5) }
 			};
+			datas["quest_tos"] = new ProtoQuest
+			{
+				questLine = "ftue",
+				isFTUE = true,
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("tos_task", "quest_tos") { type = QuestTaskType.GenericEvent, param = "tos_done", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowToSDialogAction" },
+					new SVProtoAction { actionType = "DespawnTemporaryPrefab" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "tos_done" }
+				}
+			};
 			datas["event_harvest_festival"] = new ProtoCraftingEventV2
 			{
 				levelUnlock = 2,
@@ -74,9 +88,10 @@ namespace Game.Tests
 				lastChanceTimeSeconds = 3600,
 				lastChanceBuyPrice = 25,
 				lastChanceBuyCurrency = "cash",
+				RewardDialog = "UI-Prefabs-F2M/Crafting_Reward",
 				phases = new[]
 				{
-					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", buyThroughDiscount = 0.5f }
+					new ProtoCraftingEventV2Phase { phaseId = "phase_1", phaseQuestId = "quest_welcome", rewardsLootTableId = "loot_harvest", buyThroughDiscount = 0.5f }
 				}
 			};
 			datas["Avatar_default"] = new ProtoAvatar();
@@ -96,6 +111,7 @@ namespace Game.Tests
 			datas["coins_small"] = new ProtoInAppPurchase { itemCode = "coins_small", cardType = IAPCardType.Coins, showToUser = true, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 300) } };
 			datas["flashsale_coins"] = new ProtoInAppPurchase { itemCode = "flashsale_coins", cardType = IAPCardType.Coins, showToUser = true, isSaleItem = true, percentOff = 50, currencyAmounts = new[] { new KeyValuePair<string, int>("coins", 6000) } };
 			datas["motd_starterpack"] = new ProtoMotd { cardType = MotdCardType.StarterPackAndroid, cardDataProtoId = "starterpack_01", levelRequirement = 1, autopopCooldownSeconds = 86400 };
+			datas["motd_elbowgrease"] = new ProtoMotd { cardType = MotdCardType.ElbowGrease, levelRequirement = 2 };
 			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
 			datas["AllianceEligibilityLevel"] = new ProtoSetting { stringValue = "2" };
 			datas["AllianceEdictCooldownSeconds"] = new ProtoSetting { stringValue = "3600" };
@@ -106,6 +122,135 @@ namespace Game.Tests
 				minimumNumberOfMembers = 1, maximumNumberOfMembers = 29, guildInviteStatus = "OPEN", masterOnOff = "on", alliancePlayerValuesUpdateFrequency = 86400
 			};
 			datas["farmhand_01"] = new ProtoHero { canLend = true };
+			datas["coop_barn_raising"] = new ProtoCoopEventV2
+			{
+				levelUnlock = 1,
+				startTimestamp = new ProtoExpression("1893456000"),
+				endTimestamp = new ProtoExpression("1893456000 + 14 * 86400"),
+				challenges = new[]
+				{
+					new ProtoCoopChallenge { challengeId = "coop_week_1", startTime = new ProtoExpression("1893456000"), duration = new ProtoExpression("7 * 86400") },
+					new ProtoCoopChallenge { challengeId = "coop_week_2", startTime = new ProtoExpression("1893456000 + 7 * 86400"), duration = new ProtoExpression("7 * 86400") }
+				},
+				themes = new[] { new ProtoCoopChallengeTheme { themeId = "theme_orchard" }, new ProtoCoopChallengeTheme { themeId = "theme_dairy" } }
+			};
+			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["c4_crops"] = new ProtoConnect4CategorySet { items = new[] { new ProtoConnect4CategoryItem { item = "wheat", weight = 1, amountExp = new ProtoExpression("2"), pointsUnit = 1, coinsUnit = 2, xpUnit = 1 } } };
+			datas["c4_board_1"] = new ProtoConnect4OfferSet { buyThroughPrice = 20, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
+			datas["c4_board_2"] = new ProtoConnect4OfferSet { buyThroughPrice = 30, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
+			datas["c4_prize_1x"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			datas["c4_prize_2x"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 20 } } };
+			datas["c4_prize_3x"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 30 } } };
+			datas["c4_phase_1_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
+			datas["c4_phase_2_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "egg", amount = 3 } } };
+			datas["c4_intro"] = new ProtoQuest
+			{
+				questLine = "c4_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("c4_intro_task", "c4_intro") { type = QuestTaskType.GenericEvent, param = "c4_intro_read", amount = 1 } }
+			};
+			datas["c4_end"] = new ProtoQuest
+			{
+				questLine = "c4_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("c4_end_task", "c4_end") { type = QuestTaskType.GenericEvent, param = "c4_end_read", amount = 1 } }
+			};
+			datas["c4_bingo"] = new ProtoConnect4EventV2
+			{
+				levelUnlock = 1,
+				startTimestamp = new ProtoExpression("1893456000"),
+				endTimestamp = new ProtoExpression("1893456000 + 14 * 86400"),
+				introFTUEQuestId = "c4_intro",
+				endFTUEQuestId = "c4_end",
+				GemDialog = "UI-Prefabs-F2M/Bingo_Main",
+				RewardDialog = "UI-Prefabs-F2M/Bingo_PhaseReward",
+				CleanupDialog = "UI-Prefabs-F2M/Bingo_Cleanup",
+				CleanupDialogWithNoCoin = "UI-Prefabs-F2M/Bingo_CleanupNoCoin",
+				phases = new[]
+				{
+					new ProtoConnect4EventV2Phase { phaseId = "c4_phase_1", rewardsLootTableId = "c4_phase_1_reward", mileStonePoints = new ProtoExpression("20") },
+					new ProtoConnect4EventV2Phase { phaseId = "c4_phase_2", rewardsLootTableId = "c4_phase_2_reward", mileStonePoints = new ProtoExpression("40") }
+				},
+				offerSets = new[] { "c4_board_1", "c4_board_2" },
+				eventPointsItem = "c4_points",
+				pointsReward1x = new ProtoExpression("5"),
+				pointsReward2x = new ProtoExpression("12"),
+				pointsReward3x = new ProtoExpression("20"),
+				prizeBoxReward1x = "c4_prize_1x",
+				prizeBoxReward2x = "c4_prize_2x",
+				prizeBoxReward3x = "c4_prize_3x"
+			};
+			datas["festival_points"] = new ProtoInventoryItem { icon = "icon_festival_points", isEventPoint = true, forEventId = "event_harvest_festival" };
+			datas["loot_animal"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 5 } } };
+			datas["Boost_Harvest_2X"] = new ProtoBoost
+			{
+				duration = 3600,
+				currency = "cash",
+				price = new ProtoExpression("10"),
+				icon = "icon_boost_harvest",
+				mods = new ProtoBoostModifier[]
+				{
+					new BoostModDoobers { sourceIds = new[] { "loot_harvest" }, itemId = "wheat", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 },
+					new BoostModCost { currencyId = "coins", operation = BoostModCost.Operation.MULTIPLY, amount = 50 }
+				}
+			};
+			datas["event_harvest_festival_Boost_EventPoints_50"] = new ProtoBoost
+			{
+				duration = 7200,
+				groupId = "event_harvest_festival",
+				currency = "cash",
+				price = new ProtoExpression("5"),
+				icon = "icon_boost_points",
+				mods = new ProtoBoostModifier[] { new BoostModEventPoints { amount = 50 } }
+			};
+			datas["Animal_XP_2X_Boost"] = new ProtoBoost
+			{
+				duration = 43200,
+				icon = "icon_boost_animal_xp",
+				mods = new ProtoBoostModifier[] { new BoostModDoobers { sourceIds = new[] { "loot_animal" }, itemId = "xp", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 } }
+			};
+			datas["tt_xp_boost_master"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["tt_xp_boost_active_duration"] = new ProtoExperiment { defaultValue = 1 };
+			datas["tt_xp_boost_dollar_spend"] = new ProtoExperiment { defaultValue = 1 };
+			datas["AnimalXPBoostMin"] = new ProtoSetting { stringValue = "1" };
+			datas["AnimalXPBoostMax"] = new ProtoSetting { stringValue = "15" };
+			datas["FTUE_Screenshot"] = new ProtoQuest { questLine = "intro" };
+			datas["animal_xp_boost_experiment_medium"] = new ProtoInAppPurchase { itemCode = "animal_xp_boost_experiment_medium", cardType = IAPCardType.Consumables };
+			datas["BoostCollectionLevelUnlock"] = new ProtoSetting { stringValue = "2" };
+			datas["boost_points"] = new ProtoInventoryItem { icon = "icon_boost_points" };
+			datas["Boost_Collection_Bronze_Reward"] = new ProtoInventoryItem { icon = "icon_boost_bronze" };
+			datas["Boost_Collection_Series_01"] = new ProtoQuest
+			{
+				autoStart = true,
+				autoComplete = true,
+				requirements = new ProtoExpression("isBoostCollectionActive()"),
+				tasks = new[] { new ProtoQuestTask("boost_points_task", "Boost_Collection_Series_01") { type = QuestTaskType.ResourceChanged, param = "boost_points", amount = 10 } },
+				rewards = new[] { new ProtoQuestReward("Boost_Collection_Bronze_Reward", 1) }
+			};
+			datas["SocialBoostsBottleCostMultiplier"] = new ProtoSetting { stringValue = "1" };
+			datas["SocialBoost_Bottle"] = new ProtoInventoryItem { icon = "icon_bottle" };
+			datas["SocialBoost_Harvest"] = new ProtoInventoryItem { icon = "icon_social_boost_harvest" };
+			datas["SocialBoostManager"] = new ProtoSocialBoostManager
+			{
+				levelLock = 1,
+				buyOffers = new[]
+				{
+					new SocialBoostBuyOffer { item = "SocialBoost_Bottle", costCurrency = "coins", costCountExpression = new ProtoExpression("100"), cooldown = 3600, scrollCount = 3, guaranteedType = ProtoBoostConfig.Rarity.RARE, guaranteedCount = 1 },
+					new SocialBoostBuyOffer { item = "SocialBoost_Bottle", costCurrency = "cash", costCountExpression = new ProtoExpression("10"), scrollCount = 10, guaranteedType = ProtoBoostConfig.Rarity.ULTRA_RARE, guaranteedCount = 1 }
+				}
+			};
+			datas["Social_Boost_Harvest"] = new ProtoBoostConfig
+			{
+				item = "SocialBoost_Harvest",
+				target = "loot_harvest",
+				template = string.Empty,
+				templateParams = new Dictionary<string, string>(),
+				groupType = ProtoBoostConfig.Group.SOCIAL_BOOST,
+				duration = 3600,
+				icon = "icon_social_boost_harvest",
+				additionalActivationCosts = new KeyValuePair<string, int>[0],
+				socialboostType = "harvest"
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
