@@ -271,5 +271,33 @@ namespace Game.Tests
 			EngineLoop.RunFrames(1);
 			Assert.False(pages.grid.GetComponentsInChildren<AllianceV2AllianceCard>()[0].ShowJoinButton);
 		}
+
+		[Fact]
+		public void TheChatTabIsLockedBelowTheClubLevelThenOffersAClubAndItsBadgeCountsUnreadMessages()
+		{
+			Boot();
+			var tabs = new GameObject("Tabs");
+			var tabObject = NGUITools.AddChild(tabs);
+			tabObject.SetActive(false);
+			var tab = tabObject.AddComponent<ChatPanelTab>();
+			tab.targetPrefabParent = NGUITools.AddChild(tabs);
+			tab.targetPrefab = new GameObject("Chat");
+			tab.targetPrefabNoClub = new GameObject("NoClub");
+			tab.targetPrefabLocked = new GameObject("Locked");
+			tab.ChatAlertBadge = NGUITools.AddChild(tabs).AddComponent<AllianceChatAlertBadge>();
+			tabObject.SetActive(true);
+			Assert.StartsWith("Locked", tab.target.name);
+
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			tab.Select();
+			EngineLoop.RunFrames(1);
+			Assert.StartsWith("NoClub", tab.target.name);
+
+			Club club = ClubOf("200", "Sunny Club");
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
+			tab.SetStatus(false);
+			SVGameManager.Instance.Server.Chat.Post("200", club.Id + "_chat", new System.Collections.Generic.Dictionary<string, object> { { "text", "Hi!" } });
+			Assert.Equal(1, tab.ChatAlertBadge.Count);
+		}
 	}
 }
