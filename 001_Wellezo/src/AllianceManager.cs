@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Legacy.Wellezo.Dravalin;
 using Legacy.Wellezo.Dravalin.GuildsModelV2;
 using Legacy.Wellezo.Dravalin.GuildsV2;
