@@ -110,6 +110,7 @@ namespace Game.Tests
 			long lastReady = AllianceManager.EdictAvailableTimes[AllianceManager.kNumEdicts - 1];
 			Assert.InRange(lastReady - SVTime.CurrentUnix(), 3 * 3600 - 5, 3 * 3600);
 			Assert.InRange(LocalNotificationManager.Instance.GetLocalNotification("notif_edict_ready_farmhand_01").timestamp, lastReady - 1, lastReady);
+			Assert.Equal("Your helping hand is back!", LocalNotificationManager.Instance.GetLocalNotification("notif_edict_ready_2").message);
 
 			OpenHelpingHands(panel).HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().OnClick();
 			Assert.Equal(AllianceManager.kNumEdicts, server.Chat.Messages(club.Id + "_chat").Count);
