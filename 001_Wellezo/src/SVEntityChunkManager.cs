@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// The farm's entities, loaded in chunks. The farm's entities are not part of this fragment: the
-/// game's start reports them loaded once its initializers have run and the save is restored.
+/// The farm's entities, loaded in chunks. SVEntitiesManager reports them loaded once it has placed
+/// them at the game's start.
 /// </summary>
 public static class SVEntityChunkManager
 {

@@ -104,6 +104,11 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVUIManager>();
 		gameObject.AddComponent<DialogManager>();
 		gameObject.AddComponent<HUDTweenManager>();
+		new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+		gameObject.AddComponent<SVTouchManager>();
+		gameObject.AddComponent<EventBoardManager>();
+		gameObject.AddComponent<ThemedContentManager>();
+		new GameObject("Board").AddComponent<SVEntitiesManager>();
 	}
 
 	private IEnumerator Start()
@@ -112,7 +117,7 @@ public class SVGameManager : MonoBehaviour
 		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
 		DRAVALINPackageManager.Authenticate(new Wellezo.Dravalin.Services.Common.ServiceSession(PlayerIDString, Server.SignIn(PlayerIDString), Server.Now + SVTime.kSecondsInDay), true);
-		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
+		SVEntitiesManager.Instance.LoadEntities();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);
 		SVEngineNotifications.RaiseGameDidLoad();

@@ -84,6 +84,7 @@ namespace UnityEngine
 			s_destroys.Clear();
 			s_invokes.Clear();
 			Time.Restart();
+			Input.SetTouches();
 		}
 
 		static bool Runs(MonoBehaviour mb) { return mb && mb.isActiveAndEnabled; }

@@ -1,10 +1,15 @@
 // Stand-in for the Unity engine's assets and Resources.Load: a text or binary asset is read from a
 // file under Application.dataPath/Resources (path plus .txt, .json or .bytes); a prefab, material
-// or other asset that the project does not hold is a blank placeholder, made once per path.
+// or other asset that the project does not hold is a blank placeholder, made once per path. A prefab
+// the project holds is a file path plus .prefab.json: its components by type name, each with the
+// values of its fields ("clips" names an Animation's clips), and its children, each the same.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -58,9 +63,67 @@ namespace UnityEngine
 				}
 				return null;
 			}
-			if (type == typeof(GameObject) || type == typeof(Object)) return GameObject.CreateAsset(Path.GetFileName(path));
+			if (type == typeof(GameObject) || type == typeof(Object))
+			{
+				GameObject asset = GameObject.CreateAsset(Path.GetFileName(path));
+				string prefab = Path.Combine(Application.dataPath, "Resources", path + ".prefab.json");
+				if (File.Exists(prefab)) Build(asset, JsonDocument.Parse(File.ReadAllText(prefab)).RootElement);
+				return asset;
+			}
 			if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) return (Object)Activator.CreateInstance(type);
 			return null;
+		}
+
+		static void Build(GameObject go, JsonElement prefab)
+		{
+			JsonElement list;
+			if (prefab.TryGetProperty("components", out list))
+			{
+				foreach (JsonElement entry in list.EnumerateArray())
+				{
+					string name = entry.GetProperty("type").GetString();
+					Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).First(t => t != null);
+					Component component = go.GetComponent(type) ?? go.AddComponent(type);
+					foreach (JsonProperty value in entry.EnumerateObject().Where(v => v.Name != "type"))
+						SetValue(component, value);
+				}
+			}
+			if (prefab.TryGetProperty("children", out list))
+			{
+				foreach (JsonElement entry in list.EnumerateArray())
+				{
+					var child = new GameObject(entry.GetProperty("name").GetString());
+					child.transform.SetParent(go.transform, false);
+					Build(child, entry);
+				}
+			}
+		}
+
+		static void SetValue(Component component, JsonProperty value)
+		{
+			if (component is Animation animation && value.Name == "clips")
+			{
+				foreach (JsonElement clip in value.Value.EnumerateArray())
+					animation.AddClip(new AnimationClip { name = clip.GetString(), length = 1f }, clip.GetString());
+				return;
+			}
+			const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+			Type owner = component.GetType();
+			FieldInfo field = owner.GetField(value.Name, flags);
+			PropertyInfo property = field == null ? owner.GetProperty(value.Name, flags) : null;
+			Type type = field != null ? field.FieldType : property.PropertyType;
+			object converted;
+			if (type == typeof(Vector3))
+			{
+				float[] v = value.Value.EnumerateArray().Select(e => e.GetSingle()).ToArray();
+				converted = new Vector3(v[0], v[1], v[2]);
+			}
+			else
+			{
+				converted = JsonSerializer.Deserialize(value.Value.GetRawText(), type);
+			}
+			if (field != null) field.SetValue(component, converted);
+			else property.SetValue(component, converted);
 		}
 	}
 }

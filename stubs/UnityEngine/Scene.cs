@@ -27,6 +27,13 @@ namespace UnityEngine
 			return new Vector3(offset.x / (2f * halfWidth) + 0.5f, offset.y / (2f * halfHeight) + 0.5f, offset.z);
 		}
 
+		/// <summary>The ray from the camera through a screen point (in pixels), along the camera's view.</summary>
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Vector3 origin = ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, 0f));
+			return new Ray(origin, transform.forward);
+		}
+
 		/// <summary>The first enabled camera in the scene, as the engine's main camera.</summary>
 		public static Camera main
 		{
@@ -45,15 +52,66 @@ namespace UnityEngine
 		public Collider collider { get; set; }
 	}
 
+	public struct Ray
+	{
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+
+		public Vector3 origin { get; set; }
+		public Vector3 direction { get; set; }
+
+		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+	}
+
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
+
+		/// <summary>Whether the ray meets this collider within maxDistance; hit is the nearest point.</summary>
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			float distance;
+			if (!enabled || !gameObject.activeInHierarchy || !Intersect(ray, out distance) || distance > maxDistance) return false;
+			hitInfo = new RaycastHit { point = ray.GetPoint(distance), collider = this };
+			return true;
+		}
+
+		/// <summary>The distance along the ray to the collider's surface; a plain collider has no shape.</summary>
+		protected virtual bool Intersect(Ray ray, out float distance)
+		{
+			distance = 0f;
+			return false;
+		}
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
+
+		/// <summary>The box, scaled and placed by its transform (rotation left out), met by the ray.</summary>
+		protected override bool Intersect(Ray ray, out float distance)
+		{
+			Vector3 half = Vector3.Scale(size, transform.lossyScale) / 2f;
+			Vector3 centre = transform.position + Vector3.Scale(center, transform.lossyScale);
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			float[] o = { ray.origin.x - centre.x, ray.origin.y - centre.y, ray.origin.z - centre.z };
+			float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			float[] h = { Mathf.Abs(half.x), Mathf.Abs(half.y), Mathf.Abs(half.z) };
+			for (int i = 0; i < 3; i++)
+			{
+				if (Mathf.Abs(d[i]) < 1E-06f)
+				{
+					if (Mathf.Abs(o[i]) > h[i]) { distance = 0f; return false; }
+					continue;
+				}
+				float t1 = (-h[i] - o[i]) / d[i], t2 = (h[i] - o[i]) / d[i];
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+			}
+			distance = Mathf.Max(near, 0f);
+			return near <= far && far >= 0f;
+		}
 	}
 
 	public class ParticleSystem : Component

@@ -91,7 +91,7 @@ namespace Game.Tests
 		public void AnAttachedUIFollowsItsObjectOnScreenAndGoesWithIt()
 		{
 			Boot();
-			var camera = new GameObject("Camera").AddComponent<Camera>();
+			Camera camera = Camera.main;
 			var cow = new GameObject("Cow");
 			cow.transform.position = new Vector3(3f, 2f, 0f);
 			var attach = cow.AddComponent<SVAttachUI>();

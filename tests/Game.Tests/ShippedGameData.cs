@@ -157,6 +157,9 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0" };
+			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
+			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
 			return new ProtoDatabase { datas = datas };
 		}
 
