@@ -4,7 +4,8 @@ using UnityEngine;
 /// Turns the finger gestures into touches on the board: each finger down, finger up, tap and drag
 /// goes first to the gesture listeners on this object (the drag tools), then, unless one of them took
 /// it, to the board object under the finger and its parents; every tap is also told to the generic
-/// touch listener. The board is seen through the main camera.
+/// touch listener. A touch on the UI (a collider under the UI root) is the UI's and not handed on.
+/// The board is seen through the main camera.
 /// </summary>
 public class SVTouchManager : MonoBehaviour
 {
@@ -18,6 +19,8 @@ public class SVTouchManager : MonoBehaviour
 		gameObject.AddComponent<DragRecognizer>().OnGesture += OnDrag;
 		gameObject.AddComponent<EntityTouchController>();
 		gameObject.AddComponent<GenericTouchListener>();
+		gameObject.AddComponent<HarvestDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/HarvestDragWindow");
+		gameObject.AddComponent<MillRecipeDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/MillRecipeWindow");
 		FingerGestures.OnFingerDown += OnFingerDown;
 		FingerGestures.OnFingerUp += OnFingerUp;
 	}
@@ -46,6 +49,11 @@ public class SVTouchManager : MonoBehaviour
 	/// <summary>The nearest board object whose collider is under the screen point, or null.</summary>
 	public static GameObject ObjectAtScreenPosition(Vector2 screenPosition)
 	{
+		return ObjectAtScreenPosition(screenPosition, false);
+	}
+
+	private static GameObject ObjectAtScreenPosition(Vector2 screenPosition, bool onUI)
+	{
 		Camera camera = Camera.main;
 		if (camera == null)
 		{
@@ -57,6 +65,11 @@ public class SVTouchManager : MonoBehaviour
 		foreach (Collider collider in FindObjectsOfType<Collider>())
 		{
 			RaycastHit hit;
+			Transform uiRoot = SVUIManager.Instance == null ? null : SVUIManager.Instance.UIRoot;
+			if (onUI != (uiRoot != null && collider.transform.IsChildOf(uiRoot)))
+			{
+				continue;
+			}
 			if (collider.Raycast(ray, out hit, Mathf.Infinity) && Vector3.Distance(ray.origin, hit.point) < nearestDistance)
 			{
 				nearestDistance = Vector3.Distance(ray.origin, hit.point);
@@ -91,6 +104,10 @@ public class SVTouchManager : MonoBehaviour
 	/// <summary>Hands the touch on; returns true when something took it.</summary>
 	public bool Dispatch(SVGestureEvent gesture)
 	{
+		if (ObjectAtScreenPosition(gesture.Position, true) != null)
+		{
+			return false;
+		}
 		gesture.Selection = ObjectAtScreenPosition(gesture.Position);
 		foreach (IGestureListener listener in GetComponents<IGestureListener>())
 		{

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -152,7 +153,31 @@ namespace UnityEngine
 			base.DestroyNow();
 		}
 
+		/// <summary>
+		/// A copy of the object and its children; the copies' fields that pointed into the original
+		/// (its objects and components) point into the copy, as the engine's Instantiate does.
+		/// </summary>
 		internal GameObject Clone(Transform parent)
+		{
+			var copies = new Dictionary<Object, Object>();
+			GameObject copy = Clone(parent, copies);
+			copy._activeSelf = false;
+			foreach (Object clone in copies.Values.OfType<MonoBehaviour>())
+			{
+				for (Type type = clone.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+				{
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						Object target;
+						if (field.GetValue(clone) is Object value && copies.TryGetValue(value, out target)) field.SetValue(clone, target);
+					}
+				}
+			}
+			copy.SetActive(_activeSelf);
+			return copy;
+		}
+
+		GameObject Clone(Transform parent, Dictionary<Object, Object> copies)
 		{
 			var copy = new GameObject(_isAsset ? name : name + "(Clone)") { layer = layer, tag = tag, _activeSelf = false };
 			copy.transform.SetParent(parent, false);
@@ -162,16 +187,19 @@ namespace UnityEngine
 			foreach (Component c in _components.Skip(1))
 			{
 				var cc = (Component)c.CloneShallow();
+				copies[c] = cc;
 				cc._gameObject = copy;
 				copy._components.Add(cc);
 				if (cc is MonoBehaviour mb) mb.ResetLifecycle();
 			}
 			foreach (Transform child in transform.Children.ToList())
 			{
-				GameObject childCopy = child.gameObject.Clone(copy.transform);
+				GameObject childCopy = child.gameObject.Clone(copy.transform, copies);
 				childCopy.name = child.gameObject.name;
 			}
-			copy.SetActive(_activeSelf);
+			copies[this] = copy;
+			copies[transform] = copy.transform;
+			copy._activeSelf = _activeSelf;
 			return copy;
 		}
 	}

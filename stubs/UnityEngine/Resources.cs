@@ -2,7 +2,8 @@
 // file under Application.dataPath/Resources (path plus .txt, .json or .bytes); a prefab, material
 // or other asset that the project does not hold is a blank placeholder, made once per path. A prefab
 // the project holds is a file path plus .prefab.json: its components by type name, each with the
-// values of its fields ("clips" names an Animation's clips), and its children, each the same.
+// values of its fields ("clips" names an Animation's clips; a component or object is named by its
+// path under the object, "." for itself), and its children, each the same.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,6 +78,15 @@ namespace UnityEngine
 		static void Build(GameObject go, JsonElement prefab)
 		{
 			JsonElement list;
+			if (prefab.TryGetProperty("children", out list))
+			{
+				foreach (JsonElement entry in list.EnumerateArray())
+				{
+					var child = new GameObject(entry.GetProperty("name").GetString());
+					child.transform.SetParent(go.transform, false);
+					Build(child, entry);
+				}
+			}
 			if (prefab.TryGetProperty("components", out list))
 			{
 				foreach (JsonElement entry in list.EnumerateArray())
@@ -86,15 +96,6 @@ namespace UnityEngine
 					Component component = go.GetComponent(type) ?? go.AddComponent(type);
 					foreach (JsonProperty value in entry.EnumerateObject().Where(v => v.Name != "type"))
 						SetValue(component, value);
-				}
-			}
-			if (prefab.TryGetProperty("children", out list))
-			{
-				foreach (JsonElement entry in list.EnumerateArray())
-				{
-					var child = new GameObject(entry.GetProperty("name").GetString());
-					child.transform.SetParent(go.transform, false);
-					Build(child, entry);
 				}
 			}
 		}
@@ -113,7 +114,13 @@ namespace UnityEngine
 			PropertyInfo property = field == null ? owner.GetProperty(value.Name, flags) : null;
 			Type type = field != null ? field.FieldType : property.PropertyType;
 			object converted;
-			if (type == typeof(Vector3))
+			if (value.Value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type))
+			{
+				string path = value.Value.GetString();
+				GameObject target = path == "." ? component.gameObject : component.transform.Find(path).gameObject;
+				converted = type == typeof(GameObject) ? (object)target : target.GetComponent(type);
+			}
+			else if (type == typeof(Vector3))
 			{
 				float[] v = value.Value.EnumerateArray().Select(e => e.GetSingle()).ToArray();
 				converted = new Vector3(v[0], v[1], v[2]);

@@ -29,6 +29,24 @@ namespace Game.Tests
 			return Object.FindObjectsOfType<T>().Single().gameObject;
 		}
 
+		static MillStage[] Mills(string groupName)
+		{
+			return Object.FindObjectsOfType<MillStage>().Where(m => m.MillData.groupName == groupName).OrderBy(m => m.transform.position.x).ToArray();
+		}
+
+		/// <summary>The finger goes down, or moves, to the point; two frames run.</summary>
+		static void Touch(Vector2 at, TouchPhase phase)
+		{
+			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = phase });
+			EngineLoop.RunFrames(2);
+		}
+
+		static void Release()
+		{
+			Input.SetTouches();
+			EngineLoop.RunFrames(2);
+		}
+
 		[Fact]
 		public void TappingTheSiloOpensItsDialogAndDoorAndTheLockedEventBoardItsNotice()
 		{
@@ -47,6 +65,66 @@ namespace Game.Tests
 			GenericLockedPanel notice = SVUIManager.Instance.GetOpenDialogByType<GenericLockedPanel>();
 			Assert.Equal("Unlocks at level 7", notice.LevelText);
 			Assert.Equal("Events", notice.Title);
+		}
+	
+		[Fact]
+		public void DraggingTheHarvestToolFromAReadyCropHarvestsEachCropOfItsGroupOnce()
+		{
+			Boot();
+			MillStage[] fields = Mills("wheat_field");
+			int wheat = InventoryHelper.Currency.GetCount("wheat");
+			Vector2 start = ScreenPointOf(fields[0].gameObject);
+
+			Touch(start, TouchPhase.Began);
+			GameObject tool = Object.FindObjectOfType<HarvestDragWindow>().gameObject;
+			UICamera.Notify(tool, "OnPress", true);
+			Touch(start + new Vector2(5f, 0f), TouchPhase.Moved);
+			foreach (MillStage field in fields.Skip(1).Concat(fields.Take(2)))
+			{
+				Touch(ScreenPointOf(field.gameObject), TouchPhase.Moved);
+			}
+			UICamera.Notify(tool, "OnPress", false);
+			Release();
+
+			Assert.Equal(wheat + 3, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.DoesNotContain(fields, f => f.State == MillStageState.Done);
+			Assert.Null(Object.FindObjectOfType<HarvestDragWindow>());
+		}
+
+		[Fact]
+		public void AMillsRecipeDragStartsItsProductionWhichATapCollectsOnceItsWaitHasPassed()
+		{
+			Boot();
+			MillStage mill = Mills("feed_mill").Single();
+			Vector2 at = ScreenPointOf(mill.gameObject);
+			InventoryHelper.Currency.Add("wheat", 2, "test");
+			new OverrideMillWaitTimeAction(new SVProtoAction { param1 = "FeedMill", param2 = "10" }).Start();
+
+			Tap(at);
+			GameObject recipes = Object.FindObjectOfType<MillRecipeWindow>().gameObject;
+			Touch(at, TouchPhase.Began);
+			UICamera.Notify(recipes, "OnPress", true);
+			Touch(at + new Vector2(5f, 0f), TouchPhase.Moved);
+			UICamera.Notify(recipes, "OnPress", false);
+			Release();
+
+			Assert.Equal(MillStageState.Active, mill.State);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
+			EngineLoop.RunFrames(10 * 30 - 10);
+			Assert.Equal(MillStageState.Active, mill.State);
+			EngineLoop.RunFrames(10);
+			Assert.Equal(MillStageState.Done, mill.State);
+
+			// The mill is alone in its group: a drag from it opens no harvest tool.
+			Touch(at, TouchPhase.Began);
+			Touch(at + new Vector2(40f, 0f), TouchPhase.Moved);
+			Release();
+			Assert.Null(Object.FindObjectOfType<HarvestDragWindow>());
+			Assert.Equal(MillStageState.Done, mill.State);
+
+			Tap(at);
+			Assert.Equal(1, InventoryHelper.Currency.GetCount("chicken_feed"));
+			Assert.Equal(MillStageState.Idle, mill.State);
 		}
 	}
 }
