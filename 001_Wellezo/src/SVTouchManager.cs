@@ -21,6 +21,7 @@ public class SVTouchManager : MonoBehaviour
 		gameObject.AddComponent<GenericTouchListener>();
 		gameObject.AddComponent<HarvestDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/HarvestDragWindow");
 		gameObject.AddComponent<MillRecipeDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/MillRecipeWindow");
+		gameObject.AddComponent<ObstacleDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/ObstacleClearWindow");
 		FingerGestures.OnFingerDown += OnFingerDown;
 		FingerGestures.OnFingerUp += OnFingerUp;
 	}

@@ -126,5 +126,38 @@ namespace Game.Tests
 			Assert.Equal(1, InventoryHelper.Currency.GetCount("chicken_feed"));
 			Assert.Equal(MillStageState.Idle, mill.State);
 		}
+	
+		[Fact]
+		public void AnObstacleClearedWithItsToolGrantsItsDoobersAndGoesAway()
+		{
+			Boot();
+			GameObject rock = Entity<RemovableObstacle>();
+			Vector2 at = ScreenPointOf(rock);
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			int cash = InventoryHelper.Currency.GetCount("cash");
+
+			void DragTheToolOntoTheRock()
+			{
+				Tap(at);
+				GameObject tool = Object.FindObjectOfType<ObstacleClearWindow>().gameObject;
+				Touch(at, TouchPhase.Began);
+				UICamera.Notify(tool, "OnPress", true);
+				Touch(at + new Vector2(5f, 0f), TouchPhase.Moved);
+				UICamera.Notify(tool, "OnPress", false);
+				Release();
+			}
+
+			DragTheToolOntoTheRock();
+			Assert.Equal(GeodeState.Ready, rock.GetComponent<RemovableObstacle>().getGeodeState);
+			InventoryHelper.Currency.Add("pickaxe", 1, "test");
+			DragTheToolOntoTheRock();
+			Assert.Equal(GeodeState.Cleared, rock.GetComponent<RemovableObstacle>().getGeodeState);
+			EngineLoop.RunFrames(60);
+
+			Assert.True(rock == null);
+			Assert.Equal(coins + 20, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(cash + 1, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("pickaxe"));
+		}
 	}
 }

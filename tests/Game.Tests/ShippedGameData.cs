@@ -157,9 +157,20 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
-			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3" };
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3" };
 			datas["wheat_field"] = new ProtoMill { groupName = "wheat_field", prefab = "Crops/WheatField", startHarvestable = true, recipeList = new[] { new ProtoMillRecipe { waitTime = 60, lootItem = "wheat" } } };
 			datas["feed_mill"] = new ProtoMill { groupName = "feed_mill", prefab = "Buildings/FeedMill", recipeList = new[] { new ProtoMillRecipe { costs = new[] { new KeyValuePair<string, int>("wheat", 2) }, waitTime = 30, lootItem = "chicken_feed" } } };
+			datas["rock"] = new ProtoObstacles
+			{
+				groupName = "rock",
+				prefab = "Obstacles/Rock",
+				removeDurationSeconds = 1,
+				finalLootTableId = "rock_final_loot",
+				clearingParts = new[] { new ProtoObstacleClearingPart { costItem = "pickaxe", costAmount = 1, multiRollLoottables = new[] { new KeyValuePair<string, int>("rock_loot", 2) } } }
+			};
+			datas["rock_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			datas["rock_final_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 1 } } };
+			datas["pickaxe"] = new ProtoInventoryItem { icon = "icon_pickaxe", sellPrice = 1, levelUnlock = 1, showInBarn = true };
 			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
