@@ -35,6 +35,7 @@ public static class Program
 		Console.WriteLine("Player: {0} ({1})", SVGameManager.PlayerIDString, hadSave ? "restored from the save" : "new player");
 		Console.WriteLine("Managers: {0}", string.Join(", ", boot.GetComponents<MonoBehaviour>().Select(m => m.GetType().Name)));
 		Console.WriteLine("Initializers run: {0}", string.Join(", ", SVStartupManager.Completed.Select(t => t.Name)));
+		Console.WriteLine("Board: {0}", string.Join(", ", SVEntitiesManager.Instance.GetComponentsInChildren<SVDataScript>().Select(e => e.Data.id)));
 		Console.WriteLine("Level: {0}", SVLevelManager.Instance.Level);
 		Console.WriteLine("Store: {0}", string.Join(", ", Wellezo.Payments.IAP.InAppPurchasePackage.Instance.InAppPurchaser.PurchasableItems.Select(i => i.ProductCode + " " + i.DisplayPrice)));
 		Console.WriteLine("Starter pack: {0}", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);

@@ -1,10 +1,13 @@
+using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// Plays a model's clips by name on the legacy Animation component of the model. CrossFade moves
 /// to a clip, from normalizedStart of its length when that lies in [0, 1], and leaves a clip that
 /// is already playing alone unless restart is set; PlayInterrupt plays a clip from its start over
-/// whatever is playing.
+/// whatever is playing. Given callbacks, a clip that plays out its length calls onComplete, and one
+/// that another clip replaces first calls onInterrupted.
 /// </summary>
 public class AnimationPlayer : MonoBehaviour
 {
@@ -20,6 +23,30 @@ public class AnimationPlayer : MonoBehaviour
 		{
 			legacy[animationName].normalizedTime = normalizedStart;
 		}
+	}
+
+	public void CrossFade(string animationName, bool restart, float normalizedStart, float fadeLength, Action onComplete, Action onInterrupted)
+	{
+		CrossFade(animationName, restart, normalizedStart, fadeLength);
+		Animation legacy = GetComponentInChildren<Animation>();
+		if ((onComplete != null || onInterrupted != null) && legacy != null && legacy.IsPlaying(animationName))
+		{
+			StartCoroutine(CallWhenDone(legacy, animationName, onComplete, onInterrupted));
+		}
+	}
+
+	private IEnumerator CallWhenDone(Animation legacy, string animationName, Action onComplete, Action onInterrupted)
+	{
+		for (float left = legacy[animationName].length; left > 0f; left -= Time.deltaTime)
+		{
+			yield return null;
+			if (!legacy.IsPlaying(animationName))
+			{
+				onInterrupted?.Invoke();
+				yield break;
+			}
+		}
+		onComplete?.Invoke();
 	}
 
 	public void PlayInterrupt(string animationName, float fadeLength)

@@ -109,6 +109,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<EventBoardManager>();
 		gameObject.AddComponent<ThemedContentManager>();
 		new GameObject("Board").AddComponent<SVEntitiesManager>();
+		gameObject.AddComponent<HeroManager>();
+		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 
 	private IEnumerator Start()

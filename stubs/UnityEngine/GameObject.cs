@@ -179,7 +179,7 @@ namespace UnityEngine
 
 		GameObject Clone(Transform parent, Dictionary<Object, Object> copies)
 		{
-			var copy = new GameObject(_isAsset ? name : name + "(Clone)") { layer = layer, tag = tag, _activeSelf = false };
+			var copy = new GameObject(name + "(Clone)") { layer = layer, tag = tag, _activeSelf = false };
 			copy.transform.SetParent(parent, false);
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localScale = transform.localScale;

@@ -3,7 +3,7 @@
 // or other asset that the project does not hold is a blank placeholder, made once per path. A prefab
 // the project holds is a file path plus .prefab.json: its components by type name, each with the
 // values of its fields ("clips" names an Animation's clips; a component or object is named by its
-// path under the object, "." for itself), and its children, each the same.
+// path under the object, "." for itself), and its children, each the same with its position.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,6 +84,12 @@ namespace UnityEngine
 				{
 					var child = new GameObject(entry.GetProperty("name").GetString());
 					child.transform.SetParent(go.transform, false);
+					JsonElement position;
+					if (entry.TryGetProperty("position", out position))
+					{
+						float[] v = position.EnumerateArray().Select(e => e.GetSingle()).ToArray();
+						child.transform.localPosition = new Vector3(v[0], v[1], v[2]);
+					}
 					Build(child, entry);
 				}
 			}

@@ -98,7 +98,7 @@ namespace Game.Tests
 			MillStage mill = Mills("feed_mill").Single();
 			Vector2 at = ScreenPointOf(mill.gameObject);
 			InventoryHelper.Currency.Add("wheat", 2, "test");
-			new OverrideMillWaitTimeAction(new SVProtoAction { param1 = "FeedMill", param2 = "10" }).Start();
+			new OverrideMillWaitTimeAction(new SVProtoAction { param1 = "FeedMill(Clone)", param2 = "10" }).Start();
 
 			Tap(at);
 			GameObject recipes = Object.FindObjectOfType<MillRecipeWindow>().gameObject;
@@ -158,6 +158,39 @@ namespace Game.Tests
 			Assert.Equal(coins + 20, InventoryHelper.Currency.GetCount("coins"));
 			Assert.Equal(cash + 1, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("pickaxe"));
+		}
+	
+		[Fact]
+		public void AnActionSequencePlacesAnEntitySpawnsAndWalksAHeroPlaysAFarmStateAndAParticleEffect()
+		{
+			Boot();
+			var script = new SVActionSequence("Farm", new[]
+			{
+				new SVProtoAction { actionType = "PlaceWorldObjectAction", param1 = "silo", param2 = "900", param3 = "0" },
+				new SVProtoAction { actionType = "EnsureHeroSpawned", param1 = "FarmPath(Clone)", param2 = "farmhand", param3 = "90" },
+				new SVProtoAction { actionType = "PathHeroViaWaypoints", param1 = "FarmPath(Clone)", param2 = "farmhand" },
+				new SVProtoAction { actionType = "PlayFarmStateAction", param1 = "farmhand_visual(Clone)", param2 = "Silo(Clone)" },
+				new SVProtoAction { actionType = "PlayParticleEffect", param1 = "Silo(Clone)", param2 = "sparkle", param3 = "1" }
+			});
+			GameObject hero = null;
+			bool waved = false;
+			for (int frame = 0; frame < 120 && !script.IsComplete; frame++)
+			{
+				script.Update();
+				hero = GameObject.Find("farmhand_visual(Clone)");
+				waved |= hero != null && hero.GetComponent<Animation>().IsPlaying("wave_01");
+				EngineLoop.Frame();
+			}
+
+			Assert.True(script.IsComplete);
+			Assert.True(waved);
+			Assert.Equal(2, Object.FindObjectsOfType<TapOpenSilo>().Length);
+			Vector3 placed = Object.FindObjectsOfType<TapOpenSilo>().Last().transform.position;
+			Assert.True(placed == SVTouchManager.GroundPositionFromScreen(new Vector3(900f, Screen.height / 2, 0f)));
+			Assert.NotNull(GameObject.Find("Silo(Clone)").GetComponentInChildren<ParticleSystem>());
+			EngineLoop.RunFrames(60);
+			Assert.True(hero.transform.position == GameObject.Find("FarmPath(Clone)").transform.GetChild(2).position);
+			Assert.True(hero.GetComponent<Animation>().IsPlaying("idle_01"));
 		}
 	}
 }
