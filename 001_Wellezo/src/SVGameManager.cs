@@ -104,7 +104,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVUIManager>();
 		gameObject.AddComponent<DialogManager>();
 		gameObject.AddComponent<HUDTweenManager>();
-		new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+		GameObject mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(SVRtsCameraController));
+		mainCamera.transform.position = new Vector3(0f, 0f, -10f);
 		gameObject.AddComponent<SVTouchManager>();
 		gameObject.AddComponent<EventBoardManager>();
 		gameObject.AddComponent<ThemedContentManager>();

@@ -192,5 +192,26 @@ namespace Game.Tests
 			Assert.True(hero.transform.position == GameObject.Find("FarmPath(Clone)").transform.GetChild(2).position);
 			Assert.True(hero.GetComponent<Animation>().IsPlaying("idle_01"));
 		}
+	
+		[Fact]
+		public void ACenterCameraBinderCentresTheCameraOnItsBuilding()
+		{
+			Boot();
+			GameObject mill = Mills("feed_mill").Single().gameObject;
+			var view = mill.AddComponent<TestViewModel>();
+			var centre = new GameObject("centre");
+			centre.transform.SetParent(mill.transform, false);
+			centre.AddComponent<CenterCameraBinder>().defaultOffset = Vector3.zero;
+			EngineLoop.RunFrames(1);
+
+			view.Initialize();
+			EngineLoop.RunFrames(15);
+			Assert.True(SVRtsCameraController.Instance.IsPanning);
+			EngineLoop.RunFrames(20);
+
+			Assert.False(SVRtsCameraController.Instance.IsPanning);
+			Assert.True(Camera.main.transform.position == mill.transform.position - new Vector3(0f, 0f, 1000f));
+			Assert.True(ScreenPointOf(mill) == new Vector2(Screen.width / 2, Screen.height / 2));
+		}
 	}
 }
