@@ -22,6 +22,7 @@ public class SVTouchManager : MonoBehaviour
 		gameObject.AddComponent<HarvestDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/HarvestDragWindow");
 		gameObject.AddComponent<MillRecipeDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/MillRecipeWindow");
 		gameObject.AddComponent<ObstacleDragController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/ObstacleClearWindow");
+		gameObject.AddComponent<ToolInteractController>().UIPrefab = SVAssetManager.Load<GameObject>("UI-Prefabs/ToolInteractionWindow");
 		FingerGestures.OnFingerDown += OnFingerDown;
 		FingerGestures.OnFingerUp += OnFingerUp;
 	}
