@@ -1,11 +1,7 @@
+/// <summary>What a crop field shows: nothing planted, a crop growing, or a crop ready to harvest.</summary>
 public enum GenericCropState
 {
-	Idle,
-	Seeded,
-	/// <summary>
-	/// Growing_01 and Growing_02 are separate values, so a growth check must include both.
-	/// </summary>
-	Growing_01,
-	Growing_02,
-	Grown
+	Empty,
+	Growing,
+	Ready
 }

@@ -47,7 +47,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		if (data != null && data.startHarvestable && _currentState == MillStageState.Idle && data.recipeList.Length > 0)
 		{
 			_activeRecipe = _lastRecipe = 0;
-			_currentState = MillStageState.Done;
+			SetState(MillStageState.Done);
 		}
 	}
 
@@ -68,7 +68,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 			return false;
 		}
 		_activeRecipe = _lastRecipe = recipeIndex;
-		_currentState = MillStageState.Active;
+		SetState(MillStageState.Active);
 		if (ObjectWaitStarted != null)
 		{
 			ObjectWaitStarted(this, recipe.lootItem);
@@ -92,7 +92,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 	{
 		if (_currentState == MillStageState.Active && Time.time >= _doneAt)
 		{
-			_currentState = MillStageState.Done;
+			SetState(MillStageState.Done);
 		}
 	}
 
@@ -110,13 +110,24 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		{
 			InventoryHelper.Currency.Add(recipe.lootItem, 1, CollectSource);
 		}
-		_currentState = MillStageState.Idle;
 		_activeRecipe = -1;
+		SetState(MillStageState.Idle);
 		SVEngineNotifications.RaiseSound(data.collectSound);
 		if (ObjectToolCompleteTap != null)
 		{
 			ObjectToolCompleteTap(data, recipeIndex);
 		}
+	}
+
+	protected void SetState(MillStageState state)
+	{
+		_currentState = state;
+		OnStateChanged();
+	}
+
+	/// <summary>Called after every change of the stage's state.</summary>
+	protected virtual void OnStateChanged()
+	{
 	}
 
 	public override bool OnTouch(SVGestureEvent gesture)
