@@ -49,6 +49,30 @@ public class AnimationPlayer : MonoBehaviour
 		onComplete?.Invoke();
 	}
 
+	/// <summary>Plays the clip at once (no fade), with the callbacks of CrossFade.</summary>
+	public void Play(string animationName, bool restart, float normalizedStart, Action onComplete, Action onInterrupted)
+	{
+		CrossFade(animationName, restart, normalizedStart, 0f, onComplete, onInterrupted);
+	}
+
+	/// <summary>Stops the clips; with resetToStart the stopped clips go back to their first frame.</summary>
+	public void Stop(bool resetToStart)
+	{
+		Animation legacy = GetComponentInChildren<Animation>();
+		if (legacy == null)
+		{
+			return;
+		}
+		foreach (AnimationState state in legacy)
+		{
+			if (resetToStart && state.enabled)
+			{
+				state.time = 0f;
+			}
+		}
+		legacy.Stop();
+	}
+
 	public void PlayInterrupt(string animationName, float fadeLength)
 	{
 		CrossFade(animationName, true, 0f, fadeLength);
