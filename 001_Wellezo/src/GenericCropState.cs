@@ -1,7 +1,11 @@
-/// <summary>What a crop field shows: nothing planted, a crop growing, or a crop ready to harvest.</summary>
 public enum GenericCropState
 {
-	Empty,
-	Growing,
-	Ready
+	Idle,
+	Seeded,
+	/// <summary>
+	/// Growing_01 and Growing_02 are separate values, so a growth check must include both.
+	/// </summary>
+	Growing_01,
+	Growing_02,
+	Grown
 }

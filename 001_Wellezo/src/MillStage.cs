@@ -25,6 +25,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 	protected int _activeRecipe = -1;
 	private int _lastRecipe = -1;
 	private float _doneAt;
+	private float _waitSeconds;
 
 	public MillStageState State { get { return _currentState; } }
 
@@ -39,6 +40,12 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 
 	/// <summary>The game time (seconds) at which the active recipe is done.</summary>
 	public float DoneAt { get { return _doneAt; } }
+
+	/// <summary>How much of the active recipe's wait has passed, from 0 to 1.</summary>
+	public float WaitProgress
+	{
+		get { return _waitSeconds <= 0f ? 1f : Mathf.Clamp01(1f - (_doneAt - Time.time) / _waitSeconds); }
+	}
 
 	/// <summary>A mill whose data says it starts harvestable starts done, with its first recipe.</summary>
 	protected virtual void Start()
@@ -68,14 +75,15 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 			return false;
 		}
 		_activeRecipe = _lastRecipe = recipeIndex;
-		SetState(MillStageState.Active);
 		if (ObjectWaitStarted != null)
 		{
 			ObjectWaitStarted(this, recipe.lootItem);
 		}
 		int wait = WaitTimeOverride >= 0 ? WaitTimeOverride : recipe.waitTime;
 		WaitTimeOverride = -1;
+		_waitSeconds = wait;
 		_doneAt = Time.time + wait;
+		SetState(MillStageState.Active);
 		return true;
 	}
 
