@@ -23,6 +23,6 @@ public class SVGestureEvent
 	/// <summary>Where the touch is, in screen pixels.</summary>
 	public Vector2 Position { get; set; }
 
-	/// <summary>The board object under the touch, if any.</summary>
+	/// <summary>The object under the touch, if any: a UI object when the touch is on the UI, else a board object.</summary>
 	public GameObject Selection { get; set; }
 }

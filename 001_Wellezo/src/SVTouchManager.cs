@@ -4,7 +4,8 @@ using UnityEngine;
 /// Turns the finger gestures into touches on the board: each finger down, finger up, tap and drag
 /// goes first to the gesture listeners on this object (the drag tools), then, unless one of them took
 /// it, to the board object under the finger and its parents; every tap is also told to the generic
-/// touch listener. A touch on the UI (a collider under the UI root) is the UI's and not handed on.
+/// touch listener (with the object tapped). A touch on the UI (a collider under the UI root) is the
+/// UI's and not handed on.
 /// The board is seen through the main camera.
 /// </summary>
 public class SVTouchManager : MonoBehaviour
@@ -106,7 +107,8 @@ public class SVTouchManager : MonoBehaviour
 	/// <summary>Hands the touch on; returns true when something took it.</summary>
 	public bool Dispatch(SVGestureEvent gesture)
 	{
-		if (ObjectAtScreenPosition(gesture.Position, true) != null)
+		gesture.Selection = ObjectAtScreenPosition(gesture.Position, true);
+		if (gesture.Selection != null)
 		{
 			return false;
 		}
