@@ -68,6 +68,25 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void ATapOutsideAPopupRunsItsClickHandlersAndATapOnItDoesNot()
+		{
+			Boot();
+			var popup = new GameObject("popup");
+			popup.transform.SetParent(SVUIManager.Instance.UIRoot, false);
+			popup.transform.position = new Vector3(0f, -1f, 0f);
+			var outside = popup.AddComponent<OnClickOutside>();
+			outside.InsideColliders = new Collider[] { popup.AddComponent<BoxCollider>() };
+			int clicks = 0;
+			outside.OnClick.Add(new EventDelegate(() => clicks++));
+			EngineLoop.RunFrames(1);
+
+			Tap(ScreenPointOf(popup));
+			Assert.Equal(0, clicks);
+			Tap(new Vector2(Screen.width - 10, 10));
+			Assert.Equal(1, clicks);
+		}
+
+		[Fact]
 		public void DraggingTheHarvestToolFromAReadyCropHarvestsEachCropOfItsGroupOnce()
 		{
 			Boot();
