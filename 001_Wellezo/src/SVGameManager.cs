@@ -122,6 +122,14 @@ public class SVGameManager : MonoBehaviour
 		MatchmakingManager.Initialize();
 		AlliancePlayerValuesManager.CleanupStateMachine();
 		AlliancePlayerValuesManager.InitializeStateMachine();
+		GameObject mainCamera = new GameObject("Main Camera", typeof(Camera), typeof(SVRtsCameraController));
+		mainCamera.transform.position = new Vector3(0f, 0f, -10f);
+		gameObject.AddComponent<SVTouchManager>();
+		gameObject.AddComponent<EventBoardManager>();
+		gameObject.AddComponent<ThemedContentManager>();
+		new GameObject("Board").AddComponent<SVEntitiesManager>();
+		gameObject.AddComponent<HeroManager>();
+		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 
 	private IEnumerator Start()
@@ -130,7 +138,7 @@ public class SVGameManager : MonoBehaviour
 		SVZRuntime.Load(Server.RuntimeConfig);
 		yield return SVStartupManager.RunInitializers();
 		SVWellezoAuthInitializer.SignIn(Server);
-		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
+		SVEntitiesManager.Instance.LoadEntities();
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);
 		SVEngineNotifications.RaiseGameDidLoad();

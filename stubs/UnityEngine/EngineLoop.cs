@@ -85,6 +85,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			Input.Reset();
 			Time.Restart();
+			Input.SetTouches();
 		}
 
 		static bool Runs(MonoBehaviour mb) { return mb && mb.isActiveAndEnabled; }

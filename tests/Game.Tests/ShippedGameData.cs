@@ -251,6 +251,25 @@ namespace Game.Tests
 				additionalActivationCosts = new KeyValuePair<string, int>[0],
 				socialboostType = "harvest"
 			};
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2" };
+			datas["farm_path"] = new ProtoBuilding { prefab = "Buildings/FarmPath" };
+			datas["farmhand"] = new ProtoHero { heroType = HeroType.Hero, prefab = "Heroes/Farmhand", visual = "Heroes/farmhand_visual", visualUI = "Heroes/farmhand_ui", visualHeadUI = "Heroes/farmhand_head" };
+			datas["wheat_field"] = new ProtoMill { groupName = "wheat_field", prefab = "Crops/WheatField", startHarvestable = true, recipeList = new[] { new ProtoMillRecipe { waitTime = 60, lootItem = "wheat" } } };
+			datas["feed_mill"] = new ProtoMill { groupName = "feed_mill", prefab = "Buildings/FeedMill", recipeList = new[] { new ProtoMillRecipe { costs = new[] { new KeyValuePair<string, int>("wheat", 2) }, waitTime = 30, lootItem = "chicken_feed" } } };
+			datas["rock"] = new ProtoObstacles
+			{
+				groupName = "rock",
+				prefab = "Obstacles/Rock",
+				removeDurationSeconds = 1,
+				finalLootTableId = "rock_final_loot",
+				clearingParts = new[] { new ProtoObstacleClearingPart { costItem = "pickaxe", costAmount = 1, multiRollLoottables = new[] { new KeyValuePair<string, int>("rock_loot", 2) } } }
+			};
+			datas["rock_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			datas["rock_final_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 1 } } };
+			datas["pickaxe"] = new ProtoInventoryItem { icon = "icon_pickaxe", sellPrice = 1, levelUnlock = 1, showInBarn = true };
+			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
+			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
+			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
 			return new ProtoDatabase { datas = datas };
 		}
 

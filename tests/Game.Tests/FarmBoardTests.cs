@@ -1,0 +1,236 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class FarmBoardTests : EngineTest
+	{
+		/// <summary>Where a board object shows on the screen, in pixels.</summary>
+		static Vector2 ScreenPointOf(GameObject target)
+		{
+			Vector3 viewport = Camera.main.WorldToViewportPoint(target.transform.position);
+			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
+		}
+
+		/// <summary>A finger goes down at the point, then, a frame later, up, as the touch screen reports it.</summary>
+		static void Tap(Vector2 at)
+		{
+			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
+			EngineLoop.Frame();
+			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Ended });
+			EngineLoop.Frame();
+			Input.SetTouches();
+			EngineLoop.Frame();
+		}
+
+		static GameObject Entity<T>() where T : Component
+		{
+			return Object.FindObjectsOfType<T>().Single().gameObject;
+		}
+
+		static MillStage[] Mills(string groupName)
+		{
+			return Object.FindObjectsOfType<MillStage>().Where(m => m.MillData.groupName == groupName).OrderBy(m => m.transform.position.x).ToArray();
+		}
+
+		/// <summary>The finger goes down, or moves, to the point; two frames run.</summary>
+		static void Touch(Vector2 at, TouchPhase phase)
+		{
+			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = phase });
+			EngineLoop.RunFrames(2);
+		}
+
+		static void Release()
+		{
+			Input.SetTouches();
+			EngineLoop.RunFrames(2);
+		}
+
+		[Fact]
+		public void TappingTheSiloOpensItsDialogAndDoorAndTheLockedEventBoardItsNotice()
+		{
+			Boot();
+			GameObject silo = Entity<TapOpenSilo>();
+
+			Tap(ScreenPointOf(silo));
+
+			Assert.Equal("Silo-New", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+			Assert.True(silo.GetComponentInChildren<Animation>().IsPlaying("open_01"));
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+
+			Tap(ScreenPointOf(Entity<EventBoard>()));
+
+			GenericLockedPanel notice = SVUIManager.Instance.GetOpenDialogByType<GenericLockedPanel>();
+			Assert.Equal("Unlocks at level 7", notice.LevelText);
+			Assert.Equal("Events", notice.Title);
+		}
+	
+		[Fact]
+		public void ATapOutsideAPopupRunsItsClickHandlersAndATapOnItDoesNot()
+		{
+			Boot();
+			var popup = new GameObject("popup");
+			popup.transform.SetParent(SVUIManager.Instance.UIRoot, false);
+			popup.transform.position = new Vector3(0f, -1f, 0f);
+			var outside = popup.AddComponent<OnClickOutside>();
+			outside.InsideColliders = new Collider[] { popup.AddComponent<BoxCollider>() };
+			int clicks = 0;
+			outside.OnClick.Add(new EventDelegate(() => clicks++));
+			EngineLoop.RunFrames(1);
+
+			Tap(ScreenPointOf(popup));
+			Assert.Equal(0, clicks);
+			Tap(new Vector2(Screen.width - 10, 10));
+			Assert.Equal(1, clicks);
+		}
+
+		[Fact]
+		public void DraggingTheHarvestToolFromAReadyCropHarvestsEachCropOfItsGroupOnce()
+		{
+			Boot();
+			MillStage[] fields = Mills("wheat_field");
+			int wheat = InventoryHelper.Currency.GetCount("wheat");
+			Vector2 start = ScreenPointOf(fields[0].gameObject);
+
+			Touch(start, TouchPhase.Began);
+			GameObject tool = Object.FindObjectOfType<HarvestDragWindow>().gameObject;
+			UICamera.Notify(tool, "OnPress", true);
+			Touch(start + new Vector2(5f, 0f), TouchPhase.Moved);
+			foreach (MillStage field in fields.Skip(1).Concat(fields.Take(2)))
+			{
+				Touch(ScreenPointOf(field.gameObject), TouchPhase.Moved);
+			}
+			UICamera.Notify(tool, "OnPress", false);
+			Release();
+
+			Assert.Equal(wheat + 3, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.DoesNotContain(fields, f => f.State == MillStageState.Done);
+			Assert.Null(Object.FindObjectOfType<HarvestDragWindow>());
+		}
+
+		[Fact]
+		public void AMillsRecipeDragStartsItsProductionWhichATapCollectsOnceItsWaitHasPassed()
+		{
+			Boot();
+			MillStage mill = Mills("feed_mill").Single();
+			Vector2 at = ScreenPointOf(mill.gameObject);
+			InventoryHelper.Currency.Add("wheat", 2, "test");
+			new OverrideMillWaitTimeAction(new SVProtoAction { param1 = "FeedMill(Clone)", param2 = "10" }).Start();
+
+			Tap(at);
+			GameObject recipes = Object.FindObjectOfType<MillRecipeWindow>().gameObject;
+			Touch(at, TouchPhase.Began);
+			UICamera.Notify(recipes, "OnPress", true);
+			Touch(at + new Vector2(5f, 0f), TouchPhase.Moved);
+			UICamera.Notify(recipes, "OnPress", false);
+			Release();
+
+			Assert.Equal(MillStageState.Active, mill.State);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
+			EngineLoop.RunFrames(10 * 30 - 10);
+			Assert.Equal(MillStageState.Active, mill.State);
+			EngineLoop.RunFrames(10);
+			Assert.Equal(MillStageState.Done, mill.State);
+
+			// The mill is alone in its group: a drag from it opens no harvest tool.
+			Touch(at, TouchPhase.Began);
+			Touch(at + new Vector2(40f, 0f), TouchPhase.Moved);
+			Release();
+			Assert.Null(Object.FindObjectOfType<HarvestDragWindow>());
+			Assert.Equal(MillStageState.Done, mill.State);
+
+			Tap(at);
+			Assert.Equal(1, InventoryHelper.Currency.GetCount("chicken_feed"));
+			Assert.Equal(MillStageState.Idle, mill.State);
+		}
+	
+		[Fact]
+		public void AnObstacleClearedWithItsToolGrantsItsDoobersAndGoesAway()
+		{
+			Boot();
+			GameObject rock = Entity<RemovableObstacle>();
+			Vector2 at = ScreenPointOf(rock);
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			int cash = InventoryHelper.Currency.GetCount("cash");
+
+			void DragTheToolOntoTheRock()
+			{
+				Tap(at);
+				GameObject tool = Object.FindObjectOfType<ObstacleClearWindow>().gameObject;
+				Touch(at, TouchPhase.Began);
+				UICamera.Notify(tool, "OnPress", true);
+				Touch(at + new Vector2(5f, 0f), TouchPhase.Moved);
+				UICamera.Notify(tool, "OnPress", false);
+				Release();
+			}
+
+			DragTheToolOntoTheRock();
+			Assert.Equal(GeodeState.Ready, rock.GetComponent<RemovableObstacle>().getGeodeState);
+			InventoryHelper.Currency.Add("pickaxe", 1, "test");
+			DragTheToolOntoTheRock();
+			Assert.Equal(GeodeState.Cleared, rock.GetComponent<RemovableObstacle>().getGeodeState);
+			EngineLoop.RunFrames(60);
+
+			Assert.True(rock == null);
+			Assert.Equal(coins + 20, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(cash + 1, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("pickaxe"));
+		}
+	
+		[Fact]
+		public void AnActionSequencePlacesAnEntitySpawnsAndWalksAHeroPlaysAFarmStateAndAParticleEffect()
+		{
+			Boot();
+			var script = new SVActionSequence("Farm", new[]
+			{
+				new SVProtoAction { actionType = "PlaceWorldObjectAction", param1 = "silo", param2 = "900", param3 = "0" },
+				new SVProtoAction { actionType = "EnsureHeroSpawned", param1 = "FarmPath(Clone)", param2 = "farmhand", param3 = "90" },
+				new SVProtoAction { actionType = "PathHeroViaWaypoints", param1 = "FarmPath(Clone)", param2 = "farmhand" },
+				new SVProtoAction { actionType = "PlayFarmStateAction", param1 = "farmhand_visual(Clone)", param2 = "Silo(Clone)" },
+				new SVProtoAction { actionType = "PlayParticleEffect", param1 = "Silo(Clone)", param2 = "sparkle", param3 = "1" }
+			});
+			GameObject hero = null;
+			bool waved = false;
+			for (int frame = 0; frame < 120 && !script.IsComplete; frame++)
+			{
+				script.Update();
+				hero = GameObject.Find("farmhand_visual(Clone)");
+				waved |= hero != null && hero.GetComponent<Animation>().IsPlaying("wave_01");
+				EngineLoop.Frame();
+			}
+
+			Assert.True(script.IsComplete);
+			Assert.True(waved);
+			Assert.Equal(2, Object.FindObjectsOfType<TapOpenSilo>().Length);
+			Vector3 placed = Object.FindObjectsOfType<TapOpenSilo>().Last().transform.position;
+			Assert.True(placed == SVTouchManager.GroundPositionFromScreen(new Vector3(900f, Screen.height / 2, 0f)));
+			Assert.NotNull(GameObject.Find("Silo(Clone)").GetComponentInChildren<ParticleSystem>());
+			EngineLoop.RunFrames(60);
+			Assert.True(hero.transform.position == GameObject.Find("FarmPath(Clone)").transform.GetChild(2).position);
+			Assert.True(hero.GetComponent<Animation>().IsPlaying("idle_01"));
+		}
+	
+		[Fact]
+		public void ACenterCameraBinderCentresTheCameraOnItsBuilding()
+		{
+			Boot();
+			GameObject mill = Mills("feed_mill").Single().gameObject;
+			var view = mill.AddComponent<TestViewModel>();
+			var centre = new GameObject("centre");
+			centre.transform.SetParent(mill.transform, false);
+			centre.AddComponent<CenterCameraBinder>().defaultOffset = Vector3.zero;
+			EngineLoop.RunFrames(1);
+
+			view.Initialize();
+			EngineLoop.RunFrames(15);
+			Assert.True(SVRtsCameraController.Instance.IsPanning);
+			EngineLoop.RunFrames(20);
+
+			Assert.False(SVRtsCameraController.Instance.IsPanning);
+			Assert.True(Camera.main.transform.position == mill.transform.position - new Vector3(0f, 0f, 1000f));
+			Assert.True(ScreenPointOf(mill) == new Vector2(Screen.width / 2, Screen.height / 2));
+		}
+	}
+}
