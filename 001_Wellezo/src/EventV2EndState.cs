@@ -13,4 +13,15 @@ public abstract class EventV2EndState<TriggerType, ContextType> : EventV2State<T
 	{
 		get { return false; }
 	}
+
+	public virtual bool IsEventOver
+	{
+		get { return true; }
+	}
+
+	/// <summary>The fewest coins the clean-up of the event's items pays.</summary>
+	public virtual int MinCleanUpCoinsAmount
+	{
+		get { return 0; }
+	}
 }

@@ -53,6 +53,7 @@ public class StateMachineInitializer : MonoBehaviour
 		this.InitializeMachine<ProtoConnect4EventV2, Connect4EventV2Manager>();
 		this.InitializeMachine<ProtoCraftingEventV2, CraftingEventV2Manager>();
 		this.InitializeMachine<ProtoCoopEventV2, CoopEventV2Manager>();
+		this.InitializeMachine<ProtoLeaderboardEventV2, LeaderboardEventV2Manager>();
 		this.StartStateMachines();
 	}
 

@@ -160,6 +160,15 @@ public abstract class StateMachineManager : MonoBehaviour, IUserBlobCallbacks2
         return true;
     }
 
+    /// <summary>
+    /// Whether the feature is about to close, so that no player should start it now; none is by
+    /// default.
+    /// </summary>
+    public virtual bool IsEventExpiring()
+    {
+        return false;
+    }
+
     public bool IsFeatureEnabled()
     {
         return Context == null ? false : Context.IsFeatureEnabled();

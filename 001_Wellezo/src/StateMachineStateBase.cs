@@ -16,4 +16,12 @@ public abstract class StateMachineStateBase
     {
         get;
     }
+
+    /// <summary>
+    /// Whether the feature's tutorial is done in this state; none is by default.
+    /// </summary>
+    public virtual bool IsTutorialCompleteState
+    {
+        get { return false; }
+    }
 }

@@ -20,9 +20,13 @@ namespace GameServerStandIn
 		/// <summary>The market: the gifts and rewards players list for one another.</summary>
 		public Market Market { get; }
 
+		/// <summary>The leaderboards: the scores players post per leaderboard and period.</summary>
+		public Leaderboards Leaderboards { get; }
+
 		public GameServer()
 		{
 			Market = new Market(this);
+			Leaderboards = new Leaderboards(this);
 		}
 
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>

@@ -157,6 +157,44 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
+			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["lb_gold_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 20 } } };
+			datas["lb_silver_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["lb_bronze_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 100 } } };
+			datas["lb_notrophy_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			ProtoLeaderboardRewardTier[] lbTiers =
+			{
+				new ProtoLeaderboardRewardTier { tierId = "notrophy", lootTableId = "lb_notrophy_reward", iconName = "icon_notrophy", rankPercentile = 100 },
+				new ProtoLeaderboardRewardTier { tierId = "bronze", lootTableId = "lb_bronze_reward", iconName = "icon_bronze", rankPercentile = 60 },
+				new ProtoLeaderboardRewardTier { tierId = "silver", lootTableId = "lb_silver_reward", iconName = "icon_silver", rankPercentile = 30 },
+				new ProtoLeaderboardRewardTier { tierId = "gold", lootTableId = "lb_gold_reward", iconName = "icon_gold", rankPercentile = 10 }
+			};
+			datas["lb_stage_1"] = new ProtoLeaderboard { startTime = new ProtoExpression("1893456000"), endTime = new ProtoExpression("1893456000 + 3 * 86400"), leaderboardServerKey = "lb_event_stage", leaderboardServerKeySuffix = new ProtoExpression("'1'"), tierSelector = new ProtoExpression("'tier_a'"), inventoryPointKey = "lb_points", rewardTiers = lbTiers };
+			datas["lb_stage_2"] = new ProtoLeaderboard { startTime = new ProtoExpression("1893456000 + 4 * 86400"), endTime = new ProtoExpression("1893456000 + 7 * 86400"), leaderboardServerKey = "lb_event_stage", leaderboardServerKeySuffix = new ProtoExpression("'2'"), tierSelector = new ProtoExpression("'tier_a'"), inventoryPointKey = "lb_points", rewardTiers = lbTiers };
+			foreach (string quest in new[] { "lb_intro_1", "lb_intro_2", "lb_end" })
+			{
+				datas[quest] = new ProtoQuest
+				{
+					questLine = "lb_ftue",
+					autoComplete = true,
+					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } }
+				};
+			}
+			datas["lb_event"] = new ProtoLeaderboardEventV2
+			{
+				levelUnlock = 1,
+				startTimestamp = new ProtoExpression("1893456000"),
+				endTimestamp = new ProtoExpression("1893456000 + 8 * 86400"),
+				endFTUEQuestId = "lb_end",
+				GemDialog = "UI-Prefabs-F2M/Leaderboard_Main",
+				RewardDialog = "UI-Prefabs-F2M/Leaderboard_StageReward",
+				eventPointsItemId = "lb_points",
+				leaderboardStages = new[]
+				{
+					new ProtoLeaderboardStage { leaderboardId = "lb_stage_1", introFTUEQuestId = "lb_intro_1" },
+					new ProtoLeaderboardStage { leaderboardId = "lb_stage_2", introFTUEQuestId = "lb_intro_2" }
+				}
+			};
 			datas["festival_points"] = new ProtoInventoryItem { icon = "icon_festival_points", isEventPoint = true, forEventId = "event_harvest_festival" };
 			datas["loot_animal"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 5 } } };
 			datas["Boost_Harvest_2X"] = new ProtoBoost

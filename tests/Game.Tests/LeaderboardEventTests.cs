@@ -1,0 +1,158 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LeaderboardEventTests : EngineTest
+	{
+		const string EventId = "lb_event";
+		const long Start = 1893456000;
+
+		static string State()
+		{
+			return StateMachineManager.GetStateName(EventId);
+		}
+
+		static void MoveServerTimeTo(SVGameManager game, long time)
+		{
+			game.Server.TimeOffsetSeconds = time - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		/// <summary>Boots and closes the welcome quest's dialog, which the stages wait behind.</summary>
+		static SVGameManager BootPastWelcome()
+		{
+			SVGameManager game = Boot();
+			EngineLoop.RunFrames(40);
+			SVUIManager.Instance.CloseAllDialogs();
+			return game;
+		}
+
+		/// <summary>Opens the event on the server's clock at that time and plays the stage's intro.</summary>
+		static LeaderboardEventV2Manager.EventContext PlayStage(SVGameManager game, long time, string intro)
+		{
+			MoveServerTimeTo(game, time);
+			EngineLoop.RunFrames(190);
+			Assert.Equal("LeaderboardEventV2ReadyState", State());
+			QuestHooks.RaiseGenericQuestEvent(intro + "_read");
+			EngineLoop.RunFrames(1);
+			Assert.Equal("LeaderboardEventV2ActiveState", State());
+			return LeaderboardEventV2Manager.Instance.GetContext();
+		}
+
+		[Fact]
+		public void TheLeaderboardEventOpensRunsItsFirstStageAndPostsThePointsEarnedAsTheStagesScore()
+		{
+			SVGameManager game = BootPastWelcome();
+			Assert.Equal("LeaderboardEventV2NotStartedState", State());
+			MoveServerTimeTo(game, Start + 60);
+			EngineLoop.RunFrames(2);
+			Assert.Equal("LeaderboardEventV2ActiveForAllState", State());
+
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, "lb_intro_1");
+			Assert.Equal(0, context.StageIndex);
+			Assert.Equal("tier_a", context.PersonalGoalTierValue[0]);
+			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_1", 50);
+			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_2", 120);
+			InventoryHelper.Currency.Add("lb_points", 30, "test");
+			InventoryHelper.Currency.Add("lb_points", 50, "test");
+			Assert.Equal(80, game.Server.Leaderboards.Ranking("lb_event_stage1", 0).Single(e => e.PlayerId == SVGameManager.PlayerIDString).Score);
+
+			var tab = new GameObject("Tab").AddComponent<LeaderboardEventV2_LeaderboardTabViewModel>();
+			tab.Initialize(null, context);
+			Assert.Equal(2, tab.getPlayerPosition);
+			Assert.Equal(3, tab.getMemberCount);
+			Assert.Equal(new[] { "rival_2", SVGameManager.PlayerIDString, "rival_1" }, tab.getWorldleaderboardPlayerDataInfo.Select(p => p.PlayerId));
+			Assert.Equal("Harvest Fair: Week 1", tab.getPhaseName);
+			var info = new GameObject("Info").AddComponent<LeaderboardEventV2_InfoTabViewModel>();
+			info.Initialize(null, context);
+			Assert.Equal(new[] { Start, Start + 4 * 86400 }, info.getStageStartDates);
+			Assert.Equal(new[] { Start + 3 * 86400, Start + 7 * 86400 }, info.getStageEndDates);
+		}
+
+		/// <summary>Ends the stage in play on the server's clock and waits for its reward dialog.</summary>
+		static LeaderboardEventV2_RewardDialogViewModel EndStage(SVGameManager game, long time)
+		{
+			MoveServerTimeTo(game, time);
+			EngineLoop.RunFrames(190);
+			Assert.Equal("LeaderboardEventV2RewardState", State());
+			return SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>();
+		}
+
+		[Fact]
+		public void EachStagesEndPaysTheTierItsRankReachesOnceThenTheEventCoolsDownAndEndsAfterTheLastStage()
+		{
+			SVGameManager game = BootPastWelcome();
+			new GameObject("Camera").AddComponent<Camera>();
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, "lb_intro_1");
+			for (int i = 1; i <= 9; i++)
+			{
+				game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_" + i, 10 * i);
+			}
+			InventoryHelper.Currency.Add("lb_points", 95, "test");
+			int cash = InventoryHelper.Currency.GetCount("cash");
+
+			LeaderboardEventV2_RewardDialogViewModel reward = EndStage(game, Start + 3 * 86400 + 60);
+			Assert.Equal("gold", reward.getTierId);
+			Assert.Equal(1, reward.getFinalPosition);
+			Assert.Equal(10, reward.getFinalCardinality);
+			reward.collect();
+			reward.collect();
+			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal("LeaderboardEventV2CoolDownState", State());
+			EngineLoop.RunFrames(100);
+			Assert.Equal("LeaderboardEventV2CoolDownState", State());
+
+			PlayStage(game, Start + 4 * 86400 + 60, "lb_intro_2");
+			Assert.Equal(1, context.StageIndex);
+			for (int i = 1; i <= 4; i++)
+			{
+				game.Server.Leaderboards.Post("lb_event_stage2", 0, "rival_" + i, 100);
+			}
+			InventoryHelper.Currency.Add("lb_points", 40, "test");
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			reward = EndStage(game, Start + 7 * 86400 + 60);
+			Assert.Equal("notrophy", reward.getTierId);
+			reward.collect();
+			Assert.Equal(coins + 10, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
+
+			EngineLoop.RunFrames(100);
+			Assert.Equal("LeaderboardEventV2EndSequenceState", State());
+			Assert.True(SVQuestManager.isQuestActive("lb_end"));
+			QuestHooks.RaiseGenericQuestEvent("lb_end_read");
+			EngineLoop.RunFrames(1);
+			Assert.Equal("LeaderboardEventV2EndState", State());
+			Assert.False(context.ActiveForMe);
+			Assert.Equal(-1, context.StageIndex);
+		}
+
+		[Fact]
+		public void TheStagesScoreAndTheRewardStateSurviveARestartAndTheRewardIsPaidOnce()
+		{
+			SVGameManager game = BootPastWelcome();
+			PlayStage(game, Start + 60, "lb_intro_1");
+			InventoryHelper.Currency.Add("lb_points", 70, "test");
+			EngineLoop.RunFrames(1);
+			EngineLoop.Reset();
+			game = Boot();
+			Assert.Equal("LeaderboardEventV2ActiveState", State());
+			Assert.Equal(70, LeaderboardEventV2Manager.Instance.GetContext().CurrentStageData.score);
+
+			int cash = InventoryHelper.Currency.GetCount("cash");
+			EndStage(game, Start + 3 * 86400 + 60);
+			EngineLoop.RunFrames(1);
+			EngineLoop.Reset();
+			game = BootPastWelcome();
+			new GameObject("Camera").AddComponent<Camera>();
+			Assert.Equal("LeaderboardEventV2RewardState", State());
+			MoveServerTimeTo(game, Start + 3 * 86400 + 60);
+			EngineLoop.RunFrames(190);
+			SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>().collect();
+			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal("LeaderboardEventV2CoolDownState", State());
+			Assert.True(LeaderboardEventV2Manager.Instance.GetContext().GetStageData(0).isRewarded);
+		}
+	}
+}
