@@ -103,6 +103,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<EventV2Manager>();
+		gameObject.AddComponent<LeaderboardManager>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
 		gameObject.AddComponent<PushNotificationManager>();

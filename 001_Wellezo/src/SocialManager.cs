@@ -205,7 +205,7 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 	/// onFailure when the server can't be reached. Players already known are fetched again only
 	/// when forced.
 	/// </summary>
-	public void GetGameDataForFriends(List<string> pids, Action onSuccess, Action onFailure, bool force = false)
+	public void GetGameDataForFriends(List<string> pids, Action onSuccess, Action onFailure = null, bool force = false)
 	{
 		if (!FastConnectivityCheck())
 		{

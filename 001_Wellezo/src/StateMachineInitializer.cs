@@ -54,6 +54,7 @@ public class StateMachineInitializer : MonoBehaviour
 		this.InitializeMachine<ProtoCraftingEventV2, CraftingEventV2Manager>();
 		this.InitializeMachine<ProtoCoopEventV2, CoopEventV2Manager>();
 		this.InitializeMachine<ProtoLeaderboardEventV2, LeaderboardEventV2Manager>();
+		this.InitializeMachine<ProtoWeeklyChallengeEventV2, WeeklyChallengeEventV2Manager>();
 		this.StartStateMachines();
 	}
 

@@ -195,6 +195,62 @@ namespace Game.Tests
 					new ProtoLeaderboardStage { leaderboardId = "lb_stage_2", introFTUEQuestId = "lb_intro_2" }
 				}
 			};
+			datas["wc_points"] = new ProtoInventoryItem { icon = "icon_wc_points" };
+			datas["wc_reel_boost"] = new ProtoInventoryItem { icon = "icon_wc_reel_boost" };
+			foreach (string[] loot in new[] { new[] { "wc_bronze_reward", "coins", "50" }, new[] { "wc_silver_reward", "coins", "100" }, new[] { "wc_gold_reward", "cash", "5" }, new[] { "wc_rank_1_reward", "cash", "30" }, new[] { "wc_rank_2_reward", "cash", "20" }, new[] { "wc_rank_3_reward", "cash", "10" }, new[] { "wc_promote_reward", "egg", "2" }, new[] { "wc_reel_loot", "wc_reel_boost", "1" } })
+			{
+				datas[loot[0]] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = loot[1], amount = int.Parse(loot[2]) } } };
+			}
+			datas["wc_league_bronze"] = new ProtoRealLeague
+			{
+				leagueCategory = LeagueCategory.Bronze,
+				leagueLevel = 1,
+				leagueIcon = "icon_league_bronze",
+				promoteRank = 3,
+				promoteToLeague = "wc_league_silver",
+				promoteLootTableId = "wc_promote_reward",
+				rewards = new[] { new ProtoRealLeagueReward { id = "bronze_1", rank = 1, lootTableId = "wc_rank_1_reward" }, new ProtoRealLeagueReward { id = "bronze_2", rank = 2, lootTableId = "wc_rank_2_reward" }, new ProtoRealLeagueReward { id = "bronze_3", rank = 3, lootTableId = "wc_rank_3_reward" } }
+			};
+			datas["wc_league_silver"] = new ProtoRealLeague { leagueCategory = LeagueCategory.Silver, leagueLevel = 1, leagueIcon = "icon_league_silver", demoteToLeague = "wc_league_bronze", demoteRankDefault = 8 };
+			datas["wc_tournament_board"] = new ProtoRealLeaderboard { startDateTimestamp = 1767225600, periodSeconds = 7 * 86400, leaderboardServerKey = "wc_tournament", leagueProtoIds = new[] { "wc_league_bronze", "wc_league_silver" } };
+			datas["wc_tuning"] = new ProtoExperiment { defaultValue = 0, fetchFromServer = true };
+			datas["wc_intro"] = new ProtoQuest
+			{
+				questLine = "wc_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("wc_intro_task", "wc_intro") { type = QuestTaskType.GenericEvent, param = "wc_intro_read", amount = 1 } }
+			};
+			datas["weekly_challenge"] = new ProtoWeeklyChallengeEventV2
+			{
+				levelUnlock = 2,
+				startTimestamp = new ProtoExpression("1767225600"),
+				endTimestamp = new ProtoExpression("1767225600 + 5 * 365 * 86400"),
+				introFTUEQuestId = "wc_intro",
+				RewardDialog = "UI-Prefabs-F2M/WeeklyChallenge_Reward",
+				challengeTimeSeconds = 7 * 86400,
+				coolDownTimeSeconds = 3600,
+				eventPointsItemId = "wc_points",
+				thresholds = new[]
+				{
+					new ProtoWeeklyChallengeEventV2Threshold { tierBaseValue = new ProtoExpression("100"), tierMultipliers = new[] { 1f, 2f, 4f }, LvlPctAdd_MinLvl = 2, LvlPctAdd_MaxLvl = 12, LvlPctAdd_MinPct = 0, LvlPctAdd_MaxPct = 100, madMultipliers = new float[0], experimentName = "wc_tuning", variants = new[] { 0, 1 } }
+				},
+				rewardTiers = new[]
+				{
+					new ProtoWeeklyChallengeRewardTier { tierIdx = 0, lootTableId = "wc_bronze_reward" },
+					new ProtoWeeklyChallengeRewardTier { tierIdx = 1, lootTableId = "wc_silver_reward" },
+					new ProtoWeeklyChallengeRewardTier { tierIdx = 2, lootTableId = "wc_gold_reward" }
+				},
+				tournamentConfigs = new[]
+				{
+					new ProtoWeeklyChallengeTournament
+					{
+						id = "wc_tournament",
+						realLeaderboardId = "wc_tournament_board",
+						fauxLeaderboardId = string.Empty,
+						tournamentBuffReels = new[] { new ProtoRewardReel { lootTableId = "wc_reel_loot", spinCostItem = "cash", spinCostAmount = 5, respinCostItem = "cash", respinCostAmount = 3, freeSpinItem = "wc_reel_boost", teaserLootTableId = "wc_reel_loot", minTeaserCount = 1, firstTeaserItemId = "wc_reel_boost" } }
+					}
+				}
+			};
 			datas["festival_points"] = new ProtoInventoryItem { icon = "icon_festival_points", isEventPoint = true, forEventId = "event_harvest_festival" };
 			datas["loot_animal"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 5 } } };
 			datas["Boost_Harvest_2X"] = new ProtoBoost

@@ -8,8 +8,8 @@ namespace Legacy.Wellezo.Dravalin
 {
 	/// <summary>
 	/// The client of the maker's leaderboards service: it posts this player's score and reads the
-	/// ranks around a player. A leaderboard whose name is a periodic leaderboard of the game data
-	/// is read in the period the server's clock is in, moved by the period offset; any other has
+	/// ranks around a player. A leaderboard named by a periodic leaderboard of the game data (its
+	/// id, or a real leaderboard's server key) is read in the period the server's clock is in, moved by the period offset; any other has
 	/// one period, 0.
 	/// </summary>
 	public static class LeaderboardsV2
@@ -77,7 +77,7 @@ namespace Legacy.Wellezo.Dravalin
 
 		private static long Period(string leaderboard, int periodOffset)
 		{
-			ProtoPeriodicLeaderboard periodic = SVProtoDatabase.GetDataByTypeAndId<ProtoPeriodicLeaderboard>(leaderboard);
+			ProtoPeriodicLeaderboard periodic = SVProtoDatabase.GetDataByType<ProtoPeriodicLeaderboard>(true).Values.FirstOrDefault(p => p.id == leaderboard || (p is ProtoRealLeaderboard && ((ProtoRealLeaderboard)p).leaderboardServerKey == leaderboard));
 			if (periodic == null || periodic.periodSeconds <= 0)
 			{
 				return 0;

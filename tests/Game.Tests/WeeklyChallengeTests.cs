@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class WeeklyChallengeTests : EngineTest
+	{
+		const string EventId = "weekly_challenge";
+		const long BoardStart = 1767225600;
+		const int Week = 7 * 86400;
+
+		static string State()
+		{
+			return StateMachineManager.GetStateName(EventId);
+		}
+
+		static SVGameManager BootPastWelcome()
+		{
+			SVGameManager game = Boot();
+			EngineLoop.RunFrames(40);
+			SVUIManager.Instance.CloseAllDialogs();
+			return game;
+		}
+
+		/// <summary>
+		/// Puts the server's clock ten days behind the device's, so the week the player starts has
+		/// ended three days ago on the device's clock, reaches the event's level and plays its intro.
+		/// </summary>
+		static WeeklyChallengeEventV2Manager.EventContext StartWeek(SVGameManager game)
+		{
+			game.Server.TimeOffsetSeconds = -10 * 86400;
+			SVEngineNotifications.RaiseResourceChanged("player", SVLevelManager.XpItemId, 10, 10);
+			EngineLoop.RunFrames(2);
+			Assert.Equal("WeeklyChallengeEventV2TutorialState", State());
+			QuestHooks.RaiseGenericQuestEvent("wc_intro_read");
+			EngineLoop.RunFrames(1);
+			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
+			return WeeklyChallengeEventV2Manager.Instance.WeeklyContext;
+		}
+
+		/// <summary>Two rivals score 500 and 150 in the week's tournament, the player 250.</summary>
+		static void PlayWeek(SVGameManager game)
+		{
+			long period = (game.Server.Now - BoardStart) / Week;
+			game.Server.Leaderboards.Post("wc_tournament", period, "rival_1", 500);
+			game.Server.Leaderboards.Post("wc_tournament", period, "rival_2", 150);
+			InventoryHelper.Currency.Add("wc_points", 250, "test");
+			EngineLoop.RunFrames(200);
+			Assert.Equal("WeeklyChallengeEventV2RewardState", State());
+		}
+
+		[Fact]
+		public void AWeekOfTheChallengeSetsItsThresholdsScoresTheTournamentAndPaysItsRewardsOnceThenTheNextWeekStarts()
+		{
+			SVGameManager game = BootPastWelcome();
+			Assert.Equal("WeeklyChallengeEventV2ActiveForMeState", State());
+			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
+			long firstWeek = context.ChallengeStartTimestamp;
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			int cash = InventoryHelper.Currency.GetCount("cash");
+
+			PlayWeek(game);
+			Assert.Equal(250, context.Tournament.CurrentScore);
+			Assert.Equal(1, context.getTierAttained());
+			game.Server.TimeOffsetSeconds = 0;
+			WeeklyChallengeEventV2_RatingRewardViewModel rating = SVUIManager.Instance.GetOpenDialogByType<WeeklyChallengeEventV2_RatingRewardViewModel>();
+			rating.collect();
+			EngineLoop.RunFrames(60);
+			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
+			EngineLoop.RunFrames(60);
+
+			Assert.Equal(coins + 50 + 100, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("egg"));
+			Assert.Equal("wc_league_silver", LeaderboardManager.Instance.CurrentLeagueId);
+			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
+			Assert.Equal(1, context.TotalCompletions);
+			Assert.True(context.ChallengeStartTimestamp > firstWeek);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("wc_points"));
+			Assert.Equal(250, context.History.MaxScore);
+			Assert.Equal(1, context.History.SilverTier);
+		}
+
+		[Fact]
+		public void TheLastWeeksResultAndTheBuffsScreensShowTheTopThreeThePlayersRankTheLeagueChangeAndTheReels()
+		{
+			SVGameManager game = BootPastWelcome();
+			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			PlayWeek(game);
+
+			var result = new GameObject("Result").AddComponent<WCTournament_LastWeekResultViewModel>();
+			result.Initialize(null, context.Tournament);
+			Assert.Equal(new[] { "rival_1", SVGameManager.PlayerIDString, "rival_2" }, result.GetMembers.Select(m => m.PlayerId));
+			Assert.Equal(2, result.getLastRank);
+			Assert.Equal(250, result.getLastScore);
+			Assert.Equal(1, result.getLastLeagueChange);
+			Assert.True(result.canSurfaceLeagues);
+			Assert.Equal("icon_league_bronze", result.getLastLeagueIcon);
+
+			var buffs = new GameObject("Buffs").AddComponent<WCTournament_BuffsViewModel>();
+			buffs.Initialize(null, context.Tournament);
+			Assert.Equal("wc_reel_loot", buffs.GetReels.Single().ProtoData.lootTableId);
+			Assert.True(buffs.IsItemFreeSpin("wc_reel_boost"));
+			Assert.False(buffs.IsItemFreeSpin("cash"));
+		}
+
+		[Fact]
+		public void TheChallengesWeekThresholdsAndTournamentResultSurviveARestartAndTheTournamentStillPays()
+		{
+			SVGameManager game = BootPastWelcome();
+			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			long week = context.ChallengeStartTimestamp;
+			PlayWeek(game);
+			EngineLoop.Reset();
+			game = BootPastWelcome();
+
+			context = WeeklyChallengeEventV2Manager.Instance.WeeklyContext;
+			Assert.Equal("WeeklyChallengeEventV2RewardState", State());
+			Assert.Equal(week, context.ChallengeStartTimestamp);
+			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
+			Assert.Equal(1, context.Tournament.Leaderboard.GetLeaderboardSnapshotFromTimestamp(0).GetPlayerMember().Rank);
+			int cash = InventoryHelper.Currency.GetCount("cash");
+			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
+			EngineLoop.RunFrames(60);
+			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
+		}
+
+		[Fact]
+		public void APlayerWhoseVariantHasNoThresholdsIsDisabledAndStaysDisabled()
+		{
+			var boot = new GameObject("Boot");
+			boot.SetActive(false);
+			SVGameManager game = boot.AddComponent<SVGameManager>();
+			boot.SetActive(true);
+			game.Server.ExperimentVariants["wc_tuning"] = 2;
+			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300));
+			EngineLoop.RunFrames(2);
+			Assert.Equal("WeeklyChallengeEventV2DisabledState", State());
+
+			SVEngineNotifications.RaiseResourceChanged("player", SVLevelManager.XpItemId, 10, 10);
+			EngineLoop.RunFrames(100);
+			Assert.Equal("WeeklyChallengeEventV2DisabledState", State());
+			EngineLoop.Reset();
+			BootPastWelcome();
+			Assert.Equal("WeeklyChallengeEventV2DisabledState", State());
+		}
+	}
+}
