@@ -335,6 +335,23 @@ public class LeaderboardEventV2Manager : EventTypeV2Manager
 		StatManager.Instance.TrackCount("game_stats", "leaderboard_top", Context.ID, stage.id, leaderBoardOptExperiment().ToString(), 1);
 	}
 
+	/// <summary>
+	/// Given to the event's order board for each new order: a timed order gets its delivery time on
+	/// the server's clock and the duration of the event's points boost ("&lt;event id&gt;_Boost_EventPoints_50"),
+	/// which delivering it in time activates.
+	/// </summary>
+	public void OverrideRushTimeStampAndAssignBoost50DurationAndTrackOrder(Order order)
+	{
+		if (order == null || !order.IsTimedOrder)
+		{
+			return;
+		}
+		order.RushTimestamp = NetStatus.GetServerAuthoritativeTime(Context.ID) + order.RushedTimeSeconds;
+		ProtoBoost boost = BoostManager.GetProtoBoostByID(Context.ID + "_Boost_EventPoints_50");
+		order.boost50Duration = boost == null ? 0 : boost.duration;
+		StatManager.Instance.TrackCount("game_actions", "orderboards", Context.ID, "timed_order", order.boost50Duration.ToString(), 1);
+	}
+
 	public static int getEventV2LeaderboardStageIndex(string eventId)
 	{
 		EventContext context = StateMachineManager.GetContext(eventId) as EventContext;

@@ -104,6 +104,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<EventV2Manager>();
 		gameObject.AddComponent<LeaderboardManager>();
+		gameObject.AddComponent<OrderboardManager>();
 		gameObject.AddComponent<StateMachineInitializer>();
 		gameObject.AddComponent<ZLocManager>();
 		gameObject.AddComponent<PushNotificationManager>();

@@ -154,5 +154,31 @@ namespace Game.Tests
 			Assert.Equal("LeaderboardEventV2CoolDownState", State());
 			Assert.True(LeaderboardEventV2Manager.Instance.GetContext().GetStageData(0).isRewarded);
 		}
+
+		[Fact]
+		public void TheOfferSlotsTimedOrderDeliveryActivatesTheEventsPointsBoost()
+		{
+			SVGameManager game = BootPastWelcome();
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, "lb_intro_1");
+			var slot = new GameObject("OfferSlot").AddComponent<LeaderboardEventV2_OfferSlotViewModel>();
+			slot.Initialize(null, "lb_event_orderboard", 0);
+			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
+			slot.TryDeliveringOrder();
+			Assert.Equal(0, context.CurrentStageData.thresholdCountForTimedOrders);
+			Assert.Equal(0L, context.CurrentStageData.score);
+
+			InventoryHelper.Currency.Add("wheat", 3, "test");
+			slot.TryDeliveringOrder();
+			Assert.Equal(1, context.CurrentStageData.thresholdCountForTimedOrders);
+			Assert.Equal(10L, context.CurrentStageData.score);
+			Assert.Empty(BoostManager.GetActiveBoostsByGroupId(EventId));
+			Assert.True(slot.IsTimedOrder);
+
+			slot.TryDeliveringOrder();
+			Boost boost = BoostManager.GetActiveBoostsByGroupId(EventId).Single();
+			Assert.Equal("lb_event_Boost_EventPoints_50", boost.id);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.Equal(30L, context.CurrentStageData.score);
+		}
 	}
 }

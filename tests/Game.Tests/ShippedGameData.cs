@@ -180,6 +180,18 @@ namespace Game.Tests
 					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } }
 				};
 			}
+			datas["lb_boost_50"] = new ProtoInventoryItem { icon = "icon_lb_boost_50" };
+			datas["lb_event_Boost_EventPoints_50"] = new ProtoBoost { duration = 1800, groupId = "lb_event", consumableItemId = "lb_boost_50", icon = "icon_lb_boost_50", mods = new ProtoBoostModifier[] { new BoostModEventPoints { amount = 50 } } };
+			datas["lb_event_orderboard"] = new ProtoOrderboard
+			{
+				numOrderSlotsExpression = new ProtoExpression("1"),
+				skipRefreshSecondsExpression = new ProtoExpression("600"),
+				scriptedOrderSequences = new[]
+				{
+					new ProtoScriptedOrder { sequenceId = "lb_orders", tasks = "wheat:2", rewards = "lb_points:10,coins:5" },
+					new ProtoScriptedOrder { sequenceId = "lb_orders", tasks = "wheat:1", rewards = "lb_points:20", rushedTimeSeconds = 3600 }
+				}
+			};
 			datas["lb_event"] = new ProtoLeaderboardEventV2
 			{
 				levelUnlock = 1,
