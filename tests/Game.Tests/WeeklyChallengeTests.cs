@@ -99,6 +99,7 @@ namespace Game.Tests
 			Assert.Equal(1, result.getLastLeagueChange);
 			Assert.True(result.canSurfaceLeagues);
 			Assert.Equal("icon_league_bronze", result.getLastLeagueIcon);
+			Assert.Equal("I", result.getLastLeagueNumber);
 
 			var buffs = new GameObject("Buffs").AddComponent<WCTournament_BuffsViewModel>();
 			buffs.Initialize(null, context.Tournament);
