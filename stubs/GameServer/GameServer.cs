@@ -32,6 +32,9 @@ namespace GameServerStandIn
 		/// <summary>The finder search service, on this machine: the game's documents and the club search.</summary>
 		public Finder Finder { get; }
 
+		/// <summary>The leaderboards: the scores players post per leaderboard and period.</summary>
+		public Leaderboards Leaderboards { get; }
+
 		public GameServer()
 		{
 			Market = new Market(this);
@@ -39,6 +42,7 @@ namespace GameServerStandIn
 			Chat = new Chat(this);
 			Finder = new Finder(this);
 			RuntimeConfig["FinderUrl"] = Finder.Url;
+			Leaderboards = new Leaderboards(this);
 		}
 
 		/// <summary>The variant the server assigns this player in each experiment it runs.</summary>

@@ -180,6 +180,112 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
+			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["lb_gold_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 20 } } };
+			datas["lb_silver_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["lb_bronze_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 100 } } };
+			datas["lb_notrophy_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			ProtoLeaderboardRewardTier[] lbTiers =
+			{
+				new ProtoLeaderboardRewardTier { tierId = "notrophy", lootTableId = "lb_notrophy_reward", iconName = "icon_notrophy", rankPercentile = 100 },
+				new ProtoLeaderboardRewardTier { tierId = "bronze", lootTableId = "lb_bronze_reward", iconName = "icon_bronze", rankPercentile = 60 },
+				new ProtoLeaderboardRewardTier { tierId = "silver", lootTableId = "lb_silver_reward", iconName = "icon_silver", rankPercentile = 30 },
+				new ProtoLeaderboardRewardTier { tierId = "gold", lootTableId = "lb_gold_reward", iconName = "icon_gold", rankPercentile = 10 }
+			};
+			datas["lb_stage_1"] = new ProtoLeaderboard { startTime = new ProtoExpression("1893456000"), endTime = new ProtoExpression("1893456000 + 3 * 86400"), leaderboardServerKey = "lb_event_stage", leaderboardServerKeySuffix = new ProtoExpression("'1'"), tierSelector = new ProtoExpression("'tier_a'"), inventoryPointKey = "lb_points", rewardTiers = lbTiers };
+			datas["lb_stage_2"] = new ProtoLeaderboard { startTime = new ProtoExpression("1893456000 + 4 * 86400"), endTime = new ProtoExpression("1893456000 + 7 * 86400"), leaderboardServerKey = "lb_event_stage", leaderboardServerKeySuffix = new ProtoExpression("'2'"), tierSelector = new ProtoExpression("'tier_a'"), inventoryPointKey = "lb_points", rewardTiers = lbTiers };
+			foreach (string quest in new[] { "lb_intro_1", "lb_intro_2", "lb_end" })
+			{
+				datas[quest] = new ProtoQuest
+				{
+					questLine = "lb_ftue",
+					autoComplete = true,
+					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } }
+				};
+			}
+			datas["lb_boost_50"] = new ProtoInventoryItem { icon = "icon_lb_boost_50" };
+			datas["lb_event_Boost_EventPoints_50"] = new ProtoBoost { duration = 1800, groupId = "lb_event", consumableItemId = "lb_boost_50", icon = "icon_lb_boost_50", mods = new ProtoBoostModifier[] { new BoostModEventPoints { amount = 50 } } };
+			datas["lb_event_orderboard"] = new ProtoOrderboard
+			{
+				numOrderSlotsExpression = new ProtoExpression("1"),
+				skipRefreshSecondsExpression = new ProtoExpression("600"),
+				scriptedOrderSequences = new[]
+				{
+					new ProtoScriptedOrder { sequenceId = "lb_orders", tasks = "wheat:2", rewards = "lb_points:10,coins:5" },
+					new ProtoScriptedOrder { sequenceId = "lb_orders", tasks = "wheat:1", rewards = "lb_points:20", rushedTimeSeconds = 3600 }
+				}
+			};
+			datas["lb_event"] = new ProtoLeaderboardEventV2
+			{
+				levelUnlock = 1,
+				startTimestamp = new ProtoExpression("1893456000"),
+				endTimestamp = new ProtoExpression("1893456000 + 8 * 86400"),
+				endFTUEQuestId = "lb_end",
+				GemDialog = "UI-Prefabs-F2M/Leaderboard_Main",
+				RewardDialog = "UI-Prefabs-F2M/Leaderboard_StageReward",
+				eventPointsItemId = "lb_points",
+				leaderboardStages = new[]
+				{
+					new ProtoLeaderboardStage { leaderboardId = "lb_stage_1", introFTUEQuestId = "lb_intro_1" },
+					new ProtoLeaderboardStage { leaderboardId = "lb_stage_2", introFTUEQuestId = "lb_intro_2" }
+				}
+			};
+			datas["wc_points"] = new ProtoInventoryItem { icon = "icon_wc_points" };
+			datas["wc_reel_boost"] = new ProtoInventoryItem { icon = "icon_wc_reel_boost" };
+			foreach (string[] loot in new[] { new[] { "wc_bronze_reward", "coins", "50" }, new[] { "wc_silver_reward", "coins", "100" }, new[] { "wc_gold_reward", "cash", "5" }, new[] { "wc_rank_1_reward", "cash", "30" }, new[] { "wc_rank_2_reward", "cash", "20" }, new[] { "wc_rank_3_reward", "cash", "10" }, new[] { "wc_promote_reward", "egg", "2" }, new[] { "wc_reel_loot", "wc_reel_boost", "1" } })
+			{
+				datas[loot[0]] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = loot[1], amount = int.Parse(loot[2]) } } };
+			}
+			datas["wc_league_bronze"] = new ProtoRealLeague
+			{
+				leagueCategory = LeagueCategory.Bronze,
+				leagueLevel = 1,
+				leagueIcon = "icon_league_bronze",
+				promoteRank = 3,
+				promoteToLeague = "wc_league_silver",
+				promoteLootTableId = "wc_promote_reward",
+				rewards = new[] { new ProtoRealLeagueReward { id = "bronze_1", rank = 1, lootTableId = "wc_rank_1_reward" }, new ProtoRealLeagueReward { id = "bronze_2", rank = 2, lootTableId = "wc_rank_2_reward" }, new ProtoRealLeagueReward { id = "bronze_3", rank = 3, lootTableId = "wc_rank_3_reward" } }
+			};
+			datas["wc_league_silver"] = new ProtoRealLeague { leagueCategory = LeagueCategory.Silver, leagueLevel = 1, leagueIcon = "icon_league_silver", demoteToLeague = "wc_league_bronze", demoteRankDefault = 8 };
+			datas["wc_tournament_board"] = new ProtoRealLeaderboard { startDateTimestamp = 1767225600, periodSeconds = 7 * 86400, leaderboardServerKey = "wc_tournament", leagueProtoIds = new[] { "wc_league_bronze", "wc_league_silver" } };
+			datas["wc_tuning"] = new ProtoExperiment { defaultValue = 0, fetchFromServer = true };
+			datas["wc_intro"] = new ProtoQuest
+			{
+				questLine = "wc_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("wc_intro_task", "wc_intro") { type = QuestTaskType.GenericEvent, param = "wc_intro_read", amount = 1 } }
+			};
+			datas["weekly_challenge"] = new ProtoWeeklyChallengeEventV2
+			{
+				levelUnlock = 2,
+				startTimestamp = new ProtoExpression("1767225600"),
+				endTimestamp = new ProtoExpression("1767225600 + 5 * 365 * 86400"),
+				introFTUEQuestId = "wc_intro",
+				RewardDialog = "UI-Prefabs-F2M/WeeklyChallenge_Reward",
+				challengeTimeSeconds = 7 * 86400,
+				coolDownTimeSeconds = 3600,
+				eventPointsItemId = "wc_points",
+				thresholds = new[]
+				{
+					new ProtoWeeklyChallengeEventV2Threshold { tierBaseValue = new ProtoExpression("100"), tierMultipliers = new[] { 1f, 2f, 4f }, LvlPctAdd_MinLvl = 2, LvlPctAdd_MaxLvl = 12, LvlPctAdd_MinPct = 0, LvlPctAdd_MaxPct = 100, madMultipliers = new float[0], experimentName = "wc_tuning", variants = new[] { 0, 1 } }
+				},
+				rewardTiers = new[]
+				{
+					new ProtoWeeklyChallengeRewardTier { tierIdx = 0, lootTableId = "wc_bronze_reward" },
+					new ProtoWeeklyChallengeRewardTier { tierIdx = 1, lootTableId = "wc_silver_reward" },
+					new ProtoWeeklyChallengeRewardTier { tierIdx = 2, lootTableId = "wc_gold_reward" }
+				},
+				tournamentConfigs = new[]
+				{
+					new ProtoWeeklyChallengeTournament
+					{
+						id = "wc_tournament",
+						realLeaderboardId = "wc_tournament_board",
+						fauxLeaderboardId = string.Empty,
+						tournamentBuffReels = new[] { new ProtoRewardReel { lootTableId = "wc_reel_loot", spinCostItem = "cash", spinCostAmount = 5, respinCostItem = "cash", respinCostAmount = 3, freeSpinItem = "wc_reel_boost", teaserLootTableId = "wc_reel_loot", minTeaserCount = 1, firstTeaserItemId = "wc_reel_boost" } }
+					}
+				}
+			};
 			datas["festival_points"] = new ProtoInventoryItem { icon = "icon_festival_points", isEventPoint = true, forEventId = "event_harvest_festival" };
 			datas["loot_animal"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 5 } } };
 			datas["Boost_Harvest_2X"] = new ProtoBoost
