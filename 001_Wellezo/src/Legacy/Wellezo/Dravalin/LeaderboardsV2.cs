@@ -8,7 +8,7 @@ namespace Legacy.Wellezo.Dravalin
 {
 	/// <summary>
 	/// The client of the maker's leaderboards service: it posts this player's score and reads the
-	/// ranks around a player. A leaderboard named by a periodic leaderboard of the game data (its
+	/// ranks from the top or around a player. A leaderboard named by a periodic leaderboard of the game data (its
 	/// id, or a real leaderboard's server key) is read in the period the server's clock is in, moved by the period offset; any other has
 	/// one period, 0.
 	/// </summary>
@@ -60,6 +60,19 @@ namespace Legacy.Wellezo.Dravalin
 			List<LeaderboardEntry> entries = service == null ? null : service.Around(leaderboard, period, playerId, start, before, count);
 			GetScoresForPlayerData data = entries == null ? null : new GetScoresForPlayerData { PlayerData = Read(leaderboard, entries), Cardinality = service.Ranking(leaderboard, period).Count };
 			Answer(service, data, entries == null ? LeaderboardErrorCode.ScoreNotFound : LeaderboardErrorCode.None, callback);
+		}
+
+		/// <summary>
+		/// The leaderboard's scores from start, or, when start is null, the count of them just above
+		/// the before place; the scope is all players. A period without scores answers
+		/// ScoresNotAvailableForPeriod.
+		/// </summary>
+		public static void GetLeaderboardData(string leaderboard, int? start, int before, int count, string scope, bool includeCardinality, bool includeExtra, int periodOffset, bool includeDetails, Action<CallbackArgs<LeaderboardData>> callback)
+		{
+			Leaderboards service = Service();
+			List<LeaderboardEntry> ranked = service == null ? null : service.Ranking(leaderboard, Period(leaderboard, periodOffset));
+			LeaderboardData data = ranked == null || ranked.Count == 0 ? null : new LeaderboardData { PlayerData = Read(leaderboard, ranked.Skip(start ?? Math.Max(0, before - count)).Take(count).ToList()) };
+			Answer(service, data, data == null ? LeaderboardErrorCode.ScoresNotAvailableForPeriod : LeaderboardErrorCode.None, callback);
 		}
 
 		/// <summary>The scores of the players named, in rank order; those without one are left out.</summary>

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Fetches the public game data of one player known only by id (a leaderboard's member) from the
+/// game server, through the social manager. IsInvalid once the server has answered that there is no
+/// such player.
+/// </summary>
+public class FriendHelper
+{
+	public FriendHelper(string playerId)
+	{
+		PlayerId = playerId;
+		if (SocialManager.Instance != null)
+		{
+			SocialManager.Instance.GetGameDataForFriends(new List<string> { playerId }, OnFetched);
+		}
+	}
+
+	public string PlayerId { get; private set; }
+
+	/// <summary>The player's public game data, or null while it is not known.</summary>
+	public Friend FriendData { get; private set; }
+
+	public bool IsInvalid { get; private set; }
+
+	private void OnFetched()
+	{
+		FriendData = SocialManager.Instance.GetFriendByPID(PlayerId, false);
+		IsInvalid = FriendData == null;
+	}
+}
