@@ -37,6 +37,8 @@ public class AllianceInfo
 
 	/// <summary>The locale the club chats in.</summary>
 	public string Language { get { return _guild.Language; } }
+	/// <summary>When the player joined the club: 0 when the player is not a member.</summary>
+	public long LocalPlayerJoinDate { get { return LocalPlayer == null ? 0 : LocalPlayer.JoinDate; } }
 	public long LevelRequirement { get { return _guild.LevelRequirement; } }
 	public GuildInviteStatus InviteStatus { get { return _guild.InviteStatus; } }
 	public int MemberCount { get { return _guild.MemberCount; } }

@@ -174,6 +174,16 @@ public static class AllianceManager
 		});
 	}
 
+	/// <summary>The cruise orders the player completed, as last sent to the club.</summary>
+	public static int CruiseOrdersCompleted { get; private set; }
+
+	/// <summary>Tells the club how many cruise orders the player completed.</summary>
+	public static void UpdatePlayerCruiseShipOrdersCompleted(int completed, Action<CallbackArgs> callback)
+	{
+		CruiseOrdersCompleted = completed;
+		callback?.Invoke(new CallbackArgs(CurrentAlliance == null ? "NOT_A_MEMBER" : "OK"));
+	}
+
 	/// <summary>Stores the club's medians of its members' buckets, stamped now.</summary>
 	public static void UpdateAllianceMedianPlayerValueBuckets(int madBucket, int loginBucket, int levelBucket, Action<CallbackArgs<GuildDataModel>> callback)
 	{

@@ -24,7 +24,12 @@ public class AllianceMemberInfo
 		Role = member.Role;
 		JoinDate = member.JoinDate;
 		Summary = member.Summary;
+		object optedIn;
+		CruiseOptedIn = Summary == null || !Summary.TryGetValue("cruiseOptedIn", out optedIn) || System.Convert.ToBoolean(optedIn);
 	}
+
+	/// <summary>Whether the member takes part in the club's cruises; members are in until they opt out.</summary>
+	public bool CruiseOptedIn { get; set; }
 
 	/// <summary>The member's bucket of the summary key, or null when they have not stored it.</summary>
 	public int? GetBucket(string key)

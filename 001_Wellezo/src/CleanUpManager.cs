@@ -9,6 +9,12 @@ using System.Linq;
 /// </summary>
 public static class CleanUpManager
 {
+	/// <summary>Cleans up with one dialog, whether or not anything was paid.</summary>
+	public static void InitiateCleanUp(string cleanupDialog, bool sellForCoins, ProtoThemedContent themedContent, Action onComplete)
+	{
+		InitiateCleanUp(cleanupDialog, cleanupDialog, sellForCoins, themedContent, onComplete);
+	}
+
 	public static void InitiateCleanUp(string cleanupDialog, string cleanupDialogWithNoCoin, bool sellForCoins, ProtoThemedContent themedContent, Action onComplete)
 	{
 		int coins = 0;

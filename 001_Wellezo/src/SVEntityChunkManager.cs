@@ -9,6 +9,9 @@ public static class SVEntityChunkManager
 	/// <summary>Raised once the farm's entities, those added since the save included, are in.</summary>
 	public static event Action LoadAddedEntitiesComplete;
 
+	/// <summary>Raised after LoadAddedEntitiesComplete, once its listeners have run.</summary>
+	public static event Action LoadAddedEntitiesCompleteLate;
+
 	/// <summary>Whether the farm's entities are in.</summary>
 	public static bool AllEntitiesLoaded { get; private set; }
 
@@ -18,6 +21,10 @@ public static class SVEntityChunkManager
 		if (LoadAddedEntitiesComplete != null)
 		{
 			LoadAddedEntitiesComplete();
+		}
+		if (LoadAddedEntitiesCompleteLate != null)
+		{
+			LoadAddedEntitiesCompleteLate();
 		}
 	}
 }

@@ -132,7 +132,20 @@ public class SVGameManager : MonoBehaviour
 		new GameObject("Board").AddComponent<SVEntitiesManager>();
 		gameObject.AddComponent<HeroManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
+		gameObject.AddComponent<AllianceMarketV2Manager>();
+		gameObject.AddComponent<VisitorSpawnController>();
+		gameObject.AddComponent<Game.Waterfall.WaterfallManager>();
+		// The cruise ship manager registers for the save before it builds its machine and context,
+		// so its saved data is handed over once it is added.
+		_heldRestores = new List<Action>();
+		gameObject.AddComponent<CruiseShipManager>();
+		List<Action> held = _heldRestores;
+		_heldRestores = null;
+		held.ForEach(restore => restore());
 	}
+
+	/// <summary>While set, the registered components' restores wait here instead of running at once.</summary>
+	private List<Action> _heldRestores;
 
 	private IEnumerator Start()
 	{
@@ -239,7 +252,13 @@ public class SVGameManager : MonoBehaviour
 		{
 			_savedComponents.TryGetValue(legacy.GetLegacyKey(), out saved);
 		}
-		component.RestoreFromBlobData(saved as Dictionary<string, object> ?? new Dictionary<string, object>());
+		var data = saved as Dictionary<string, object> ?? new Dictionary<string, object>();
+		if (_heldRestores != null)
+		{
+			_heldRestores.Add(() => component.RestoreFromBlobData(data));
+			return;
+		}
+		component.RestoreFromBlobData(data);
 	}
 
 	/// <summary>Asks for a save at the end of this frame; several requests make one save.</summary>

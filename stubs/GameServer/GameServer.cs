@@ -35,8 +35,12 @@ namespace GameServerStandIn
 		/// <summary>The leaderboards: the scores players post per leaderboard and period.</summary>
 		public Leaderboards Leaderboards { get; }
 
+		/// <summary>The cruise backend: the clubs' cruise orders and happiness.</summary>
+		public CruiseShips CruiseShips { get; }
+
 		public GameServer()
 		{
+			CruiseShips = new CruiseShips(this);
 			Market = new Market(this);
 			Guilds = new Guilds(this);
 			Chat = new Chat(this);

@@ -22,6 +22,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 		public int? Buys;
 		public long? StartTime;
 		public long? EndTime;
+		public long? BuyTime;
 
 		public T GetEntity<T>() where T : MarketV2EntityBase
 		{
@@ -37,9 +38,19 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 		/// Reads the item from the service's JSON. The entity is read again in place when the type
 		/// is unchanged, so it stays this item's entity.
 		/// </summary>
+		public void SetEntity(MarketV2EntityBase entity)
+		{
+			_entity = entity;
+		}
+
 		public void LoadJson(string json)
 		{
-			var dict = Json.Deserialize(json) as Dictionary<string, object> ?? new Dictionary<string, object>();
+			LoadJson(Json.Deserialize(json) as Dictionary<string, object>);
+		}
+
+		public void LoadJson(Dictionary<string, object> dict)
+		{
+			dict = dict ?? new Dictionary<string, object>();
 			MarketId = dict.GetOrDefault("marketId", string.Empty);
 			OwnerId = dict.GetOrDefault("ownerId", string.Empty);
 			TargetId = dict.GetOrDefault("targetId", string.Empty);
@@ -47,6 +58,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 			Buys = dict.GetNullableInt32("buys");
 			StartTime = dict.GetOrDefault("startTime", 0L);
 			EndTime = dict.GetOrDefault("endTime", 0L);
+			BuyTime = dict.GetOrDefault("buyTime", 0L);
 			State = ParseOrNull<MarketV2ItemState>(dict.GetOrDefault<string>("state", null));
 			MarketV2EntityType? type = ParseOrNull<MarketV2EntityType>(dict.GetOrDefault<string>("type", null));
 			if (type != Type || _entity == null)
@@ -54,7 +66,9 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 				Type = type;
 				_entity = type == MarketV2EntityType.Gift ? new MarketV2EntitySocial(this)
 					: type == MarketV2EntityType.InviteReward ? new MarketV2EntityInviteReward(this)
-					: type == MarketV2EntityType.Boost ? new MarketV2EntityBoost(this) : null;
+					: type == MarketV2EntityType.Boost ? new MarketV2EntityBoost(this)
+					: type == MarketV2EntityType.CruiseShipOrder ? new MarketV2EntityCruiseShipOrder(this)
+					: type == MarketV2EntityType.CruiseShipQuest ? (MarketV2EntityBase)new MarketV2EntityCruiseShipQuest(this) : null;
 			}
 			if (_entity != null && !_entity.LoadFromDict(dict.GetOrDefault<Dictionary<string, object>>("entity", null)))
 			{
@@ -62,7 +76,7 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 			}
 		}
 
-		public string SaveJson()
+		public Dictionary<string, object> SaveJson()
 		{
 			var dict = new Dictionary<string, object>();
 			dict["marketId"] = MarketId;
@@ -72,10 +86,11 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 			dict["buys"] = Buys;
 			dict["startTime"] = StartTime;
 			dict["endTime"] = EndTime;
+			dict["buyTime"] = BuyTime;
 			dict["state"] = State == null ? null : State.ToString();
 			dict["type"] = Type == null ? null : Type.ToString();
 			dict["entity"] = _entity == null ? null : _entity.SaveToDict();
-			return Json.Serialize(dict);
+			return dict;
 		}
 
 		private static T? ParseOrNull<T>(string value) where T : struct

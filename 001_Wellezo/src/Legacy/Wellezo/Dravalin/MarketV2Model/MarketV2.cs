@@ -43,6 +43,14 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 				Answer(market == null ? StatusCodes.OFFLINE : StatusCodes.OK, items, callback);
 			}
 
+			/// <summary>The items listed for a target other than the player: the player's club.</summary>
+			public static void GetListedFor(string targetId, Action<CallbackArgs<List<MarketDataModel>>> callback)
+			{
+				GameServerStandIn.Market market = Service();
+				List<MarketDataModel> items = market == null ? null : market.ItemsFor(targetId).Select(Read).ToList();
+				Answer(market == null ? StatusCodes.OFFLINE : StatusCodes.OK, items, callback);
+			}
+
 			/// <summary>Buys quantity of the item, which closes it.</summary>
 			public static void Buy(string marketId, int quantity, Action<CallbackArgs<MarketDataModel>> callback)
 			{

@@ -30,6 +30,17 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 
 		public List<string> Tags { get; private set; }
 
+		/// <summary>Links the entity to the market item that holds it.</summary>
+		public void SetParentItem(MarketDataModel parentItem)
+		{
+			_parentItem = parentItem;
+		}
+
+		public bool LoadJson(Dictionary<string, object> dict)
+		{
+			return LoadFromDict(dict);
+		}
+
 		public void SetTags(List<string> tags)
 		{
 			Tags = new List<string>(tags);

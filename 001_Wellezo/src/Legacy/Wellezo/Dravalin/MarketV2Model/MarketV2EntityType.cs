@@ -5,6 +5,8 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 	{
 		Gift,
 		InviteReward,
-		Boost
+		Boost,
+		CruiseShipOrder,
+		CruiseShipQuest
 	}
 }

@@ -4,6 +4,8 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 	public enum MarketV2ItemState
 	{
 		ACTIVE,
-		CLOSED
+		CLOSED,
+		REWARDED,
+		CANCELLED
 	}
 }

@@ -1,0 +1,91 @@
+// Stand-in for the maker's cruise backend, a part of the game's server: it lists the club's
+// cruise orders on the market (target: the club), keeps who claimed, skipped, trashed and
+// completed which, and adds each completed order's happiness to the club and the member.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServerStandIn
+{
+	public class CruiseShips
+	{
+		readonly GameServer _server;
+		readonly Random _random = new Random(7);
+
+		public CruiseShips(GameServer server)
+		{
+			_server = server;
+		}
+
+		/// <summary>The happiness each club gathered, by cruise and club id.</summary>
+		public Dictionary<string, long> ClubHappiness { get; } = new Dictionary<string, long>();
+
+		/// <summary>The happiness each member gave, by cruise, club and player id.</summary>
+		public Dictionary<string, long> MemberHappiness { get; } = new Dictionary<string, long>();
+
+		/// <summary>Lists count orders for the club, each asking two of the items, open until endTime.</summary>
+		public string GenerateOrders(string clubId, string cruiseId, string[] items, int happiness, int count, long endTime)
+		{
+			if (clubId == null) return "CRUISESHIPS_NOT_IN_CLUB";
+			for (int i = 0; i < count; i++)
+			{
+				var tasks = new Dictionary<string, object> { { items[_random.Next(items.Length)], 2 } };
+				var rewards = new Dictionary<string, object> { { "coin", 20 }, { "xp", 20 }, { "happiness", happiness } };
+				var item = _server.Market.List(clubId, clubId, "CruiseShipOrder", new Dictionary<string, object> { { "tasks", tasks }, { "rewards", rewards }, { "visitorId", _random.Next(4) }, { "cruiseId", cruiseId }, { "endTime", endTime } });
+				item.EndTime = endTime;
+			}
+			return "OK";
+		}
+
+		/// <summary>The club's order to act on, if it is active (or, with claimedBy, claimed by that player).</summary>
+		MarketItem Order(string clubId, string orderId, string claimedBy)
+		{
+			MarketItem item = _server.Market.Find(orderId);
+			return item == null || item.TargetId != clubId || item.Type != "CruiseShipOrder" ? null
+				: claimedBy == null ? (item.State == "ACTIVE" ? item : null) : (item.State == "CLOSED" && item.BuyerId == claimedBy ? item : null);
+		}
+
+		public string Claim(string playerId, string clubId, string orderId)
+		{
+			MarketItem item = Order(clubId, orderId, null);
+			if (item == null) return "CRUISESHIPS_ORDER_NOT_FOUND";
+			item.State = "CLOSED";
+			item.BuyerId = playerId;
+			return "OK";
+		}
+
+		/// <summary>Skips an order on the board: it is cancelled and nobody can claim it.</summary>
+		public string Skip(string playerId, string clubId, string orderId)
+		{
+			MarketItem item = Order(clubId, orderId, null) ?? Order(clubId, orderId, playerId);
+			if (item == null) return "CRUISESHIPS_ORDER_NOT_FOUND";
+			item.State = "CANCELLED";
+			return "OK";
+		}
+
+		/// <summary>Trashes an order the player claimed: it is cancelled and frees the player's slot.</summary>
+		public string Trash(string playerId, string clubId, string orderId)
+		{
+			MarketItem item = Order(clubId, orderId, playerId);
+			if (item == null) return "CRUISESHIPS_ORDER_NOT_FOUND";
+			item.State = "CANCELLED";
+			return "OK";
+		}
+
+		/// <summary>Completes an order the player claimed; the happiness added is doubled when boosted.</summary>
+		public string Complete(string playerId, string clubId, string orderId, bool boosted, out int added)
+		{
+			added = 0;
+			MarketItem item = Order(clubId, orderId, playerId);
+			if (item == null) return "CRUISESHIPS_ORDER_NOT_FOUND";
+			item.State = "REWARDED";
+			var rewards = (Dictionary<string, object>)item.Data["rewards"];
+			added = Convert.ToInt32(rewards["happiness"]) * (boosted ? 2 : 1);
+			string cruise = (string)item.Data["cruiseId"];
+			string club = cruise + "/" + clubId, member = club + "/" + playerId;
+			ClubHappiness[club] = (ClubHappiness.TryGetValue(club, out long c) ? c : 0) + added;
+			MemberHappiness[member] = (MemberHappiness.TryGetValue(member, out long m) ? m : 0) + added;
+			return "OK";
+		}
+	}
+}

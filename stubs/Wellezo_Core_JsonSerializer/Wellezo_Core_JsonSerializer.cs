@@ -1,0 +1,8 @@
+// Stand-in for the maker's Wellezo.Core.JsonSerializer library, which is not part of this fragment: the cruise ship's
+// files name its namespaces but call nothing in them, so it holds only the namespaces.
+namespace Wellezo.Core.JsonSerializer
+{
+	internal static class Namespace
+	{
+	}
+}
