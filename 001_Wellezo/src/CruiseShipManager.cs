@@ -912,7 +912,7 @@ public class CruiseShipManager : MonoBehaviour, IUserBlobCallbacks2
         _shipObject = ship;
     }
 
-    public void PanCameraToShip(Action callback)
+    public void PanCameraToShip(Action callback = null)
     {
         if (_shipObject != null)
         {

@@ -11,6 +11,27 @@ public class CruiseShipViewModelBase : ViewModelBase
 		get { return CruiseShipManager.Instance == null ? null : CruiseShipManager.Instance.MyContext; }
 	}
 
+	/// <summary>The club's happiness in the cruise shown.</summary>
+	public virtual string GuildHappinessWithLeadingZeroes
+	{
+		get { return _cruiseToShow == null ? "0" : _cruiseToShow.GuildScore.ToString(); }
+	}
+
+	public bool IsCruiseActive
+	{
+		get { return cpf != null && cpf.CurrentCruise != null && cpf.CurrentCruise.IsActive(); }
+	}
+
+	public bool IsIntroFtueState
+	{
+		get { return CruiseShipManager.Instance != null && CruiseShipManager.Instance.IsIntroFtueState(); }
+	}
+
+	public bool IsIntroFtueInProgress
+	{
+		get { return CruiseShipManager.Instance != null && CruiseShipManager.Instance.IsIntroFtueInProgress(); }
+	}
+
 	public override void Initialize(ViewModelBase parent, params object[] models)
 	{
 		base.Initialize(parent, models);

@@ -10,7 +10,9 @@ public class GenericLockedPanel : ViewModelBase
 	public enum IconType
 	{
 		Events,
-		EventWreckageLocked
+		EventWreckageLocked,
+		CruiseShip,
+		CruiseShipHoldout
 	}
 
 	public int UnlockLevel { get; private set; }
@@ -35,6 +37,12 @@ public class GenericLockedPanel : ViewModelBase
 		panel.Icon = iconType;
 		panel.NotifyAllPropertiesChanged();
 		return panel;
+	}
+
+	/// <summary>Opens the notice; the countdown end (-1 for none) and the button are not shown by this panel.</summary>
+	public static GenericLockedPanel SpawnGenericLockedDialog(int unlockLevel, string titleKey, string levelKey, string descriptionKey, IconType iconType, bool isSocial, bool autoFocus, string buttonKey, long countdownEnd, bool showCountdown)
+	{
+		return SpawnGenericLockedDialog(unlockLevel, titleKey, levelKey, descriptionKey, iconType, isSocial, autoFocus);
 	}
 
 	private static string Text(string key, Dictionary<string, object> replacements)

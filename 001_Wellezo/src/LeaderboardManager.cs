@@ -28,7 +28,10 @@ public class LeaderboardManager : MonoBehaviour, IUserBlobCallbacks2
 
 	public bool IsInitialized { get; private set; }
 
-	/// <summary>The player's league: from the start, the league no demotion leads down from.</summary>
+	/// <summary>
+	/// The player's league: from the start, the league no demotion leads down from, among the
+	/// players' leaderboards' leagues (the clubs' cruise leagues are not the player's).
+	/// </summary>
 	public string CurrentLeagueId { get; private set; }
 
 	public void Awake()
@@ -41,7 +44,8 @@ public class LeaderboardManager : MonoBehaviour, IUserBlobCallbacks2
 	{
 		if (string.IsNullOrEmpty(CurrentLeagueId))
 		{
-			ProtoRealLeague bottom = SVProtoDatabase.GetDataByType<ProtoRealLeague>(true).Values.OrderBy(l => l.id).FirstOrDefault(l => string.IsNullOrEmpty(l.demoteToLeague));
+			HashSet<string> playerLeagues = new HashSet<string>(SVProtoDatabase.GetDataByType<ProtoRealLeaderboard>(true).Values.Where(b => b.leagueProtoIds != null).SelectMany(b => b.leagueProtoIds));
+			ProtoRealLeague bottom = SVProtoDatabase.GetDataByType<ProtoRealLeague>(true).Values.OrderBy(l => l.id).FirstOrDefault(l => string.IsNullOrEmpty(l.demoteToLeague) && playerLeagues.Contains(l.id));
 			CurrentLeagueId = bottom == null ? null : bottom.id;
 		}
 		IsInitialized = true;

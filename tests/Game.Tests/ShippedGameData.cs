@@ -376,6 +376,77 @@ namespace Game.Tests
 			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
+			datas["CruiseShipUnlockExpression"] = new ProtoSetting { expressionValue = new ProtoExpression("isInAlliance() && playerLevel() >= 1") };
+			datas["CruiseShipMinLevel"] = new ProtoSetting { stringValue = "1" };
+			datas["CruiseShipMaxVisitors"] = new ProtoSetting { stringValue = "8" };
+			datas["ArbitraryLargeLevel"] = new ProtoSetting { stringValue = "999" };
+			datas["CruiseShipClubGoal"] = new ProtoSetting { stringValue = "400" };
+			datas["CruiseShipMinOrders"] = new ProtoSetting { stringValue = "2" };
+			datas["CruiseShipOrderItems"] = new ProtoSetting { stringValue = "wheat,egg" };
+			datas["CruiseShip_Milestone_Percent_1"] = new ProtoSetting { stringValue = "0.25" };
+			datas["CruiseShip_Milestone_Percent_2"] = new ProtoSetting { stringValue = "0.5" };
+			datas["CruiseShip_Milestone_Percent_3"] = new ProtoSetting { stringValue = "1" };
+			datas["cruise_milestone_1"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 30 } } };
+			datas["cruise_milestone_2"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "egg", amount = 2 } } };
+			datas["cruise_milestone_3"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["cruise_rank_1_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 25 } } };
+			datas["cruise_rank_2_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 200 } } };
+			datas["cruise_promote_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "tickets", amount = 3 } } };
+			datas["cruise_league_bronze"] = new ProtoRealLeague
+			{
+				leagueCategory = LeagueCategory.Bronze,
+				leagueLevel = 1,
+				leagueIcon = "icon_league_bronze",
+				promoteRank = 1,
+				promoteToLeague = "cruise_league_silver",
+				promoteLootTableId = "cruise_promote_reward",
+				rewards = new[] { new ProtoRealLeagueReward { id = "cruise_bronze_1", rank = 1, lootTableId = "cruise_rank_1_reward" }, new ProtoRealLeagueReward { id = "cruise_bronze_2", rank = 2, lootTableId = "cruise_rank_2_reward" } }
+			};
+			datas["cruise_league_silver"] = new ProtoRealLeague { leagueCategory = LeagueCategory.Silver, leagueLevel = 2, leagueIcon = "icon_league_silver", demoteToLeague = "cruise_league_bronze", demoteRankDefault = 1 };
+			datas["cruise_theme_tropic"] = new ProtoCruiseShipTheme
+			{
+				themeBundleName = "tropic",
+				shipVisualPath = "CruiseShip/Ship_Tropic",
+				dockDressingVisualPath = "CruiseShip/Dock_Tropic",
+				visitors = new List<ProtoCruiseShipVisitor> { new ProtoCruiseShipVisitor { themeId = "cruise_theme_tropic", visitorPrefab = "CruiseShip/Visitor_Surfer", visitorNames = new[] { "CruiseShip_Visitor_Surfer" } } }
+			};
+			datas["FTUE_Repeatable_Cruise_Ship_Intro"] = new ProtoQuest
+			{
+				questLine = "cruise_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("cruise_intro_task", "FTUE_Repeatable_Cruise_Ship_Intro") { type = QuestTaskType.GenericEvent, param = "ShowCruiseShip", amount = 1 } },
+				onStartActions = new[] { new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "ShowCruiseShip" } }
+			};
+			datas["FTUE_Cruise_Ship"] = new ProtoQuest
+			{
+				questLine = "cruise_ftue",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("cruise_ftue_task", "FTUE_Cruise_Ship") { type = QuestTaskType.GenericEvent, param = "cruise_ftue_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "CruiseShip_FTUE_Body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "cruise_ftue_read" }
+				}
+			};
+			datas["MOTD_CruiseShip_Intro"] = new ProtoMotd { prefab = "UI-Prefabs-F2M/CruiseShip/CruiseShip_IntroMotd", levelRequirement = 1 };
+			datas["cruise_1"] = new ProtoCruiseShip
+			{
+				themeId = "cruise_theme_tropic",
+				startTimestamp = 1893456000,
+				durationSeconds = 7 * 86400,
+				personalGoal = 3,
+				numExcursion = 1,
+				skipCoolDownCost = 5,
+				startNumOrderSlots = 2,
+				maxNumOrderSlots = 4,
+				bonusHappiness = 50,
+				introFtueId = "FTUE_Cruise_Ship",
+				introMotd = "MOTD_CruiseShip_Intro",
+				mainDialog = "UI-Prefabs-F2M/CruiseShip/CruiseShip_Main",
+				cleanupDialog = "UI-Prefabs-F2M/CruiseShip/CruiseShip_ExpiredPopup",
+				rewardMilestoneLootIds = new[] { "cruise_milestone_1", "cruise_milestone_2", "cruise_milestone_3" },
+				leaderboardRewardId = "cruise_league_bronze"
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
