@@ -19,6 +19,8 @@ public class CruiseShipActiveState : CruiseShipStateBase
 	{
 		_manager.MarkCruiseShipV1Played();
 		CruiseShipDAO.DAOUpdate += Update;
+		CruiseShipManager.ClaimedOrder += OnOrderTaken;
+		CruiseShipManager.SkippedOrder += OnOrderTaken;
 		if (_context.CurrentCruise != null && !_context.CurrentCruise.HasLeaderboards(false))
 		{
 			_context.CurrentCruise.InitializeLeaderboards(false);
@@ -35,6 +37,8 @@ public class CruiseShipActiveState : CruiseShipStateBase
 	protected override void DoExiting()
 	{
 		CruiseShipDAO.DAOUpdate -= Update;
+		CruiseShipManager.ClaimedOrder -= OnOrderTaken;
+		CruiseShipManager.SkippedOrder -= OnOrderTaken;
 		base.DoExiting();
 	}
 
@@ -49,6 +53,12 @@ public class CruiseShipActiveState : CruiseShipStateBase
 				CruiseShipManager.Instance.CreateAllianceMarketOrders(missing, 0, response => AllianceMarketV2Manager.Instance.Refresh(null));
 			}
 		});
+	}
+
+	/// <summary>An order taken off the board is replaced.</summary>
+	private void OnOrderTaken(string orderId)
+	{
+		ResetSubMachine();
 	}
 
 	public string GetSubStateName()

@@ -1,6 +1,7 @@
 // Stand-in for the maker's cruise backend, a part of the game's server: it lists the club's
 // cruise orders on the market (target: the club), keeps who claimed, skipped, trashed and
-// completed which, and adds each completed order's happiness to the club and the member.
+// completed which, and adds each completed order's happiness to the club and the member, posted
+// on the cruise's club leaderboard and the club's contributor leaderboard.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,15 +24,19 @@ namespace GameServerStandIn
 		/// <summary>The happiness each member gave, by cruise, club and player id.</summary>
 		public Dictionary<string, long> MemberHappiness { get; } = new Dictionary<string, long>();
 
-		/// <summary>Lists count orders for the club, each asking two of the items, open until endTime.</summary>
-		public string GenerateOrders(string clubId, string cruiseId, string[] items, int happiness, int count, long endTime)
+		/// <summary>
+		/// Lists count orders for the club, each asking two of one of the items, open until endTime;
+		/// while the club's board still has orders, the new ones wait out the cooldown first.
+		/// </summary>
+		public string GenerateOrders(string clubId, string cruiseId, string[] items, int happiness, int count, long endTime, long cooldownSeconds)
 		{
 			if (clubId == null) return "CRUISESHIPS_NOT_IN_CLUB";
+			bool cooldown = _server.Market.ItemsFor(clubId).Any(i => i.Type == "CruiseShipOrder" && (string)i.Data["cruiseId"] == cruiseId);
 			for (int i = 0; i < count; i++)
 			{
 				var tasks = new Dictionary<string, object> { { items[_random.Next(items.Length)], 2 } };
 				var rewards = new Dictionary<string, object> { { "coin", 20 }, { "xp", 20 }, { "happiness", happiness } };
-				var item = _server.Market.List(clubId, clubId, "CruiseShipOrder", new Dictionary<string, object> { { "tasks", tasks }, { "rewards", rewards }, { "visitorId", _random.Next(4) }, { "cruiseId", cruiseId }, { "endTime", endTime } });
+				var item = _server.Market.List(clubId, clubId, "CruiseShipOrder", new Dictionary<string, object> { { "tasks", tasks }, { "rewards", rewards }, { "visitorId", _random.Next(4) }, { "cruiseId", cruiseId }, { "endTime", endTime }, { "hasCooldown", cooldown }, { "startTime", _server.Now + (cooldown ? cooldownSeconds : 0) } });
 				item.EndTime = endTime;
 			}
 			return "OK";
@@ -85,6 +90,8 @@ namespace GameServerStandIn
 			string club = cruise + "/" + clubId, member = club + "/" + playerId;
 			ClubHappiness[club] = (ClubHappiness.TryGetValue(club, out long c) ? c : 0) + added;
 			MemberHappiness[member] = (MemberHappiness.TryGetValue(member, out long m) ? m : 0) + added;
+			_server.Leaderboards.Post("cruise_guild---" + cruise, 0, clubId, ClubHappiness[club]);
+			_server.Leaderboards.Post("cruise_contributor---" + cruise + "_" + clubId, 0, playerId, MemberHappiness[member]);
 			return "OK";
 		}
 	}

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using Legacy.Wellezo.Dravalin.MarketV2Entity;
 using GameServerStandIn;
 using Legacy.Wellezo.Dravalin.GuildsModelV2;
 using UnityEngine;
@@ -33,6 +35,22 @@ namespace Game.Tests
 		{
 			SVGenericMultifunctionDialog dialog = SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>();
 			UICamera.Notify(dialog.transform.Find("Button0").gameObject, "OnClick", null);
+		}
+
+		/// <summary>Sails the cruise in and through its intro and tutorial: the cruise is active.</summary>
+		static CruiseShipManager ActivateCruise(SVGameManager game)
+		{
+			CruiseShipManager manager = CruiseShipManager.Instance;
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
+			SetServerTime(game, CruiseStart + 60);
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroState, 200));
+			CruiseShipIntroState.RaiseHUDBUttonClicked();
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroFTUEState, 100));
+			CruiseShipIntroFTUEState.RaiseStartFtue();
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>() != null, 60));
+			TapDialogButton();
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipActiveState, 60));
+			return manager;
 		}
 
 		[Fact]
@@ -70,6 +88,63 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipActiveState, 60));
 			Assert.True(ship.ShouldShowShipObject);
 			Assert.Equal("UI-Prefabs-F2M/CruiseShip/CruiseShip_Main", ship.DialogToOpen);
+		}
+	
+		[Fact]
+		public void ActiveTheClubsOrdersAreClaimedIntoSlotsFilledForHappinessSkippedInCoolDownAndTrashed()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipContext context = manager.MyContext;
+			Assert.Equal(2, context.NumVisitorSlots);
+
+			// The club's leader (the second player) claims an order first: it is gone for this player.
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			Assert.Equal("OK", game.Server.CruiseShips.Claim("200", club.Id, orders[0].OrderId));
+			bool? claimed = null;
+			manager.ClaimOrder(orders[0], ok => claimed = ok);
+			Assert.False(claimed);
+			Assert.True(context.HasAvailableSlot());
+			SVUIManager.Instance.CloseAllDialogs();
+
+			manager.ClaimOrder(orders[1], ok => claimed = ok);
+			Assert.True(claimed);
+			Assert.Equal(orders[1].OrderId, context.Slots[0].MarketEntity.GetOrderId());
+			Assert.Equal(1, context.CurrentCruise.ClaimedCount);
+
+			// The board is refilled; the new order waits out the cruise's order cool down.
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Values.Any(o => o.IsInCooldown), 100));
+			var task = ((MarketV2EntityCruiseShipOrder)orders[1].GetMarketEntity()).ImplicitOrder.Tasks.Single();
+			InventoryHelper.Currency.Add(task.ItemId, 2, "test");
+			int held = InventoryHelper.Currency.GetCount(task.ItemId);
+			manager.CompleteOrder(orders[1].OrderId, ok => claimed = ok);
+			Assert.True(claimed);
+			Assert.Equal(held - 2, InventoryHelper.Currency.GetCount(task.ItemId));
+			Assert.Equal(50, game.Server.CruiseShips.MemberHappiness["cruise_1/" + club.Id + "/" + SVGameManager.PlayerIDString]);
+			Assert.Equal(50, context.CurrentCruise.GuildScore);
+			Assert.True(context.HasAvailableSlot());
+
+			// The leader fills theirs too: the club's happiness is both, the player's own stays theirs.
+			InventoryHelper.Currency.Add("cash", 5, "test");
+			int unused;
+			Assert.Equal("OK", game.Server.CruiseShips.Complete("200", club.Id, orders[0].OrderId, false, out unused));
+			Assert.True(EngineLoop.RunUntil(() => context.CurrentCruise.GuildScore == 100, 400));
+			Assert.Equal(50, context.CurrentCruise.TopContributorLeaderboard.TargetPlayerScore);
+
+			CruiseShipOrderModel waiting = manager.CruiseShipOrders.Values.First(o => o.IsInCooldown);
+			manager.SkipOrder(waiting.OrderId, ok => claimed = ok);
+			Assert.True(claimed);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("cash"));
+			Assert.False(manager.CruiseShipOrders.ContainsKey(waiting.OrderId));
+
+			manager.ClaimOrder(orders[2], ok => claimed = ok);
+			manager.ClaimOrder(orders[3], ok => claimed = ok);
+			Assert.False(context.HasAvailableSlot());
+			manager.Trash(orders[2].OrderId, ok => claimed = ok);
+			Assert.True(claimed);
+			Assert.True(context.HasAvailableSlot());
+			Assert.False(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[2].OrderId));
 		}
 	}
 }

@@ -434,6 +434,7 @@ namespace Game.Tests
 				themeId = "cruise_theme_tropic",
 				startTimestamp = 1893456000,
 				durationSeconds = 7 * 86400,
+				orderCooldownSeconds = 600,
 				personalGoal = 3,
 				numExcursion = 1,
 				skipCoolDownCost = 5,

@@ -34,8 +34,13 @@ namespace Legacy.Wellezo.Dravalin.LambdaModel
 			public static void GenerateMoreOrders(string cruiseId, int numOrders, int numQuests, Action<CallbackArgs<GenericDataModel>> callback)
 			{
 				ProtoCruiseShip data = SVProtoDatabase.GetDataByTypeAndId<ProtoCruiseShip>(cruiseId);
-				string items = (string)SVProtoDatabase.GetSetting("CruiseShipOrderItems") ?? string.Empty;
-				Send(service => service.GenerateOrders(ClubId(), cruiseId, items.Split(','), data == null ? 0 : data.bonusHappiness, numOrders, NetStatus.ServerTime + (data == null ? 0 : data.durationSeconds)), callback);
+				string[] items = ((string)SVProtoDatabase.GetSetting("CruiseShipOrderItems") ?? string.Empty).Split(',');
+				if (data == null)
+				{
+					Send<GenericDataModel>(service => "CRUISESHIPS_ORDER_NOT_AVAILABLE", callback);
+					return;
+				}
+				Send(service => service.GenerateOrders(ClubId(), cruiseId, items, data.bonusHappiness, numOrders, data.startTimestamp + data.durationSeconds, data.orderCooldownSeconds), callback);
 			}
 
 			public static void ClaimOrder(string orderId, Action<CallbackArgs<GenericDataModel>> callback)
