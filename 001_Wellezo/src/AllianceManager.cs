@@ -177,11 +177,19 @@ public static class AllianceManager
 	/// <summary>The cruise orders the player completed, as last sent to the club.</summary>
 	public static int CruiseOrdersCompleted { get; private set; }
 
-	/// <summary>Tells the club how many cruise orders the player completed.</summary>
+	/// <summary>Tells the club how many cruise orders the player completed: kept in the member's summary.</summary>
 	public static void UpdatePlayerCruiseShipOrdersCompleted(int completed, Action<CallbackArgs> callback)
 	{
 		CruiseOrdersCompleted = completed;
-		callback?.Invoke(new CallbackArgs(CurrentAlliance == null ? "NOT_A_MEMBER" : "OK"));
+		if (CurrentAlliance == null)
+		{
+			callback?.Invoke(new CallbackArgs("NOT_A_MEMBER"));
+			return;
+		}
+		AllianceMemberInfo me = CurrentAlliance.LocalPlayer;
+		var summary = me != null && me.Summary != null ? new Dictionary<string, object>(me.Summary) : new Dictionary<string, object>();
+		summary[AllianceMemberInfo.CruiseOrdersKey] = completed;
+		GuildsService.SetMemberValues(CurrentAlliance.Id, summary, null, result => callback?.Invoke(result));
 	}
 
 	/// <summary>Stores the club's medians of its members' buckets, stamped now.</summary>

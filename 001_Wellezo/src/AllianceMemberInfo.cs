@@ -28,6 +28,14 @@ public class AllianceMemberInfo
 		CruiseOptedIn = Summary == null || !Summary.TryGetValue("cruiseOptedIn", out optedIn) || System.Convert.ToBoolean(optedIn);
 	}
 
+	public const string CruiseOrdersKey = "cruiseOrders";
+
+	/// <summary>The cruise orders the member completed, as they last told the club.</summary>
+	public int Orders
+	{
+		get { object orders; return Summary != null && Summary.TryGetValue(CruiseOrdersKey, out orders) ? System.Convert.ToInt32(orders) : 0; }
+	}
+
 	/// <summary>Whether the member takes part in the club's cruises; members are in until they opt out.</summary>
 	public bool CruiseOptedIn { get; set; }
 

@@ -15,6 +15,9 @@ public class CruiseShip
 	/// <summary>Raised with the cruise's id when the club's happiness changes.</summary>
 	public static event Action<string> HappinessUpdated;
 
+	/// <summary>Raised with the cruise's id when the club's top contributors are read again.</summary>
+	public static event Action<string> TopContributorsUpdated;
+
 	private long _localGuildScore;
 
 	public CruiseShip(ProtoCruiseShip data)
@@ -107,6 +110,31 @@ public class CruiseShip
 		}
 	}
 
+	/// <summary>The club's score the player last saw, where the club goal's tween starts.</summary>
+	public long PreviousCachedScore { get; private set; }
+
+	public void MarkScoreSeen()
+	{
+		PreviousCachedScore = GuildScore;
+	}
+
+	/// <summary>The player's own entry on the club's contributor leaderboard.</summary>
+	public LeaderboardPlayerData MyContribution
+	{
+		get { return TopContributorLeaderboard == null ? null : TopContributorLeaderboard.TargetPlayerData; }
+	}
+
+	public List<LeaderboardPlayerData> ShortenedTopContributors
+	{
+		get { return AllTopContributors.Take(3).ToList(); }
+	}
+
+	/// <summary>The club's members who gave happiness in the cruise.</summary>
+	public List<LeaderboardPlayerData> ExcursionScores
+	{
+		get { return AllTopContributors; }
+	}
+
 	public bool HasLeaderboards(bool last)
 	{
 		return GuildLeaderboard != null && TopContributorLeaderboard != null;
@@ -123,6 +151,19 @@ public class CruiseShip
 		GuildLeaderboard.Initialize(AllianceManager.CurrentAlliance.Id, GUILD_LEADERBOARD, Id, 30, hasRealPlayers: false);
 		TopContributorLeaderboard = new SimpleLeaderboardAccessor();
 		TopContributorLeaderboard.Initialize(SVGameManager.PlayerIDString, TOP_CONTRIBUTOR_LEADERBOARD, Id + "_" + AllianceManager.CurrentAlliance.Id, 30);
+		SimpleLeaderboardAccessor.OnScoresUpdated += OnScoresUpdated;
+	}
+
+	private void OnScoresUpdated(string leaderboard, List<LeaderboardPlayerData> scores)
+	{
+		if (GuildLeaderboard != null && leaderboard == GuildLeaderboard.LeaderboardName && HappinessUpdated != null)
+		{
+			HappinessUpdated(Id);
+		}
+		if (TopContributorLeaderboard != null && leaderboard == TopContributorLeaderboard.LeaderboardName && TopContributorsUpdated != null)
+		{
+			TopContributorsUpdated(Id);
+		}
 	}
 
 	public bool AreLeaderboardsInitialized(bool last)
@@ -288,7 +329,7 @@ public class CruiseShip
 
 	public BlobSaveDictionary GetBlobDataToSave()
 	{
-		return new BlobSaveDictionary { { "id", Id }, { "league", LeagueId }, { "claimed", ClaimedCount }, { "completed", CompletedCount }, { "score", _localGuildScore }, { "milestone", LastNotifiedMilestone } };
+		return new BlobSaveDictionary { { "id", Id }, { "league", LeagueId }, { "claimed", ClaimedCount }, { "completed", CompletedCount }, { "score", _localGuildScore }, { "milestone", LastNotifiedMilestone }, { "seen", PreviousCachedScore } };
 	}
 
 	/// <summary>The saved cruise, or null when its data is no longer shipped.</summary>
@@ -305,6 +346,7 @@ public class CruiseShip
 		cruise._localGuildScore = data.GetOrDefault("score", 0L);
 		cruise.LastNotifiedMilestone = data.GetOrDefault("milestone", -1);
 		cruise.LeagueId = data.GetOrDefault<string>("league", null);
+		cruise.PreviousCachedScore = data.GetOrDefault("seen", 0L);
 		return cruise;
 	}
 }

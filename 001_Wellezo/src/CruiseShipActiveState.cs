@@ -74,6 +74,7 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		}
 		if (NetStatus.ServerTime >= _context.CurrentCruise.EndTimestamp)
 		{
+			_manager.HandleExcursionEnded();
 			ExcursionEnded?.Invoke();
 			_machine.Trigger(CruiseShipTrigger.Rewards);
 		}

@@ -11,7 +11,7 @@ public class CruiseShipContext : StateMachineContextBase
 {
 	private List<VisitorSlotModel> _slots = new List<VisitorSlotModel>();
 	private readonly List<VisitorSlotModel> _ftueSlots = new List<VisitorSlotModel>();
-	private readonly Dictionary<string, bool> _orderHistory = new Dictionary<string, bool>();
+	private readonly List<CruiseShipOrderModel> _orderHistory = new List<CruiseShipOrderModel>();
 
 	public CruiseShipContext()
 	{
@@ -82,20 +82,21 @@ public class CruiseShipContext : StateMachineContextBase
 		}
 	}
 
-	/// <summary>Records the order as filled or trashed and frees its slot.</summary>
+	/// <summary>Records the order of the slot as filled or trashed and frees the slot.</summary>
 	public void AddOrderToPersonalHistory(string orderId, bool completed)
 	{
-		_orderHistory[orderId] = completed;
 		int index = _slots.FindIndex(s => s.MarketEntity != null && s.MarketEntity.GetOrderId() == orderId);
 		if (index >= 0)
 		{
+			_orderHistory.Add(new CruiseShipOrderModel(_slots[index].MarketEntity, completed));
 			_slots[index] = new VisitorSlotModel(null);
 		}
 	}
 
-	public Dictionary<string, bool> ExcursionOrderHistory { get { return _orderHistory; } }
+	/// <summary>The orders the player filled or trashed in the cruise.</summary>
+	public List<CruiseShipOrderModel> ExcursionOrderHistory { get { return _orderHistory; } }
 
-	public int TotalOrdersFulfilled { get { return _orderHistory.Values.Count(c => c); } }
+	public int TotalOrdersFulfilled { get { return _orderHistory.Count(o => o.Fulfilled); } }
 
 	public int OrdersFulfilledThisExcursion { get { return TotalOrdersFulfilled; } }
 
@@ -116,6 +117,18 @@ public class CruiseShipContext : StateMachineContextBase
 		}
 	}
 
+	/// <summary>Whether the player saw the personal goal unlock once the minimum orders were met.</summary>
+	public bool PersonalGoalUnlockViewed { get; private set; }
+
+	public void SetPersonalGoalUnlockedFlag()
+	{
+		PersonalGoalUnlockViewed = true;
+		SVGameManager.RequestSaveUserBlob();
+	}
+
+	/// <summary>The club's cruise league, once a cruise has ended; before, the cruises' starting league.</summary>
+	public string ClubLeagueId { get; private set; }
+
 	public int LastNotifiedRank { get; private set; }
 
 	public void MarkLastNotifiedRank(int rank)
@@ -135,14 +148,16 @@ public class CruiseShipContext : StateMachineContextBase
 		CurrentCruise = null;
 		LastCruise = null;
 		ResetForExcursion();
+		_orderHistory.Clear();
+		PersonalGoalUnlockViewed = false;
 		LastNotifiedRank = 0;
 	}
 
+	/// <summary>The excursion is over: its visitors leave their slots.</summary>
 	public void ResetForExcursion()
 	{
 		_slots.Clear();
 		_ftueSlots.Clear();
-		_orderHistory.Clear();
 	}
 
 	/// <summary>The ended cruise becomes the last one; the callback runs once it is put away.</summary>
@@ -152,9 +167,13 @@ public class CruiseShipContext : StateMachineContextBase
 		{
 			return;
 		}
+		ProtoRealLeague next = CurrentCruise.getNextLeague();
+		ClubLeagueId = next == null ? ClubLeagueId : next.id;
 		LastCruise = CurrentCruise;
 		CurrentCruise = null;
 		ResetForExcursion();
+		_orderHistory.Clear();
+		PersonalGoalUnlockViewed = false;
 		if (callback != null)
 		{
 			callback();
@@ -178,7 +197,12 @@ public class CruiseShipContext : StateMachineContextBase
 			data.Add("Last", LastCruise.GetBlobDataToSave());
 		}
 		data.Add("Slots", new BlobSaveDictionary(_slots.Select((s, i) => new { Key = i.ToString(), Value = s.MarketEntity == null ? new BlobSaveDictionary() : new CruiseShipOrderModel(s.MarketEntity).GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
-		data.Add("History", new BlobSaveDictionary(_orderHistory.ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
+		data.Add("History", new BlobSaveDictionary(_orderHistory.Select((o, i) => new { Key = i.ToString(), Value = o.GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
+		data.Add("Viewed", PersonalGoalUnlockViewed);
+		if (ClubLeagueId != null)
+		{
+			data.Add("League", ClubLeagueId);
+		}
 		data.Add("Rank", LastNotifiedRank);
 		return data;
 	}
@@ -190,10 +214,9 @@ public class CruiseShipContext : StateMachineContextBase
 		_slots = (savedData.GetDictionary("Slots") ?? new Dictionary<string, object>()).OrderBy(p => int.Parse(p.Key)).Select(p => p.Value as Dictionary<string, object>)
 			.Select(s => new VisitorSlotModel(s == null || s.Count == 0 ? null : new CriuseShipBaseModel(s).GetMarketEntity())).ToList();
 		_orderHistory.Clear();
-		foreach (var entry in savedData.GetDictionary("History") ?? new Dictionary<string, object>())
-		{
-			_orderHistory[entry.Key] = Convert.ToBoolean(entry.Value);
-		}
+		_orderHistory.AddRange((savedData.GetDictionary("History") ?? new Dictionary<string, object>()).OrderBy(p => int.Parse(p.Key)).Select(p => new CruiseShipOrderModel((Dictionary<string, object>)p.Value)));
+		PersonalGoalUnlockViewed = savedData.GetOrDefault("Viewed", false);
+		ClubLeagueId = savedData.GetOrDefault<string>("League", null);
 		LastNotifiedRank = savedData.GetOrDefault("Rank", 0);
 		if (CurrentCruise != null)
 		{

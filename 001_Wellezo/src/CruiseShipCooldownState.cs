@@ -34,6 +34,7 @@ public class CruiseShipCooldownState : CruiseShipStateBase
 		CruiseShip cruise = _manager.MyCruiseShipDAO.CurrentCruise;
 		if (cruise != null && _manager.CanParticipateInCruise(cruise))
 		{
+			cruise.LeagueId = _context.ClubLeagueId ?? cruise.Data.leaderboardRewardId;
 			_context.CurrentCruise = cruise;
 			_manager.SetupCruiseTheme(cruise);
 			_machine.Trigger(CruiseShipTrigger.StartIntro);

@@ -18,4 +18,13 @@ public class CruiseShipMainViewModel : CruiseShipViewModelBase
 			OnMainDialogOpen();
 		}
 	}
+
+	/// <summary>Whether the excursion tab (the visitors and their orders) is the one shown.</summary>
+	public bool ShowExcursionTab { get; private set; }
+
+	public void OpenExcursionTab()
+	{
+		ShowExcursionTab = true;
+		NotifyPropertyChanged("ShowExcursionTab");
+	}
 }

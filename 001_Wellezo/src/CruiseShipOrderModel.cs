@@ -9,6 +9,15 @@ public class CruiseShipOrderModel : CriuseShipBaseModel
 	{
 	}
 
+	public CruiseShipOrderModel(MarketV2EntityCruiseShipBase order, bool fulfilled) : base(order, fulfilled)
+	{
+	}
+
+	/// <summary>A saved order, as GetBlobDataToSave wrote it.</summary>
+	public CruiseShipOrderModel(Dictionary<string, object> saved) : base(saved)
+	{
+	}
+
 	/// <summary>The order of that id among the board's orders, the club market's or the player's claimed ones.</summary>
 	public CruiseShipOrderModel(string orderId, bool fulfilled) : base(Find(orderId), fulfilled)
 	{

@@ -7,7 +7,6 @@ public class CruiseShipRewardsState : CruiseShipStateBase
 
 	protected override void DoEntering()
 	{
-		_manager.HandleExcursionEnded();
 		_manager.CalculateRewardsEarned((int)_context.CurrentCruise.GuildScore);
 		_manager.GrantRewards();
 		_manager.addFinalRewardsCruise();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Legacy.Wellezo.Dravalin.MarketV2Entity;
 using GameServerStandIn;
@@ -145,6 +146,54 @@ namespace Game.Tests
 			Assert.True(claimed);
 			Assert.True(context.HasAvailableSlot());
 			Assert.False(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[2].OrderId));
+		}
+	
+		/// <summary>The player claims the order and fills it with the items it asks for.</summary>
+		static void FillOrder(CruiseShipManager manager, CruiseShipOrderModel order)
+		{
+			bool filled = false;
+			manager.ClaimOrder(order, ok => filled = ok);
+			OrderTask task = ((MarketV2EntityCruiseShipOrder)order.GetMarketEntity()).ImplicitOrder.Tasks.Single();
+			InventoryHelper.Currency.Add(task.ItemId, task.Amount, "test");
+			manager.CompleteOrder(order.OrderId, ok => filled &= ok);
+			Assert.True(filled);
+		}
+
+		[Fact]
+		public void TheClubGoalAndStatsShowTheClubsAndPlayersHappinessAndAReachedMilestonePaysOnce()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			FillOrder(manager, orders[0]);
+			Assert.Equal("OK", game.Server.CruiseShips.Claim("200", club.Id, orders[1].OrderId));
+			Assert.Equal("OK", game.Server.CruiseShips.Complete("200", club.Id, orders[1].OrderId, false, out int added));
+			Assert.Equal("SUCCESS", game.Server.Guilds.SetMemberValues("200", club.Id, new Dictionary<string, object> { { AllianceMemberInfo.CruiseOrdersKey, 1 } }, null));
+			AllianceManager.CurrentAlliance.RefreshMembers(null);
+
+			var goal = new GameObject("ClubGoal").AddComponent<CruiseShipClubGoalViewModel>();
+			goal.Initialize(null);
+			Assert.True(EngineLoop.RunUntil(() => goal.GetGuildHappiness == 100 && goal.GetPlayerHappiness == 50, 400));
+			Assert.Equal("00000100", goal.GuildHappinessWithLeadingZeroes);
+			Assert.Equal(0.25f, goal.GuildProgress);
+			Assert.False(goal.MinOrdersRequirementMet);
+
+			var stats = new GameObject("Stats").AddComponent<CruiseShipStatsViewModel>();
+			Assert.Equal(orders[0].OrderId, stats.PersonalOrders.Single().OrderId);
+			Assert.True(stats.PersonalOrders.Single().Fulfilled);
+			Assert.Equal(new[] { 1, 1 }, stats.ClubMembers.Select(m => m.OrdersCompleted));
+			Assert.Equal(new[] { "200", SVGameManager.PlayerIDString }.OrderBy(id => id), stats.ClubMembers.Select(m => m.Id).OrderBy(id => id));
+
+			// A second order meets the minimum; the cruise's end pays the reached milestone once.
+			FillOrder(manager, orders[2]);
+			Assert.True(goal.MinOrdersRequirementMet);
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipLeaderboardRewardsState, 200));
+			EngineLoop.RunFrames(200);
+			Assert.Equal(coins + 30, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(2, InventoryHelper.GetFlag("CruiseShipOrdersCompleted"));
 		}
 	}
 }
