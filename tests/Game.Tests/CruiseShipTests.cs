@@ -195,5 +195,31 @@ namespace Game.Tests
 			Assert.Equal(coins + 30, InventoryHelper.Currency.GetCount("coins"));
 			Assert.Equal(2, InventoryHelper.GetFlag("CruiseShipOrdersCompleted"));
 		}
+	
+		[Fact]
+		public void TheShipsStateAndContextSurviveARestart()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			FillOrder(manager, orders[0]);
+			manager.ClaimOrder(orders[1], null);
+			EngineLoop.RunFrames(2);
+
+			EngineLoop.Reset();
+			Boot();
+			manager = CruiseShipManager.Instance;
+			Assert.IsType<CruiseShipActiveState>(manager.GetState());
+			CruiseShipContext context = manager.MyContext;
+			Assert.Equal("cruise_1", context.CurrentCruise.Id);
+			Assert.Equal("cruise_league_bronze", context.CurrentCruise.LeagueId);
+			Assert.Equal(2, context.CurrentCruise.ClaimedCount);
+			Assert.Equal(1, context.CurrentCruise.CompletedCount);
+			Assert.Equal(orders[0].OrderId, context.ExcursionOrderHistory.Single(o => o.Fulfilled).OrderId);
+			Assert.Equal(orders[1].OrderId, context.Slots[0].MarketEntity.GetOrderId());
+			Assert.True(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[1].OrderId));
+			Assert.Equal(1, context.NumVisitorSlots - context.Slots.Count(s => s.MarketEntity != null));
+		}
 	}
 }
