@@ -21,8 +21,18 @@ public class CruiseShipDAO : IDisposable
 
 	public string CurrentCruiseID { get { return CurrentCruise == null ? string.Empty : CurrentCruise.Id; } }
 
-	/// <summary>True once the last cruise has ended and none runs now.</summary>
-	public bool isFinalized { get { return CurrentCruise == null && LastCruise != null; } }
+	/// <summary>
+	/// True once the last cruise has ended, none runs now, and its results are put away (it is the
+	/// context's last cruise): its league is then the one the club moved to.
+	/// </summary>
+	public bool isFinalized
+	{
+		get
+		{
+			CruiseShipContext context = CruiseShipManager.Instance == null ? null : CruiseShipManager.Instance.MyContext;
+			return CurrentCruise == null && LastCruise != null && context != null && context.CurrentCruise == null && context.LastCruise != null && context.LastCruise.Id == LastCruise.Id;
+		}
+	}
 
 	public void Initialize()
 	{

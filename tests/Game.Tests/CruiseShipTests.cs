@@ -221,5 +221,45 @@ namespace Game.Tests
 			Assert.True(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[1].OrderId));
 			Assert.Equal(1, context.NumVisitorSlots - context.Slots.Count(s => s.MarketEntity != null));
 		}
+	
+		[Fact]
+		public void TheCruisesEndShowsTheClubsPlaceAndLeagueChangePaysTheirRewardsOnceAndCleansUpForTheNext()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			game.Server.Leaderboards.Post("cruise_guild---cruise_1", 0, "club_rival", 60);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			Assert.True(EngineLoop.RunUntil(() => manager.MyContext.CurrentCruise.GuildLeaderboard.IsSuccessfullyInitialized, 200));
+			FillOrder(manager, orders[0]);
+			FillOrder(manager, orders[1]);
+			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
+
+			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>() != null, 300));
+			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
+			Assert.Equal(1, placement.Rank);
+			Assert.Equal("1st place", placement.PlacePropertyLocalized);
+			Assert.Equal(100, placement.Score);
+			Assert.Equal(2, placement.NumGuildsInLeaderboard);
+			Assert.Equal("cruise_league_silver", placement.NextLeagueName);
+			placement.CloseDialog();
+
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>() != null, 60));
+			var league = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>();
+			Assert.Equal("Promote", league.LeaguePromotionState);
+			Assert.Equal("Silver Cruise League", league.NextLeagueName);
+			Assert.Equal(cash, InventoryHelper.Currency.GetCount("cash"));
+			league.CloseDialog();
+
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
+			EngineLoop.RunFrames(100);
+			Assert.Equal(cash + 25, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal(tickets + 3, InventoryHelper.Currency.GetCount("tickets"));
+			Assert.Null(manager.MyContext.CurrentCruise);
+			Assert.Equal("cruise_1", manager.MyContext.LastCruise.Id);
+			Assert.Equal("cruise_league_silver", manager.MyContext.ClubLeagueId);
+			Assert.Empty(manager.MyContext.ExcursionOrderHistory);
+		}
 	}
 }

@@ -399,10 +399,9 @@ namespace Game.Tests
 				leagueIcon = "icon_league_bronze",
 				promoteRank = 1,
 				promoteToLeague = "cruise_league_silver",
-				promoteLootTableId = "cruise_promote_reward",
 				rewards = new[] { new ProtoRealLeagueReward { id = "cruise_bronze_1", rank = 1, lootTableId = "cruise_rank_1_reward" }, new ProtoRealLeagueReward { id = "cruise_bronze_2", rank = 2, lootTableId = "cruise_rank_2_reward" } }
 			};
-			datas["cruise_league_silver"] = new ProtoRealLeague { leagueCategory = LeagueCategory.Silver, leagueLevel = 2, leagueIcon = "icon_league_silver", demoteToLeague = "cruise_league_bronze", demoteRankDefault = 1 };
+			datas["cruise_league_silver"] = new ProtoRealLeague { leagueCategory = LeagueCategory.Silver, leagueLevel = 2, leagueIcon = "icon_league_silver", demoteToLeague = "cruise_league_bronze", demoteRankDefault = 1, promoteLootTableId = "cruise_promote_reward" };
 			datas["cruise_theme_tropic"] = new ProtoCruiseShipTheme
 			{
 				themeBundleName = "tropic",
