@@ -261,5 +261,34 @@ namespace Game.Tests
 			Assert.Equal("cruise_league_silver", manager.MyContext.ClubLeagueId);
 			Assert.Empty(manager.MyContext.ExcursionOrderHistory);
 		}
+	
+		[Fact]
+		public void OutsideAClubTheShipIsLockedAndLeavingTheClubResetsIt()
+		{
+			SVGameManager game = Boot();
+			var ship = new GameObject("CruiseShip").AddComponent<CruiseShipGameboardViewModel>();
+			EngineLoop.RunFrames(2);
+			Assert.IsType<CruiseShipNotStartedState>(CruiseShipManager.Instance.GetState());
+			ship.OpenLockedDialog();
+			GenericLockedPanel locked = SVUIManager.Instance.GetOpenDialogByType<GenericLockedPanel>();
+			Assert.Equal(GenericLockedPanel.IconType.CruiseShip, locked.Icon);
+			Assert.Equal("Cruise Ship", locked.Title);
+			SVUIManager.Instance.CloseAllDialogs();
+
+			var club = new Club { Name = "Sunny Club", Description = "Sun and sand", Banner = "flag_02", Language = "en_US", MedianBuckets = new int[3] };
+			Assert.Equal("SUCCESS", game.Server.Guilds.Create("200", club));
+			AllianceManager.JoinAlliance(new AllianceInfo(new GuildDataModel { GuildId = club.Id }), null);
+			CruiseShipManager manager = CruiseShipManager.Instance;
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
+			SetServerTime(game, CruiseStart + 60);
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroState, 200));
+
+			Assert.Equal("SUCCESS", game.Server.Guilds.Leave(SVGameManager.PlayerIDString, club.Id));
+			AllianceManager.Refresh(null);
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipNotStartedState, 60));
+			Assert.Null(manager.MyContext.CurrentCruise);
+			EngineLoop.RunFrames(200);
+			Assert.IsType<CruiseShipNotStartedState>(manager.GetState());
+		}
 	}
 }
