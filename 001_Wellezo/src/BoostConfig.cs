@@ -6,6 +6,11 @@ public class BoostConfig
 {
 	public readonly ProtoBoostConfig data;
 
+	public ProtoBoostConfig Data
+	{
+		get { return data; }
+	}
+
 	public BoostConfig(ProtoBoostConfig data)
 	{
 		this.data = data;

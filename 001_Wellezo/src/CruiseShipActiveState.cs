@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Legacy.Wellezo.Dravalin.MarketV2Model;
 using Solid.State;
 
 /// <summary>
@@ -21,6 +23,7 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		CruiseShipDAO.DAOUpdate += Update;
 		CruiseShipManager.ClaimedOrder += OnOrderTaken;
 		CruiseShipManager.SkippedOrder += OnOrderTaken;
+		CruiseShipBoostViewModel.CruiseBoostGranted += ActivateBoost;
 		if (_context.CurrentCruise != null && !_context.CurrentCruise.HasLeaderboards(false))
 		{
 			_context.CurrentCruise.InitializeLeaderboards(false);
@@ -39,6 +42,7 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		CruiseShipDAO.DAOUpdate -= Update;
 		CruiseShipManager.ClaimedOrder -= OnOrderTaken;
 		CruiseShipManager.SkippedOrder -= OnOrderTaken;
+		CruiseShipBoostViewModel.CruiseBoostGranted -= ActivateBoost;
 		base.DoExiting();
 	}
 
@@ -59,6 +63,21 @@ public class CruiseShipActiveState : CruiseShipStateBase
 	private void OnOrderTaken(string orderId)
 	{
 		ResetSubMachine();
+	}
+
+	/// <summary>
+	/// The bought happiness boost is used at once: its scroll leaves the inventory and the boost is
+	/// listed on the market for the player, active for its configured duration.
+	/// </summary>
+	private void ActivateBoost()
+	{
+		BoostConfig config = DynamicBoostManager.Instance.GetConfigFromId(CruiseShipManager.CRUISE_BOOST);
+		if (config == null || !InventoryHelper.Currency.Remove(config.Data.item, 1, "CruiseBoost Activate"))
+		{
+			return;
+		}
+		var boost = new Dictionary<string, object> { { "boostId", config.Data.item }, { "activatorId", SVGameManager.PlayerIDString } };
+		MarketV2.Item.List(SVGameManager.PlayerIDString, MarketV2EntityType.Boost, boost, config.Data.duration, null);
 	}
 
 	public string GetSubStateName()

@@ -13,4 +13,11 @@ public class DynamicBoostManager
 		ProtoBoostConfig config = SVProtoDatabase.GetDataByType<ProtoBoostConfig>(true).Values.FirstOrDefault(c => c.item == itemId);
 		return config == null ? null : new BoostConfig(config);
 	}
+
+	/// <summary>The configuration of that id; null when there is none.</summary>
+	public BoostConfig GetConfigFromId(string configId)
+	{
+		ProtoBoostConfig config = SVProtoDatabase.GetDataByTypeAndId<ProtoBoostConfig>(configId);
+		return config == null ? null : new BoostConfig(config);
+	}
 }

@@ -290,5 +290,32 @@ namespace Game.Tests
 			EngineLoop.RunFrames(200);
 			Assert.IsType<CruiseShipNotStartedState>(manager.GetState());
 		}
+	
+		[Fact]
+		public void TheCruiseBoostPaysOnceAndDoublesTheHappinessOfOrdersWhileActive()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			InventoryHelper.Currency.Add("cash", 30, "test");
+			var boost = new GameObject("CruiseBoost").AddComponent<CruiseShipBoostViewModel>();
+			boost.Initialize(null);
+			Assert.Equal("20", boost.PurchaseCost);
+			Assert.False(manager.IsCruiseBoostActive());
+
+			boost.AddBoostToInventory();
+			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(CruiseShipManager.CRUISE_BOOST_ITEM));
+			Assert.True(manager.IsCruiseBoostActive());
+			FillOrder(manager, orders[0]);
+			Assert.Equal(100, manager.MyContext.CurrentCruise.GuildScore);
+
+			SetServerTime(game, CruiseStart + 60 + 3600);
+			Assert.False(manager.IsCruiseBoostActive());
+			FillOrder(manager, orders[1]);
+			Assert.Equal(150, game.Server.CruiseShips.MemberHappiness["cruise_1/" + club.Id + "/" + SVGameManager.PlayerIDString]);
+			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
+		}
 	}
 }

@@ -428,6 +428,19 @@ namespace Game.Tests
 				}
 			};
 			datas["MOTD_CruiseShip_Intro"] = new ProtoMotd { prefab = "UI-Prefabs-F2M/CruiseShip/CruiseShip_IntroMotd", levelRequirement = 1 };
+			datas["BoostScroll_Cruise_Happiness"] = new ProtoInventoryItem { icon = "icon_boost_cruise", purchaseCosts = new[] { new KeyValuePair<string, int>("cash", 20) } };
+			datas["Social_Boost_Cruise_Happiness"] = new ProtoBoostConfig
+			{
+				item = "BoostScroll_Cruise_Happiness",
+				target = "happiness",
+				template = string.Empty,
+				templateParams = new Dictionary<string, string>(),
+				groupType = ProtoBoostConfig.Group.SOCIAL_BOOST,
+				duration = 3600,
+				icon = "icon_boost_cruise",
+				additionalActivationCosts = new KeyValuePair<string, int>[0],
+				socialboostType = "happiness"
+			};
 			datas["cruise_1"] = new ProtoCruiseShip
 			{
 				themeId = "cruise_theme_tropic",

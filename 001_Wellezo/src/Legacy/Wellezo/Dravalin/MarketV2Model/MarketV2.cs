@@ -51,6 +51,18 @@ namespace Legacy.Wellezo.Dravalin.MarketV2Model
 				Answer(market == null ? StatusCodes.OFFLINE : StatusCodes.OK, items, callback);
 			}
 
+			/// <summary>Lists an item of this player's of the type for the target, its entity's data, for the seconds given.</summary>
+			public static void List(string targetId, MarketV2EntityType type, Dictionary<string, object> entity, long durationSeconds, Action<CallbackArgs<MarketDataModel>> callback)
+			{
+				GameServerStandIn.Market market = Service();
+				GameServerStandIn.MarketItem item = market == null ? null : market.List(SVGameManager.PlayerIDString, targetId, type.ToString(), entity);
+				if (item != null)
+				{
+					item.EndTime = item.StartTime + durationSeconds;
+				}
+				Answer(item == null ? StatusCodes.OFFLINE : StatusCodes.OK, item == null ? null : Read(item), callback);
+			}
+
 			/// <summary>Buys quantity of the item, which closes it.</summary>
 			public static void Buy(string marketId, int quantity, Action<CallbackArgs<MarketDataModel>> callback)
 			{
