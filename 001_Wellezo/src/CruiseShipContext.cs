@@ -50,13 +50,13 @@ public class CruiseShipContext : StateMachineContextBase
 
 	public bool HasAvailableSlot()
 	{
-		return Slots.Any(s => s.State == VisitorSlotModel.VisitorState.EMPTY);
+		return Slots.Any(s => s.State == VisitorSlotModel.VisitorSlotState.EMPTY);
 	}
 
 	/// <summary>Puts the order in the first empty slot; null when every slot is taken.</summary>
 	public VisitorSlotModel AssignToSlot(MarketV2EntityCruiseShipBase order)
 	{
-		int index = Slots.FindIndex(s => s.State == VisitorSlotModel.VisitorState.EMPTY);
+		int index = Slots.FindIndex(s => s.State == VisitorSlotModel.VisitorSlotState.EMPTY);
 		if (index < 0)
 		{
 			return null;

@@ -7,12 +7,21 @@ using System.Collections.Generic;
 /// </summary>
 public class FriendHelper
 {
+	/// <summary>Raised with the helper whose player's data has been fetched.</summary>
+	public static event System.Action<FriendHelper> OnFriendDataRefreshed;
+
 	public FriendHelper(string playerId)
 	{
 		PlayerId = playerId;
+		ForceRefreshFriendData();
+	}
+
+	/// <summary>Fetches the player's public game data again.</summary>
+	public void ForceRefreshFriendData()
+	{
 		if (SocialManager.Instance != null)
 		{
-			SocialManager.Instance.GetGameDataForFriends(new List<string> { playerId }, OnFetched);
+			SocialManager.Instance.GetGameDataForFriends(new List<string> { PlayerId }, OnFetched);
 		}
 	}
 
@@ -27,5 +36,9 @@ public class FriendHelper
 	{
 		FriendData = SocialManager.Instance.GetFriendByPID(PlayerId, false);
 		IsInvalid = FriendData == null;
+		if (OnFriendDataRefreshed != null)
+		{
+			OnFriendDataRefreshed(this);
+		}
 	}
 }

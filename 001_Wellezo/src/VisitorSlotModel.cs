@@ -4,10 +4,17 @@ using UnityEngine;
 /// <summary>A visitor slot of the cruise board: the order it holds and the node its visitor stands on.</summary>
 public class VisitorSlotModel
 {
-	public enum VisitorState
+	/// <summary>
+	/// A slot's state, in the order the excursion list shows them: a visitor on the board, an
+	/// order waiting for its visitor, a slot cooling down, an empty slot, a slot still to buy.
+	/// </summary>
+	public enum VisitorSlotState
 	{
+		OCCUPIED,
+		ACTIVE,
+		COOLDOWN,
 		EMPTY,
-		ACTIVE
+		LOCKED
 	}
 
 	public VisitorSlotModel(MarketV2EntityCruiseShipBase marketEntity)
@@ -17,9 +24,9 @@ public class VisitorSlotModel
 
 	public MarketV2EntityCruiseShipBase MarketEntity { get; private set; }
 
-	public VisitorState State
+	public VisitorSlotState State
 	{
-		get { return MarketEntity == null ? VisitorState.EMPTY : VisitorState.ACTIVE; }
+		get { return MarketEntity == null ? VisitorSlotState.EMPTY : SpawnNode != null ? VisitorSlotState.OCCUPIED : VisitorSlotState.ACTIVE; }
 	}
 
 	public VisitorSpawnNode SpawnNode { get; private set; }

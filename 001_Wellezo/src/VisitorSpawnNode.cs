@@ -59,7 +59,7 @@ public class VisitorSpawnNode : MonoBehaviour
 
 	public void CreateVisitor(VisitorSlotModel model)
 	{
-		if (model.State != VisitorSlotModel.VisitorState.ACTIVE)
+		if (model.State != VisitorSlotModel.VisitorSlotState.ACTIVE)
 		{
 			CruiseShipManager.Error("visitor model is not active. not spawning visitor on gameboard.");
 			return;

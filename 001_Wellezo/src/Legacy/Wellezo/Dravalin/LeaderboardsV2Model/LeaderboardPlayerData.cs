@@ -29,6 +29,12 @@ namespace Legacy.Wellezo.Dravalin.LeaderboardsV2Model
 			}
 		}
 
+		/// <summary>Starts fetching the player's public game data, unless they are not a real player.</summary>
+		public void SetFriendHelper()
+		{
+			FriendHelper helper = FriendHelperInstance;
+		}
+
 		/// <summary>The player's public game data, or null while it is not known.</summary>
 		public Friend FriendData
 		{
