@@ -142,6 +142,12 @@ public class CruiseShipContext : StateMachineContextBase
 		SVAlertManager.AddAlert("CruiseShipRankChanged", "CruiseShip");
 	}
 
+	/// <summary>The club's members by the happiness they gave in the cruise shown (the current, else the last).</summary>
+	public List<Legacy.Wellezo.Dravalin.LeaderboardsV2Model.LeaderboardPlayerData> PlayerStats
+	{
+		get { CruiseShip cruise = CurrentCruise ?? LastCruise; return cruise == null ? null : cruise.AllTopContributors; }
+	}
+
 	/// <summary>Forgets the cruises, slots and history: the next cruise starts afresh.</summary>
 	public void ResetContext()
 	{
