@@ -38,6 +38,43 @@ public class CruiseShipOrderModel : CriuseShipBaseModel
 		return manager.CruiseShipOrderMarketEntities.Concat<MarketV2EntityCruiseShipBase>(manager.CruiseShipQuestMarketEntities).FirstOrDefault(e => e.GetOrderId() == orderId);
 	}
 
+	/// <summary>The items the order asks for; none for a quest.</summary>
+	public List<OrderTask> Tasks
+	{
+		get { var order = _cruiseshipOrderBase as MarketV2EntityCruiseShipOrder; return order == null ? new List<OrderTask>() : order.ImplicitOrder.Tasks; }
+	}
+
+	public bool HasQuestTask
+	{
+		get { return _cruiseshipOrderBase is MarketV2EntityCruiseShipQuest; }
+	}
+
+	public int QuestDuration
+	{
+		get { var quest = _cruiseshipOrderBase as MarketV2EntityCruiseShipQuest; return quest == null ? 0 : quest.QuestDuration; }
+	}
+
+	/// <summary>The level the order opens at: the quest's, or the highest of its items' unlock levels.</summary>
+	public int OrderUnlockLevel
+	{
+		get
+		{
+			var quest = _cruiseshipOrderBase as MarketV2EntityCruiseShipQuest;
+			if (quest != null)
+			{
+				return quest.QuestLevelUnlock;
+			}
+			return Tasks.Select(t => SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>(t.ItemId)).Where(i => i != null).Select(i => i.levelUnlock).DefaultIfEmpty(0).Max();
+		}
+	}
+
+	/// <summary>An order the player claimed can be filled once they hold the items it asks for.</summary>
+	public bool CanCompleteOrder()
+	{
+		var order = _cruiseshipOrderBase as MarketV2EntityCruiseShipOrder;
+		return order != null && order.IsClaimedById(SVGameManager.PlayerIDString) && InventoryHelper.CheckItems(order.ImplicitOrder.GetTaskCostDictionary(), InventoryHelper.Currency);
+	}
+
 	public int XpAmount
 	{
 		get { return _cruiseshipOrderBase != null ? _cruiseshipOrderBase.XpAmount : 0; }
