@@ -46,7 +46,7 @@ public class VisitorSlotModel
 		CruiseShip cruise = CruiseShipManager.Instance.MyContext.CurrentCruise;
 		if (cruise != null && cruise.ThemeData != null && cruise.ThemeData.visitors.Count > 0)
 		{
-			VisitorPrefab = Resources.Load<GameObject>(cruise.ThemeData.visitors[visitorId % cruise.ThemeData.visitors.Count].visitorPrefab);
+			VisitorPrefab = SVAssetManager.Load<GameObject>(cruise.ThemeData.visitors[visitorId % cruise.ThemeData.visitors.Count].visitorPrefab);
 		}
 	}
 }

@@ -317,5 +317,27 @@ namespace Game.Tests
 			Assert.Equal(150, game.Server.CruiseShips.MemberHappiness["cruise_1/" + club.Id + "/" + SVGameManager.PlayerIDString]);
 			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
 		}
+	
+		[Fact]
+		public void AClaimWithEverySlotTakenOrASkipThePlayerCannotPayNeverReachesTheClubsOrders()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			manager.ClaimOrder(orders[0], null);
+			manager.ClaimOrder(orders[1], null);
+			bool? claimed = null;
+			manager.ClaimOrder(orders[2], ok => claimed = ok);
+			Assert.False(claimed);
+			Assert.Equal("ACTIVE", game.Server.Market.Find(orders[2].OrderId).State);
+
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Values.Any(o => o.IsInCooldown), 100));
+			CruiseShipOrderModel waiting = manager.CruiseShipOrders.Values.First(o => o.IsInCooldown);
+			manager.SkipOrder(waiting.OrderId, ok => claimed = ok);
+			Assert.False(claimed);
+			Assert.Equal("ACTIVE", game.Server.Market.Find(waiting.OrderId).State);
+			Assert.True(manager.CruiseShipOrders.ContainsKey(waiting.OrderId));
+		}
 	}
 }
