@@ -105,6 +105,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<BoostCollectionManager>();
 		gameObject.AddComponent<SocialBoostHistoryManager>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
+		gameObject.AddComponent<LandExpansionManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<EventV2Manager>();
 		gameObject.AddComponent<StateMachineInitializer>();

@@ -270,6 +270,26 @@ namespace Game.Tests
 			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
+			datas["expansion_deed"] = new ProtoInventoryItem { icon = "icon_expansion_deed", hardCashPrice = 10 };
+			datas["expansion_stake"] = new ProtoInventoryItem { icon = "icon_expansion_stake", hardCashPrice = 5 };
+			datas["expansion_mallet"] = new ProtoInventoryItem { icon = "icon_expansion_mallet", hardCashPrice = 2 };
+			datas["AsymPartRare_exp_setting"] = new ProtoSetting { stringValue = "expansion_deed" };
+			datas["AsymPartUncommon_exp_setting"] = new ProtoSetting { stringValue = "expansion_stake" };
+			datas["AsymPartCommon_exp_setting"] = new ProtoSetting { stringValue = "expansion_mallet" };
+			datas["loot_expansion"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 10 } } };
+			for (int x = 1; x <= 6; x++)
+			{
+				datas["expansion_" + x + "_0"] = new ProtoLandExpansion
+				{
+					unlockLevel = 1, unlockCoins = 20, lootTableId = "loot_expansion", dc_plotContains = "", debrisPrefab = "expansion_trees",
+					aSymPartRareAmount = 1, aSymPartUncommonAmount = 2, aSymPartCommonAmount = 3
+				};
+			}
+			datas["LandExpansionSaleStart"] = new ProtoSetting { stringValue = "1893456000" };
+			datas["LandExpansionSaleEnd"] = new ProtoSetting { stringValue = "1894060800" };
+			datas["LandExpansionSaleDiscount"] = new ProtoSetting { stringValue = "50" };
+			datas["LandExpansionSaleTypes"] = new ProtoSetting { stringValue = "Neighbour" };
+			datas["Land_Expansion_Sale_Loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
 			return new ProtoDatabase { datas = datas };
 		}
 
