@@ -115,6 +115,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DialogManager>();
 		gameObject.AddComponent<HUDTweenManager>();
 		gameObject.AddComponent<SVZoomClient>();
+		gameObject.AddComponent<TradingManager>();
 		gameObject.AddComponent<SVConversationManager>();
 		gameObject.AddComponent<EngagementTracker>();
 		AllianceManager.Initialize();

@@ -130,4 +130,19 @@ public class SVZoomClient : MonoBehaviour
 		}
 		return IsConnected;
 	}
+
+	/// <summary>
+	/// Adds a service's client (the auction service's, for one) to the connection, so that the
+	/// notices the service pushes to its channel come here; the flag is whether the client may miss
+	/// notices sent while it is offline (kept for the caller, the channel does not replay them).
+	/// </summary>
+	public bool AddFriend(string clientName, bool persistent)
+	{
+		return Join(clientName, true);
+	}
+
+	public bool RemoveFriend(string clientName)
+	{
+		return Join(clientName, false);
+	}
 }

@@ -1267,6 +1267,7 @@ public class TradingService
             headers["Content-Type"] = "application/json";
             headers["Accept"] = "application/json";
             
+            url = url.Replace("https://api.marketplace.example", Legacy.Wellezo.Dravalin.WellezoConstants.AuctionUrl);
             // Call Wellezo
             request.ZGCall(url, payload, headers, methodType, delegate (HTTP.Request r)
             {

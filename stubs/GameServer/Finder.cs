@@ -113,7 +113,7 @@ namespace GameServerStandIn
 				.Select(c => (object)new Dictionary<string, object> { { "guild", Guilds.GuildJson(c) }, { "members", Guilds.MembersJson(c) } }).ToList();
 		}
 
-		static object Read(JsonElement e)
+		internal static object Read(JsonElement e)
 		{
 			switch (e.ValueKind)
 			{

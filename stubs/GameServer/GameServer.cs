@@ -32,8 +32,13 @@ namespace GameServerStandIn
 		/// <summary>The finder search service, on this machine: the game's documents and the club search.</summary>
 		public Finder Finder { get; }
 
+		/// <summary>The auction service, on this machine: the trading offers players post for one another.</summary>
+		public Auction Auction { get; }
+
 		public GameServer()
 		{
+			Auction = new Auction(this);
+			RuntimeConfig["AuctionUrl"] = Auction.Url;
 			Market = new Market(this);
 			Guilds = new Guilds(this);
 			Chat = new Chat(this);

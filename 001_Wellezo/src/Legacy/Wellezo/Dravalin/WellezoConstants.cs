@@ -36,6 +36,12 @@ namespace Legacy.Wellezo.Dravalin
 			get { return SVZRuntime.GetOrDefault("FinderUrl", "http://127.0.0.1"); }
 		}
 
+		/// <summary>The auction (trading) service's address, from the runtime configuration; by default this machine.</summary>
+		public static string AuctionUrl
+		{
+			get { return SVZRuntime.GetOrDefault("AuctionUrl", "http://127.0.0.1"); }
+		}
+
 		/// <summary>Whether the messaging server knows players by their game player id (rather than their account id).</summary>
 		public const bool ConversationServerUsesPlayerIDForThisGame = true;
 

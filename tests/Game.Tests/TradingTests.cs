@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Legacy.Wellezo.Dravalin;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TradingTests : EngineTest
+	{
+		/// <summary>Runs frames until the condition holds, giving the auction service's HTTP calls real time.</summary>
+		static void RunFramesUntil(Func<bool> condition)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(20))
+			{
+				Thread.Sleep(5);
+				EngineLoop.Frame();
+			}
+			Assert.True(condition());
+		}
+
+		static TradingTabMain BuyViewTabs()
+		{
+			var view = new GameObject("BuyView").AddComponent<TradingTabMain>();
+			foreach (string name in new[] { "GlobalTab", "FriendsTab" })
+			{
+				var tab = new GameObject(name);
+				tab.transform.parent = view.transform;
+				tab.AddComponent<SVTab>();
+				ToggleTab toggle = tab.AddComponent<ToggleTab>();
+				if (name == "GlobalTab") view.GlobalTab = toggle; else view.FriendsTab = toggle;
+			}
+			EngineLoop.RunFrames(1);
+			return view;
+		}
+
+		[Fact]
+		public void Trading()
+		{
+			SVGameManager game = Boot();
+			RunFramesUntil(() => DapiClientV2.Singleton.CurrentSessionObject != null);
+			TradingManager trading = TradingManager.Instance;
+			InventoryHelper.Currency.Add("wheat", 10, "harvest");
+			int wheat = InventoryHelper.Currency.GetCount("wheat");
+
+			TradingOffer offer = trading.PostOffer("wheat", 4, 30);
+			Assert.Equal(wheat - 4, InventoryHelper.Currency.GetCount("wheat"));
+			RunFramesUntil(() => trading.MyOffers.Contains(offer));
+			Assert.Null(game.Server.Auction.Buy("2000000000001", offer.id));
+			bool refreshed = false;
+			trading.RefreshMyOffers(() => refreshed = true);
+			RunFramesUntil(() => refreshed);
+			Assert.True(offer.IsSold);
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			Assert.True(trading.CollectOffer(offer));
+			RunFramesUntil(() => InventoryHelper.Currency.GetCount("coins") == coins + 30);
+			Assert.Equal(GameServerStandIn.Auction.Rewarded, game.Server.Auction.Offer(offer.id)["state"]);
+
+			TradingOffer unsold = trading.PostOffer("wheat", 2, 10);
+			RunFramesUntil(() => trading.MyOffers.Contains(unsold));
+			Assert.True(trading.CancelOffer(unsold));
+			RunFramesUntil(() => InventoryHelper.Currency.GetCount("wheat") == wheat - 4);
+			Assert.Equal(GameServerStandIn.Auction.Deleted, game.Server.Auction.Offer(unsold.id)["state"]);
+
+			TradingTabMain view = BuyViewTabs();
+			Assert.True(view.GlobalTab.IsActive);
+			UICamera.Notify(view.FriendsTab.gameObject, "OnClick", null);
+			UnityEngine.Object.Destroy(view.gameObject);
+			view = BuyViewTabs();
+			Assert.True(view.FriendsTab.IsActive);
+			Assert.False(view.GlobalTab.IsActive);
+		}
+	}
+}
