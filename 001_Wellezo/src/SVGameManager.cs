@@ -116,6 +116,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<HUDTweenManager>();
 		gameObject.AddComponent<SVZoomClient>();
 		gameObject.AddComponent<TradingManager>();
+		gameObject.AddComponent<BackFortyManager>();
 		gameObject.AddComponent<SVConversationManager>();
 		gameObject.AddComponent<EngagementTracker>();
 		AllianceManager.Initialize();

@@ -35,6 +35,9 @@ namespace GameServerStandIn
 		/// <summary>The auction service, on this machine: the trading offers players post for one another.</summary>
 		public Auction Auction { get; }
 
+		/// <summary>The web farm: the goods its players send to their mobile farms' back forty.</summary>
+		public WebFarm WebFarm { get; } = new WebFarm();
+
 		public GameServer()
 		{
 			Auction = new Auction(this);
