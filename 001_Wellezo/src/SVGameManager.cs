@@ -117,6 +117,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SVZoomClient>();
 		gameObject.AddComponent<TradingManager>();
 		gameObject.AddComponent<BackFortyManager>();
+		gameObject.AddComponent<MerchantManager>();
+		gameObject.AddComponent<TreasureHuntingManager>();
 		gameObject.AddComponent<SVConversationManager>();
 		gameObject.AddComponent<EngagementTracker>();
 		AllianceManager.Initialize();

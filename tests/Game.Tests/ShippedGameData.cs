@@ -290,6 +290,24 @@ namespace Game.Tests
 			datas["LandExpansionSaleDiscount"] = new ProtoSetting { stringValue = "50" };
 			datas["LandExpansionSaleTypes"] = new ProtoSetting { stringValue = "Neighbour" };
 			datas["Land_Expansion_Sale_Loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["Net_Common_01"] = new ProtoInventoryItem { icon = "icon_net_common" };
+			datas["Net_Uncommon_01"] = new ProtoInventoryItem { icon = "icon_net_uncommon" };
+			datas["Net_Rare_01"] = new ProtoInventoryItem { icon = "icon_net_rare" };
+			datas["loot_treasure"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 15 } } };
+			datas["TreasureHunt"] = new ProtoTreasureHunt
+			{
+				searchTools = new[]
+				{
+					new ProtoTreasureHuntTool { tool = "Net_Common_01", searchTime = 60, lootTableId = "loot_treasure" },
+					new ProtoTreasureHuntTool { tool = "Net_Uncommon_01", searchTime = 120, lootTableId = "loot_treasure" },
+					new ProtoTreasureHuntTool { tool = "Net_Rare_01", searchTime = 300, lootTableId = "loot_treasure" }
+				}
+			};
+			datas["Lighthouse_01"] = new ProtoMerchant
+			{
+				icon = "icon_lighthouse", maxOffers = 2, openExpression = new ProtoExpression("true"),
+				sources = new[] { new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "egg", points = 3 }, new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "wheat", points = 40 } }
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
