@@ -308,6 +308,23 @@ namespace Game.Tests
 				icon = "icon_lighthouse", maxOffers = 2, openExpression = new ProtoExpression("true"),
 				sources = new[] { new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "egg", points = 3 }, new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "wheat", points = 40 } }
 			};
+			datas["critter_bunny"] = new ProtoCritter { icon = "icon_bunny", rarity = ProtoCritter.RARITY.COMMON, habitatId = "habitat_meadow" };
+			datas["critter_fox"] = new ProtoCritter { icon = "icon_fox", rarity = ProtoCritter.RARITY.UNCOMMON, habitatId = "habitat_meadow" };
+			datas["critter_owl"] = new ProtoCritter { icon = "icon_owl", rarity = ProtoCritter.RARITY.RARE, habitatLevelRequired = 2, habitatId = "habitat_meadow" };
+			datas["habitat_meadow"] = new ProtoCritterHabitat
+			{
+				rollCycle = 4,
+				levels = new[] { new ProtoCritterHabitatLevel { xp = 0 }, new ProtoCritterHabitatLevel { xp = 4, rewardIcon = "icon_owl" } },
+				feed = new ProtoCritterHabitatFeed
+				{
+					waitTime = 3600,
+					uiCritters = new[] { "critter_bunny", "random" },
+					critterWeightExpressions = new Dictionary<string, ProtoExpression>
+					{
+						{ "critter_bunny", new ProtoExpression("3") }, { "critter_fox", new ProtoExpression("1") }, { "critter_owl", new ProtoExpression("4") }
+					}
+				}
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
