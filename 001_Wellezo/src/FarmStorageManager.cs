@@ -75,9 +75,23 @@ public class FarmStorageManager : MonoBehaviour, IUserBlobCallbacks2
 		return new StorageCheckResult { success = true };
 	}
 
-	/// <summary>Opens the upgrade dialog of the storage that the loot overflowed.</summary>
+	/// <summary>
+	/// Opens the upgrade dialog of the storage that the loot overflowed, and marks its upgrade pack
+	/// for the HUD's promotion (hudBarn or hudSilo).
+	/// </summary>
 	public static void ShowUpgradeDialog(StorageCheckResult result)
 	{
+		if (result != null && !result.success)
+		{
+			if (result.storage == FarmStorageType.Barn)
+			{
+				hudBarn = uiActiveBarn = true;
+			}
+			else
+			{
+				hudSilo = uiActiveSilo = true;
+			}
+		}
 		if (result != null && !result.success && SVUIManager.Instance != null)
 		{
 			SVUIManager.Instance.OpenDialogByName("UI-Prefabs/StorageUpgrade_" + result.storage);

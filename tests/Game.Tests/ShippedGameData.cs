@@ -325,6 +325,7 @@ namespace Game.Tests
 					}
 				}
 			};
+			datas["tt_upgradepack_np"] = new ProtoExperiment { defaultValue = 0, fetchFromServer = true };
 			return new ProtoDatabase { datas = datas };
 		}
 
