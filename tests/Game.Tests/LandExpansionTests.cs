@@ -52,5 +52,32 @@ namespace Game.Tests
 			Assert.True(LandExpansionManager.Instance.HasRewardCollected);
 			Assert.True(LandExpansionManager.Instance.IsPurchased(plot.id));
 		}
+
+		[Fact]
+		public void APlotThePlayerCannotPayOrThatIsNotNextToBoughtLandIsRefusedAndNothingIsTaken()
+		{
+			Boot();
+			LandExpansionManager lands = LandExpansionManager.Instance;
+			ProtoLandExpansion plot = lands.GetLandExpansion("expansion_2_0");
+			Assert.False(lands.PurchaseExpansion(plot));
+			Assert.Equal(250, InventoryHelper.Currency.GetCount("coins"));
+
+			foreach (string part in new[] { "expansion_deed", "expansion_stake", "expansion_mallet" })
+			{
+				InventoryHelper.Currency.Add(part, 10, "test");
+			}
+			plot.enforceAdjacency = true;
+			try
+			{
+				Assert.False(lands.PurchaseExpansion(plot));
+				Assert.True(lands.PurchaseExpansion(lands.GetLandExpansion("expansion_1_0")));
+				Assert.True(lands.PurchaseExpansion(plot));
+				Assert.Equal(210, InventoryHelper.Currency.GetCount("coins"));
+			}
+			finally
+			{
+				plot.enforceAdjacency = false;
+			}
+		}
 	}
 }

@@ -72,5 +72,27 @@ namespace Game.Tests
 			Assert.True(view.FriendsTab.IsActive);
 			Assert.False(view.GlobalTab.IsActive);
 		}
+
+		[Fact]
+		public void AnOfferTheAuctionRefusesGivesItsItemsBackAndAnUnsoldOfferCannotBeCollected()
+		{
+			SVGameManager game = Boot();
+			RunFramesUntil(() => DapiClientV2.Singleton.CurrentSessionObject != null);
+			InventoryHelper.Currency.Add("wheat", 10, "harvest");
+			int wheat = InventoryHelper.Currency.GetCount("wheat");
+			Assert.Null(TradingManager.Instance.PostOffer("wheat", wheat + 1, 5));
+
+			TradingOffer offer = TradingManager.Instance.PostOffer("wheat", 3, 5);
+			RunFramesUntil(() => TradingManager.Instance.MyOffers.Contains(offer));
+			Assert.False(TradingManager.Instance.CollectOffer(offer));
+
+			game.Server.SessionTokens[SVGameManager.PlayerIDString] = "expired";
+			bool failed = false;
+			TradingNotifications.CreateFailureNotification += refused => failed = true;
+			TradingManager.Instance.PostOffer("wheat", 4, 5);
+			Assert.Equal(wheat - 7, InventoryHelper.Currency.GetCount("wheat"));
+			RunFramesUntil(() => failed);
+			Assert.Equal(wheat - 3, InventoryHelper.Currency.GetCount("wheat"));
+		}
 	}
 }
