@@ -21,6 +21,13 @@ namespace Game.Tests
 			Assert.True(condition());
 		}
 
+		/// <summary>Waits for this start's sign-in: the session the client keeps is the one the server gave.</summary>
+		static void SignedIn(SVGameManager game)
+		{
+			RunFramesUntil(() => game.Server.SessionTokens.TryGetValue(SVGameManager.PlayerIDString, out string token)
+				&& DapiClientV2.Singleton.CurrentSessionObject != null && DapiClientV2.Singleton.CurrentSessionObject.SessionToken == token);
+		}
+
 		static TradingTabMain BuyViewTabs()
 		{
 			var view = new GameObject("BuyView").AddComponent<TradingTabMain>();
@@ -40,7 +47,7 @@ namespace Game.Tests
 		public void Trading()
 		{
 			SVGameManager game = Boot();
-			RunFramesUntil(() => DapiClientV2.Singleton.CurrentSessionObject != null);
+			SignedIn(game);
 			TradingManager trading = TradingManager.Instance;
 			InventoryHelper.Currency.Add("wheat", 10, "harvest");
 			int wheat = InventoryHelper.Currency.GetCount("wheat");
@@ -77,7 +84,7 @@ namespace Game.Tests
 		public void AnOfferTheAuctionRefusesGivesItsItemsBackAndAnUnsoldOfferCannotBeCollected()
 		{
 			SVGameManager game = Boot();
-			RunFramesUntil(() => DapiClientV2.Singleton.CurrentSessionObject != null);
+			SignedIn(game);
 			InventoryHelper.Currency.Add("wheat", 10, "harvest");
 			int wheat = InventoryHelper.Currency.GetCount("wheat");
 			Assert.Null(TradingManager.Instance.PostOffer("wheat", wheat + 1, 5));
