@@ -35,8 +35,16 @@ namespace GameServerStandIn
 		/// <summary>The leaderboards: the scores players post per leaderboard and period.</summary>
 		public Leaderboards Leaderboards { get; }
 
+		/// <summary>The auction service, on this machine: the trading offers players post for one another.</summary>
+		public Auction Auction { get; }
+
+		/// <summary>The web farm: the goods its players send to their mobile farms' back forty.</summary>
+		public WebFarm WebFarm { get; } = new WebFarm();
+
 		public GameServer()
 		{
+			Auction = new Auction(this);
+			RuntimeConfig["AuctionUrl"] = Auction.Url;
 			Market = new Market(this);
 			Guilds = new Guilds(this);
 			Chat = new Chat(this);

@@ -376,6 +376,62 @@ namespace Game.Tests
 			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
+			datas["expansion_deed"] = new ProtoInventoryItem { icon = "icon_expansion_deed", hardCashPrice = 10 };
+			datas["expansion_stake"] = new ProtoInventoryItem { icon = "icon_expansion_stake", hardCashPrice = 5 };
+			datas["expansion_mallet"] = new ProtoInventoryItem { icon = "icon_expansion_mallet", hardCashPrice = 2 };
+			datas["AsymPartRare_exp_setting"] = new ProtoSetting { stringValue = "expansion_deed" };
+			datas["AsymPartUncommon_exp_setting"] = new ProtoSetting { stringValue = "expansion_stake" };
+			datas["AsymPartCommon_exp_setting"] = new ProtoSetting { stringValue = "expansion_mallet" };
+			datas["loot_expansion"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 10 } } };
+			for (int x = 1; x <= 6; x++)
+			{
+				datas["expansion_" + x + "_0"] = new ProtoLandExpansion
+				{
+					unlockLevel = 1, unlockCoins = 20, lootTableId = "loot_expansion", dc_plotContains = "", debrisPrefab = "expansion_trees",
+					aSymPartRareAmount = 1, aSymPartUncommonAmount = 2, aSymPartCommonAmount = 3
+				};
+			}
+			datas["LandExpansionSaleStart"] = new ProtoSetting { stringValue = "1893456000" };
+			datas["LandExpansionSaleEnd"] = new ProtoSetting { stringValue = "1894060800" };
+			datas["LandExpansionSaleDiscount"] = new ProtoSetting { stringValue = "50" };
+			datas["LandExpansionSaleTypes"] = new ProtoSetting { stringValue = "Neighbour" };
+			datas["Land_Expansion_Sale_Loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["Net_Common_01"] = new ProtoInventoryItem { icon = "icon_net_common" };
+			datas["Net_Uncommon_01"] = new ProtoInventoryItem { icon = "icon_net_uncommon" };
+			datas["Net_Rare_01"] = new ProtoInventoryItem { icon = "icon_net_rare" };
+			datas["loot_treasure"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 15 } } };
+			datas["TreasureHunt"] = new ProtoTreasureHunt
+			{
+				searchTools = new[]
+				{
+					new ProtoTreasureHuntTool { tool = "Net_Common_01", searchTime = 60, lootTableId = "loot_treasure" },
+					new ProtoTreasureHuntTool { tool = "Net_Uncommon_01", searchTime = 120, lootTableId = "loot_treasure" },
+					new ProtoTreasureHuntTool { tool = "Net_Rare_01", searchTime = 300, lootTableId = "loot_treasure" }
+				}
+			};
+			datas["Lighthouse_01"] = new ProtoMerchant
+			{
+				icon = "icon_lighthouse", maxOffers = 2, openExpression = new ProtoExpression("true"),
+				sources = new[] { new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "egg", points = 3 }, new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "wheat", points = 40 } }
+			};
+			datas["critter_bunny"] = new ProtoCritter { icon = "icon_bunny", rarity = ProtoCritter.RARITY.COMMON, habitatId = "habitat_meadow" };
+			datas["critter_fox"] = new ProtoCritter { icon = "icon_fox", rarity = ProtoCritter.RARITY.UNCOMMON, habitatId = "habitat_meadow" };
+			datas["critter_owl"] = new ProtoCritter { icon = "icon_owl", rarity = ProtoCritter.RARITY.RARE, habitatLevelRequired = 2, habitatId = "habitat_meadow" };
+			datas["habitat_meadow"] = new ProtoCritterHabitat
+			{
+				rollCycle = 4,
+				levels = new[] { new ProtoCritterHabitatLevel { xp = 0 }, new ProtoCritterHabitatLevel { xp = 4, rewardIcon = "icon_owl" } },
+				feed = new ProtoCritterHabitatFeed
+				{
+					waitTime = 3600,
+					uiCritters = new[] { "critter_bunny", "random" },
+					critterWeightExpressions = new Dictionary<string, ProtoExpression>
+					{
+						{ "critter_bunny", new ProtoExpression("3") }, { "critter_fox", new ProtoExpression("1") }, { "critter_owl", new ProtoExpression("4") }
+					}
+				}
+			};
+			datas["tt_upgradepack_np"] = new ProtoExperiment { defaultValue = 0, fetchFromServer = true };
 			return new ProtoDatabase { datas = datas };
 		}
 
