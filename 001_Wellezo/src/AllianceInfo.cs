@@ -123,6 +123,22 @@ public class AllianceInfo
 		Refresh(callback);
 	}
 
+	/// <summary>The players who asked to join the club, as the last refresh of them answered.</summary>
+	public List<string> Requesters { get; private set; }
+
+	/// <summary>Reads again who asked to join; with onlyNew, only those not known before are kept.</summary>
+	public void RefreshRequesters(AllianceResultCallback callback, bool onlyNew)
+	{
+		GuildsService.GetRequesters(Id, delegate (CallbackArgs result, List<string> requesters)
+		{
+			if (result.Result == Result.Success)
+			{
+				Requesters = onlyNew && Requesters != null ? requesters.Except(Requesters).ToList() : requesters;
+			}
+			callback?.Invoke(result);
+		});
+	}
+
 	/// <summary>This player leaves the club; on success the manager's current club is gone.</summary>
 	public void Leave(AllianceResultCallback callback)
 	{

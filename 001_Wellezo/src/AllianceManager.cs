@@ -312,6 +312,73 @@ public static class AllianceManager
 		GotoClubChat();
 	}
 
+	/// <summary>The flag set once the player has opened the club dialog and seen its introduction.</summary>
+	private const string kSeenIntroFlag = "SeenAllianceIntroOpt";
+	private const string kCreationCostSetting = "AllianceCreationCost";
+
+	/// <summary>The building of the beach club on the farm.</summary>
+	public const string BeachClubBuildingId = "beach_club";
+
+	/// <summary>Whether the club dialog shows its introduction (the first time it opens).</summary>
+	public static bool showFTUEAlliance;
+
+	/// <summary>Whether the club introduction has been seen, so it does not show again.</summary>
+	public static bool IsAllianceOptIntroNotActive()
+	{
+		return InventoryHelper.GetFlag(kSeenIntroFlag) > 0;
+	}
+
+	/// <summary>What creating a club costs, in the common currency.</summary>
+	public static int AllianceCreationCost
+	{
+		get { return SVProtoDatabase.GetSettingOrDefault(kCreationCostSetting, 0); }
+	}
+
+	/// <summary>The items (the common currency) paid to create a club.</summary>
+	public static KeyValuePair<string, int>[] AllianceCreationRequirements
+	{
+		get { return new[] { new KeyValuePair<string, int>(GameProtoDatabase.GetSoftCostCurrencyName(), AllianceCreationCost) }; }
+	}
+
+	/// <summary>Tells the player the service refused: the text of the error's code.</summary>
+	public static void ShowErrorDialog(string errorCode)
+	{
+		SVGenericDialog.OpenLocalized("AllianceError_Title", "AllianceError_" + errorCode, "AllianceCommon_OK");
+	}
+
+	public static void ShowErrorResultDialog(ResultCode code)
+	{
+		ShowErrorDialog(code.ToString());
+	}
+
+	/// <summary>The beach club's building on the farm, or null.</summary>
+	public static UnityEngine.GameObject GetBeachClubGO()
+	{
+		SVDataScript club = UnityEngine.Object.FindObjectsOfType<SVDataScript>().FirstOrDefault(d => d.Data != null && d.Data.id == BeachClubBuildingId);
+		return club == null ? null : club.gameObject;
+	}
+
+	/// <summary>
+	/// Opens the club dialog on the view (on the club of guildId when given), or, below the level
+	/// clubs unlock at, the dialog that says at which level they unlock.
+	/// </summary>
+	public static void OpenManagerOrLockedDialog(bool closeOtherDialogs, string guildId, BeachClubDialog.ViewState view)
+	{
+		if (closeOtherDialogs)
+		{
+			SVUIManager.Instance.CloseAllDialogs();
+		}
+		if (!IsUnlocked)
+		{
+			SVGenericDialog.OpenLocalizedWithReplacements("AllianceLocked_Title", "AllianceLocked_Body", "AllianceCommon_OK", new Dictionary<string, object> { { "level", AllianceEligibilityLevel } });
+			return;
+		}
+		AllianceInfo.GetInfoFromServerCached(guildId, delegate (AllianceInfo alliance)
+		{
+			SVUIManager.Instance.OpenCustomDialog<BeachClubDialog>().InitializeWithView(null, view, alliance);
+		});
+	}
+
 	/// <summary>The helping hands' cooldowns, in the player's save.</summary>
 	private class SaveData : IUserBlobCallbacks2
 	{

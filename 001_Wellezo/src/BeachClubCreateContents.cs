@@ -2,8 +2,6 @@ using Legacy.Wellezo.Dravalin.GuildsModelV2;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Wellezo.Dravalin.Serialization;
-using Wellezo.Core.Social.Json.SocialProtocols;
 
 /// <summary>
 /// Panel for both creating a club and editing the current one; which mode applies depends on

@@ -6,6 +6,7 @@ using Wellezo.Core.Util;
 using Legacy.Wellezo.Dravalin.ZLocalization;
 using Legacy.Wellezo.Dravalin.GuildsV2;
 using Legacy.Wellezo.Dravalin.GuildsModelV2;
+using Result = Legacy.Wellezo.Dravalin.GuildsV2.Result;
 
 public class BeachClubDialog : ViewModelBase
 {

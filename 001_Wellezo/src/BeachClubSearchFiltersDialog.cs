@@ -2,13 +2,7 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Law72;
-using Socialization.API;
-using Wellezo.Dravalin.Services.Social.Graph;
-using Wellezo.Dravalin.Services.XPromo;
 using Legacy.Wellezo.Dravalin.ZLocalization; 
-using MessageCenter;
-using Zoo;
 
 
 /// <summary>

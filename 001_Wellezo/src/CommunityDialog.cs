@@ -27,6 +27,11 @@ public class CommunityDialog : MonoBehaviour
 		_defaultTab = tabId;
 	}
 
+	public void Close()
+	{
+		SVUIManager.Instance.CloseDialog(gameObject);
+	}
+
 	private void Awake()
 	{
 		Instance = this;

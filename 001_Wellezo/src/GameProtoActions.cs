@@ -26,7 +26,7 @@ public class GameProtoActions
   }
 
   //Used to toggle HUD elements via the SVProtoToggleHUDVisibilityAction
-  public static void ToggleHUD( bool enabled, string hudObjectNames )
+  public static void ToggleHUD( bool enabled, string hudObjectNames = null )
   {
     Log("ToggleHUD attempt, hudObjectNames: " + hudObjectNames + " enabled: " + WellezoConvert.ToStringInvariant(enabled));
 

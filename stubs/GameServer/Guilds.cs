@@ -127,6 +127,17 @@ namespace GameServerStandIn
 			return "SUCCESS";
 		}
 
+		/// <summary>The players who asked to join the club, as its leader or a moderator sees them.</summary>
+		public string Requesters(string playerId, string clubId, out List<string> requesters)
+		{
+			Club club = _server.Social.FindClub(clubId);
+			requesters = null;
+			if (club == null) return "GUILD_NOT_FOUND";
+			if (!club.Roles.TryGetValue(playerId, out string own) || own == "MEMBER") return "PERMISSION_DENIED";
+			requesters = club.Requesters.ToList();
+			return "SUCCESS";
+		}
+
 		/// <summary>A member invites another player to the club; the invitee's invites conversation gets the invite.</summary>
 		public string Invite(string playerId, string clubId, string inviteeId)
 		{

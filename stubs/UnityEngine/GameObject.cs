@@ -168,13 +168,42 @@ namespace UnityEngine
 				{
 					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						Object target;
-						if (field.GetValue(clone) is Object value && copies.TryGetValue(value, out target)) field.SetValue(clone, target);
+						object value = field.GetValue(clone);
+						if (value != null) field.SetValue(clone, CopySerialized(value, copies));
 					}
 				}
 			}
 			copy.SetActive(_activeSelf);
 			return copy;
+		}
+
+		/// <summary>
+		/// The field's value in the copy: an object of the original as its copy, and a [Serializable]
+		/// class of the game's (or an array of them) copied, with its fields the same way.
+		/// </summary>
+		static object CopySerialized(object value, Dictionary<Object, Object> copies)
+		{
+			Object target;
+			if (value is Object original) return copies.TryGetValue(original, out target) ? target : original;
+			Type type = value.GetType();
+			if (value is Array array && IsGameSerialized(type.GetElementType()))
+			{
+				var copy = (Array)array.Clone();
+				for (int i = 0; i < copy.Length; i++) if (copy.GetValue(i) != null) copy.SetValue(CopySerialized(copy.GetValue(i), copies), i);
+				return copy;
+			}
+			if (!IsGameSerialized(type)) return value;
+			object item = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (field.GetValue(item) is object member) field.SetValue(item, CopySerialized(member, copies));
+			}
+			return item;
+		}
+
+		static bool IsGameSerialized(Type type)
+		{
+			return type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(GameObject).Assembly;
 		}
 
 		GameObject Clone(Transform parent, Dictionary<Object, Object> copies)

@@ -3,7 +3,8 @@
 // or other asset that the project does not hold is a blank placeholder, made once per path. A prefab
 // the project holds is a file path plus .prefab.json: its components by type name, each with the
 // values of its fields ("clips" names an Animation's clips; a component or object is named by its
-// path under the object, "." for itself), and its children, each the same with its position.
+// path under the object, "." for itself, else a prefab by its path; an enum by name; an array or a
+// [Serializable] class member by member), and its children, each the same with its position.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -114,29 +115,59 @@ namespace UnityEngine
 					animation.AddClip(new AnimationClip { name = clip.GetString(), length = 1f }, clip.GetString());
 				return;
 			}
+			SetMember(component, component, value);
+		}
+
+		static void SetMember(Component component, object owner, JsonProperty value)
+		{
 			const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-			Type owner = component.GetType();
-			FieldInfo field = owner.GetField(value.Name, flags);
-			PropertyInfo property = field == null ? owner.GetProperty(value.Name, flags) : null;
-			Type type = field != null ? field.FieldType : property.PropertyType;
+			FieldInfo field = owner.GetType().GetField(value.Name, flags);
+			PropertyInfo property = field == null ? owner.GetType().GetProperty(value.Name, flags) : null;
+			object converted = Convert(component, field != null ? field.FieldType : property.PropertyType, value.Value);
+			if (field != null) field.SetValue(owner, converted);
+			else property.SetValue(owner, converted);
+		}
+
+		/// <summary>
+		/// The value as the field's type: an object by its path under the component's object (else a
+		/// prefab by its asset path), an enum by name, and an array or [Serializable] class member by member.
+		/// </summary>
+		static object Convert(Component component, Type type, JsonElement value)
+		{
 			object converted;
-			if (value.Value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type))
+			if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type))
 			{
-				string path = value.Value.GetString();
-				GameObject target = path == "." ? component.gameObject : component.transform.Find(path).gameObject;
+				string path = value.GetString();
+				Transform found = path == "." ? component.transform : component.transform.Find(path);
+				GameObject target = found != null ? found.gameObject : Load<GameObject>(path);
 				converted = type == typeof(GameObject) ? (object)target : target.GetComponent(type);
+			}
+			else if (type.IsEnum && value.ValueKind == JsonValueKind.String)
+			{
+				converted = Enum.Parse(type, value.GetString());
+			}
+			else if (type.IsArray && value.ValueKind == JsonValueKind.Array && type.GetElementType().IsSerializable && !type.GetElementType().IsPrimitive && type.GetElementType() != typeof(string))
+			{
+				JsonElement[] items = value.EnumerateArray().ToArray();
+				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++) array.SetValue(Convert(component, type.GetElementType(), items[i]), i);
+				converted = array;
+			}
+			else if (value.ValueKind == JsonValueKind.Object && type.IsClass && type.IsSerializable)
+			{
+				converted = Activator.CreateInstance(type, true);
+				foreach (JsonProperty member in value.EnumerateObject()) SetMember(component, converted, member);
 			}
 			else if (type == typeof(Vector3))
 			{
-				float[] v = value.Value.EnumerateArray().Select(e => e.GetSingle()).ToArray();
+				float[] v = value.EnumerateArray().Select(e => e.GetSingle()).ToArray();
 				converted = new Vector3(v[0], v[1], v[2]);
 			}
 			else
 			{
-				converted = JsonSerializer.Deserialize(value.Value.GetRawText(), type);
+				converted = JsonSerializer.Deserialize(value.GetRawText(), type);
 			}
-			if (field != null) field.SetValue(component, converted);
-			else property.SetValue(component, converted);
+			return converted;
 		}
 	}
 }

@@ -97,7 +97,7 @@ namespace Game.Tests
 			datas["Avatar_default"] = new ProtoAvatar();
 			datas["Avatar_farmer"] = new ProtoAvatar { currency = "coins", amount = 100, icon = "avatar_farmer" };
 			datas["Avatar_captain"] = new ProtoAvatar { currency = "cash", amount = 5, icon = "avatar_captain" };
-			datas["UIManagerData"] = new ProtoUIManagerData { prefabNameFromComponentType = new Dictionary<string, string> { { "AvatarCustomizationViewModel", "AvatarCustomization" } } };
+			datas["UIManagerData"] = new ProtoUIManagerData { prefabNameFromComponentType = new Dictionary<string, string> { { "AvatarCustomizationViewModel", "AvatarCustomization" }, { "BeachClubDialog", "UI-Prefabs/BeachClubDialog" } } };
 			datas["BuyPage_EscalatingStarterPack_OnOff"] = new ProtoSetting { expressionValue = new ProtoExpression("true") };
 			datas["BuyPage_Starter_NumEscalations"] = new ProtoSetting { stringValue = "2" };
 			datas["BuyPage_Starter_Pricing"] = new ProtoSetting { stringValue = "0" };
@@ -115,6 +115,9 @@ namespace Game.Tests
 			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
 			datas["AllianceEligibilityLevel"] = new ProtoSetting { stringValue = "2" };
 			datas["AllianceEdictCooldownSeconds"] = new ProtoSetting { stringValue = "3600" };
+			datas["BeachClubMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
+			datas["BeachClubEgoMinCreateLevel"] = new ProtoSetting { stringValue = "4" };
+			datas["AllianceCreationCost"] = new ProtoSetting { stringValue = "200" };
 			datas["MOTD_RecommendedCoOpsGem_Reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
 			datas["Matchmaking"] = new ProtoMatchmaking
 			{
@@ -357,7 +360,7 @@ namespace Game.Tests
 				additionalActivationCosts = new KeyValuePair<string, int>[0],
 				socialboostType = "harvest"
 			};
-			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2" };
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3" };
 			datas["farm_path"] = new ProtoBuilding { prefab = "Buildings/FarmPath" };
 			datas["farmhand"] = new ProtoHero { heroType = HeroType.Hero, prefab = "Heroes/Farmhand", visual = "Heroes/farmhand_visual", visualUI = "Heroes/farmhand_ui", visualHeadUI = "Heroes/farmhand_head" };
 			datas["wheat_field"] = new ProtoMill { groupName = "wheat_field", prefab = "Crops/WheatField", startHarvestable = true, recipeList = new[] { new ProtoMillRecipe { waitTime = 60, lootItem = "wheat" } } };
@@ -376,6 +379,7 @@ namespace Game.Tests
 			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
+			datas["beach_club"] = new ProtoBuilding { prefab = "Buildings/BeachClub" };
 			return new ProtoDatabase { datas = datas };
 		}
 

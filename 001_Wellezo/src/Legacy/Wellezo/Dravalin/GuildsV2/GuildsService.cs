@@ -101,6 +101,14 @@ namespace Legacy.Wellezo.Dravalin.GuildsV2
 			callback(new CallbackArgs(guilds == null ? null : guilds.Edit(PlayerId, guildId, description, banner, levelRequirement, language, closed)));
 		}
 
+		/// <summary>The players who asked to join the club; its leader and moderators may see them.</summary>
+		public static void GetRequesters(string guildId, Action<CallbackArgs, List<string>> callback)
+		{
+			GameServerStandIn.Guilds guilds = Service();
+			List<string> requesters = null;
+			callback(new CallbackArgs(guilds == null ? null : guilds.Requesters(PlayerId, guildId, out requesters)), requesters);
+		}
+
 		private static Dictionary<string, object> FullJson(Club club)
 		{
 			return new Dictionary<string, object> { { "guild", GameServerStandIn.Guilds.GuildJson(club) }, { "members", GameServerStandIn.Guilds.MembersJson(club) } };

@@ -1,0 +1,97 @@
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BeachClubDialogTests : EngineTest
+	{
+		/// <summary>The player taps the club button on the HUD; the camera pans to the beach club first.</summary>
+		static void TapClubButton()
+		{
+			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
+			EngineLoop.RunFrames(30);
+		}
+
+		static void ReachLevel3()
+		{
+			SVEngineNotifications.RaiseResourceChanged("player", SVLevelManager.XpItemId, 35, 35);
+		}
+
+		[Fact]
+		public void TheClubButtonOpensTheClubDialogAndBelowTheUnlockLevelTheLockedState()
+		{
+			Boot();
+			TapClubButton();
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>());
+			var locked = System.Array.Find(Object.FindObjectsOfType<SVGenericMultifunctionDialog>(), d => d.Label("Title").text == "Beach clubs");
+			Assert.Equal("Beach clubs open at level 2.", locked.Label("Body").text);
+			locked.Press(0);
+
+			ReachLevel3();
+			TapClubButton();
+			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
+			Assert.Equal(BeachClubDialog.ViewState.Join, dialog.CurrentView);
+			Assert.False(dialog.IsInAlliance);
+			Assert.DoesNotContain(Object.FindObjectsOfType<SVGenericMultifunctionDialog>(), d => d.Label("Title").text == "Beach clubs");
+		}
+
+		/// <summary>The open message dialog of that title.</summary>
+		static SVGenericMultifunctionDialog Message(string title)
+		{
+			return System.Array.Find(Object.FindObjectsOfType<SVGenericMultifunctionDialog>(), d => d.Label("Title").text == title);
+		}
+
+		/// <summary>Opens the club dialog on its create panel, with the flag picked in the flag picker.</summary>
+		static BeachClubCreateContents OpenCreatePanel(int flag)
+		{
+			TapClubButton();
+			SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().SwitchToCreateContents();
+			var create = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().GetComponentInChildren<BeachClubCreateContents>();
+			create.OnChangeClicked();
+			var flags = SVUIManager.Instance.GetOpenDialogByType<BeachClubSelectFlagDialog>();
+			flags.SelectedIndex = flag;
+			flags.ChooseIndex();
+			return create;
+		}
+
+		[Fact]
+		public void CreatingAClubPaysItsCostOnceAndMakesThePlayerItsLeader()
+		{
+			Boot();
+			ReachLevel3();
+			BeachClubCreateContents create = OpenCreatePanel(7);
+			Assert.True(create.CanCreateClub);
+			Assert.Equal("200", create.AllianceCreationCost);
+			create.OnCreateClicked();
+			Assert.Equal("Give your club a name.", Message("Create a club").Label("Body").text);
+			Message("Create a club").Press(0);
+			Assert.Null(AllianceManager.CurrentAlliance);
+
+			create.OnLanguageIndexIncreaseButtonClicked();
+			create.OnMinimumLevelIncreaseButtonClicked();
+			create.GetComponentsInChildren<UIInput>()[0].value = "Sandy Toes";
+			create.GetComponentsInChildren<UIInput>()[1].value = "Sun all day";
+			create.OnCreateClicked();
+			EngineLoop.RunFrames(1);
+
+			Club club = SVGameManager.Instance.Server.Guilds.ClubOf(SVGameManager.PlayerIDString);
+			Assert.Equal(new object[] { "Sandy Toes", "Sun all day", "alliancesFlag_07_maxi", 3, "da_DK" }, new object[] { club.Name, club.Description, club.Banner, club.LevelRequirement, club.Language });
+			Assert.Equal("LEADER", club.Roles[SVGameManager.PlayerIDString]);
+			Assert.True(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().IsLeader);
+			Assert.Equal(50, InventoryHelper.Currency.GetCount("coins"));
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<AllianceCreationIntroDialog>());
+
+			SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().LeaveAlliance();
+			Message("Leave the club").Press(1);
+			Assert.Null(AllianceManager.CurrentAlliance);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>());
+			create = OpenCreatePanel(2);
+			create.GetComponentsInChildren<UIInput>()[0].value = "Second Club";
+			create.OnCreateClicked();
+			Assert.Equal("You need 200 Coins to create a club.", Message("Create a club").Label("Body").text);
+			Assert.Null(SVGameManager.Instance.Server.Guilds.ClubOf(SVGameManager.PlayerIDString));
+			Assert.Equal(50, InventoryHelper.Currency.GetCount("coins"));
+		}
+	}
+}
