@@ -1,5 +1,6 @@
 /// <summary>
 /// The club dialog's join panel: the clubs it lists, by default or as the results of a search.
+/// It lists the default clubs: no search runs from it in this build.
 /// </summary>
 public class BeachClubJoinContents : BeachClubBaseContents
 {
@@ -9,17 +10,12 @@ public class BeachClubJoinContents : BeachClubBaseContents
 		ViewResults
 	}
 
-	private static ViewState s_currentState;
+	private static readonly ViewState s_currentState = ViewState.Default;
 
 	/// <summary>Whether the panel lists the default clubs or a search's results.</summary>
 	public ViewState CurrentState
 	{
 		get { return s_currentState; }
-		set
-		{
-			s_currentState = value;
-			NotifyPropertyChanged("CurrentState");
-		}
 	}
 
 	/// <summary>The state of the join panel, which the club view goes back to.</summary>
