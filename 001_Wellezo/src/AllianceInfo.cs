@@ -37,6 +37,8 @@ public class AllianceInfo
 
 	/// <summary>The locale the club chats in.</summary>
 	public string Language { get { return _guild.Language; } }
+	/// <summary>When the player joined the club: 0 when the player is not a member.</summary>
+	public long LocalPlayerJoinDate { get { return LocalPlayer == null ? 0 : LocalPlayer.JoinDate; } }
 	public long LevelRequirement { get { return _guild.LevelRequirement; } }
 	public GuildInviteStatus InviteStatus { get { return _guild.InviteStatus; } }
 	public int MemberCount { get { return _guild.MemberCount; } }
@@ -119,6 +121,22 @@ public class AllianceInfo
 	public void RefreshMembers(AllianceResultCallback callback)
 	{
 		Refresh(callback);
+	}
+
+	/// <summary>The players who asked to join the club, as the last refresh of them answered.</summary>
+	public List<string> Requesters { get; private set; }
+
+	/// <summary>Reads again who asked to join; with onlyNew, only those not known before are kept.</summary>
+	public void RefreshRequesters(AllianceResultCallback callback, bool onlyNew)
+	{
+		GuildsService.GetRequesters(Id, delegate (CallbackArgs result, List<string> requesters)
+		{
+			if (result.Result == Result.Success)
+			{
+				Requesters = onlyNew && Requesters != null ? requesters.Except(Requesters).ToList() : requesters;
+			}
+			callback?.Invoke(result);
+		});
 	}
 
 	/// <summary>This player leaves the club; on success the manager's current club is gone.</summary>

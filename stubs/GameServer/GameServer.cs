@@ -41,10 +41,14 @@ namespace GameServerStandIn
 		/// <summary>The web farm: the goods its players send to their mobile farms' back forty.</summary>
 		public WebFarm WebFarm { get; } = new WebFarm();
 
+		/// <summary>The cruise backend: the clubs' cruise orders and happiness.</summary>
+		public CruiseShips CruiseShips { get; }
+
 		public GameServer()
 		{
 			Auction = new Auction(this);
 			RuntimeConfig["AuctionUrl"] = Auction.Url;
+			CruiseShips = new CruiseShips(this);
 			Market = new Market(this);
 			Guilds = new Guilds(this);
 			Chat = new Chat(this);
