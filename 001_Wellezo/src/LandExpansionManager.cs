@@ -167,6 +167,15 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 		return true;
 	}
 
+	/// <summary>The plot whose pollution is shown highlighted, or null.</summary>
+	public string HighlightedPollution { get; private set; }
+
+	/// <summary>Shows the plot's pollution highlighted; an id of no plot clears the highlight.</summary>
+	public void HighlightPollution(string id)
+	{
+		HighlightedPollution = GetLandExpansion(id) == null ? null : id;
+	}
+
 	/// <summary>Unlocks, free, every plot not yet bought that holds the point of interest; gives how many.</summary>
 	public int UnlockExpansionsForPOI(string poi)
 	{

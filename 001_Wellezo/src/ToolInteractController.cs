@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The tool that the player uses on a board object: it opens the tool's window over the target
 /// (the host itself when none is given); using the tool pays its cost and hands the tool to the
-/// host's IToolInteractDelegate. A finger down, tap or ending gesture elsewhere closes it.
+/// host's IToolInteractDelegate. Closing it before a forced drag is done ends that drag early. A finger down, tap or ending gesture elsewhere closes it.
 /// </summary>
 public class ToolInteractController : MonoBehaviour, IGestureListener
 {
@@ -43,6 +43,7 @@ public class ToolInteractController : MonoBehaviour, IGestureListener
 	{
 		if (_toolUI != null)
 		{
+			ForcedQuestFlowState.GestureEnded("drag", _toolUI.gameObject.name, false);
 			Destroy(_toolUI.gameObject);
 			_toolUI = null;
 		}

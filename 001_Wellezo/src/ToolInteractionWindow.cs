@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The window of a tool over its board object: the player presses the tool and drags it onto the
 /// object, which uses it (DoInteraction): the tool's cost is paid and the tool handed to the
-/// object's IToolInteractDelegate. Letting go closes the tool.
+/// object's IToolInteractDelegate, which ends a forced drag onto this tool. Letting go closes the tool.
 /// </summary>
 public class ToolInteractionWindow : MonoBehaviour
 {
@@ -32,7 +32,12 @@ public class ToolInteractionWindow : MonoBehaviour
 		{
 			return false;
 		}
-		return interact.OnInteract(_toolItem);
+		if (!interact.OnInteract(_toolItem))
+		{
+			return false;
+		}
+		ForcedQuestFlowState.GestureEnded("drag", gameObject.name, true);
+		return true;
 	}
 
 	private void OnPress(bool pressed)

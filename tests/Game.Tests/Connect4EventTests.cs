@@ -192,5 +192,78 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			Assert.Equal(30, Connect4EventV2Manager.Instance.RewardsEarned.Single().Quantity);
 		}
+
+		/// <summary>A board object whose touch opens the shovel's tool window over it; the shovel used on it is counted.</summary>
+		class Pump : SVTouchBehavior, IToolInteractDelegate
+		{
+			public int Used;
+
+			public override bool OnTouch(SVGestureEvent gesture)
+			{
+				return ToolInteractController.Instance.EnterInteractionMode("shovel", 0, gameObject, true, null);
+			}
+
+			public bool OnInteract(string tool)
+			{
+				Used++;
+				return tool == "shovel";
+			}
+		}
+
+		[Fact]
+		public void TheFourScriptedActionsRunInAnActionSequence()
+		{
+			StartEvent(Boot());
+			GameObject pump = new GameObject("pump");
+			pump.AddComponent<SVTouchDelegate>();
+			Pump used = pump.AddComponent<Pump>();
+			var script = new SVActionSequence("Forced", new[]
+			{
+				new SVProtoAction { actionType = "OpenMainConnectRewardMOTD" },
+				new SVProtoAction { actionType = "OpenSubRewardConnectRewardMOTD", param1 = "2" },
+				new SVProtoAction { actionType = "ForceUseToolAction", param1 = "pump" },
+				new SVProtoAction { actionType = "WaitForAllDialogsClosedAction" }
+			});
+			script.Update();
+			EngineLoop.RunFrames(2);
+			script.Update();
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2BingoPoints>());
+			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
+			Assert.Equal(2, Connect4EventV2Manager.Instance.LastWonReward);
+			ToolInteractionWindow tool = ToolInteractController.Instance.ToolUI;
+			Assert.Equal("shovel", tool.ToolItem);
+			Assert.False(script.IsComplete);
+
+			Assert.True(tool.DoInteraction());
+			script.Update();
+			Assert.Equal(1, used.Used);
+			Assert.False(script.IsComplete);
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(2);
+			script.Update();
+			Assert.True(script.IsComplete);
+		}
+
+		[Fact]
+		public void AForcedToolClosedBeforeItIsUsedStartsItsSequenceAgain()
+		{
+			Boot();
+			GameObject pump = new GameObject("pump");
+			pump.AddComponent<SVTouchDelegate>();
+			Pump used = pump.AddComponent<Pump>();
+			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = "pump" } });
+			script.Update();
+			ToolInteractController.Instance.EndInteractionMode();
+			Assert.True(ToolFlow.onPrematureToolEnd);
+			EngineLoop.RunFrames(1);
+			script.Update();
+			Assert.False(script.IsComplete);
+
+			Assert.True(ToolInteractController.Instance.ToolUI.DoInteraction());
+			script.Update();
+			Assert.False(ToolFlow.onPrematureToolEnd);
+			Assert.True(script.IsComplete);
+			Assert.Equal(1, used.Used);
+		}
 	}
 }
