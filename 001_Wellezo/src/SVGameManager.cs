@@ -105,6 +105,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<BoostCollectionManager>();
 		gameObject.AddComponent<SocialBoostHistoryManager>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
+		gameObject.AddComponent<LandExpansionManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<EventV2Manager>();
 		gameObject.AddComponent<LeaderboardManager>();
@@ -116,6 +117,10 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DialogManager>();
 		gameObject.AddComponent<HUDTweenManager>();
 		gameObject.AddComponent<SVZoomClient>();
+		gameObject.AddComponent<TradingManager>();
+		gameObject.AddComponent<BackFortyManager>();
+		gameObject.AddComponent<MerchantManager>();
+		gameObject.AddComponent<TreasureHuntingManager>();
 		gameObject.AddComponent<SVConversationManager>();
 		gameObject.AddComponent<EngagementTracker>();
 		AllianceManager.Initialize();

@@ -97,7 +97,7 @@ namespace Game.Tests
 			datas["Avatar_default"] = new ProtoAvatar();
 			datas["Avatar_farmer"] = new ProtoAvatar { currency = "coins", amount = 100, icon = "avatar_farmer" };
 			datas["Avatar_captain"] = new ProtoAvatar { currency = "cash", amount = 5, icon = "avatar_captain" };
-			datas["UIManagerData"] = new ProtoUIManagerData { prefabNameFromComponentType = new Dictionary<string, string> { { "AvatarCustomizationViewModel", "AvatarCustomization" } } };
+			datas["UIManagerData"] = new ProtoUIManagerData { prefabNameFromComponentType = new Dictionary<string, string> { { "AvatarCustomizationViewModel", "AvatarCustomization" }, { "BeachClubDialog", "UI-Prefabs/BeachClubDialog" } } };
 			datas["BuyPage_EscalatingStarterPack_OnOff"] = new ProtoSetting { expressionValue = new ProtoExpression("true") };
 			datas["BuyPage_Starter_NumEscalations"] = new ProtoSetting { stringValue = "2" };
 			datas["BuyPage_Starter_Pricing"] = new ProtoSetting { stringValue = "0" };
@@ -115,6 +115,9 @@ namespace Game.Tests
 			datas["motd_freegift"] = new ProtoMotd { cardType = MotdCardType.FreeGiftWithPurchase, marketItemId = "egg", levelRequirement = 1 };
 			datas["AllianceEligibilityLevel"] = new ProtoSetting { stringValue = "2" };
 			datas["AllianceEdictCooldownSeconds"] = new ProtoSetting { stringValue = "3600" };
+			datas["BeachClubMinCreateLevel"] = new ProtoSetting { stringValue = "3" };
+			datas["BeachClubEgoMinCreateLevel"] = new ProtoSetting { stringValue = "4" };
+			datas["AllianceCreationCost"] = new ProtoSetting { stringValue = "200" };
 			datas["MOTD_RecommendedCoOpsGem_Reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 5 } } };
 			datas["Matchmaking"] = new ProtoMatchmaking
 			{
@@ -357,7 +360,7 @@ namespace Game.Tests
 				additionalActivationCosts = new KeyValuePair<string, int>[0],
 				socialboostType = "harvest"
 			};
-			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2" };
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3" };
 			datas["farm_path"] = new ProtoBuilding { prefab = "Buildings/FarmPath" };
 			datas["farmhand"] = new ProtoHero { heroType = HeroType.Hero, prefab = "Heroes/Farmhand", visual = "Heroes/farmhand_visual", visualUI = "Heroes/farmhand_ui", visualHeadUI = "Heroes/farmhand_head" };
 			datas["wheat_field"] = new ProtoMill { groupName = "wheat_field", prefab = "Crops/WheatField", startHarvestable = true, recipeList = new[] { new ProtoMillRecipe { waitTime = 60, lootItem = "wheat" } } };
@@ -460,6 +463,63 @@ namespace Game.Tests
 				rewardMilestoneLootIds = new[] { "cruise_milestone_1", "cruise_milestone_2", "cruise_milestone_3" },
 				leaderboardRewardId = "cruise_league_bronze"
 			};
+			datas["expansion_deed"] = new ProtoInventoryItem { icon = "icon_expansion_deed", hardCashPrice = 10 };
+			datas["expansion_stake"] = new ProtoInventoryItem { icon = "icon_expansion_stake", hardCashPrice = 5 };
+			datas["expansion_mallet"] = new ProtoInventoryItem { icon = "icon_expansion_mallet", hardCashPrice = 2 };
+			datas["AsymPartRare_exp_setting"] = new ProtoSetting { stringValue = "expansion_deed" };
+			datas["AsymPartUncommon_exp_setting"] = new ProtoSetting { stringValue = "expansion_stake" };
+			datas["AsymPartCommon_exp_setting"] = new ProtoSetting { stringValue = "expansion_mallet" };
+			datas["loot_expansion"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "xp", amount = 10 } } };
+			for (int x = 1; x <= 6; x++)
+			{
+				datas["expansion_" + x + "_0"] = new ProtoLandExpansion
+				{
+					unlockLevel = 1, unlockCoins = 20, lootTableId = "loot_expansion", dc_plotContains = "", debrisPrefab = "expansion_trees",
+					aSymPartRareAmount = 1, aSymPartUncommonAmount = 2, aSymPartCommonAmount = 3
+				};
+			}
+			datas["LandExpansionSaleStart"] = new ProtoSetting { stringValue = "1893456000" };
+			datas["LandExpansionSaleEnd"] = new ProtoSetting { stringValue = "1894060800" };
+			datas["LandExpansionSaleDiscount"] = new ProtoSetting { stringValue = "50" };
+			datas["LandExpansionSaleTypes"] = new ProtoSetting { stringValue = "Neighbour" };
+			datas["Land_Expansion_Sale_Loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["Net_Common_01"] = new ProtoInventoryItem { icon = "icon_net_common" };
+			datas["Net_Uncommon_01"] = new ProtoInventoryItem { icon = "icon_net_uncommon" };
+			datas["Net_Rare_01"] = new ProtoInventoryItem { icon = "icon_net_rare" };
+			datas["loot_treasure"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 15 } } };
+			datas["TreasureHunt"] = new ProtoTreasureHunt
+			{
+				searchTools = new[]
+				{
+					new ProtoTreasureHuntTool { tool = "Net_Common_01", searchTime = 60, lootTableId = "loot_treasure" },
+					new ProtoTreasureHuntTool { tool = "Net_Uncommon_01", searchTime = 120, lootTableId = "loot_treasure" },
+					new ProtoTreasureHuntTool { tool = "Net_Rare_01", searchTime = 300, lootTableId = "loot_treasure" }
+				}
+			};
+			datas["Lighthouse_01"] = new ProtoMerchant
+			{
+				icon = "icon_lighthouse", maxOffers = 2, openExpression = new ProtoExpression("true"),
+				sources = new[] { new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "egg", points = 3 }, new ProtoMerchantSource { merchantId = "Lighthouse_01", itemId = "wheat", points = 40 } }
+			};
+			datas["critter_bunny"] = new ProtoCritter { icon = "icon_bunny", rarity = ProtoCritter.RARITY.COMMON, habitatId = "habitat_meadow" };
+			datas["critter_fox"] = new ProtoCritter { icon = "icon_fox", rarity = ProtoCritter.RARITY.UNCOMMON, habitatId = "habitat_meadow" };
+			datas["critter_owl"] = new ProtoCritter { icon = "icon_owl", rarity = ProtoCritter.RARITY.RARE, habitatLevelRequired = 2, habitatId = "habitat_meadow" };
+			datas["habitat_meadow"] = new ProtoCritterHabitat
+			{
+				rollCycle = 4,
+				levels = new[] { new ProtoCritterHabitatLevel { xp = 0 }, new ProtoCritterHabitatLevel { xp = 4, rewardIcon = "icon_owl" } },
+				feed = new ProtoCritterHabitatFeed
+				{
+					waitTime = 3600,
+					uiCritters = new[] { "critter_bunny", "random" },
+					critterWeightExpressions = new Dictionary<string, ProtoExpression>
+					{
+						{ "critter_bunny", new ProtoExpression("3") }, { "critter_fox", new ProtoExpression("1") }, { "critter_owl", new ProtoExpression("4") }
+					}
+				}
+			};
+			datas["tt_upgradepack_np"] = new ProtoExperiment { defaultValue = 0, fetchFromServer = true };
+			datas["beach_club"] = new ProtoBuilding { prefab = "Buildings/BeachClub" };
 			return new ProtoDatabase { datas = datas };
 		}
 
