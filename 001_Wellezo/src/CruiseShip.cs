@@ -37,6 +37,8 @@ public class CruiseShip
 	}
 	private ProtoCruiseShipTheme _theme;
 
+	public string ThemeId { get { return Data.themeId; } }
+
 	public long StartTimestamp { get { return Data.startTimestamp; } }
 
 	public long EndTimestamp { get { return Data.startTimestamp + Data.durationSeconds; } }
@@ -64,6 +66,18 @@ public class CruiseShip
 	public int CurrentExcursionIndex { get { return 0; } }
 
 	public long CurrentExcursionEndTimestamp { get { return EndTimestamp; } }
+
+	/// <summary>Seconds until the excursion ends; 0 once it has.</summary>
+	public long ExcursionTimeRemaining
+	{
+		get { return Math.Max(0, CurrentExcursionEndTimestamp - NetStatus.ServerTime); }
+	}
+
+	/// <summary>The cruise's one excursion starts with the cruise; after it there is no other.</summary>
+	public long NextExcursionStartTimestamp
+	{
+		get { return NetStatus.ServerTime < StartTimestamp ? StartTimestamp : EndTimestamp; }
+	}
 
 	public bool IsExcursionActive
 	{

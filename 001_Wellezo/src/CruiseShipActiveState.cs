@@ -46,11 +46,16 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		base.DoExiting();
 	}
 
+	/// <summary>True once the club's orders have been read since the state was entered.</summary>
+	public bool IsPlayStateInitialized { get; private set; }
+
 	/// <summary>Reads the club's orders again, generating more when the board has fewer than the cruise keeps.</summary>
 	public void ResetSubMachine()
 	{
 		AllianceMarketV2Manager.Instance.Refresh(delegate
 		{
+			IsPlayStateInitialized = true;
+			ActiveSubStateTransition?.Invoke(this);
 			int missing = CruiseShipManager.MAX_ORDERS / 2 - CruiseShipManager.Instance.CruiseShipOrders.Count;
 			if (missing > 0 && _context.CurrentCruise != null && _context.CurrentCruise.IsExcursionActive)
 			{

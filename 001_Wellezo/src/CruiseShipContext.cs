@@ -18,6 +18,14 @@ public class CruiseShipContext : StateMachineContextBase
 		ID = "CruiseShip";
 	}
 
+	/// <summary>Raised with the slot an order was put in.</summary>
+	public static event Action<VisitorSlotModel> SlotAssigned;
+
+	/// <summary>Raised with the player's number of slots once they bought one more.</summary>
+	public static event Action<int> SlotBought;
+
+	private int _boughtSlots;
+
 	public new CruiseShipManager Manager { get; set; }
 
 	public CruiseShip CurrentCruise { get; set; }
@@ -30,18 +38,41 @@ public class CruiseShipContext : StateMachineContextBase
 		get { CruiseShip cruise = CurrentCruise ?? LastCruise; return cruise == null ? null : cruise.Data; }
 	}
 
-	/// <summary>The player's visitor slots, as many as the cruise starts with.</summary>
+	/// <summary>The player's visitor slots: as many as the cruise starts with and the player bought.</summary>
 	public List<VisitorSlotModel> Slots
 	{
 		get
 		{
-			int count = MyData == null ? 0 : MyData.startNumOrderSlots;
+			int count = MyData == null ? 0 : Math.Min(MyData.startNumOrderSlots + _boughtSlots, MyData.maxNumOrderSlots);
 			while (_slots.Count < count)
 			{
-				_slots.Add(new VisitorSlotModel(null));
+				_slots.Add(new VisitorSlotModel(null) { Index = _slots.Count });
 			}
 			return _slots;
 		}
+	}
+
+	/// <summary>What one more slot costs in the hard currency, from the cruise's slot cost expression.</summary>
+	public int SlotCost
+	{
+		get { return MyData == null || MyData.slotGemCostExpression == null ? 0 : MyData.slotGemCostExpression.EvaluateOrDefault(0); }
+	}
+
+	/// <summary>Buys one more slot, up to the cruise's most; false when there is none to buy or the player cannot pay.</summary>
+	public bool BuySlot()
+	{
+		string currency = GameProtoDatabase.GetHardCostCurrencyName();
+		if (MyData == null || Slots.Count >= MyData.maxNumOrderSlots || !InventoryHelper.Currency.Remove(currency, SlotCost, "Cruiseship Buy Slot"))
+		{
+			return false;
+		}
+		_boughtSlots++;
+		if (SlotBought != null)
+		{
+			SlotBought(Slots.Count);
+		}
+		SVGameManager.RequestSaveUserBlob();
+		return true;
 	}
 
 	public List<VisitorSlotModel> FtueSlots { get { return _ftueSlots; } }
@@ -61,13 +92,22 @@ public class CruiseShipContext : StateMachineContextBase
 		{
 			return null;
 		}
-		return _slots[index] = new VisitorSlotModel(order);
+		return Assigned(_slots[index] = new VisitorSlotModel(order) { Index = index });
 	}
 
 	public VisitorSlotModel AssignToSlot_FTUE(MarketV2EntityCruiseShipBase order)
 	{
-		var slot = new VisitorSlotModel(order);
+		var slot = new VisitorSlotModel(order) { Index = _ftueSlots.Count };
 		_ftueSlots.Add(slot);
+		return Assigned(slot);
+	}
+
+	private static VisitorSlotModel Assigned(VisitorSlotModel slot)
+	{
+		if (SlotAssigned != null)
+		{
+			SlotAssigned(slot);
+		}
 		return slot;
 	}
 
@@ -89,7 +129,7 @@ public class CruiseShipContext : StateMachineContextBase
 		if (index >= 0)
 		{
 			_orderHistory.Add(new CruiseShipOrderModel(_slots[index].MarketEntity, completed));
-			_slots[index] = new VisitorSlotModel(null);
+			_slots[index] = new VisitorSlotModel(null) { Index = index };
 		}
 	}
 
@@ -148,6 +188,13 @@ public class CruiseShipContext : StateMachineContextBase
 		get { CruiseShip cruise = CurrentCruise ?? LastCruise; return cruise == null ? null : cruise.AllTopContributors; }
 	}
 
+	/// <summary>The club's members who gave happiness in the cruise, by player id.</summary>
+	public Dictionary<string, CruiseShipActiveMemberModel> GetCurrentActiveClubMembers()
+	{
+		CruiseShip cruise = CurrentCruise ?? LastCruise;
+		return cruise == null ? new Dictionary<string, CruiseShipActiveMemberModel>() : cruise.AllTopContributors.Where(c => c.Score > 0).ToDictionary(c => c.PlayerId, c => new CruiseShipActiveMemberModel(c.PlayerId));
+	}
+
 	/// <summary>Forgets the cruises, slots and history: the next cruise starts afresh.</summary>
 	public void ResetContext()
 	{
@@ -156,6 +203,7 @@ public class CruiseShipContext : StateMachineContextBase
 		ResetForExcursion();
 		_orderHistory.Clear();
 		PersonalGoalUnlockViewed = false;
+		_boughtSlots = 0;
 		LastNotifiedRank = 0;
 	}
 
@@ -205,6 +253,7 @@ public class CruiseShipContext : StateMachineContextBase
 		data.Add("Slots", new BlobSaveDictionary(_slots.Select((s, i) => new { Key = i.ToString(), Value = s.MarketEntity == null ? new BlobSaveDictionary() : new CruiseShipOrderModel(s.MarketEntity).GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
 		data.Add("History", new BlobSaveDictionary(_orderHistory.Select((o, i) => new { Key = i.ToString(), Value = o.GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
 		data.Add("Viewed", PersonalGoalUnlockViewed);
+		data.Add("Bought", _boughtSlots);
 		if (ClubLeagueId != null)
 		{
 			data.Add("League", ClubLeagueId);
@@ -218,10 +267,11 @@ public class CruiseShipContext : StateMachineContextBase
 		CurrentCruise = CruiseShip.FromBlobData(savedData.GetDictionary("Current"));
 		LastCruise = CruiseShip.FromBlobData(savedData.GetDictionary("Last"));
 		_slots = (savedData.GetDictionary("Slots") ?? new Dictionary<string, object>()).OrderBy(p => int.Parse(p.Key)).Select(p => p.Value as Dictionary<string, object>)
-			.Select(s => new VisitorSlotModel(s == null || s.Count == 0 ? null : new CriuseShipBaseModel(s).GetMarketEntity())).ToList();
+			.Select((s, i) => new VisitorSlotModel(s == null || s.Count == 0 ? null : new CriuseShipBaseModel(s).GetMarketEntity()) { Index = i }).ToList();
 		_orderHistory.Clear();
 		_orderHistory.AddRange((savedData.GetDictionary("History") ?? new Dictionary<string, object>()).OrderBy(p => int.Parse(p.Key)).Select(p => new CruiseShipOrderModel((Dictionary<string, object>)p.Value)));
 		PersonalGoalUnlockViewed = savedData.GetOrDefault("Viewed", false);
+		_boughtSlots = savedData.GetOrDefault("Bought", 0);
 		ClubLeagueId = savedData.GetOrDefault<string>("League", null);
 		LastNotifiedRank = savedData.GetOrDefault("Rank", 0);
 		if (CurrentCruise != null)

@@ -24,6 +24,9 @@ public class VisitorSlotModel
 
 	public MarketV2EntityCruiseShipBase MarketEntity { get; private set; }
 
+	/// <summary>The slot's place among the player's slots.</summary>
+	public int Index { get; set; }
+
 	public VisitorSlotState State
 	{
 		get { return MarketEntity == null ? VisitorSlotState.EMPTY : SpawnNode != null ? VisitorSlotState.OCCUPIED : VisitorSlotState.ACTIVE; }
