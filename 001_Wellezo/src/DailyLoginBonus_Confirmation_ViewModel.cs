@@ -33,7 +33,7 @@ public class DailyLoginBonus_Confirmation_ViewModel : ViewModelBase
 		// matching undo.
 		Vignette.PushState(gameObject);
 		SVUIManager.Instance.AddFullScreenCollider(_dialog);
-		GameProtoActions.ToggleHUD(false);
+		GameProtoActions.ToggleHUD(false, null);
 		AdsPlatformManager.RaiseToggleXpromoVisibility(false);
 		DailyLoginBonus_Series activeSeason = DailyLoginBonusManager.Instance.GetActiveSeries();					
 		// Stats report the last rewarded day, or 0 when there is no active series.
@@ -46,7 +46,7 @@ public class DailyLoginBonus_Confirmation_ViewModel : ViewModelBase
 		// The HUD stays hidden while the tutorial is running.
 		if(!FTUEManager.IsFTUEActive())
 		{
-			GameProtoActions.ToggleHUD(true);
+			GameProtoActions.ToggleHUD(true, null);
 		}
 		Vignette.PopState(gameObject);
 		AdsPlatformManager.RaiseToggleXpromoVisibility(true);

@@ -129,6 +129,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<ThemedContentManager>();
 		new GameObject("Board").AddComponent<SVEntitiesManager>();
 		gameObject.AddComponent<HeroManager>();
+		gameObject.AddComponent<AdsPlatformManager>();
+		gameObject.AddComponent<DailyLoginBonusManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 

@@ -270,6 +270,25 @@ namespace Game.Tests
 			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
+			datas["tt_dlb_master"] = new ProtoExperiment { defaultValue = 1 };
+			datas["DailyLoginReward_Multiplier"] = new ProtoSetting { stringValue = "1,2" };
+			datas["DailyLoginBonus_UnlockDay"] = new ProtoSetting { stringValue = "3" };
+			datas["dlb_raffle"] = new ProtoLootTable
+			{
+				fixedDrops = new[] { new ProtoFixedLootInfo { item = "egg", amount = 2 }, new ProtoFixedLootInfo { item = "wheat", amount = 1 } },
+				randomDrops = new[] { new ProtoRandomLootInfo { item = "cash", amount = 2, dropRate = 0.5f } }
+			};
+			datas["dlb_final"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["dlb_series_1"] = new ProtoDailyLoginSeriesReward_Series
+			{
+				rewardId = "dlb_final", titleKey = "DailyLoginBonus_Title", rewardPossibleDescriptionKey = "DailyLoginBonus_RewardPossible", rewardImpossibleDescriptionKey = "DailyLoginBonus_RewardImpossible",
+				rewardImpossibleLastDateDescriptionKey = "DailyLoginBonus_RewardImpossible", cleanupTitleKey = "DailyLoginBonus_Title", cleanupBonusDescriptionKey = "DailyLoginBonus_RewardPossible",
+				cleanupNoBonusDescriptionKey = "DailyLoginBonus_RewardImpossible", requirementsExpression = new ProtoExpression("true")
+			};
+			datas["dlb_series_1_day_1"] = new ProtoDailyLoginSeriesReward_Date { day = 1, seriesId = "dlb_series_1", rewardId = "wheat", baseRewardCount = 5 };
+			datas["dlb_series_1_day_2"] = new ProtoDailyLoginSeriesReward_Date { day = 2, seriesId = "dlb_series_1", rewardId = "dlb_raffle", baseRewardCount = 1 };
+			datas["dlb_series_1_day_3"] = new ProtoDailyLoginSeriesReward_Date { day = 3, seriesId = "dlb_series_1", rewardId = "coins", baseRewardCount = 20 };
+			datas["dlb_series_1_day_4"] = new ProtoDailyLoginSeriesReward_Date { day = 4, seriesId = "dlb_series_1", rewardId = "cash", baseRewardCount = 1 };
 			return new ProtoDatabase { datas = datas };
 		}
 
