@@ -131,6 +131,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<HeroManager>();
 		gameObject.AddComponent<AdsPlatformManager>();
 		gameObject.AddComponent<DailyLoginBonusManager>();
+		gameObject.AddComponent<LoginSeriesRewardManager>();
+		gameObject.AddComponent<RUXManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 

@@ -289,6 +289,18 @@ namespace Game.Tests
 			datas["dlb_series_1_day_2"] = new ProtoDailyLoginSeriesReward_Date { day = 2, seriesId = "dlb_series_1", rewardId = "dlb_raffle", baseRewardCount = 1 };
 			datas["dlb_series_1_day_3"] = new ProtoDailyLoginSeriesReward_Date { day = 3, seriesId = "dlb_series_1", rewardId = "coins", baseRewardCount = 20 };
 			datas["dlb_series_1_day_4"] = new ProtoDailyLoginSeriesReward_Date { day = 4, seriesId = "dlb_series_1", rewardId = "cash", baseRewardCount = 1 };
+			datas["tt_birthday_frenzy_2018_onoff"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["tt_rux_daily_drip"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["RUX_LapsedDays"] = new ProtoSetting { stringValue = "7" };
+			datas["RUX_DailyDripDays"] = new ProtoSetting { stringValue = "3" };
+			datas["motd_rux"] = new ProtoMotd { cardType = MotdCardType.GenericIntro, levelRequirement = 1 };
+			datas["ls_birthday"] = new ProtoLoginSeriesReward_Series
+			{
+				rewardId = "dlb_final", titleKey = "DailyLoginBonus_Title", rewardPossibleDescriptionKey = "DailyLoginBonus_RewardPossible", rewardImpossibleDescriptionKey = "DailyLoginBonus_RewardImpossible",
+				rewardImpossibleLastDateDescriptionKey = "DailyLoginBonus_RewardImpossible", cleanupTitleKey = "DailyLoginBonus_Title", cleanupBonusDescriptionKey = "DailyLoginBonus_RewardPossible",
+				cleanupNoBonusDescriptionKey = "DailyLoginBonus_RewardImpossible", requirementsExpression = new ProtoExpression("true"), questRewardItem = "cash", rewardAmount = 5
+			};
+			datas["ls_birthday_day_1"] = new ProtoLoginSeriesReward_Date { day = 1, seriesId = "ls_birthday", rewardId = "coins", baseRewardCount = 50 };
 			return new ProtoDatabase { datas = datas };
 		}
 

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LoginSeriesTests : EngineTest
+	{
+		[Fact]
+		public void TheLoginSeriesButtonShowsFromLevel9AndTheReturningPlayersButtonReopensItsNewsCard()
+		{
+			Boot();
+			var hud = new GameObject("LoginSeriesHud").AddComponent<LoginSeriesReward_Quest_HUD_Button_ViewModel>();
+			EngineLoop.RunFrames(1);
+			Assert.False(hud.ShouldShowQuestIcon);
+			SVLevelManager.Instance.RestoreFromBlobData(new Dictionary<string, object> { { "level", 8 } });
+			Assert.False(hud.ShouldShowQuestIcon);
+			SVLevelManager.Instance.RestoreFromBlobData(new Dictionary<string, object> { { "level", 9 } });
+			Assert.True(hud.ShouldShowQuestIcon);
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+
+			var game = new GameObject("Boot").AddComponent<SVGameManager>();
+			game.Server.TimeOffsetSeconds = 8 * 86400;
+			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300));
+			var button = new GameObject("RUXButton").AddComponent<RUXMOTDRepopButton>();
+			button.motdId = "motd_rux";
+			Assert.True(button.shouldShowIcon);
+			Assert.Equal(3 * 86400, button.timeUntilDailyDripEnds);
+			hud = new GameObject("LoginSeriesHud").AddComponent<LoginSeriesReward_Quest_HUD_Button_ViewModel>();
+			Assert.False(hud.ShouldShowQuestIcon);
+			button.OnClick();
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
+		}
+	}
+}
