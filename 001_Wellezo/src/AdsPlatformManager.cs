@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The video ads' platform: tells the screens when ad views change and when the cross-promotion
-/// banner is to be shown or hidden.
+/// The video ads' platform: shows video ads, and tells the screens when ad views change and when
+/// the cross-promotion banner is to be shown or hidden.
 /// </summary>
 public class AdsPlatformManager : MonoBehaviour
 {
@@ -35,6 +35,19 @@ public class AdsPlatformManager : MonoBehaviour
 	public static void RaiseToggleXpromoVisibility(bool visible)
 	{
 		ToggleXpromoVisibility?.Invoke(visible);
+	}
+
+	/// <summary>
+	/// Shows a video ad of the slot through the ad network's package; onFinished hears whether it
+	/// was watched to the end.
+	/// </summary>
+	public void ShowVideoAd(string slotId, OnVideoFinishedDelegate onFinished)
+	{
+		if (UnityAdsBootstrap.UnityAdsPackage == null)
+		{
+			UnityAdsBootstrap.UnityAdsPackage = new Wellezo.Ads.UnityAdsWrapper.UnityAdsPackage();
+		}
+		UnityAdsBootstrap.UnityAdsPackage.ShowVideo(slotId, completed => onFinished(slotId, completed));
 	}
 
 	public void RaiseUpdateViews()

@@ -199,7 +199,7 @@ public class RewardWheelModel
 		
 		if (!setToCommon)
 		{
-			string rouletteDeck = SVProtoDatabase.GetSetting(RewardWheelModel.W2E_GAME_DECK_SETTING) as string;
+			string rouletteDeck = (string)SVProtoDatabase.GetSetting(RewardWheelModel.W2E_GAME_DECK_SETTING);
 			ProtoRandomCard chosenCard = DecksOfCardsManager.Instance.GetCardByRandomChance(rouletteDeck);
 			if (chosenCard == null)
 			{

@@ -133,6 +133,8 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DailyLoginBonusManager>();
 		gameObject.AddComponent<LoginSeriesRewardManager>();
 		gameObject.AddComponent<RUXManager>();
+		gameObject.AddComponent<DecksOfCardsManager>();
+		gameObject.AddComponent<RewardWheelManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 

@@ -1,7 +1,3 @@
-using SGS.Interop;
-using Wellezo.Core.Tweening;
-using Wellezo.Game;
-using Wellezo.Core.UI.iTween;
 using Wellezo;
 using UnityEngine;
 

@@ -301,6 +301,18 @@ namespace Game.Tests
 				cleanupNoBonusDescriptionKey = "DailyLoginBonus_RewardImpossible", requirementsExpression = new ProtoExpression("true"), questRewardItem = "cash", rewardAmount = 5
 			};
 			datas["ls_birthday_day_1"] = new ProtoLoginSeriesReward_Date { day = 1, seriesId = "ls_birthday", rewardId = "coins", baseRewardCount = 50 };
+			datas["tt_w2e_master"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["W2EGBViews"] = new ProtoSetting { stringValue = "3" };
+			datas["W2EQViews"] = new ProtoSetting { stringValue = "2" };
+			datas["W2EDLBViews"] = new ProtoSetting { stringValue = "1" };
+			datas["W2EGameDeck"] = new ProtoSetting { stringValue = "w2e_deck" };
+			datas["w2e_coins"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 30 } } };
+			datas["w2e_cash"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 2 } } };
+			datas["ads_reward_wheel_list"] = new ProtoWeightedListOfProtoIds
+			{
+				weightedList = new List<ProtoWeightedListOfProtoIds.Entry> { new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_coins", weight = 2 }, new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_cash", weight = 1 } }
+			};
+			datas["w2e_deck"] = new ProtoDeckOfCards { cards = Enumerable.Range(1, 12).Select(i => new ProtoRandomCard { item = "slot" + i, chance = i == 12 ? 0.5f : 1f }).ToArray() };
 			return new ProtoDatabase { datas = datas };
 		}
 
