@@ -10,7 +10,11 @@ public class GenericLockedPanel : ViewModelBase
 	public enum IconType
 	{
 		Events,
-		EventWreckageLocked
+		EventWreckageLocked,
+		WaterfallHoldout,
+		WaterfallDlcDownloading,
+		WaterfallLocked,
+		WaterfallNotActive
 	}
 
 	public int UnlockLevel { get; private set; }

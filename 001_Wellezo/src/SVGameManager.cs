@@ -135,6 +135,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<RUXManager>();
 		gameObject.AddComponent<DecksOfCardsManager>();
 		gameObject.AddComponent<RewardWheelManager>();
+		gameObject.AddComponent<Game.Waterfall.WaterfallManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,7 +31,10 @@ namespace Game.Tests
 			hud = new GameObject("LoginSeriesHud").AddComponent<LoginSeriesReward_Quest_HUD_Button_ViewModel>();
 			Assert.False(hud.ShouldShowQuestIcon);
 			button.OnClick();
-			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
+			MotdMainDialog motd = SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>();
+			IMotdData card = motd.Cards.Last();
+			Assert.Equal("motd_rux", card.MotdData.id);
+			motd.DismissCardNow(card);
 		}
 	}
 }

@@ -313,6 +313,43 @@ namespace Game.Tests
 				weightedList = new List<ProtoWeightedListOfProtoIds.Entry> { new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_coins", weight = 2 }, new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_cash", weight = 1 } }
 			};
 			datas["w2e_deck"] = new ProtoDeckOfCards { cards = Enumerable.Range(1, 12).Select(i => new ProtoRandomCard { item = "slot" + i, chance = i == 12 ? 0.5f : 1f }).ToArray() };
+			datas["tt_waterfall"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["Waterfall_Boost"] = new ProtoBoost
+			{
+				duration = 86400,
+				icon = "icon_boost_waterfall",
+				mods = new ProtoBoostModifier[] { new BoostModDoobers { sourceIds = new[] { "loot_harvest" }, itemId = "wheat", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 } }
+			};
+			datas["waterfall_01"] = new ProtoWaterfall
+			{
+				settings = new Dictionary<string, ProtoWaterfallSetting>
+				{
+					{ "UnlockLevel", new ProtoWaterfallSetting { settingId = "UnlockLevel", stringValue = new ProtoExpression("1") } },
+					{ "MilestoneMaxCap", new ProtoWaterfallSetting { settingId = "MilestoneMaxCap", stringValue = new ProtoExpression("50000") } }
+				},
+				ltaData = new Dictionary<string, ProtoWaterfallLTA>
+				{
+					{
+						"lta_lighthouse", new ProtoWaterfallLTA
+						{
+							id = "lta_lighthouse", waterfallId = "waterfall_01", name = "Lighthouse", boostId = "Waterfall_Boost", boostActiveDurationSec = 86400, rewardDeco = "farm_path",
+							startTimestamp = new ProtoExpression("1767225600"), endTimestamp = new ProtoExpression("1767225600 + 3650 * 86400"),
+							milestoneData = new[]
+							{
+								new ProtoWaterfallLTAMilestone { LTAId = "lta_lighthouse", durationSec = 3 * 86400, basicBoostActiveDurationSec = 3600, premiumBoostActiveDurationSec = 7200 },
+								new ProtoWaterfallLTAMilestone { LTAId = "lta_lighthouse", durationSec = 3 * 86400, basicBoostActiveDurationSec = 3600, premiumBoostActiveDurationSec = 7200 },
+								new ProtoWaterfallLTAMilestone { LTAId = "lta_lighthouse", durationSec = 4 * 86400, basicBoostActiveDurationSec = 3600, premiumBoostActiveDurationSec = 7200 }
+							}
+						}
+					}
+				},
+				dailyQuestData = new[] { new ProtoWaterfallDailyQuest { questId = "waterfall_daily_wheat", itemId = "wheat", amountExpression = new ProtoExpression("10"), lootTableId = "rock_loot", chooseWeight = 1 } },
+				tuning = new Dictionary<string, ProtoWaterfallTuning>
+				{
+					{ "Waterfall_01_FinalLTA", new ProtoWaterfallTuning { tuningId = "Waterfall_01_FinalLTA", expressionValue = new ProtoExpression("100") } },
+					{ "Waterfall_01_Upkeep", new ProtoWaterfallTuning { tuningId = "Waterfall_01_Upkeep", expressionValue = new ProtoExpression("50") } }
+				}
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 

@@ -4,9 +4,7 @@ using System;
 using System.Collections.Generic;
 
 using Wellezo.Core.Util;
-using Wellezo.Dravalin.Services.DbsProtocol;
 
-using SocialPoker.Proto;
 using ProtoBuf;
 
 namespace Game.Waterfall

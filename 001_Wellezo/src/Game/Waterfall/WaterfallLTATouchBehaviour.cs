@@ -2,13 +2,8 @@ namespace Game.Waterfall {
 	using Wellezo.Core.Util;
 
 	using Wellezo.Dravalin;
-	using Wellezo.Dravalin.Services.Identity;
-	using Wellezo.Dravalin.Services.DbsProtocol;
-	using Wellezo.Dravalin.Services.Licensing;
-	using Wellezo.WellezoWebPlayerPlatform;
 
 
-	using SocialPoker.Proto;
 
 	//-----------------------------------------------------------------------------
 

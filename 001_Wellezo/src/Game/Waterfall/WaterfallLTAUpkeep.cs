@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Wellezo.Core.Util;
-using Wellezo.Dravalin.Services.DbsProtocol;
-using SocialPoker.Proto;
 
 namespace Game.Waterfall
 {
