@@ -136,6 +136,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DecksOfCardsManager>();
 		gameObject.AddComponent<RewardWheelManager>();
 		gameObject.AddComponent<Game.Waterfall.WaterfallManager>();
+		gameObject.AddComponent<CatchTheMonkeyManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 	}
 

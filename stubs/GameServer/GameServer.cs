@@ -32,6 +32,9 @@ namespace GameServerStandIn
 		/// <summary>The finder search service, on this machine: the game's documents and the club search.</summary>
 		public Finder Finder { get; }
 
+		/// <summary>The catch-the-monkey round dealer.</summary>
+		public CatchTheMonkey CatchTheMonkey { get; } = new CatchTheMonkey();
+
 		public GameServer()
 		{
 			Market = new Market(this);

@@ -350,6 +350,14 @@ namespace Game.Tests
 					{ "Waterfall_01_Upkeep", new ProtoWaterfallTuning { tuningId = "Waterfall_01_Upkeep", expressionValue = new ProtoExpression("50") } }
 				}
 			};
+			datas["CTM_Moves"] = new ProtoSetting { stringValue = "3" };
+			datas["CTM_MonkeyLoot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			datas["CTM_CrateLoot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "wheat", amount = 2 } } };
+			datas["ctm_event"] = new ProtoCtmEvent
+			{
+				OrderboardId = "ctm_orderboard", EventId = "ctm_event",
+				Rounds = new[] { new ProtoCtmRoundData { RoundId = 1, RoundDuration = 86400, CooloffDuration = 3600 }, new ProtoCtmRoundData { RoundId = 2, RoundDuration = 86400, CooloffDuration = 3600, IsFinalRound = true } }
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
