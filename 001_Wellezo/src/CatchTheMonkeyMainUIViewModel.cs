@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Wellezo.Core.Platform.Coppa;
 
 /// <summary>
 /// Board view for the monkey-catching grid: 55 cell sprites, 5 columns by 11 rows, indexed as 5*y +

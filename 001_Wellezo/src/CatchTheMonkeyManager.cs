@@ -36,7 +36,25 @@ public class CatchTheMonkeyManager : MonoBehaviour
 	public static CTMGridState[,] CTMMap = new CTMGridState[Width, Height];
 
 	/// <summary>The cells the player can move to, by name, with their direction.</summary>
-	public static Dictionary<string, string> eligibleMoves = new Dictionary<string, string>();
+	private static Dictionary<string, string> _eligibleMoves = new Dictionary<string, string>();
+
+	/// <summary>Raised with the player's old and new cell.</summary>
+	public static event Action<int, int, int, int> PlayerPosChanged;
+
+	/// <summary>Raised with the rival's old position ("x AND y") and new cell.</summary>
+	public static event Action<string, int, int> PlayerOtherPosChanged;
+
+	/// <summary>Raised with the moves left after a move.</summary>
+	public static event Action<int> NumMovesReduced;
+
+	/// <summary>Raised when the player reaches a monkey: whether it was caught (not taken by the rival first), and its cell.</summary>
+	public static event Action<bool, int, int> MonkeyCaught;
+
+	/// <summary>Raised when the player reaches a crate, as MonkeyCaught.</summary>
+	public static event Action<bool, int, int> LootCaught;
+
+	/// <summary>Raised when a new map has come.</summary>
+	public static event Action MapAddNew;
 
 	public static int roundsWon;
 
@@ -123,6 +141,7 @@ public class CatchTheMonkeyManager : MonoBehaviour
 			CTMMap[i % Width, i / Width] = (CTMGridState)round.Cells[i];
 		}
 		StartRound(round.MapId, position[0], position[1]);
+		MapAddNew?.Invoke();
 		callback(true);
 	}
 
@@ -141,24 +160,61 @@ public class CatchTheMonkeyManager : MonoBehaviour
 		MyContext.roundNum = RoundNum;
 		MyContext.monkeysCaught = 0;
 		MyContext.setMoves(SVProtoDatabase.GetSettingOrDefault("CTM_Moves", 5));
-		UpdatePosition(x, y);
+		initPos(x, y);
 	}
 
-	/// <summary>Puts the player on the cell and works out the cells next to it.</summary>
-	public void UpdatePosition(int x, int y)
+	/// <summary>Puts the player on the cell and works out the cells it can move to.</summary>
+	public void initPos(int x, int y)
 	{
 		MyContext.playerPositionCon.xCoord = x;
 		MyContext.playerPositionCon.yCoord = y;
-		eligibleMoves = new Dictionary<string, string>();
+		_eligibleMoves = eligibleMoves(x, y, Width - 1, Height - 1);
+	}
+
+	/// <summary>The cells next to a cell (up, down, left, right) within 0..maxx and 0..maxy, by name, with their direction.</summary>
+	public static Dictionary<string, string> eligibleMoves(int x, int y, int maxx, int maxy)
+	{
+		var moves = new Dictionary<string, string>();
 		foreach (KeyValuePair<string, Vector2> direction in new Dictionary<string, Vector2> { { "up", new Vector2(0, -1) }, { "down", new Vector2(0, 1) }, { "left", new Vector2(-1, 0) }, { "right", new Vector2(1, 0) } })
 		{
 			int nx = x + (int)direction.Value.x;
 			int ny = y + (int)direction.Value.y;
-			if (nx >= 0 && nx < Width && ny >= 0 && ny < Height)
+			if (nx >= 0 && nx <= maxx && ny >= 0 && ny <= maxy)
 			{
-				eligibleMoves["Sprite" + (Width * ny + nx)] = direction.Key;
+				moves["Sprite" + (Width * ny + nx)] = direction.Key;
 			}
 		}
+		return moves;
+	}
+
+	/// <summary>The rival's cell as "x AND y" from the server, or null while there is no rival.</summary>
+	public string findSpriteForOtherPlayer()
+	{
+		int[] other = MyContext.mapId == 0 ? null : Server.CatchTheMonkey.OtherPosition(RoundNum, SVGameManager.PlayerIDString);
+		return other == null ? null : other[0] + "AND" + other[1];
+	}
+
+	public void initOtherPlayerPos(int x, int y, string position)
+	{
+		MyContext.setOtherOldCood(MyContext.player2positionCood);
+		MyContext.setOtherCood(position);
+	}
+
+	/// <summary>
+	/// Hears the rival's position from the server and tells of a change; the callback hears
+	/// whether the server answered.
+	/// </summary>
+	public void UpdatePosition(Action<bool> callback)
+	{
+		string other = NetStatus.IsOnline() ? findSpriteForOtherPlayer() : null;
+		if (other != null && other != MyContext.player2positionCood)
+		{
+			string old = MyContext.player2positionCood;
+			string[] cell = other.Split(new[] { "AND" }, StringSplitOptions.None);
+			initOtherPlayerPos(int.Parse(cell[0]), int.Parse(cell[1]), other);
+			PlayerOtherPosChanged?.Invoke(old, int.Parse(cell[0]), int.Parse(cell[1]));
+		}
+		callback?.Invoke(other != null);
 	}
 
 	/// <summary>The cell of a cell's name ("Sprite13" is x 3, y 2).</summary>
@@ -182,14 +238,21 @@ public class CatchTheMonkeyManager : MonoBehaviour
 	public void moveToSprite(string spriteName)
 	{
 		int x, y;
-		if (!CanMove() || !eligibleMoves.ContainsKey(spriteName) || !getPositionOfSprite(spriteName, out x, out y))
+		if (!CanMove() || !_eligibleMoves.ContainsKey(spriteName) || !getPositionOfSprite(spriteName, out x, out y))
 		{
 			return;
 		}
 		CTMGridState caught = MyContext.mapId == 0 ? CTMMap[x, y] : (CTMGridState)Server.CatchTheMonkey.Move(RoundNum, SVGameManager.PlayerIDString, x, y);
+		CTMGridState held = CTMMap[x, y];
 		CTMMap[x, y] = CTMGridState.Empty;
 		MyContext.numMovesRemaining--;
-		UpdatePosition(x, y);
+		int oldX = MyContext.playerPositionCon.xCoord, oldY = MyContext.playerPositionCon.yCoord;
+		initPos(x, y);
+		PlayerPosChanged?.Invoke(oldX, oldY, x, y);
+		if (held != CTMGridState.Empty)
+		{
+			(held == CTMGridState.Monkey ? MonkeyCaught : LootCaught)?.Invoke(caught == held, x, y);
+		}
 		if (caught != CTMGridState.Empty)
 		{
 			if (caught == CTMGridState.Monkey)
@@ -205,6 +268,7 @@ public class CatchTheMonkeyManager : MonoBehaviour
 		{
 			EndRound();
 		}
+		NumMovesReduced?.Invoke(MyContext.numMovesRemaining);
 	}
 
 	private void EndRound()

@@ -29,7 +29,7 @@ namespace Game.Tests
 			int coins = InventoryHelper.Currency.GetCount("coins"), wheat = InventoryHelper.Currency.GetCount("wheat");
 			for (int move = 0; move < 3; move++)
 			{
-				string cell = CatchTheMonkeyManager.eligibleMoves.Keys.OrderByDescending(name =>
+				string cell = CatchTheMonkeyManager.eligibleMoves(context.playerPositionCon.xCoord, context.playerPositionCon.yCoord, 4, 10).Keys.OrderByDescending(name =>
 				{
 					int x, y;
 					CatchTheMonkeyManager.Instance.getPositionOfSprite(name, out x, out y);
