@@ -12,7 +12,11 @@ public class GenericLockedPanel : ViewModelBase
 		Events,
 		EventWreckageLocked,
 		CruiseShip,
-		CruiseShipHoldout
+		CruiseShipHoldout,
+		WaterfallHoldout,
+		WaterfallDlcDownloading,
+		WaterfallLocked,
+		WaterfallNotActive
 	}
 
 	public int UnlockLevel { get; private set; }

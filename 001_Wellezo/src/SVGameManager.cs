@@ -136,10 +136,17 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<ThemedContentManager>();
 		new GameObject("Board").AddComponent<SVEntitiesManager>();
 		gameObject.AddComponent<HeroManager>();
+		gameObject.AddComponent<AdsPlatformManager>();
+		gameObject.AddComponent<DailyLoginBonusManager>();
+		gameObject.AddComponent<LoginSeriesRewardManager>();
+		gameObject.AddComponent<RUXManager>();
+		gameObject.AddComponent<DecksOfCardsManager>();
+		gameObject.AddComponent<RewardWheelManager>();
+		gameObject.AddComponent<Game.Waterfall.WaterfallManager>();
+		gameObject.AddComponent<CatchTheMonkeyManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 		gameObject.AddComponent<AllianceMarketV2Manager>();
 		gameObject.AddComponent<VisitorSpawnController>();
-		gameObject.AddComponent<Game.Waterfall.WaterfallManager>();
 		// The cruise ship manager registers for the save before it builds its machine and context,
 		// so its saved data is handed over once it is added.
 		_heldRestores = new List<Action>();

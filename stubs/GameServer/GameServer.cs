@@ -44,6 +44,9 @@ namespace GameServerStandIn
 		/// <summary>The cruise backend: the clubs' cruise orders and happiness.</summary>
 		public CruiseShips CruiseShips { get; }
 
+		/// <summary>The catch-the-monkey round dealer.</summary>
+		public CatchTheMonkey CatchTheMonkey { get; } = new CatchTheMonkey();
+
 		public GameServer()
 		{
 			Auction = new Auction(this);

@@ -520,6 +520,94 @@ namespace Game.Tests
 			};
 			datas["tt_upgradepack_np"] = new ProtoExperiment { defaultValue = 0, fetchFromServer = true };
 			datas["beach_club"] = new ProtoBuilding { prefab = "Buildings/BeachClub" };
+			datas["tt_dlb_master"] = new ProtoExperiment { defaultValue = 1 };
+			datas["DailyLoginReward_Multiplier"] = new ProtoSetting { stringValue = "1,2" };
+			datas["DailyLoginBonus_UnlockDay"] = new ProtoSetting { stringValue = "3" };
+			datas["dlb_raffle"] = new ProtoLootTable
+			{
+				fixedDrops = new[] { new ProtoFixedLootInfo { item = "egg", amount = 2 }, new ProtoFixedLootInfo { item = "wheat", amount = 1 } },
+				randomDrops = new[] { new ProtoRandomLootInfo { item = "cash", amount = 2, dropRate = 0.5f } }
+			};
+			datas["dlb_final"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
+			datas["dlb_series_1"] = new ProtoDailyLoginSeriesReward_Series
+			{
+				rewardId = "dlb_final", titleKey = "DailyLoginBonus_Title", rewardPossibleDescriptionKey = "DailyLoginBonus_RewardPossible", rewardImpossibleDescriptionKey = "DailyLoginBonus_RewardImpossible",
+				rewardImpossibleLastDateDescriptionKey = "DailyLoginBonus_RewardImpossible", cleanupTitleKey = "DailyLoginBonus_Title", cleanupBonusDescriptionKey = "DailyLoginBonus_RewardPossible",
+				cleanupNoBonusDescriptionKey = "DailyLoginBonus_RewardImpossible", requirementsExpression = new ProtoExpression("true")
+			};
+			datas["dlb_series_1_day_1"] = new ProtoDailyLoginSeriesReward_Date { day = 1, seriesId = "dlb_series_1", rewardId = "wheat", baseRewardCount = 5 };
+			datas["dlb_series_1_day_2"] = new ProtoDailyLoginSeriesReward_Date { day = 2, seriesId = "dlb_series_1", rewardId = "dlb_raffle", baseRewardCount = 1 };
+			datas["dlb_series_1_day_3"] = new ProtoDailyLoginSeriesReward_Date { day = 3, seriesId = "dlb_series_1", rewardId = "coins", baseRewardCount = 20 };
+			datas["dlb_series_1_day_4"] = new ProtoDailyLoginSeriesReward_Date { day = 4, seriesId = "dlb_series_1", rewardId = "cash", baseRewardCount = 1 };
+			datas["tt_birthday_frenzy_2018_onoff"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["tt_rux_daily_drip"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["RUX_LapsedDays"] = new ProtoSetting { stringValue = "7" };
+			datas["RUX_DailyDripDays"] = new ProtoSetting { stringValue = "3" };
+			datas["motd_rux"] = new ProtoMotd { cardType = MotdCardType.GenericIntro, levelRequirement = 1 };
+			datas["ls_birthday"] = new ProtoLoginSeriesReward_Series
+			{
+				rewardId = "dlb_final", titleKey = "DailyLoginBonus_Title", rewardPossibleDescriptionKey = "DailyLoginBonus_RewardPossible", rewardImpossibleDescriptionKey = "DailyLoginBonus_RewardImpossible",
+				rewardImpossibleLastDateDescriptionKey = "DailyLoginBonus_RewardImpossible", cleanupTitleKey = "DailyLoginBonus_Title", cleanupBonusDescriptionKey = "DailyLoginBonus_RewardPossible",
+				cleanupNoBonusDescriptionKey = "DailyLoginBonus_RewardImpossible", requirementsExpression = new ProtoExpression("true"), questRewardItem = "cash", rewardAmount = 5
+			};
+			datas["ls_birthday_day_1"] = new ProtoLoginSeriesReward_Date { day = 1, seriesId = "ls_birthday", rewardId = "coins", baseRewardCount = 50 };
+			datas["tt_w2e_master"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["W2EGBViews"] = new ProtoSetting { stringValue = "3" };
+			datas["W2EQViews"] = new ProtoSetting { stringValue = "2" };
+			datas["W2EDLBViews"] = new ProtoSetting { stringValue = "1" };
+			datas["W2EGameDeck"] = new ProtoSetting { stringValue = "w2e_deck" };
+			datas["w2e_coins"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 30 } } };
+			datas["w2e_cash"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 2 } } };
+			datas["ads_reward_wheel_list"] = new ProtoWeightedListOfProtoIds
+			{
+				weightedList = new List<ProtoWeightedListOfProtoIds.Entry> { new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_coins", weight = 2 }, new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_cash", weight = 1 } }
+			};
+			datas["w2e_deck"] = new ProtoDeckOfCards { cards = Enumerable.Range(1, 12).Select(i => new ProtoRandomCard { item = "slot" + i, chance = i == 12 ? 0.5f : 1f }).ToArray() };
+			datas["tt_waterfall"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
+			datas["Waterfall_Boost"] = new ProtoBoost
+			{
+				duration = 86400,
+				icon = "icon_boost_waterfall",
+				mods = new ProtoBoostModifier[] { new BoostModDoobers { sourceIds = new[] { "loot_harvest" }, itemId = "wheat", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 } }
+			};
+			datas["waterfall_01"] = new ProtoWaterfall
+			{
+				settings = new Dictionary<string, ProtoWaterfallSetting>
+				{
+					{ "UnlockLevel", new ProtoWaterfallSetting { settingId = "UnlockLevel", stringValue = new ProtoExpression("1") } },
+					{ "MilestoneMaxCap", new ProtoWaterfallSetting { settingId = "MilestoneMaxCap", stringValue = new ProtoExpression("50000") } }
+				},
+				ltaData = new Dictionary<string, ProtoWaterfallLTA>
+				{
+					{
+						"lta_lighthouse", new ProtoWaterfallLTA
+						{
+							id = "lta_lighthouse", waterfallId = "waterfall_01", name = "Lighthouse", boostId = "Waterfall_Boost", boostActiveDurationSec = 86400, rewardDeco = "farm_path",
+							startTimestamp = new ProtoExpression("1767225600"), endTimestamp = new ProtoExpression("1767225600 + 3650 * 86400"),
+							milestoneData = new[]
+							{
+								new ProtoWaterfallLTAMilestone { LTAId = "lta_lighthouse", durationSec = 3 * 86400, basicBoostActiveDurationSec = 3600, premiumBoostActiveDurationSec = 7200 },
+								new ProtoWaterfallLTAMilestone { LTAId = "lta_lighthouse", durationSec = 3 * 86400, basicBoostActiveDurationSec = 3600, premiumBoostActiveDurationSec = 7200 },
+								new ProtoWaterfallLTAMilestone { LTAId = "lta_lighthouse", durationSec = 4 * 86400, basicBoostActiveDurationSec = 3600, premiumBoostActiveDurationSec = 7200 }
+							}
+						}
+					}
+				},
+				dailyQuestData = new[] { new ProtoWaterfallDailyQuest { questId = "waterfall_daily_wheat", itemId = "wheat", amountExpression = new ProtoExpression("10"), lootTableId = "rock_loot", chooseWeight = 1 } },
+				tuning = new Dictionary<string, ProtoWaterfallTuning>
+				{
+					{ "Waterfall_01_FinalLTA", new ProtoWaterfallTuning { tuningId = "Waterfall_01_FinalLTA", expressionValue = new ProtoExpression("100") } },
+					{ "Waterfall_01_Upkeep", new ProtoWaterfallTuning { tuningId = "Waterfall_01_Upkeep", expressionValue = new ProtoExpression("50") } }
+				}
+			};
+			datas["CTM_Moves"] = new ProtoSetting { stringValue = "3" };
+			datas["CTM_MonkeyLoot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
+			datas["CTM_CrateLoot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "wheat", amount = 2 } } };
+			datas["ctm_event"] = new ProtoCtmEvent
+			{
+				OrderboardId = "ctm_orderboard", EventId = "ctm_event",
+				Rounds = new[] { new ProtoCtmRoundData { RoundId = 1, RoundDuration = 86400, CooloffDuration = 3600 }, new ProtoCtmRoundData { RoundId = 2, RoundDuration = 86400, CooloffDuration = 3600, IsFinalRound = true } }
+			};
 			return new ProtoDatabase { datas = datas };
 		}
 
