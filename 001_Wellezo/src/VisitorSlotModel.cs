@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Legacy.Wellezo.Dravalin.MarketV2Entity;
 using UnityEngine;
 
@@ -20,6 +21,10 @@ public class VisitorSlotModel
 	public VisitorSlotModel(MarketV2EntityCruiseShipBase marketEntity)
 	{
 		MarketEntity = marketEntity;
+		if (marketEntity != null && CruiseShipManager.Instance != null && CruiseShipManager.Instance.MyContext != null)
+		{
+			DEBUG_UPDATE_VISUALS(marketEntity.GetVisitorId());
+		}
 	}
 
 	public MarketV2EntityCruiseShipBase MarketEntity { get; private set; }
@@ -36,6 +41,16 @@ public class VisitorSlotModel
 
 	/// <summary>The visitor's board prefab, from the cruise theme's visitor of the order's visitor id.</summary>
 	public GameObject VisitorPrefab { get; private set; }
+
+	/// <summary>The items the slot's order asks for; none for a quest or an empty slot.</summary>
+	public List<OrderTask> Tasks
+	{
+		get
+		{
+			var order = MarketEntity as MarketV2EntityCruiseShipOrder;
+			return order == null || order.ImplicitOrder == null ? new List<OrderTask>() : order.ImplicitOrder.Tasks;
+		}
+	}
 
 	public bool WasRecentlyBuyable { get; set; }
 

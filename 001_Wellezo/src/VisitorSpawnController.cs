@@ -12,6 +12,35 @@ public class VisitorSpawnController : MonoBehaviour
 	private void Awake()
 	{
 		Instance = this;
+		CruiseShipContext.SlotAssigned += OnSlotAssigned;
+		CruiseShipManager.CompletedOrder += OnVisitorLeaves;
+		CruiseShipManager.TrashedOrder += OnVisitorLeaves;
+	}
+
+	private void OnDestroy()
+	{
+		CruiseShipContext.SlotAssigned -= OnSlotAssigned;
+		CruiseShipManager.CompletedOrder -= OnVisitorLeaves;
+		CruiseShipManager.TrashedOrder -= OnVisitorLeaves;
+	}
+
+	/// <summary>The visitor of an order put in a slot comes to the first free node.</summary>
+	private void OnSlotAssigned(VisitorSlotModel slot)
+	{
+		VisitorSpawnNode node = _nodes.FirstOrDefault(n => n != null && !n.IsOccupied);
+		if (node != null)
+		{
+			node.CreateVisitor(slot);
+		}
+	}
+
+	/// <summary>The visitor of a filled or trashed order leaves its node.</summary>
+	private void OnVisitorLeaves(string orderId)
+	{
+		foreach (VisitorSpawnNode node in _nodes.Where(n => n != null && n.Visitor != null && n.Visitor.Model.MarketEntity != null && n.Visitor.Model.MarketEntity.GetOrderId() == orderId).ToList())
+		{
+			node.RemoveVisitor();
+		}
 	}
 
 	public void RegisterSpawnNode(VisitorSpawnNode node)

@@ -160,6 +160,44 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void VisitorsASpawnNodeShowsAVisitorAndDroppingTheWantedItemFillsItsRequest()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			var node = new GameObject("VisitorNode").AddComponent<VisitorSpawnNode>();
+			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
+			manager.ClaimOrder(order, null);
+			Assert.True(node.IsOccupied);
+			VisitorSlotModel slot = node.Visitor.Model;
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.OCCUPIED, slot.State);
+
+			var request = new GameObject("VisitorRequest").AddComponent<VisitorRequestViewModel>();
+			NGUITools.AddWidget<UIWidget>(request.gameObject, 0).name = "DropRegion";
+			request.Initialize(null, slot);
+			var cell = new GameObject("RequestItem").AddComponent<VisitorRequestItemCellViewModel>();
+			NGUITools.AddWidget<UISprite>(cell.gameObject, 0);
+			OrderTask task = slot.Tasks.Single();
+			cell.Initialize(request, task);
+			UICamera.currentCamera = new GameObject("UICamera").AddComponent<Camera>();
+			UICamera.lastHit = new RaycastHit { point = request.transform.position };
+
+			// Dropped without the items, the request stays open; with them, the visitor's order is filled.
+			InventoryHelper.Currency.Remove(task.ItemId, InventoryHelper.Currency.GetCount(task.ItemId), "test");
+			cell.OnDrag();
+			cell.OnDragEnd();
+			EngineLoop.RunFrames(2);
+			Assert.True(node.IsOccupied);
+			InventoryHelper.Currency.Add(task.ItemId, task.Quantity, "test");
+			cell.OnDrag();
+			cell.OnDragEnd();
+			EngineLoop.RunFrames(2);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(task.ItemId));
+			Assert.True(manager.MyContext.ExcursionOrderHistory.Single().Fulfilled);
+			Assert.False(node.IsOccupied);
+		}
+
+		[Fact]
 		public void TheClubGoalAndStatsShowTheClubsAndPlayersHappinessAndAReachedMilestonePaysOnce()
 		{
 			SVGameManager game = BootInClub(out Club club);
