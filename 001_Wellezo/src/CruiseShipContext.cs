@@ -38,12 +38,12 @@ public class CruiseShipContext : StateMachineContextBase
 		get { CruiseShip cruise = CurrentCruise ?? LastCruise; return cruise == null ? null : cruise.Data; }
 	}
 
-	/// <summary>The player's visitor slots: as many as the cruise starts with and the player bought.</summary>
+	/// <summary>The visitor slots up to the cruise's most: those past the ones the player has are locked.</summary>
 	public List<VisitorSlotModel> Slots
 	{
 		get
 		{
-			int count = MyData == null ? 0 : Math.Min(MyData.startNumOrderSlots + _boughtSlots, MyData.maxNumOrderSlots);
+			int count = MyData == null ? 0 : MyData.maxNumOrderSlots;
 			while (_slots.Count < count)
 			{
 				_slots.Add(new VisitorSlotModel(null) { Index = _slots.Count });
@@ -62,14 +62,14 @@ public class CruiseShipContext : StateMachineContextBase
 	public bool BuySlot()
 	{
 		string currency = GameProtoDatabase.GetHardCostCurrencyName();
-		if (MyData == null || Slots.Count >= MyData.maxNumOrderSlots || !InventoryHelper.Currency.Remove(currency, SlotCost, "Cruiseship Buy Slot"))
+		if (MyData == null || NumVisitorSlots >= MyData.maxNumOrderSlots || !InventoryHelper.Currency.Remove(currency, SlotCost, "Cruiseship Buy Slot"))
 		{
 			return false;
 		}
 		_boughtSlots++;
 		if (SlotBought != null)
 		{
-			SlotBought(Slots.Count);
+			SlotBought(NumVisitorSlots);
 		}
 		SVGameManager.RequestSaveUserBlob();
 		return true;
@@ -77,7 +77,11 @@ public class CruiseShipContext : StateMachineContextBase
 
 	public List<VisitorSlotModel> FtueSlots { get { return _ftueSlots; } }
 
-	public int NumVisitorSlots { get { return Slots.Count; } }
+	/// <summary>The slots the player has: as many as the cruise starts with and the player bought.</summary>
+	public int NumVisitorSlots
+	{
+		get { return MyData == null ? 0 : Math.Min(MyData.startNumOrderSlots + _boughtSlots, MyData.maxNumOrderSlots); }
+	}
 
 	public bool HasAvailableSlot()
 	{
@@ -122,14 +126,14 @@ public class CruiseShipContext : StateMachineContextBase
 		}
 	}
 
-	/// <summary>Records the order of the slot as filled or trashed and frees the slot.</summary>
+	/// <summary>Records the order of the slot as filled or trashed and frees the slot; a trashed order's slot cools down.</summary>
 	public void AddOrderToPersonalHistory(string orderId, bool completed)
 	{
 		int index = _slots.FindIndex(s => s.MarketEntity != null && s.MarketEntity.GetOrderId() == orderId);
 		if (index >= 0)
 		{
 			_orderHistory.Add(new CruiseShipOrderModel(_slots[index].MarketEntity, completed));
-			_slots[index] = new VisitorSlotModel(null) { Index = index };
+			_slots[index] = new VisitorSlotModel(null) { Index = index, CooldownEndTimestamp = completed || MyData == null ? 0 : SVTime.CurrentUnix() + MyData.trashCooldownSeconds };
 		}
 	}
 

@@ -198,6 +198,44 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AnExcursionCellBuysTheNextSlotAndSkipsATrashedSlotsCoolDownPayingOnceAndRefusesWithoutCurrency()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipContext context = manager.MyContext;
+			context.MyData.trashCooldownSeconds = 600;
+			string hard = GameProtoDatabase.GetHardCostCurrencyName();
+			InventoryHelper.Currency.Remove(hard, InventoryHelper.Currency.GetCount(hard), "test");
+
+			var next = new GameObject("NextSlot").AddComponent<VisitorExcursionCellViewModel>();
+			next.Initialize(null, context.Slots[2]);
+			next.AddSlot();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.LOCKED, next.State);
+			InventoryHelper.Currency.Add(hard, next.SlotCost, "test");
+			next.AddSlot();
+			next.AddSlot();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.EMPTY, next.State);
+			Assert.Equal(3, context.NumVisitorSlots);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
+
+			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
+			manager.ClaimOrder(order, null);
+			manager.Trash(order.OrderId, null);
+			var cooling = new GameObject("CoolingSlot").AddComponent<VisitorExcursionCellViewModel>();
+			cooling.Initialize(null, context.Slots[0]);
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+			Assert.Equal(10, cooling.CooldownSkipCost);
+			cooling.SkipCooldown();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+			InventoryHelper.Currency.Add(hard, 10, "test");
+			cooling.SkipCooldown();
+			cooling.SkipCooldown();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.EMPTY, cooling.State);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
+		}
+
+		[Fact]
 		public void TheClubGoalAndStatsShowTheClubsAndPlayersHappinessAndAReachedMilestonePaysOnce()
 		{
 			SVGameManager game = BootInClub(out Club club);

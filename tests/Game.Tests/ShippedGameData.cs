@@ -453,6 +453,7 @@ namespace Game.Tests
 				personalGoal = 3,
 				numExcursion = 1,
 				skipCoolDownCost = 5,
+				slotGemCostExpression = new ProtoExpression("10"),
 				startNumOrderSlots = 2,
 				maxNumOrderSlots = 4,
 				bonusHappiness = 50,
