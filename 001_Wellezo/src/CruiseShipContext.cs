@@ -254,7 +254,7 @@ public class CruiseShipContext : StateMachineContextBase
 		{
 			data.Add("Last", LastCruise.GetBlobDataToSave());
 		}
-		data.Add("Slots", new BlobSaveDictionary(_slots.Select((s, i) => new { Key = i.ToString(), Value = s.MarketEntity == null ? new BlobSaveDictionary() : new CruiseShipOrderModel(s.MarketEntity).GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
+		data.Add("Slots", new BlobSaveDictionary(_slots.Select((s, i) => new { Key = i.ToString(), Value = s.MarketEntity == null ? CooldownBlob(s) : new CruiseShipOrderModel(s.MarketEntity).GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
 		data.Add("History", new BlobSaveDictionary(_orderHistory.Select((o, i) => new { Key = i.ToString(), Value = o.GetBlobDataToSave() }).ToDictionary(p => p.Key, p => (object)p.Value).GetEnumerator()));
 		data.Add("Viewed", PersonalGoalUnlockViewed);
 		data.Add("Bought", _boughtSlots);
@@ -266,12 +266,23 @@ public class CruiseShipContext : StateMachineContextBase
 		return data;
 	}
 
+	/// <summary>An empty slot saves only when its cool down ends.</summary>
+	private static BlobSaveDictionary CooldownBlob(VisitorSlotModel slot)
+	{
+		var data = new BlobSaveDictionary();
+		if (slot.CooldownEndTimestamp > 0)
+		{
+			data.Add("CooldownEnd", slot.CooldownEndTimestamp);
+		}
+		return data;
+	}
+
 	public override void RestoreFromBlobData(Dictionary<string, object> savedData)
 	{
 		CurrentCruise = CruiseShip.FromBlobData(savedData.GetDictionary("Current"));
 		LastCruise = CruiseShip.FromBlobData(savedData.GetDictionary("Last"));
 		_slots = (savedData.GetDictionary("Slots") ?? new Dictionary<string, object>()).OrderBy(p => int.Parse(p.Key)).Select(p => p.Value as Dictionary<string, object>)
-			.Select((s, i) => new VisitorSlotModel(s == null || s.Count == 0 ? null : new CriuseShipBaseModel(s).GetMarketEntity()) { Index = i }).ToList();
+			.Select((s, i) => new VisitorSlotModel(s == null || s.Count == 0 || s.ContainsKey("CooldownEnd") ? null : new CriuseShipBaseModel(s).GetMarketEntity()) { Index = i, CooldownEndTimestamp = s == null ? 0 : s.GetOrDefault("CooldownEnd", 0L) }).ToList();
 		_orderHistory.Clear();
 		_orderHistory.AddRange((savedData.GetDictionary("History") ?? new Dictionary<string, object>()).OrderBy(p => int.Parse(p.Key)).Select(p => new CruiseShipOrderModel((Dictionary<string, object>)p.Value)));
 		PersonalGoalUnlockViewed = savedData.GetOrDefault("Viewed", false);

@@ -228,6 +228,14 @@ namespace Game.Tests
 			Assert.Equal(10, cooling.CooldownSkipCost);
 			cooling.SkipCooldown();
 			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+
+			// The slot still cools down after a restart.
+			EngineLoop.RunFrames(2);
+			EngineLoop.Reset();
+			Boot();
+			cooling = new GameObject("CoolingSlot").AddComponent<VisitorExcursionCellViewModel>();
+			cooling.Initialize(null, CruiseShipManager.Instance.MyContext.Slots[0]);
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
 			InventoryHelper.Currency.Add(hard, 10, "test");
 			cooling.SkipCooldown();
 			cooling.SkipCooldown();
