@@ -160,6 +160,90 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void VisitorsASpawnNodeShowsAVisitorAndDroppingTheWantedItemFillsItsRequest()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			var node = new GameObject("VisitorNode").AddComponent<VisitorSpawnNode>();
+			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
+			manager.ClaimOrder(order, null);
+			Assert.True(node.IsOccupied);
+			VisitorSlotModel slot = node.Visitor.Model;
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.OCCUPIED, slot.State);
+
+			var request = new GameObject("VisitorRequest").AddComponent<VisitorRequestViewModel>();
+			NGUITools.AddWidget<UIWidget>(request.gameObject, 0).name = "DropRegion";
+			request.Initialize(null, slot);
+			var cell = new GameObject("RequestItem").AddComponent<VisitorRequestItemCellViewModel>();
+			NGUITools.AddWidget<UISprite>(cell.gameObject, 0);
+			OrderTask task = slot.Tasks.Single();
+			cell.Initialize(request, task);
+			UICamera.currentCamera = new GameObject("UICamera").AddComponent<Camera>();
+			UICamera.lastHit = new RaycastHit { point = request.transform.position };
+
+			// Dropped without the items, the request stays open; with them, the visitor's order is filled.
+			InventoryHelper.Currency.Remove(task.ItemId, InventoryHelper.Currency.GetCount(task.ItemId), "test");
+			cell.OnDrag();
+			cell.OnDragEnd();
+			EngineLoop.RunFrames(2);
+			Assert.True(node.IsOccupied);
+			InventoryHelper.Currency.Add(task.ItemId, task.Quantity, "test");
+			cell.OnDrag();
+			cell.OnDragEnd();
+			EngineLoop.RunFrames(2);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(task.ItemId));
+			Assert.True(manager.MyContext.ExcursionOrderHistory.Single().Fulfilled);
+			Assert.False(node.IsOccupied);
+		}
+
+		[Fact]
+		public void AnExcursionCellBuysTheNextSlotAndSkipsATrashedSlotsCoolDownPayingOnceAndRefusesWithoutCurrency()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipContext context = manager.MyContext;
+			context.MyData.trashCooldownSeconds = 600;
+			string hard = GameProtoDatabase.GetHardCostCurrencyName();
+			InventoryHelper.Currency.Remove(hard, InventoryHelper.Currency.GetCount(hard), "test");
+
+			var next = new GameObject("NextSlot").AddComponent<VisitorExcursionCellViewModel>();
+			next.Initialize(null, context.Slots[2]);
+			next.AddSlot();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.LOCKED, next.State);
+			InventoryHelper.Currency.Add(hard, next.SlotCost, "test");
+			next.AddSlot();
+			next.AddSlot();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.EMPTY, next.State);
+			Assert.Equal(3, context.NumVisitorSlots);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
+
+			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
+			manager.ClaimOrder(order, null);
+			manager.Trash(order.OrderId, null);
+			var cooling = new GameObject("CoolingSlot").AddComponent<VisitorExcursionCellViewModel>();
+			cooling.Initialize(null, context.Slots[0]);
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+			Assert.Equal(10, cooling.CooldownSkipCost);
+			cooling.SkipCooldown();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+
+			// The slot still cools down after a restart.
+			EngineLoop.RunFrames(2);
+			EngineLoop.Reset();
+			Boot();
+			cooling = new GameObject("CoolingSlot").AddComponent<VisitorExcursionCellViewModel>();
+			cooling.Initialize(null, CruiseShipManager.Instance.MyContext.Slots[0]);
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+			InventoryHelper.Currency.Add(hard, 10, "test");
+			cooling.SkipCooldown();
+			cooling.SkipCooldown();
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.EMPTY, cooling.State);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
+		}
+
+		[Fact]
 		public void TheClubGoalAndStatsShowTheClubsAndPlayersHappinessAndAReachedMilestonePaysOnce()
 		{
 			SVGameManager game = BootInClub(out Club club);
