@@ -20,9 +20,10 @@ namespace Game.Tests
 			var expired = new List<string>();
 			BoostManager.OnBoostExpired += boost => expired.Add(boost.id);
 
-			Boost active = BoostManager.ActivateBoost("Boost_Harvest_2X", NetStatus.ServerTime);
+			long start = NetStatus.ServerTime;
+			Boost active = BoostManager.ActivateBoost("Boost_Harvest_2X", start);
 			Assert.True(active.IsActive());
-			Assert.Equal(NetStatus.ServerTime + 3600, active.GetExpireTimestamp());
+			Assert.Equal(start + 3600, active.GetExpireTimestamp());
 			Assert.Equal(50, BoostManager.ApplyBoost(100, ProtoBoostModifier.Type.Cost, "coins"));
 			Assert.Equal(100, BoostManager.ApplyBoost(100, ProtoBoostModifier.Type.Cost, "cash"));
 

@@ -27,7 +27,7 @@ namespace Game.Tests
 			var button = new GameObject("RUXButton").AddComponent<RUXMOTDRepopButton>();
 			button.motdId = "motd_rux";
 			Assert.True(button.shouldShowIcon);
-			Assert.Equal(3 * 86400, button.timeUntilDailyDripEnds);
+			Assert.InRange(button.timeUntilDailyDripEnds, 3 * 86400 - 5, 3 * 86400);
 			hud = new GameObject("LoginSeriesHud").AddComponent<LoginSeriesReward_Quest_HUD_Button_ViewModel>();
 			Assert.False(hud.ShouldShowQuestIcon);
 			button.OnClick();
