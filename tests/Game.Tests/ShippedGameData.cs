@@ -593,6 +593,16 @@ namespace Game.Tests
 						}
 					}
 				},
+				miniGameData = new Dictionary<string, ProtoWaterfallMiniGame>
+				{
+					{
+						"bubble_shooter", new ProtoWaterfallMiniGame
+						{
+							waterfallId = "waterfall_01", name = "bubble_shooter", durationSec = 60, lvlUnlock = 1,
+							minigameTemplates = new[] { new ProtoWaterfallMiniGameTemplate { templateid = "bubble_easy", minigameid = "bubble_shooter", silverLootTableId = "waterfall_silver_loot", goldLootTableId = "waterfall_gold_loot", chooseWeight = 1, difficulty = "easy", ltaAmountExpression = new ProtoExpression("5") } }
+						}
+					}
+				},
 				dailyQuestData = new[] { new ProtoWaterfallDailyQuest { questId = "waterfall_daily_wheat", itemId = "wheat", amountExpression = new ProtoExpression("10"), lootTableId = "rock_loot", chooseWeight = 1 } },
 				tuning = new Dictionary<string, ProtoWaterfallTuning>
 				{
@@ -600,6 +610,9 @@ namespace Game.Tests
 					{ "Waterfall_01_Upkeep", new ProtoWaterfallTuning { tuningId = "Waterfall_01_Upkeep", expressionValue = new ProtoExpression("50") } }
 				}
 			};
+			datas["Dummy_WaterfallV1_Fruits"] = new ProtoInventoryItem { icon = "icon_waterfall_fruits" };
+			datas["waterfall_silver_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "wheat", amount = 3 } } };
+			datas["waterfall_gold_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 20 } } };
 			datas["CTM_Moves"] = new ProtoSetting { stringValue = "3" };
 			datas["CTM_MonkeyLoot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
 			datas["CTM_CrateLoot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "wheat", amount = 2 } } };

@@ -58,5 +58,32 @@ namespace Game.Tests
 			Assert.Equal(50, manager.CurrentUpkeepProgress.LTATokenTarget);
 			Assert.Equal("waterfall_daily_wheat", manager.DailyObjectiveName);
 		}
+
+		[Fact]
+		public void TheBubbleShooterCellGrantsItsFruitAndItsGoldLoot()
+		{
+			Boot();
+			var splat = new GameObject("Splat");
+			new GameObject("Clip", typeof(Animator)).transform.SetParent(splat.transform);
+			var minigame = new GameObject("Minigame").AddComponent<WaterfallMinigame1ViewModel>();
+			minigame.animator = minigame.gameObject.AddComponent<WaterfallMinigame1Animator>();
+			minigame.animator.fruitSplatAnimation = splat;
+			minigame.bottomBoundary = new GameObject("Bottom");
+			var cell = new GameObject("Cell", typeof(CircleCollider2D)).AddComponent<WaterfallMinigame1CellViewModel>();
+			cell.sprite = new GameObject("Sprite");
+			cell.debugText = new GameObject("Debug").AddComponent<UILabel>();
+			minigame.cells = new[] { cell };
+			minigame.currentTemplate = new[] { (int)WaterfallMinigame1CellType.goldReward };
+			minigame.Initialize(null, WaterfallManager.Instance.WaterfallData.miniGameData["bubble_shooter"]);
+			int fruits = InventoryHelper.Currency.GetCount("Dummy_WaterfallV1_Fruits"), coins = InventoryHelper.Currency.GetCount("coins");
+
+			cell.collidedWithProjectile();
+			EngineLoop.RunFrames(1);
+
+			Assert.Equal(fruits + 1, InventoryHelper.Currency.GetCount("Dummy_WaterfallV1_Fruits"));
+			Assert.Equal(1, minigame.fruitsCollected);
+			Assert.True(EngineLoop.RunUntil(() => InventoryHelper.Currency.GetCount("coins") == coins + 20, 300));
+			Assert.Equal(WaterfallMinigame1CellCurrentState.active, cell.currentState);
+		}
 	}
 }
