@@ -143,6 +143,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<DecksOfCardsManager>();
 		gameObject.AddComponent<RewardWheelManager>();
 		gameObject.AddComponent<Game.Waterfall.WaterfallManager>();
+		gameObject.AddComponent<WaterfallMinigameManager>();
 		gameObject.AddComponent<CatchTheMonkeyManager>();
 		gameObject.AddComponent<SVParticleEffectManager>();
 		gameObject.AddComponent<AllianceMarketV2Manager>();

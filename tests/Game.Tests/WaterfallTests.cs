@@ -85,5 +85,28 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => InventoryHelper.Currency.GetCount("coins") == coins + 20, 300));
 			Assert.Equal(WaterfallMinigame1CellCurrentState.active, cell.currentState);
 		}
+
+		[Fact]
+		public void TheMainScreenShowsTheLTAsProgressAndMetersTokensIntoItUpToTheMilestoneClaim()
+		{
+			Boot();
+			WaterfallManager manager = WaterfallManager.Instance;
+			manager.AddLTAToken(30);
+			var screen = new GameObject("Waterfall_Main").AddComponent<WaterfallMainScreenViewModel>();
+			screen.MinigameCardGrid = new GameObject("Cards").AddComponent<WaterfallV2MinigameCardGridViewModel>();
+			screen.minigameGridController = new GameObject("Grid").AddComponent<WaterfallV2MinigameGridControllerViewModel>();
+			screen.ltaDooberOrigin = new GameObject("Origin");
+			EngineLoop.RunFrames(1);
+
+			Assert.Equal("30/100", screen.ConstructionMilestoneProgressText);
+			Assert.Equal(0.3f, screen.Progress, 3);
+			Assert.False(screen.isMoreThanOneMinigameEnabled);
+			Assert.Equal("waterfall_daily_wheat", screen.DailyObjectiveTaskName);
+
+			screen.dooberLTAToProgressBar(10, true);
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.IsDialogTypeOpenOrQueued<WaterfallMilestoneClaimViewModel>(), 600));
+			Assert.Equal(40, manager.LTATokenCount);
+			Assert.Equal(40, screen.LTATokenCount);
+		}
 	}
 }

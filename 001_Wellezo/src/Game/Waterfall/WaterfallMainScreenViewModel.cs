@@ -6,7 +6,6 @@ using Legacy.Wellezo.Dravalin.ZLocalization;
 
 using System;
 
-using Comm;
 
 namespace Game.Waterfall {
 

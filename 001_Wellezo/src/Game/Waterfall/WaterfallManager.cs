@@ -97,6 +97,81 @@ namespace Game.Waterfall
 			get { return CurrentLTAProgress != null && BoostManager.GetActiveBoostById(CurrentLTAProgress.BoostId) != null; }
 		}
 
+		public bool IsUpkeepMode
+		{
+			get { return Machine.CurrentState is WaterfallLTAUpkeepState; }
+		}
+
+		public long LTAStartTime
+		{
+			get { return CurrentLTAProgress != null ? CurrentLTAProgress.StartTimestamp : 0; }
+		}
+
+		public long LTAEndTime
+		{
+			get { return CurrentLTAProgress != null ? CurrentLTAProgress.EndTimestamp : 0; }
+		}
+
+		public int NumMilestones
+		{
+			get { return CurrentLTAProgress != null ? CurrentLTAProgress.NumMilestones : 0; }
+		}
+
+		public int LTATokenTarget
+		{
+			get { return CurrentLTAProgress != null ? CurrentLTAProgress.LTATokenTarget : 0; }
+		}
+
+		public int LTATokenTargetForNextMilestone
+		{
+			get { return CurrentLTAProgress != null ? CurrentLTAProgress.LTATokenTargetForNextMilestone : 0; }
+		}
+
+		public int LTATokenTargetForUpkeep
+		{
+			get { return CurrentUpkeepProgress != null ? CurrentUpkeepProgress.LTATokenTarget : 0; }
+		}
+
+		public int GetLTATokenTargetUptoMilestone(int milestone)
+		{
+			return CurrentLTAProgress != null ? CurrentLTAProgress.GetLTATokenTargetUptoMilestone(milestone) : 0;
+		}
+
+		/// <summary>The stage's token target is reached (in building, with no milestone left to claim).</summary>
+		public bool IsLTATokenTargetReached
+		{
+			get { return IsUpkeepMode ? CurrentUpkeepProgress.IsLTATargetReached : CurrentLTAProgress != null && CurrentLTAProgress.IsLTATargetReached; }
+		}
+
+		public bool IsBoostReadyToActivate
+		{
+			get { return IsActive && !IsBoostActive && IsLTATokenTargetReached; }
+		}
+
+		public long BoostEndTime
+		{
+			get
+			{
+				Boost boost = CurrentLTAProgress == null ? null : BoostManager.GetActiveBoostById(CurrentLTAProgress.BoostId);
+				return boost != null ? boost.endTime : 0;
+			}
+		}
+
+		public int LavaRockCount
+		{
+			get { return InventoryHelper.Currency.GetCount("lava_rock"); }
+		}
+
+		public bool IsMinigameCooldown
+		{
+			get { return MiniGameCooldownEndTimestamp > NetStatus.ServerTime; }
+		}
+
+		public bool IsDailyObjectiveCompleted
+		{
+			get { return DailyObjectiveTarget > 0 && DailyObjectiveCount >= DailyObjectiveTarget; }
+		}
+
 		public void Awake()
 		{
 			Instance = this;
@@ -200,11 +275,16 @@ namespace Game.Waterfall
 			SVUIManager.Instance.OpenDialogByName(IsBoostActive ? BoostActivatedDialog : MainDialog);
 		}
 
+		public void ShowBoostActivatedDialog()
+		{
+			SVUIManager.Instance.OpenDialogByName(BoostActivatedDialog);
+		}
+
 		/// <summary>
 		/// Draws a new daily objective from the daily quests by their weights, to be done by the end
 		/// of the server's day; with activateRewardMode the minigame's reward mode starts.
 		/// </summary>
-		public void RenewDailyObjective(bool activateRewardMode)
+		public void RenewDailyObjective(bool activateRewardMode = false)
 		{
 			ProtoWaterfallDailyQuest[] quests = WaterfallData == null ? null : WaterfallData.dailyQuestData;
 			if (quests == null || quests.Length == 0)
