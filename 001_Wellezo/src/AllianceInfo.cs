@@ -43,6 +43,31 @@ public class AllianceInfo
 	public GuildInviteStatus InviteStatus { get { return _guild.InviteStatus; } }
 	public int MemberCount { get { return _guild.MemberCount; } }
 
+	/// <summary>The club's stats as the service keeps them.</summary>
+	public long Achievements { get { return _guild.Achievements; } }
+	public long GiftsSent { get { return _guild.GiftsSent; } }
+	public long KnightsDonated { get { return _guild.KnightsDonated; } }
+
+	/// <summary>The club's points of last week.</summary>
+	public long WcpPrevPts { get { return _guild.WcpPrevPts; } }
+
+	/// <summary>The id of the cruise league the club sails in; empty for none.</summary>
+	public string CruiseLeague { get { return _guild.CruiseLeague; } }
+
+	/// <summary>Whether the club was newly founded.</summary>
+	public bool isNew { get { return _guild.IsNew; } }
+
+	/// <summary>The members who are the player's friends.</summary>
+	public List<AllianceMemberInfo> MembersThatAreBeachBuddies
+	{
+		get { return Members.Where(m => SocialManager.Instance.GetFriendByPID(m.Id) != null).ToList(); }
+	}
+
+	public GuildDataModel GetGuildDataModel()
+	{
+		return _guild;
+	}
+
 	/// <summary>The medians of the members' matchmaking buckets, as the club last stored them.</summary>
 	public int medianMADBucket { get { return _guild.MedianMemberMADBucket; } }
 	public int medianLoginsBucket { get { return _guild.MedianMemberLoginBucket; } }

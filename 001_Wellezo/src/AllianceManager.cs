@@ -272,6 +272,28 @@ public static class AllianceManager
 		});
 	}
 
+	/// <summary>The club shown as the club of the moment: the first featured club.</summary>
+	public static GuildDataModel GuildOfTheMoment;
+
+	/// <summary>
+	/// The open clubs with room that the player may join (their level is enough), but the player's own
+	/// club, at most count of them; the first becomes the club of the moment when there is none.
+	/// </summary>
+	public static void FeaturedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
+	{
+		string ownId = CurrentAlliance != null ? CurrentAlliance.Id : null;
+		int level = SVLevelManager.Instance.Level;
+		Search(g => g.Guild.InviteStatus == GuildInviteStatus.OPEN && g.Guild.MemberCount < MaximumMembersPerAlliance && g.Guild.LevelRequirement <= level && g.Guild.GuildId != ownId, 0, count, delegate (CallbackArgs result, List<AllianceInfo> found)
+		{
+			bool success = result.Result == Result.Success;
+			if (success && GuildOfTheMoment == null && found.Count > 0)
+			{
+				GuildOfTheMoment = found[0].GetGuildDataModel();
+			}
+			callback(success, found);
+		});
+	}
+
 	/// <summary>The clubs whose name matches the pattern ("*" for all), a page at a time.</summary>
 	public static void BrowseByKnights(string namePattern, int offset, int limit, GetAllianceListCallback callback)
 	{

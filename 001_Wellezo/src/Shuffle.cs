@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public static class Shuffle
 {
 	/// <summary>Puts the elements in a random order (Fisher-Yates), every order equally likely.</summary>
-	public static void InPlaceShuffle<T>(IList<T> list)
+	public static void InPlaceShuffle<T>(this IList<T> list)
 	{
 		for (int i = list.Count - 1; i > 0; i--)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the maker's guilds service (clubs): the service is not rebuilt. It keeps the clubs
 // players create (in the social graph, where other players look them up), their members and roles,
 // join requests and invites, and answers each request with the service's result code.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,6 +10,8 @@ namespace GameServerStandIn
 	public class Guilds
 	{
 		public const int MaxMembers = 30;
+		/// <summary>A club founded within this many seconds (a week) is new.</summary>
+		public const long NewForSeconds = 7 * 24 * 3600;
 		readonly GameServer _server;
 		readonly Dictionary<string, HashSet<string>> _invites = new Dictionary<string, HashSet<string>>();
 		int _created;
@@ -30,6 +33,7 @@ namespace GameServerStandIn
 			if (ClubOf(playerId) != null) return "ALREADY_IN_GUILD";
 			if (string.IsNullOrEmpty(club.Name) || _server.Social.Clubs.Any(c => c.Name == club.Name)) return "INVALID_NAME";
 			club.Id = "guild_" + ++_created;
+			club.CreatedAt = _server.Now;
 			_server.Social.SetClub(club);
 			AddMember(club, playerId, "LEADER");
 			return "SUCCESS";
@@ -163,7 +167,9 @@ namespace GameServerStandIn
 				{ "guildId", club.Id }, { "name", club.Name }, { "description", club.Description }, { "bannerIcon", club.Banner },
 				{ "language", club.Language }, { "levelRequirement", club.LevelRequirement }, { "inviteStatus", club.Closed ? "CLOSED" : "OPEN" },
 				{ "memberCount", club.Roles.Count }, { "medianMadBucket", club.MedianBuckets[0] }, { "medianLoginBucket", club.MedianBuckets[1] },
-				{ "medianLevelBucket", club.MedianBuckets[2] }, { "lastPlayerValueUpdate", club.LastPlayerValueUpdate }
+				{ "medianLevelBucket", club.MedianBuckets[2] }, { "lastPlayerValueUpdate", club.LastPlayerValueUpdate },
+				{ "achievements", club.Achievements }, { "giftsSent", club.GiftsSent }, { "knightsDonated", club.KnightsDonated }, { "wcpPrevPts", club.WcpPrevPts },
+				{ "cruiseLeague", club.CruiseLeague }, { "isNew", club.CreatedAt > 0 && DateTimeOffset.UtcNow.ToUnixTimeSeconds() - club.CreatedAt < NewForSeconds }
 			};
 		}
 

@@ -36,6 +36,10 @@ namespace GameServerStandIn
 		/// <summary>The club's medians of its members' values (MAD, login and level buckets), and when they were stored.</summary>
 		public int[] MedianBuckets = new int[3];
 		public long LastPlayerValueUpdate;
+		/// <summary>The club's stats (achievements earned, gifts sent, helpers donated, last week's points), its cruise league and founding time.</summary>
+		public long Achievements, GiftsSent, KnightsDonated, WcpPrevPts;
+		public string CruiseLeague = "";
+		public long CreatedAt;
 		/// <summary>Each member's summary (their matchmaking values), by player id.</summary>
 		public Dictionary<string, Dictionary<string, object>> Summaries = new Dictionary<string, Dictionary<string, object>>();
 	}

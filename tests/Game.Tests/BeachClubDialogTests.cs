@@ -93,5 +93,38 @@ namespace Game.Tests
 			Assert.Null(SVGameManager.Instance.Server.Guilds.ClubOf(SVGameManager.PlayerIDString));
 			Assert.Equal(50, InventoryHelper.Currency.GetCount("coins"));
 		}
+
+		[Fact]
+		public void TheFeaturedClubsListTheOpenClubsWithTheClubOfTheMomentAndJoinThePickedOne()
+		{
+			Boot();
+			ReachLevel3();
+			var guilds = SVGameManager.Instance.Server.Guilds;
+			var sunny = new Club { Name = "Sunny Club", Description = "Sand", Language = "en_US", Achievements = 250 };
+			guilds.Create("200", sunny);
+			guilds.Create("201", new Club { Name = "Closed Club", Language = "en_US", Closed = true });
+			guilds.Create("202", new Club { Name = "High Club", Language = "en_US", LevelRequirement = 10 });
+			guilds.Create("203", new Club { Name = "Calm Club", Language = "en_US" });
+			// The first visit shows the tutorial's sample clubs; the featured clubs come from the second.
+			TapClubButton();
+			SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().CloseDialog();
+			EngineLoop.RunFrames(2);
+			TapClubButton();
+			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
+			dialog.SwitchToFeaturedContents();
+			EngineLoop.RunFrames(2);
+
+			var featured = dialog.GetComponentInChildren<BeachClubFeaturedContents>();
+			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(featured.FeaturedClubs, c => c.Name));
+			var cell = featured.GetComponentInChildren<BeachClubInfoCell>();
+			Assert.Equal("Sunny Club", cell.ClubName);
+			Assert.Equal("AllianceManager_AllianceCell_SuperAccomplished", cell.ClubSubTextLocKey);
+			Assert.True(cell.BadgeActive);
+
+			cell.OnCellClicked();
+			dialog.JoinAlliance(dialog.ViewedAlliance, null);
+			Assert.Equal(sunny.Id, AllianceManager.CurrentAlliance.Id);
+			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
+		}
 	}
 }

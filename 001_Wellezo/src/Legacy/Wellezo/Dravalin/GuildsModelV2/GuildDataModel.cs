@@ -18,6 +18,15 @@ namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 		public int MedianMemberLoginBucket;
 		public int MedianMemberLevelBucket;
 		public long LastPlayerValueUpdate;
+		/// <summary>The club's stats as the service keeps them: achievements earned, gifts sent, helpers donated, last week's points.</summary>
+		public long Achievements;
+		public long GiftsSent;
+		public long KnightsDonated;
+		public long WcpPrevPts;
+		/// <summary>The cruise league the club sails in; empty for none.</summary>
+		public string CruiseLeague;
+		/// <summary>Whether the service counts the club as newly founded.</summary>
+		public bool IsNew;
 
 		public bool LoadJson(object json)
 		{
@@ -38,6 +47,12 @@ namespace Legacy.Wellezo.Dravalin.GuildsModelV2
 			MedianMemberLoginBucket = Convert.ToInt32(dict.GetOrDefault<object>("medianLoginBucket", 0));
 			MedianMemberLevelBucket = Convert.ToInt32(dict.GetOrDefault<object>("medianLevelBucket", 0));
 			LastPlayerValueUpdate = Convert.ToInt64(dict.GetOrDefault<object>("lastPlayerValueUpdate", 0));
+			Achievements = Convert.ToInt64(dict.GetOrDefault<object>("achievements", 0));
+			GiftsSent = Convert.ToInt64(dict.GetOrDefault<object>("giftsSent", 0));
+			KnightsDonated = Convert.ToInt64(dict.GetOrDefault<object>("knightsDonated", 0));
+			WcpPrevPts = Convert.ToInt64(dict.GetOrDefault<object>("wcpPrevPts", 0));
+			CruiseLeague = dict.GetOrDefault("cruiseLeague", string.Empty);
+			IsNew = Convert.ToBoolean(dict.GetOrDefault<object>("isNew", false));
 			return true;
 		}
 	}
