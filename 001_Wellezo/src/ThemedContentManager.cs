@@ -32,4 +32,22 @@ public class ThemedContentManager : MonoBehaviour
 		ProtoThemedContent active = GetActiveTheme();
 		return active == null ? null : active.id;
 	}
+
+	/// <summary>
+	/// Grants the points to the running themed event: they fly from the position as a doober of the
+	/// event's points item, which grants them. Nothing when no event runs or it has no points item.
+	/// </summary>
+	public void GrantProgressPointsToEventAndDobberPoints(int points, Vector3 position)
+	{
+		ProtoThemedContent active = GetActiveTheme();
+		if (points <= 0 || active == null || string.IsNullOrEmpty(active.eventId))
+		{
+			return;
+		}
+		ProtoInventoryItem pointsItem = SVProtoDatabase.GetDataByType<ProtoInventoryItem>(false).Values.FirstOrDefault(i => i.isEventPoint && i.forEventId == active.eventId);
+		if (pointsItem != null)
+		{
+			SVUIManager.Instance.CreateDooberForResource(pointsItem.id, points, position, 0f);
+		}
+	}
 }

@@ -254,6 +254,9 @@ public class ProtoInventoryItem : ProtoData, IProtoItem
 	[ProtoMember(92, IsRequired = false)]
 	public bool isEventPoint { get; set; }
 
+	[ProtoMember(93, IsRequired = false)]
+	public int itemProgressPoints { get; set; }
+
 	/// <summary>
 	/// Minutes the item takes to make: its creation time.
 	/// </summary>

@@ -178,6 +178,34 @@ namespace Game.Tests
 			Assert.Equal(cash + 1, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("pickaxe"));
 		}
+
+		[Fact]
+		public void TheEventGeodeClearsOnlyOnceItsEventsIntroIsDoneAndGrantsItsEventPoints()
+		{
+			Boot();
+			var data = SVProtoDatabase.GetDataByTypeAndId<ProtoObstacles>("geode");
+			GameObject geode = SVEntitiesManager.CreateEntity(SVAssetManager.Load<GameObject>(data.prefab), new Vector3(-4f, 3f, 0f), 1f, data);
+			EngineLoop.RunFrames(2);
+			Vector2 at = ScreenPointOf(geode);
+			int points = InventoryHelper.Currency.GetCount("geode_points");
+
+			Tap(at);
+			Assert.Null(Object.FindObjectOfType<ObstacleClearWindow>());
+			SVQuestManager.Instance.CompleteQuestWithId("event_geode_IntroCutscene", false);
+			InventoryHelper.Currency.Add("pickaxe", 1, "test");
+			Tap(at);
+			GameObject tool = Object.FindObjectOfType<ObstacleClearWindow>().gameObject;
+			Touch(at, TouchPhase.Began);
+			UICamera.Notify(tool, "OnPress", true);
+			Touch(at + new Vector2(5f, 0f), TouchPhase.Moved);
+			UICamera.Notify(tool, "OnPress", false);
+			Release();
+			EngineLoop.RunFrames(60);
+
+			Assert.True(geode == null);
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("geode_shard"));
+			Assert.Equal(points + 10, InventoryHelper.Currency.GetCount("geode_points"));
+		}
 	
 		[Fact]
 		public void AnActionSequencePlacesAnEntitySpawnsAndWalksAHeroPlaysAFarmStateAndAParticleEffect()

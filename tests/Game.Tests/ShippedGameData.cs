@@ -373,6 +373,18 @@ namespace Game.Tests
 				finalLootTableId = "rock_final_loot",
 				clearingParts = new[] { new ProtoObstacleClearingPart { costItem = "pickaxe", costAmount = 1, multiRollLoottables = new[] { new KeyValuePair<string, int>("rock_loot", 2) } } }
 			};
+			datas["geode"] = new ProtoObstacles
+			{
+				groupName = "geode",
+				prefab = "Obstacles/Geode",
+				removeDurationSeconds = 1,
+				clearingParts = new[] { new ProtoObstacleClearingPart { costItem = "pickaxe", costAmount = 1, multiRollLoottables = new[] { new KeyValuePair<string, int>("geode_loot", 1) } } }
+			};
+			datas["geode_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "geode_shard", amount = 2 } } };
+			datas["geode_shard"] = new ProtoInventoryItem { icon = "icon_geode_shard", itemProgressPoints = 5 };
+			datas["geode_points"] = new ProtoInventoryItem { icon = "icon_geode_points", isEventPoint = true, forEventId = "event_geode" };
+			datas["event_geode_IntroCutscene"] = new ProtoQuest { questLine = "event_geode" };
+			datas["theme_geode"] = new ProtoThemedContent { nameLocKey = "theme_geode", eventId = "event_geode", startTimeExpression = new ProtoExpression("0"), endTimeExpression = new ProtoExpression("4102444800") };
 			datas["rock_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
 			datas["rock_final_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 1 } } };
 			datas["pickaxe"] = new ProtoInventoryItem { icon = "icon_pickaxe", sellPrice = 1, levelUnlock = 1, showInBarn = true };
