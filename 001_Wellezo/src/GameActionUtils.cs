@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Helpers of the scripted actions: finding scene objects and moving the camera.</summary>
@@ -7,6 +8,21 @@ public static class GameActionUtils
 {
 	/// <summary>Seconds a camera pan takes.</summary>
 	public const float PanSeconds = 0.5f;
+
+	/// <summary>
+	/// Goes to where the item is crafted: the camera centres on the first building of the item's
+	/// source group on the board, which is then tapped to open its crafting.
+	/// </summary>
+	public static void GotoCrafting(string itemId)
+	{
+		ProtoInventoryItem item = SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>(itemId);
+		GameObject building = item == null ? null : SVEntitiesManager.GetWorldEntitiesByGroupName(item.source1).FirstOrDefault();
+		if (building != null)
+		{
+			SVRtsCameraController.FocusCameraAt(building.transform.position, 0f, null, 1f, false);
+			EntityTouchController.Instance.HandleGestureOnObject(new SVTapEvent(), building);
+		}
+	}
 
 	/// <summary>The active object of that name, or null.</summary>
 	public static GameObject FindObjectByName(string name)

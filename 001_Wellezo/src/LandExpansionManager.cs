@@ -61,6 +61,12 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 		return "expansion_" + x + "_" + y;
 	}
 
+	/// <summary>The id of the plot that holds the board position (plots lie on x and z, as in Start).</summary>
+	public string GetId(Vector3 position)
+	{
+		return BuildKey(Mathf.FloorToInt(position.x / PlotSize), Mathf.FloorToInt(position.z / PlotSize));
+	}
+
 	public ProtoLandExpansion GetLandExpansion(string id)
 	{
 		return id == null ? null : SVProtoDatabase.GetDataByTypeAndId<ProtoLandExpansion>(id);

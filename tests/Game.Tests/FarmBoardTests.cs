@@ -241,6 +241,25 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void TheTooltipsCraftButtonCentresTheCameraOnTheItemsBuildingAndOpensIt()
+		{
+			Boot();
+			GameObject mill = Mills("feed_mill").Single().gameObject;
+			var prefab = new GameObject("TooltipPrefab");
+			var tooltipPrefab = prefab.AddComponent<TitledTooltipRevamp>();
+			tooltipPrefab.TitleLabel = tooltipPrefab.buttonText = prefab.AddComponent<UILabel>();
+			tooltipPrefab.icon = prefab.AddComponent<UISprite>();
+			var tooltip = (TitledTooltipRevamp)TitledTooltipRevamp.AddTooltip(new GameObject("anchor"), prefab, "Chicken feed", "Made at the feed mill", "chicken_feed");
+
+			tooltip.GoToButtonAction();
+			EngineLoop.RunFrames(20);
+			Assert.NotNull(Object.FindObjectOfType<MillRecipeWindow>());
+			EngineLoop.RunFrames(40);
+
+			Assert.True(Camera.main.transform.position.x == mill.transform.position.x && Camera.main.transform.position.y == mill.transform.position.y);
+		}
+
+		[Fact]
 		public void ACenterCameraBinderCentresTheCameraOnItsBuilding()
 		{
 			Boot();

@@ -388,7 +388,7 @@ namespace Game.Tests
 			datas["rock_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
 			datas["rock_final_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 1 } } };
 			datas["pickaxe"] = new ProtoInventoryItem { icon = "icon_pickaxe", sellPrice = 1, levelUnlock = 1, showInBarn = true };
-			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true };
+			datas["chicken_feed"] = new ProtoInventoryItem { icon = "icon_chicken_feed", sellPrice = 3, levelUnlock = 1, showInBarn = true, source1 = "feed_mill" };
 			datas["silo"] = new ProtoBuilding { prefab = "Buildings/Silo" };
 			datas["event_board"] = new ProtoBuilding { prefab = "Buildings/EventBoard" };
 			datas["CruiseShipUnlockExpression"] = new ProtoSetting { expressionValue = new ProtoExpression("isInAlliance() && playerLevel() >= 1") };
