@@ -178,6 +178,34 @@ namespace Game.Tests
 			Assert.Equal(cash + 1, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("pickaxe"));
 		}
+
+		[Fact]
+		public void TheEventGeodeClearsOnlyOnceItsEventsIntroIsDoneAndGrantsItsEventPoints()
+		{
+			Boot();
+			var data = SVProtoDatabase.GetDataByTypeAndId<ProtoObstacles>("geode");
+			GameObject geode = SVEntitiesManager.CreateEntity(SVAssetManager.Load<GameObject>(data.prefab), new Vector3(-4f, 3f, 0f), 1f, data);
+			EngineLoop.RunFrames(2);
+			Vector2 at = ScreenPointOf(geode);
+			int points = InventoryHelper.Currency.GetCount("geode_points");
+
+			Tap(at);
+			Assert.Null(Object.FindObjectOfType<ObstacleClearWindow>());
+			SVQuestManager.Instance.CompleteQuestWithId("event_geode_IntroCutscene", false);
+			InventoryHelper.Currency.Add("pickaxe", 1, "test");
+			Tap(at);
+			GameObject tool = Object.FindObjectOfType<ObstacleClearWindow>().gameObject;
+			Touch(at, TouchPhase.Began);
+			UICamera.Notify(tool, "OnPress", true);
+			Touch(at + new Vector2(5f, 0f), TouchPhase.Moved);
+			UICamera.Notify(tool, "OnPress", false);
+			Release();
+			EngineLoop.RunFrames(60);
+
+			Assert.True(geode == null);
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("geode_shard"));
+			Assert.Equal(points + 10, InventoryHelper.Currency.GetCount("geode_points"));
+		}
 	
 		[Fact]
 		public void AnActionSequencePlacesAnEntitySpawnsAndWalksAHeroPlaysAFarmStateAndAParticleEffect()
@@ -212,6 +240,25 @@ namespace Game.Tests
 			Assert.True(hero.GetComponent<Animation>().IsPlaying("idle_01"));
 		}
 	
+		[Fact]
+		public void TheTooltipsCraftButtonCentresTheCameraOnTheItemsBuildingAndOpensIt()
+		{
+			Boot();
+			GameObject mill = Mills("feed_mill").Single().gameObject;
+			var prefab = new GameObject("TooltipPrefab");
+			var tooltipPrefab = prefab.AddComponent<TitledTooltipRevamp>();
+			tooltipPrefab.TitleLabel = tooltipPrefab.buttonText = prefab.AddComponent<UILabel>();
+			tooltipPrefab.icon = prefab.AddComponent<UISprite>();
+			var tooltip = (TitledTooltipRevamp)TitledTooltipRevamp.AddTooltip(new GameObject("anchor"), prefab, "Chicken feed", "Made at the feed mill", "chicken_feed");
+
+			tooltip.GoToButtonAction();
+			EngineLoop.RunFrames(20);
+			Assert.NotNull(Object.FindObjectOfType<MillRecipeWindow>());
+			EngineLoop.RunFrames(40);
+
+			Assert.True(Camera.main.transform.position.x == mill.transform.position.x && Camera.main.transform.position.y == mill.transform.position.y);
+		}
+
 		[Fact]
 		public void ACenterCameraBinderCentresTheCameraOnItsBuilding()
 		{
