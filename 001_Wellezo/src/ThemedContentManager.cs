@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -5,6 +6,8 @@ using UnityEngine;
 public class ThemedContentManager : MonoBehaviour
 {
 	public static ThemedContentManager Instance { get; private set; }
+
+	private readonly Dictionary<string, ThemedContentHistory> _histories = new Dictionary<string, ThemedContentHistory>();
 
 	private void Awake()
 	{
@@ -49,5 +52,42 @@ public class ThemedContentManager : MonoBehaviour
 		{
 			SVUIManager.Instance.CreateDooberForResource(pointsItem.id, points, position, 0f);
 		}
+	}
+
+	/// <summary>The variant of the themed events the player is in, from the experiment.</summary>
+	public static int getParentVariant()
+	{
+		return EosManager.Instance.GetExperimentVariantAsInt("tt_themed_content_parent");
+	}
+
+	/// <summary>The progress of the theme, one phase per phase of the theme; null for an unknown theme.</summary>
+	public ThemedContentHistory GetHistoryById(string themeId)
+	{
+		ThemedContentHistory history;
+		ProtoThemedContent theme = SVProtoDatabase.GetDataByTypeAndId<ProtoThemedContent>(themeId);
+		if (!_histories.TryGetValue(themeId, out history) && theme != null)
+		{
+			_histories[themeId] = history = new ThemedContentHistory();
+			foreach (ProtoThemedContentPhase phase in theme.phases ?? new List<ProtoThemedContentPhase>())
+			{
+				history.PhaseHistory.Add(new ThemedContentHistory.ThemedContentHistoryRewards { QuestId = phase.questId });
+			}
+		}
+		return history;
+	}
+
+	/// <summary>The quest of the running theme's phase that is under way, or null.</summary>
+	public string GetActiveQuestId()
+	{
+		ProtoThemedContent active = GetActiveTheme();
+		ProtoThemedContentPhase phase = active == null || active.phases == null ? null : active.phases.FirstOrDefault(p => SVQuestManager.isQuestStarted(p.questId) && !SVQuestManager.isQuestCompleted(p.questId));
+		return phase == null ? null : phase.questId;
+	}
+
+	/// <summary>The index in the theme's phase list of the quest's phase; the last phase when the quest is none of them.</summary>
+	public int GetActiveThemedContentHistoryRewardIndexFromList(List<ThemedContentHistory.ThemedContentHistoryRewards> list, string questId, string themeId)
+	{
+		int index = list.FindIndex(r => r.QuestId == questId);
+		return index < 0 ? list.Count - 1 : index;
 	}
 }

@@ -208,6 +208,24 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void TheWreckageActionGrantsItsLootTablesTotalAsEventPointsOnce()
+		{
+			Boot();
+			int points = InventoryHelper.Currency.GetCount("geode_points");
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			for (int run = 0; run < 2; run++)
+			{
+				var script = new SVActionSequence("Wreckage", new[] { new SVProtoAction { actionType = "GrantLootTableActionForWreckageEventRevamp", param1 = "wreckage_loot", param3 = "wreckage_granted" } });
+				EngineLoop.RunUntil(() => { script.Update(); return script.IsComplete; }, 10);
+				EngineLoop.RunFrames(60);
+			}
+
+			Assert.Equal(points + 5, InventoryHelper.Currency.GetCount("geode_points"));
+			Assert.Equal(coins, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(1, InventoryHelper.GetFlag("wreckage_granted"));
+		}
+	
+		[Fact]
 		public void AnActionSequencePlacesAnEntitySpawnsAndWalksAHeroPlaysAFarmStateAndAParticleEffect()
 		{
 			Boot();

@@ -384,6 +384,8 @@ namespace Game.Tests
 			datas["geode_shard"] = new ProtoInventoryItem { icon = "icon_geode_shard", itemProgressPoints = 5 };
 			datas["geode_points"] = new ProtoInventoryItem { icon = "icon_geode_points", isEventPoint = true, forEventId = "event_geode" };
 			datas["event_geode_IntroCutscene"] = new ProtoQuest { questLine = "event_geode" };
+			datas["tt_themed_content_parent"] = new ProtoExperiment { defaultValue = 2 };
+			datas["wreckage_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "geode_shard", amount = 3 }, new ProtoFixedLootInfo { item = "coins", amount = 2 } } };
 			datas["theme_geode"] = new ProtoThemedContent { nameLocKey = "theme_geode", eventId = "event_geode", startTimeExpression = new ProtoExpression("0"), endTimeExpression = new ProtoExpression("4102444800") };
 			datas["rock_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 10 } } };
 			datas["rock_final_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 1 } } };
