@@ -9,7 +9,7 @@ public class OrderSlot
 {
 	public int Index;
 	public Order CurrentOrder;
-	public long SkippedUntil;
+	public long SkippedUntil { get { return CurrentOrder.SkippedUntil; } set { CurrentOrder.SkippedUntil = value; } }
 
 	/// <summary>The items the order asks for.</summary>
 	public IEnumerable<string> PresentItems

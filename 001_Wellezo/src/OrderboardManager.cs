@@ -25,6 +25,9 @@ public class OrderboardManager : MonoBehaviour
 
 	public static OrderboardManager Instance { get; private set; }
 
+	/// <summary>A slot got its next order.</summary>
+	public static event OrderboardOrderEvent OrderReplaced;
+
 	private void Awake()
 	{
 		Instance = this;
@@ -67,7 +70,12 @@ public class OrderboardManager : MonoBehaviour
 		{
 			order.Tasks.Add(new OrderTask { ItemId = task.Key, Amount = task.Value });
 		}
-		order.Rewards = ParseItems(scripted.rewards);
+		order.UnboostedRewards = ParseItems(scripted.rewards);
+		order.Rewards = new Dictionary<string, int>(order.UnboostedRewards);
+		foreach (Boost boost in BoostManager.Instance == null ? new List<Boost>() : BoostManager.Instance.ActiveBoosts.ToList())
+		{
+			boost.ApplyBoost(order.Rewards, BoostModifierType.Doobers, "orderboard_" + board.Data.id);
+		}
 		return order;
 	}
 
@@ -146,6 +154,10 @@ public class OrderboardManager : MonoBehaviour
 		{
 			onNewOrder(slot.CurrentOrder);
 		}
+		if (OrderReplaced != null)
+		{
+			OrderReplaced(board.Data.id, slot.CurrentOrder, slot.Index);
+		}
 	}
 
 	/// <summary>Grants the board's pending rewards without doobers.</summary>
@@ -169,6 +181,7 @@ public class OrderboardManager : MonoBehaviour
 		OrderSlot slot = GetSlot(orderboardId, index);
 		int seconds = GetBoard(orderboardId).Data.skipRefreshSecondsExpression.EvaluateOrDefault(0);
 		slot.SkippedUntil = NetStatus.GetServerAuthoritativeTime(orderboardId) + seconds;
+		AbstractOrderboard.RaiseOrderSkipped(orderboardId, slot.CurrentOrder, index);
 	}
 
 	/// <summary>One cash for each started ten minutes of skip time left; events' boards cost half, at least one.</summary>
