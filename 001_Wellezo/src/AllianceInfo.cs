@@ -99,6 +99,23 @@ public class AllianceInfo
 		return buckets.Count == 0 ? -1 : buckets[(buckets.Count - 1) / 2];
 	}
 
+	/// <summary>The members' stars together.</summary>
+	public long Stars { get { return Members.Sum(m => m.Stars); } }
+
+	/// <summary>The id of the club's chat conversation.</summary>
+	public string ChatConversationId { get { return Id + "_" + AllianceChatConversationType.Chat.ToString().ToLowerInvariant(); } }
+
+	/// <summary>Fetches the members' game data (names, levels), tells each member, then calls back.</summary>
+	public void RefreshMemberSummaryBlobs(Action callback)
+	{
+		List<AllianceMemberInfo> members = Members;
+		SocialManager.Instance.GetGameDataForFriends(members.Select(m => m.Id).ToList(), delegate
+		{
+			members.ForEach(m => m.NotifyFriendInfoChanged());
+			callback?.Invoke();
+		}, callback, true);
+	}
+
 	/// <summary>The members, as the last refresh of them answered.</summary>
 	public List<AllianceMemberInfo> Members { get; private set; }
 

@@ -46,6 +46,34 @@ public class AllianceMemberInfo
 		return Summary != null && Summary.TryGetValue(key, out value) ? System.Convert.ToInt32(value) : (int?)null;
 	}
 
+	/// <summary>The member's public game data, fetched by the club's RefreshMemberSummaryBlobs; their id until then.</summary>
+	public Friend FriendInfo
+	{
+		get { return SocialManager.Instance.GetFriendByPID(Id, false) ?? new Friend { PlayerID = Id, FarmName = Id }; }
+	}
+
+	/// <summary>Raised when the member's game data has been fetched again.</summary>
+	public event System.Action<AllianceMemberInfo> FriendInfoChanged;
+
+	public void NotifyFriendInfoChanged()
+	{
+		FriendInfoChanged?.Invoke(this);
+	}
+
+	private long SummaryValue(string key)
+	{
+		object value;
+		return Summary != null && Summary.TryGetValue(key, out value) ? System.Convert.ToInt64(value) : 0;
+	}
+
+	/// <summary>The member's stars (their level), as the summary told the club.</summary>
+	public long Stars { get { return SummaryValue("stars"); } }
+	public long KnightsDonated { get { return SummaryValue("knightsDonated"); } }
+	public int WcpPrevPts { get { return (int)SummaryValue("wcpPrevPts"); } }
+
+	/// <summary>Whether the member has started the club cruises, as the summary told the club.</summary>
+	public bool CruiseV3Started { get { return SummaryValue("cruiseV3Started") != 0; } }
+
 	public bool IsLeader
 	{
 		get { return Role == RoleLeader; }

@@ -1,30 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PowerUpHelpers;
-using WellezoCommon.PowerUp.Helpers;
-using Ciragan;
 
-using Legacy.Wellezo.Dravalin.CroupierService;
-using Legacy.Wellezo.Intercom;
-using Legacy.Wellezo.Dravalin.EventsBasedServices.FacebookFriendshipServiceV1;
-using Legacy.Wellezo.Dravalin.EventsBasedServices.TaplabPlayerServiceV1;
 using Legacy.Wellezo.Dravalin.GuildsV2;
-using Legacy.Wellezo.Dravalin.InternationalService;
-using Legacy.Wellezo.Dravalin.Json;
-using Legacy.Wellezo.Dravalin.Jwt;
+using Legacy.Wellezo.Dravalin.LambdaModel;
 using Legacy.Wellezo.Dravalin.MarketV2Entity;
-using Legacy.Wellezo.Dravalin.MarketV2EntityService;
-using Legacy.Wellezo.Dravalin.NetThreadService;
-using Legacy.Wellezo.Dravalin.SpyGlassService;
-using Legacy.Wellezo.Dravalin.WebDataService;
 using Legacy.Wellezo.Dravalin.ZLocalization;
 
-using ZoneCommands = SessionPayload.ZoneCommands;
-using MFSButtonAction = MFSButtonInfo.ButtonAction;
-using MFSButtonKey = MFSButtonInfo.ButtonKey;
 using ProtocolValue = System.Double;
-using ScooterStates = Scooter2014.ScooterStates;
 using VInt = System.Int64;
 
 public partial class BeachClubInfoContents : BeachClubBaseContents, ISVStreamingScrollPanel
@@ -269,7 +252,7 @@ public partial class BeachClubInfoContents : BeachClubBaseContents, ISVStreaming
 
 		switch (_parentViewModel.GetPreviousState())
 		{
-		case BeachClubDialog.ViewState.JoinContent:
+		case BeachClubDialog.ViewState.Join:
 		{
 			string type = "join_co-op";
 			if (BeachClubJoinContents.GetCurrentState() == BeachClubJoinContents.ViewState.ViewResults)
@@ -284,7 +267,7 @@ public partial class BeachClubInfoContents : BeachClubBaseContents, ISVStreaming
 			break;
 		}
 
-		_parentViewModel.JoinAlliance(Alliance);
+		_parentViewModel.JoinAlliance(Alliance, null);
 	}
 
 	public void OnLeaveButtonClicked()

@@ -9,4 +9,7 @@ public class FriendsConnectDialog : MonoBehaviour
 {
 	public bool connectButtonClicked;
 	public bool incentivizedConnect;
+
+	/// <summary>Whether the dialog offers only Facebook to connect.</summary>
+	public bool onlyFacebook;
 }

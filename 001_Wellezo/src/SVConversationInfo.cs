@@ -54,9 +54,30 @@ public class SVConversationInfo
 		}
 	}
 
+	private readonly HashSet<string> _hiddenSenders = new HashSet<string>();
+
+	/// <summary>Whether this player hides the messages of that sender.</summary>
+	public bool ArePlayerIdMessagesHidden(string playerId)
+	{
+		return _hiddenSenders.Contains(playerId);
+	}
+
+	/// <summary>Hides the sender's messages: those received go and new ones are not kept.</summary>
+	public void HideMessagesByTheSender(string playerId, Action<bool> callback)
+	{
+		_hiddenSenders.Add(playerId);
+		ReceivedMessages.RemoveAll(m => m.FromId == playerId);
+		callback?.Invoke(true);
+	}
+
+	public void UnhideMessagesByTheSender(string playerId, Action<bool> callback)
+	{
+		callback?.Invoke(_hiddenSenders.Remove(playerId));
+	}
+
 	private void Add(SVConversationMessage message)
 	{
-		if (ReceivedMessages.Any(m => m.MessageID == message.MessageID))
+		if (_hiddenSenders.Contains(message.FromId) || ReceivedMessages.Any(m => m.MessageID == message.MessageID))
 		{
 			return;
 		}

@@ -149,6 +149,16 @@ public class SVGenericMultifunctionDialog : MonoBehaviour
 		}
 	}
 
+	/// <summary>Shows the buttons again once the answer has come.</summary>
+	public void SwitchToReady()
+	{
+		IsWaiting = false;
+		foreach (UIButton button in GetComponentsInChildren<UIButton>(true))
+		{
+			button.isEnabled = true;
+		}
+	}
+
 	/// <summary>What pressing the button does: its callback, then closing if every button dismisses.</summary>
 	public void Press(int index)
 	{

@@ -20,6 +20,12 @@ public class SVStreamingScrollPanelDataManager : MonoBehaviour
 
 	public int pageSize = 10;
 
+	/// <summary>The scroll view the cells are dragged in.</summary>
+	public UIScrollView DragPanel;
+
+	/// <summary>The panel the manager fills: the manager itself, with its DragPanel.</summary>
+	public SVStreamingScrollPanelDataManager StreamingPanel { get { return this; } }
+
 	private int _count;
 	private int _generation;
 	private bool _fetching;

@@ -18,6 +18,20 @@ namespace GameServerStandIn
 			_server = server;
 		}
 
+		/// <summary>The members who opted out of their club's cruises, as "club/player".</summary>
+		public HashSet<string> OptedOut { get; } = new HashSet<string>();
+
+		/// <summary>Keeps whether the club's member takes part in its cruises.</summary>
+		public string OptInOut(string clubId, string memberId, bool optedIn)
+		{
+			if (clubId == null)
+			{
+				return "UNKNOWN";
+			}
+			if (optedIn) OptedOut.Remove(clubId + "/" + memberId); else OptedOut.Add(clubId + "/" + memberId);
+			return "OK";
+		}
+
 		/// <summary>The happiness each club gathered, by cruise and club id.</summary>
 		public Dictionary<string, long> ClubHappiness { get; } = new Dictionary<string, long>();
 

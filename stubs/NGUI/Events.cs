@@ -96,3 +96,21 @@ public static class NGUITools
 	/// <summary>The camera that draws the layer: the scene's first camera.</summary>
 	public static Camera FindCameraForLayer(int layer) { return Camera.main; }
 }
+
+/// <summary>Forwards the presses and drags on its object to the target.</summary>
+public class UIForwardEvents : MonoBehaviour
+{
+	public GameObject target;
+	public bool onPress;
+	public bool onDrag;
+
+	void OnPress(bool isPressed)
+	{
+		if (onPress && target != null) UICamera.Notify(target, "OnPress", isPressed);
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		if (onDrag && target != null) UICamera.Notify(target, "OnDrag", delta);
+	}
+}

@@ -62,6 +62,12 @@ namespace Legacy.Wellezo.Dravalin
 			{ ZDKSNID.Facebook, new WellezoMiSocialFacebook() },
 		};
 
+		/// <summary>Whether any network channel set up lists the player's friends.</summary>
+		public static bool AnyFriendChannels()
+		{
+			return s_channels.Values.Any(c => c is IFriendChannel);
+		}
+
 		/// <summary>Whether the SDK has any network channel set up.</summary>
 		public static bool AnyChannels()
 		{

@@ -65,6 +65,12 @@ namespace Legacy.Wellezo.Dravalin.LambdaModel
 				Send(service => service.Complete(SVGameManager.PlayerIDString, ClubId(), orderId, boosted, out added), callback, () => new CruiseShipCompleteResponseModel { AddedHappiness = added });
 			}
 
+			/// <summary>Tells the cruise backend whether the member takes part in the club's cruises.</summary>
+			public static void OptInOut(string memberId, bool optedIn, Action<CallbackArgs<GenericDataModel>> callback)
+			{
+				Send(service => service.OptInOut(ClubId(), memberId, optedIn), callback);
+			}
+
 			/// <summary>The service is off while the game has no connection to the server.</summary>
 			public static bool IsCruiseShipServiceOff()
 			{
