@@ -60,6 +60,16 @@ public class ThemedContentManager : MonoBehaviour
 		return EosManager.Instance.GetExperimentVariantAsInt("tt_themed_content_parent");
 	}
 
+	/// <summary>
+	/// The hard cash price in the player's variant: the price times the variant's
+	/// ThemedHardCashMultiplier{variant} setting, rounded up; unchanged when the variant has none.
+	/// </summary>
+	public static int getOverrideHardCashValue(int value)
+	{
+		ProtoSetting multiplier = SVProtoDatabase.GetSetting("ThemedHardCashMultiplier" + getParentVariant());
+		return multiplier == null ? value : (int)System.Math.Ceiling(value * (float)multiplier);
+	}
+
 	/// <summary>The progress of the theme, one phase per phase of the theme; null for an unknown theme.</summary>
 	public ThemedContentHistory GetHistoryById(string themeId)
 	{
