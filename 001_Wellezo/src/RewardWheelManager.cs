@@ -27,6 +27,12 @@ public class RewardWheelManager : MonoBehaviour, IUserBlobCallbacks2
 		get { return EosManager.Instance != null && EosManager.Instance.GetExperimentVariantAsInt(Experiment) > 0; }
 	}
 
+	/// <summary>Whether the wheel's revamp (variant 2 of its experiment, with the branded board prop) is on.</summary>
+	public static bool REVAMP_ON
+	{
+		get { return EosManager.Instance != null && EosManager.Instance.GetExperimentVariantAsInt(Experiment) >= 2; }
+	}
+
 	/// <summary>The wheel on screen.</summary>
 	public RewardWheelModel CurrentGameWheel { get; private set; }
 

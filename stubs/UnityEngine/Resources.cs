@@ -29,6 +29,11 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
+		public Material() { }
+
+		public Material(Shader shader) { this.shader = shader; }
+
+		public Shader shader { get; set; }
 	}
 
 	public static class Resources

@@ -35,5 +35,30 @@ namespace Game.Tests
 			Assert.Equal(1, RewardWheelManager.Instance.CurrentGameWheel.NumViews);
 			Assert.Equal(RewardWheelModel.GameState.WATCHVIDEO, RewardWheelManager.Instance.CurrentGameWheel.CurrentState);
 		}
+
+		[Fact]
+		public void TheBrandedPropShowsItsPickWhenTheWheelsRevampIsOnAndThePickOpensTheWheel()
+		{
+			var game = new GameObject("Boot").AddComponent<SVGameManager>();
+			game.Server.ExperimentVariants[RewardWheelManager.Experiment] = 2;
+			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300));
+			var pickPrefab = new GameObject("pick");
+			pickPrefab.AddComponent<SVGuitarPick>();
+			var prop = new GameObject("W2EProp").AddComponent<W2EBrandedHudProp>();
+			prop.OfferImagePrefab = pickPrefab.AddComponent<SVUIFollowTarget>();
+			prop.vfxReady = new GameObject("vfx");
+			prop.onClickProp = prop.gameObject.AddComponent<WatchToEarnGameBoardProp>();
+			EngineLoop.RunFrames(1);
+			Assert.False(prop.gameObject.activeSelf);
+
+			prop.gameObject.SetActive(true);
+			// The start's own dialogs are closed as they open: an open dialog takes the pick away.
+			Assert.True(EngineLoop.RunUntil(() => { SVUIManager.Instance.CloseAllDialogs(); return Object.FindObjectsOfType<SVUIFollowTarget>().Any(p => p.Target == prop.transform); }, 1000));
+			SVUIFollowTarget pick = Object.FindObjectsOfType<SVUIFollowTarget>().Single(p => p.Target == prop.transform);
+			Assert.Equal("Unlit/Transparent Masked", pick.GetComponentInChildren<UITexture>().material.shader.name);
+			UICamera.Notify(pick.gameObject, "OnClick", null);
+
+			Assert.Equal(RewardWheelModel.WheelType.GAMEBOARD, RewardWheelManager.Instance.CurrentGameWheel.Type);
+		}
 	}
 }
