@@ -63,5 +63,28 @@ namespace Game.Tests
 			UICamera.Notify(stop.gameObject, "OnClick", null);
 			Assert.False(TreasureHuntingManager.Instance.IsTreasureHuntingMode);
 		}
+
+		[Fact]
+		public void TheSpawnTreasureChestActionSpawnsTheDailyChestWhichATapOpensOnce()
+		{
+			Boot();
+			DailyTreasureChest spot = new GameObject("DailyChestSpot").AddComponent<DailyTreasureChest>();
+			spot.treasureChestId = "daily_chest";
+			var script = new SVActionSequence("Chest", new[] { new SVProtoAction { actionType = "SpawnTreasureChestAction", param1 = "DailyChestSpot" } });
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			script.Update();
+			EngineLoop.RunFrames(1);
+			Assert.True(script.IsComplete);
+			Assert.Equal(1, spot.transform.childCount);
+
+			Assert.True(spot.OnTouch(new SVTapEvent(new TapGesture())));
+			Assert.False(spot.OnTouch(new SVTapEvent(new TapGesture())));
+			EngineLoop.RunFrames(300);
+			Assert.Equal(coins + 40, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(0, spot.transform.childCount);
+			spot.SpawnTreasureChest(false);
+			Assert.Equal(0, spot.transform.childCount);
+		}
 	}
 }

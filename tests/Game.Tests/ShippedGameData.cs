@@ -362,6 +362,8 @@ namespace Game.Tests
 			};
 			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3" };
 			datas["farm_path"] = new ProtoBuilding { prefab = "Buildings/FarmPath" };
+			datas["daily_chest"] = new ProtoTreasureChest { prefab = "Props/DailyTreasureChest", lootTableId = "daily_chest_loot" };
+			datas["daily_chest_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 40 } } };
 			datas["farmhand"] = new ProtoHero { heroType = HeroType.Hero, prefab = "Heroes/Farmhand", visual = "Heroes/farmhand_visual", visualUI = "Heroes/farmhand_ui", visualHeadUI = "Heroes/farmhand_head" };
 			datas["wheat_field"] = new ProtoMill { groupName = "wheat_field", prefab = "Crops/WheatField", startHarvestable = true, recipeList = new[] { new ProtoMillRecipe { waitTime = 60, lootItem = "wheat" } } };
 			datas["feed_mill"] = new ProtoMill { groupName = "feed_mill", prefab = "Buildings/FeedMill", recipeList = new[] { new ProtoMillRecipe { costs = new[] { new KeyValuePair<string, int>("wheat", 2) }, waitTime = 30, lootItem = "chicken_feed" } } };
