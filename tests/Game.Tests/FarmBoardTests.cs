@@ -297,5 +297,37 @@ namespace Game.Tests
 			Assert.True(Camera.main.transform.position == mill.transform.position - new Vector3(0f, 0f, 1000f));
 			Assert.True(ScreenPointOf(mill) == new Vector2(Screen.width / 2, Screen.height / 2));
 		}
+
+		class TooltipViewModel : TestViewModel
+		{
+			public string[] Titles { get { return new[] { "Wheat", "Chicken feed" }; } }
+			public string Text { get { return "Made at the feed mill"; } }
+		}
+
+		[Fact]
+		public void PressingATooltipBindersWidgetShowsItsTitledTooltipUntilReleased()
+		{
+			Boot();
+			var view = new GameObject("view").AddComponent<TooltipViewModel>();
+			var widget = new GameObject("widget");
+			widget.transform.SetParent(view.transform, false);
+			var binder = widget.AddComponent<UITitledTooltipRevampBinder>();
+			binder.localizedTitleProperty = "Titles";
+			binder.titleIndex = 1;
+			binder.localizedTextProperty = "Text";
+			var prefab = new GameObject("TooltipPrefab");
+			prefab.AddComponent<TitledTooltip>().TitleLabel = prefab.AddComponent<UILabel>();
+			binder.tooltipPrefab = prefab;
+			EngineLoop.RunFrames(1);
+
+			UICamera.Notify(widget, "OnPress", true);
+			var tooltip = widget.GetComponentInChildren<TitledTooltip>();
+			Assert.Equal("Chicken feed", tooltip.Title);
+			Assert.True(tooltip.Equals(widget.transform.Find("TooltipAnchor").gameObject, "Made at the feed mill"));
+			UICamera.Notify(widget, "OnPress", false);
+			EngineLoop.RunFrames(1);
+
+			Assert.Null(widget.GetComponentInChildren<TitledTooltip>());
+		}
 	}
 }
