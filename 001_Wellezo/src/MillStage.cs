@@ -96,6 +96,16 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		}
 	}
 
+	/// <summary>Ends the active recipe's wait now (it is fast finished).</summary>
+	public void FinishWait()
+	{
+		if (_currentState == MillStageState.Active)
+		{
+			_doneAt = Time.time;
+			SetState(MillStageState.Done);
+		}
+	}
+
 	protected virtual void Update()
 	{
 		if (_currentState == MillStageState.Active && Time.time >= _doneAt)

@@ -329,5 +329,36 @@ namespace Game.Tests
 
 			Assert.Null(widget.GetComponentInChildren<TitledTooltip>());
 		}
+
+		class FastFinishViewModel : TestViewModel
+		{
+			public FastFinishParams Params { get { return new FastFinishParams(); } }
+		}
+
+		[Fact]
+		public void FastFinishingAMillPaysItsCostOnceAndFinishesItsWait()
+		{
+			Boot();
+			MillStage mill = Mills("feed_mill").Single();
+			InventoryHelper.Currency.Add("wheat", 2, "test");
+			mill.WaitTimeOverride = 600;
+			mill.StartRecipe(0);
+			InventoryHelper.Currency.Add("cash", 10, "test");
+			int cash = InventoryHelper.Currency.GetCount("cash");
+			mill.gameObject.AddComponent<FastFinishViewModel>();
+			var binder = new GameObject("fastFinish").AddComponent<MVFastFinishBinder>();
+			binder.transform.SetParent(mill.transform, false);
+			binder._fastFinish = mill.gameObject.AddComponent<FastFinish>();
+			binder._fastFinishParams = "Params";
+			EngineLoop.RunFrames(2);
+
+			GameObject prompt = SVUIManager.Instance.UIRoot.Find("PickWindowFastFinish(Clone)").gameObject;
+			Assert.Equal("10 cash", prompt.GetComponent<UILabel>().text);
+			UICamera.Notify(prompt, "OnClick", null);
+			UICamera.Notify(prompt, "OnClick", null);
+
+			Assert.Equal(MillStageState.Done, mill.State);
+			Assert.Equal(cash - 10, InventoryHelper.Currency.GetCount("cash"));
+		}
 	}
 }
