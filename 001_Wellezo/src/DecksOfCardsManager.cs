@@ -23,6 +23,32 @@ public class DecksOfCardsManager : MonoBehaviour
 		}
 	}
 
+	private readonly Dictionary<string, int> _nextCard = new Dictionary<string, int>();
+
+	/// <summary>
+	/// The deck's next card in order, going round, or a card drawn by chance when random; peeking
+	/// leaves the next card where it is. Null for a deck without cards.
+	/// </summary>
+	public ProtoRandomCard GetNextRoll(string deckId, bool random, bool peek)
+	{
+		if (random)
+		{
+			return GetCardByRandomChance(deckId);
+		}
+		List<ProtoRandomCard> cards = Cards(deckId);
+		if (cards.Count == 0)
+		{
+			return null;
+		}
+		int next;
+		_nextCard.TryGetValue(deckId, out next);
+		if (!peek)
+		{
+			_nextCard[deckId] = next + 1;
+		}
+		return cards[next % cards.Count];
+	}
+
 	private static List<ProtoRandomCard> Cards(string deckId)
 	{
 		ProtoDeckOfCards deck = SVProtoDatabase.GetDataByTypeAndId<ProtoDeckOfCards>(deckId);

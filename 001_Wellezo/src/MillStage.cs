@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using UnityEngine;
 
 /// <summary>
@@ -21,13 +23,41 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 	/// <summary>The wait, in seconds, of the recipe starting now instead of its own; -1 for none.</summary>
 	public int WaitTimeOverride = -1;
 
+	public const string IS_DOOBERING_PROPERTY_NAME = "IsDoobering";
+
+	/// <summary>Raised as a property of the stage (its doobering) changes.</summary>
+	public event PropertyChangedEventHandler PropertyChanged;
+
+	/// <summary>Whether a speed seed may shorten the wait.</summary>
+	public bool useSpeedSeed = true;
+
+	/// <summary>Seconds the doobers of a harvest stay out (the stage is doobering).</summary>
+	public int DooberWait = 2;
+
+	public FastFinish fastFinishComponent;
+
+	public int numTimesHarvested;
+
+	/// <summary>Whether the stage is cooling down after its last harvest (it has expired).</summary>
+	public bool isCoolDown;
+
 	protected MillStageState _currentState = MillStageState.Idle;
 	protected int _activeRecipe = -1;
 	private int _lastRecipe = -1;
 	private float _doneAt;
 	private float _waitSeconds;
+	/// <summary>The active recipe's wait with the boosts applied; -1 before it is calculated.</summary>
+	protected int _waitTimeBoost = -1;
+	protected bool _waitTimeBoostCalculated;
+	/// <summary>The unix time of the last harvest's doobers; 0 for none out.</summary>
+	protected long _dooberTime;
+	protected bool _isDoobering;
 
 	public MillStageState State { get { return _currentState; } }
+
+	public bool IsDoobering { get { return _isDoobering; } }
+
+	protected ProtoMill ProtoData { get { return MillData; } }
 
 	public ProtoMill MillData
 	{
@@ -50,6 +80,15 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 	/// <summary>A mill whose data says it starts harvestable starts done, with its first recipe.</summary>
 	protected virtual void Start()
 	{
+		if (fastFinishComponent == null)
+		{
+			fastFinishComponent = GetComponentInChildren<FastFinish>();
+		}
+		if (fastFinishComponent != null)
+		{
+			disableSkipHarvestableDeco();
+		}
+		checkExpiryKey();
 		ProtoMill data = MillData;
 		if (data != null && data.startHarvestable && _currentState == MillStageState.Idle && data.recipeList.Length > 0)
 		{
@@ -79,7 +118,9 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		{
 			ObjectWaitStarted(this, recipe.lootItem);
 		}
-		int wait = WaitTimeOverride >= 0 ? WaitTimeOverride : recipe.waitTime;
+		_waitTimeBoost = -1;
+		calculateWaitTimeBoost();
+		int wait = WaitTimeOverride >= 0 ? WaitTimeOverride : _waitTimeBoost;
 		WaitTimeOverride = -1;
 		_waitSeconds = wait;
 		_doneAt = Time.time + wait;
@@ -112,10 +153,119 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		{
 			SetState(MillStageState.Done);
 		}
+		UpdateDooberingState();
+	}
+
+	/// <summary>The recipe the stage makes now.</summary>
+	public virtual ProtoMillRecipe calcActiveRecipe()
+	{
+		return ProtoData.recipeList[_activeRecipe];
+	}
+
+	/// <summary>The recipe the stage makes now, or null when it makes none.</summary>
+	public virtual ProtoMillRecipe getActiveRecipe()
+	{
+		return _activeRecipe >= 0 && _activeRecipe < ProtoData.recipeList.Length ? ProtoData.recipeList[_activeRecipe] : null;
+	}
+
+	/// <summary>Whether the mill starts its recipe again by itself once harvested (a crop field).</summary>
+	public static bool IsAutoStartMill(ProtoMill data)
+	{
+		return data.startHarvestable;
+	}
+
+	/// <summary>The active recipe's wait with the active grow time boosts applied.</summary>
+	public virtual void calculateWaitTimeBoost()
+	{
+		ProtoMillRecipe recipe = calcActiveRecipe();
+		_waitTimeBoost = BoostManager.ApplyBoost(recipe.waitTime, BoostModifierType.GrowTime, recipe.lootItem, IsAutoStartMill(ProtoData), _activeRecipe + 1, ProtoData.recipeList.Length);
+		_waitTimeBoostCalculated = true;
+	}
+
+	/// <summary>A harvestable deco's wait can't be fast finished.</summary>
+	public virtual void disableSkipHarvestableDeco()
+	{
+	}
+
+	/// <summary>Whether the stage's doobers are counted: it has its data.</summary>
+	protected bool CheckDooberExpression()
+	{
+		return ProtoData != null;
+	}
+
+	/// <summary>The stage is doobering for DooberWait seconds after a harvest.</summary>
+	public virtual void UpdateDooberingState()
+	{
+		bool doobering = CheckDooberExpression() && _dooberTime > 0 && SVTime.CurrentUnix() < _dooberTime + DooberWait;
+		if (doobering != _isDoobering)
+		{
+			_isDoobering = doobering;
+			NotifyPropertyChanged(IS_DOOBERING_PROPERTY_NAME);
+		}
+		if (!doobering)
+		{
+			_dooberTime = 0;
+		}
+	}
+
+	protected void NotifyPropertyChanged(string propertyName)
+	{
+		if (PropertyChanged != null)
+		{
+			PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+		}
+	}
+
+	/// <summary>Whether a harvestable deco has been harvested all the times it may be.</summary>
+	public virtual bool isHarvestableDecoExpired()
+	{
+		return false;
+	}
+
+	/// <summary>An expired stage cools down.</summary>
+	public virtual void checkExpiryKey()
+	{
+		isCoolDown = _currentState == MillStageState.Expired;
+	}
+
+	/// <summary>
+	/// What a harvest gives: one of the recipe's item, plus what each active doober boost adds,
+	/// which lootBoostAmounts gets by boost.
+	/// </summary>
+	public virtual Dictionary<string, int> calcDoobers(string lootIdDoober, Dictionary<Boost, Dictionary<string, int>> lootBoostAmounts)
+	{
+		Dictionary<string, int> doobers = new Dictionary<string, int>();
+		if (string.IsNullOrEmpty(lootIdDoober))
+		{
+			return doobers;
+		}
+		doobers[lootIdDoober] = 1;
+		if (BoostManager.Instance != null)
+		{
+			foreach (Boost boost in BoostManager.Instance.ActiveBoosts)
+			{
+				int extra = boost.ApplyBoost(1, BoostModifierType.Doobers, lootIdDoober) - 1;
+				if (extra > 0)
+				{
+					lootBoostAmounts[boost] = new Dictionary<string, int> { { lootIdDoober, extra } };
+					doobers[lootIdDoober] += extra;
+				}
+			}
+		}
+		return doobers;
 	}
 
 	/// <summary>Gives a done mill's output to the inventory and makes it idle again.</summary>
 	public virtual void Complete()
+	{
+		Harvest();
+	}
+
+	/// <summary>
+	/// Gives a done stage's doobers to the inventory and makes it idle again, or expired once it may
+	/// be harvested no more.
+	/// </summary>
+	protected void Harvest()
 	{
 		if (_currentState != MillStageState.Done)
 		{
@@ -123,13 +273,16 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		}
 		ProtoMill data = MillData;
 		int recipeIndex = _activeRecipe;
-		ProtoMillRecipe recipe = data.recipeList[recipeIndex];
-		if (!string.IsNullOrEmpty(recipe.lootItem))
+		foreach (KeyValuePair<string, int> doober in calcDoobers(calcActiveRecipe().lootItem, new Dictionary<Boost, Dictionary<string, int>>()))
 		{
-			InventoryHelper.Currency.Add(recipe.lootItem, 1, CollectSource);
+			InventoryHelper.Currency.Add(doober.Key, doober.Value, CollectSource);
 		}
+		numTimesHarvested++;
+		_dooberTime = SVTime.CurrentUnix();
+		UpdateDooberingState();
 		_activeRecipe = -1;
-		SetState(MillStageState.Idle);
+		SetState(isHarvestableDecoExpired() ? MillStageState.Expired : MillStageState.Idle);
+		checkExpiryKey();
 		SVEngineNotifications.RaiseSound(data.collectSound);
 		if (ObjectToolCompleteTap != null)
 		{

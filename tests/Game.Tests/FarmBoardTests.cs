@@ -360,5 +360,23 @@ namespace Game.Tests
 			Assert.Equal(MillStageState.Done, mill.State);
 			Assert.Equal(cash - 10, InventoryHelper.Currency.GetCount("cash"));
 		}
+
+		[Fact]
+		public void TappingAReadyHarvestableDecoCollectsItsDecksNextCard()
+		{
+			Boot();
+			var data = SVProtoDatabase.GetDataByTypeAndId<ProtoMill>("harvest_deco");
+			GameObject deco = SVEntitiesManager.CreateEntity(SVAssetManager.Load<GameObject>(data.prefab), new Vector3(-4f, 3f, 0f), 1f, data);
+			EngineLoop.RunFrames(2);
+			var stage = deco.GetComponent<HarvestableDecoStage>();
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			Tap(ScreenPointOf(deco));
+
+			Assert.Equal(coins + 5, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(1, stage.numTimesHarvested);
+			Assert.Equal(MillStageState.Idle, stage.State);
+			Assert.True(stage.IsDoobering);
+		}
 	}
 }

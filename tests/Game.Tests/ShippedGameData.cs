@@ -577,6 +577,8 @@ namespace Game.Tests
 			{
 				weightedList = new List<ProtoWeightedListOfProtoIds.Entry> { new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_coins", weight = 2 }, new ProtoWeightedListOfProtoIds.Entry { protoId = "w2e_cash", weight = 1 } }
 			};
+			datas["harvest_deco"] = new ProtoMill { groupName = "harvest_deco", prefab = "Buildings/HarvestDeco", startHarvestable = true, recipeList = new[] { new ProtoMillRecipe { waitTime = 60 } } };
+			datas["event019_harvest_deco"] = new ProtoDeckOfCards { cards = new[] { new ProtoRandomCard { item = "coins", amount = 5, chance = 1f }, new ProtoRandomCard { item = "cash", amount = 1, chance = 1f } } };
 			datas["w2e_deck"] = new ProtoDeckOfCards { cards = Enumerable.Range(1, 12).Select(i => new ProtoRandomCard { item = "slot" + i, chance = i == 12 ? 0.5f : 1f }).ToArray() };
 			datas["tt_waterfall"] = new ProtoExperiment { defaultValue = 1, fetchFromServer = true };
 			datas["Waterfall_Boost"] = new ProtoBoost
