@@ -297,5 +297,86 @@ namespace Game.Tests
 			Assert.True(Camera.main.transform.position == mill.transform.position - new Vector3(0f, 0f, 1000f));
 			Assert.True(ScreenPointOf(mill) == new Vector2(Screen.width / 2, Screen.height / 2));
 		}
+
+		class TooltipViewModel : TestViewModel
+		{
+			public string[] Titles { get { return new[] { "Wheat", "Chicken feed" }; } }
+			public string Text { get { return "Made at the feed mill"; } }
+		}
+
+		[Fact]
+		public void PressingATooltipBindersWidgetShowsItsTitledTooltipUntilReleased()
+		{
+			Boot();
+			var view = new GameObject("view").AddComponent<TooltipViewModel>();
+			var widget = new GameObject("widget");
+			widget.transform.SetParent(view.transform, false);
+			var binder = widget.AddComponent<UITitledTooltipRevampBinder>();
+			binder.localizedTitleProperty = "Titles";
+			binder.titleIndex = 1;
+			binder.localizedTextProperty = "Text";
+			var prefab = new GameObject("TooltipPrefab");
+			prefab.AddComponent<TitledTooltip>().TitleLabel = prefab.AddComponent<UILabel>();
+			binder.tooltipPrefab = prefab;
+			EngineLoop.RunFrames(1);
+
+			UICamera.Notify(widget, "OnPress", true);
+			var tooltip = widget.GetComponentInChildren<TitledTooltip>();
+			Assert.Equal("Chicken feed", tooltip.Title);
+			Assert.True(tooltip.Equals(widget.transform.Find("TooltipAnchor").gameObject, "Made at the feed mill"));
+			UICamera.Notify(widget, "OnPress", false);
+			EngineLoop.RunFrames(1);
+
+			Assert.Null(widget.GetComponentInChildren<TitledTooltip>());
+		}
+
+		class FastFinishViewModel : TestViewModel
+		{
+			public FastFinishParams Params { get { return new FastFinishParams(); } }
+		}
+
+		[Fact]
+		public void FastFinishingAMillPaysItsCostOnceAndFinishesItsWait()
+		{
+			Boot();
+			MillStage mill = Mills("feed_mill").Single();
+			InventoryHelper.Currency.Add("wheat", 2, "test");
+			mill.WaitTimeOverride = 600;
+			mill.StartRecipe(0);
+			InventoryHelper.Currency.Add("cash", 10, "test");
+			int cash = InventoryHelper.Currency.GetCount("cash");
+			mill.gameObject.AddComponent<FastFinishViewModel>();
+			var binder = new GameObject("fastFinish").AddComponent<MVFastFinishBinder>();
+			binder.transform.SetParent(mill.transform, false);
+			binder._fastFinish = mill.gameObject.AddComponent<FastFinish>();
+			binder._fastFinishParams = "Params";
+			EngineLoop.RunFrames(2);
+
+			GameObject prompt = SVUIManager.Instance.UIRoot.Find("PickWindowFastFinish(Clone)").gameObject;
+			Assert.Equal("10 cash", prompt.GetComponent<UILabel>().text);
+			UICamera.Notify(prompt, "OnClick", null);
+			UICamera.Notify(prompt, "OnClick", null);
+
+			Assert.Equal(MillStageState.Done, mill.State);
+			Assert.Equal(cash - 10, InventoryHelper.Currency.GetCount("cash"));
+		}
+
+		[Fact]
+		public void TappingAReadyHarvestableDecoCollectsItsDecksNextCard()
+		{
+			Boot();
+			var data = SVProtoDatabase.GetDataByTypeAndId<ProtoMill>("harvest_deco");
+			GameObject deco = SVEntitiesManager.CreateEntity(SVAssetManager.Load<GameObject>(data.prefab), new Vector3(-4f, 3f, 0f), 1f, data);
+			EngineLoop.RunFrames(2);
+			var stage = deco.GetComponent<HarvestableDecoStage>();
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			Tap(ScreenPointOf(deco));
+
+			Assert.Equal(coins + 5, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(1, stage.numTimesHarvested);
+			Assert.Equal(MillStageState.Idle, stage.State);
+			Assert.True(stage.IsDoobering);
+		}
 	}
 }
