@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -41,5 +42,23 @@ public class HeroManager : MonoBehaviour
 		}
 		_heroes[heroId] = hero;
 		return hero;
+	}
+
+	/// <summary>The point of interest on the farm with that id, or null.</summary>
+	public RuinBehavior GetRuin(string ruinId)
+	{
+		return FindObjectsOfType<RuinBehavior>().FirstOrDefault(r => r.RuinId == ruinId);
+	}
+
+	/// <summary>The place with that id that heroes go to: a point of interest, or null.</summary>
+	public RuinBehavior GetLocation(string locationId)
+	{
+		return GetRuin(locationId);
+	}
+
+	/// <summary>The ids of the heroes on the farm whose location is that one.</summary>
+	public List<string> GetHeroesAtLocation(string locationId)
+	{
+		return _heroes.Values.Where(h => h != null && h.Location == locationId).Select(h => h.HeroId).ToList();
 	}
 }

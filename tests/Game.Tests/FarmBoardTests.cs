@@ -297,5 +297,29 @@ namespace Game.Tests
 			Assert.True(Camera.main.transform.position == mill.transform.position - new Vector3(0f, 0f, 1000f));
 			Assert.True(ScreenPointOf(mill) == new Vector2(Screen.width / 2, Screen.height / 2));
 		}
+	
+		[Fact]
+		public void DynamicFarmTendsMovesTheHeroesAtItsRuinToItsSpotsUntilItGoes()
+		{
+			Boot();
+			var ruin = new GameObject("old_barn").AddComponent<RuinBehavior>();
+			ruin.RuinId = "old_barn";
+			var own = new GameObject("own spot");
+			own.transform.position = new Vector3(3f, 0f, 0f);
+			ruin.FarmHand_Positions = new[] { own };
+			HeroBehavior hero = HeroManager.Instance.SpawnHero("farmhand");
+			hero.Location = "old_barn";
+			var tends = new GameObject("tends").AddComponent<DynamicFarmTends>();
+			tends.RuinId = "old_barn";
+			tends.FarmHand_Positions = new[] { new GameObject("event spot") };
+			tends.FarmHand_Positions[0].transform.position = new Vector3(7f, 2f, 0f);
+			EngineLoop.RunFrames(2);
+			Assert.True(hero.transform.position == new Vector3(7f, 2f, 0f));
+
+			Object.Destroy(tends.gameObject);
+			EngineLoop.RunFrames(1);
+			Assert.Same(own, ruin.FarmHand_Positions[0]);
+			Assert.True(hero.transform.position == new Vector3(3f, 0f, 0f));
+		}
 	}
 }
