@@ -299,6 +299,26 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void AnActionSequenceOpensAFarmScenesDialogAndForcesAnItemIntoLootWhileItsHeroExploresThePoint()
+		{
+			Boot();
+			new GameObject("old_barn").AddComponent<RuinBehavior>().RuinId = "old_barn";
+			HeroBehavior hero = HeroManager.Instance.SpawnHero("farmhand");
+			SVQuestManager.Instance.StartQuest(SVQuestManager.Instance.GetQuest("event_geode_IntroCutscene"), true);
+			var script = new SVActionSequence("Barn", new[]
+			{
+				new SVProtoAction { actionType = "OpenFarmScene", param1 = "old_barn" },
+				new SVProtoAction { actionType = "ForcePOILootAction", param1 = "old_barn", param2 = "farmhand", param3 = "wheat", param4 = "event_geode_IntroCutscene" }
+			});
+			EngineLoop.RunUntil(() => { script.Update(); return script.IsComplete; }, 10);
+
+			Assert.Equal("FarmScene", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+			Assert.DoesNotContain(LootTableManager.Instance.PeekRewards("wreckage_loot"), r => r.ItemId == "wheat");
+			hero.Location = "old_barn";
+			Assert.Equal(1, LootTableManager.Instance.PeekRewards("wreckage_loot").Single(r => r.ItemId == "wheat").Quantity);
+		}
+	
+		[Fact]
 		public void DynamicFarmTendsMovesTheHeroesAtItsRuinToItsSpotsUntilItGoes()
 		{
 			Boot();
