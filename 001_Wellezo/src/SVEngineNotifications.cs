@@ -38,6 +38,9 @@ public static class SVEngineNotifications
 
 	public static void RaisePeriodicUpdate3sec() { PeriodicUpdate3sec?.Invoke(); }
 
+	/// <summary>panel, the item it snapped to</summary>
+	public static void RaisePanelSnapped(GameObject panel, GameObject item) { PanelSnapped?.Invoke(panel, item); }
+
 	public static void RaiseQuestEvent(string questId, SVQuestEventType eventType) { QuestEvent?.Invoke(questId, eventType); }
 
 	public static void RaiseQuestCompleteEvent(string questId) { QuestCompleteEvent?.Invoke(questId); }

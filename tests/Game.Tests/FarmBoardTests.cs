@@ -341,5 +341,30 @@ namespace Game.Tests
 			Assert.Same(own, ruin.FarmHand_Positions[0]);
 			Assert.True(hero.transform.position == new Vector3(3f, 0f, 0f));
 		}
+	
+		[Fact]
+		public void ASnappedPanelReleasedNearItsLastItemSnapsToTheThirdFromTheEnd()
+		{
+			Boot();
+			var panel = new GameObject("panel");
+			var grid = new GameObject("grid");
+			grid.transform.SetParent(panel.transform, false);
+			grid.AddComponent<UIGrid>();
+			for (int i = 0; i < 8; i++)
+			{
+				new GameObject("item" + i).transform.SetParent(grid.transform, false);
+				grid.transform.GetChild(i).localPosition = new Vector3(100f * i, 0f, 0f);
+			}
+			panel.AddComponent<SVSnappedPanel>();
+			panel.AddComponent<SnappedPanelDragController>().Grid = grid;
+			EngineLoop.RunFrames(1);
+			grid.transform.position = new Vector3(-690f, 0f, 0f);
+
+			UICamera.Notify(panel, "OnPress", false);
+
+			Transform fifth = grid.transform.GetChild(5);
+			Assert.Same(fifth, panel.GetComponent<SVSnappedPanel>().SelectedItem);
+			Assert.True(fifth.position == panel.transform.position);
+		}
 	}
 }
