@@ -106,6 +106,7 @@ public class SVGameManager : MonoBehaviour
 		gameObject.AddComponent<SocialBoostHistoryManager>();
 		gameObject.AddComponent<HUDWidgetPriorityHandler>();
 		gameObject.AddComponent<LandExpansionManager>();
+		gameObject.AddComponent<PollutableEntityManager>();
 		gameObject.AddComponent<DooberInventorySync>();
 		gameObject.AddComponent<EventV2Manager>();
 		gameObject.AddComponent<LeaderboardManager>();

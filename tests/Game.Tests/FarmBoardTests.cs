@@ -366,5 +366,26 @@ namespace Game.Tests
 			Assert.Same(fifth, panel.GetComponent<SVSnappedPanel>().SelectedItem);
 			Assert.True(fifth.position == panel.transform.position);
 		}
+	
+		[Fact]
+		public void AnAnimalOnGloomedLandStandsStillUntilItsPlotIsBought()
+		{
+			Boot();
+			var animal = new GameObject("animal");
+			animal.transform.position = new Vector3(15f, 0f, 5f);
+			Animation animation = animal.AddComponent<Animation>();
+			animal.AddComponent<AfterGloomAnimationController>();
+			EngineLoop.RunFrames(1);
+			Assert.False(animation.enabled);
+
+			foreach (string part in new[] { "expansion_deed", "expansion_stake", "expansion_mallet" })
+			{
+				InventoryHelper.Currency.Add(part, 10, "test");
+			}
+			Assert.True(LandExpansionManager.Instance.PurchaseExpansion(LandExpansionManager.Instance.GetLandExpansion("expansion_1_0")));
+			EngineLoop.RunFrames(1);
+
+			Assert.True(animation.enabled);
+		}
 	}
 }
