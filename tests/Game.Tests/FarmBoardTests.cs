@@ -378,5 +378,95 @@ namespace Game.Tests
 			Assert.Equal(MillStageState.Idle, stage.State);
 			Assert.True(stage.IsDoobering);
 		}
+	
+		[Fact]
+		public void AnActionSequenceOpensAFarmScenesDialogAndForcesAnItemIntoLootWhileItsHeroExploresThePoint()
+		{
+			Boot();
+			new GameObject("old_barn").AddComponent<RuinBehavior>().RuinId = "old_barn";
+			HeroBehavior hero = HeroManager.Instance.SpawnHero("farmhand");
+			SVQuestManager.Instance.StartQuest(SVQuestManager.Instance.GetQuest("event_geode_IntroCutscene"), true);
+			var script = new SVActionSequence("Barn", new[]
+			{
+				new SVProtoAction { actionType = "OpenFarmScene", param1 = "old_barn" },
+				new SVProtoAction { actionType = "ForcePOILootAction", param1 = "old_barn", param2 = "farmhand", param3 = "wheat", param4 = "event_geode_IntroCutscene" }
+			});
+			EngineLoop.RunUntil(() => { script.Update(); return script.IsComplete; }, 10);
+
+			Assert.Equal("FarmScene", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+			Assert.DoesNotContain(LootTableManager.Instance.PeekRewards("wreckage_loot"), r => r.ItemId == "wheat");
+			hero.Location = "old_barn";
+			Assert.Equal(1, LootTableManager.Instance.PeekRewards("wreckage_loot").Single(r => r.ItemId == "wheat").Quantity);
+		}
+	
+		[Fact]
+		public void DynamicFarmTendsMovesTheHeroesAtItsRuinToItsSpotsUntilItGoes()
+		{
+			Boot();
+			var ruin = new GameObject("old_barn").AddComponent<RuinBehavior>();
+			ruin.RuinId = "old_barn";
+			var own = new GameObject("own spot");
+			own.transform.position = new Vector3(3f, 0f, 0f);
+			ruin.FarmHand_Positions = new[] { own };
+			HeroBehavior hero = HeroManager.Instance.SpawnHero("farmhand");
+			hero.Location = "old_barn";
+			var tends = new GameObject("tends").AddComponent<DynamicFarmTends>();
+			tends.RuinId = "old_barn";
+			tends.FarmHand_Positions = new[] { new GameObject("event spot") };
+			tends.FarmHand_Positions[0].transform.position = new Vector3(7f, 2f, 0f);
+			EngineLoop.RunFrames(2);
+			Assert.True(hero.transform.position == new Vector3(7f, 2f, 0f));
+
+			Object.Destroy(tends.gameObject);
+			EngineLoop.RunFrames(1);
+			Assert.Same(own, ruin.FarmHand_Positions[0]);
+			Assert.True(hero.transform.position == new Vector3(3f, 0f, 0f));
+		}
+	
+		[Fact]
+		public void ASnappedPanelReleasedNearItsLastItemSnapsToTheThirdFromTheEnd()
+		{
+			Boot();
+			var panel = new GameObject("panel");
+			var grid = new GameObject("grid");
+			grid.transform.SetParent(panel.transform, false);
+			grid.AddComponent<UIGrid>();
+			for (int i = 0; i < 8; i++)
+			{
+				new GameObject("item" + i).transform.SetParent(grid.transform, false);
+				grid.transform.GetChild(i).localPosition = new Vector3(100f * i, 0f, 0f);
+			}
+			panel.AddComponent<SVSnappedPanel>();
+			panel.AddComponent<SnappedPanelDragController>().Grid = grid;
+			EngineLoop.RunFrames(1);
+			grid.transform.position = new Vector3(-690f, 0f, 0f);
+
+			UICamera.Notify(panel, "OnPress", false);
+
+			Transform fifth = grid.transform.GetChild(5);
+			Assert.Same(fifth, panel.GetComponent<SVSnappedPanel>().SelectedItem);
+			Assert.True(fifth.position == panel.transform.position);
+		}
+	
+		[Fact]
+		public void AnAnimalOnGloomedLandStandsStillUntilItsPlotIsBought()
+		{
+			Boot();
+			var animal = new GameObject("animal");
+			animal.transform.position = new Vector3(15f, 0f, 5f);
+			Animation animation = animal.AddComponent<Animation>();
+			animal.AddComponent<AfterGloomAnimationController>();
+			EngineLoop.RunFrames(1);
+			Assert.False(animation.enabled);
+
+			foreach (string part in new[] { "expansion_deed", "expansion_stake", "expansion_mallet" })
+			{
+				InventoryHelper.Currency.Add(part, 10, "test");
+			}
+			Assert.True(LandExpansionManager.Instance.PurchaseExpansion(LandExpansionManager.Instance.GetLandExpansion("expansion_1_0")));
+			EngineLoop.RunFrames(1);
+
+			Assert.True(animation.enabled);
+		}
 	}
 }
