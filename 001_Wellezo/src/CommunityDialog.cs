@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public class CommunityDialog : MonoBehaviour
 {
+	/// <summary>Saved with the prefab, so a tab set on the prefab is the one its copies open on.</summary>
+	[SerializeField]
 	private string _defaultTab;
 
 	public static CommunityDialog Instance { get; private set; }

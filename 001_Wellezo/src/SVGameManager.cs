@@ -67,7 +67,7 @@ public class SVGameManager : MonoBehaviour
 	{
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
-		Server = new GameServer();
+		Server = GameServer.Current ?? (GameServer.Current = new GameServer());
 		Legacy.Wellezo.Dravalin.WebService.SetRequestFactory(typeof(Wellezo.Core.Net.UnityWebRequestImplementation.UnityWebRequestWebRequest));
 		SVProtoDatabase.LoadFromFile(SVProtoDatabase.DataFilePath);
 		ReadUserBlob();

@@ -11,6 +11,12 @@ namespace GameServerStandIn
 	{
 		bool _online;
 
+		/// <summary>
+		/// The server of this process: the first client start makes it and later starts connect to
+		/// it again, as a server outlives its clients. A test that wants a fresh server sets a new one.
+		/// </summary>
+		public static GameServer Current { get; set; }
+
 		/// <summary>The tracking and logging services, which keep what the game sends them.</summary>
 		public ServiceEndpoint Services { get; } = new ServiceEndpoint();
 

@@ -1,19 +1,54 @@
 // Stand-in for NGUI's input side (a third-party Unity UI library that no registry serves): there is
 // no touch screen, so UICamera.Notify is how a test or the start clicks: it sends the message to
 // every component of the object, as NGUI does for a tap. UIButton runs its onClick delegates on a
-// click while it is enabled.
+// click while it is enabled. An EventDelegate is a callback set in code, or, as a layout saves it,
+// a target component and the name of its method to call.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	readonly Callback _callback;
 
+	/// <summary>The component whose method the delegate calls.</summary>
+	public MonoBehaviour target;
+
+	/// <summary>The name of the target's method, one without parameters.</summary>
+	public string methodName;
+
 	public EventDelegate(Callback call) { _callback = call; }
 
-	public void Execute() { _callback?.Invoke(); }
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public void Execute()
+	{
+		if (_callback != null)
+		{
+			_callback();
+			return;
+		}
+		if (target == null || string.IsNullOrEmpty(methodName)) return;
+		MethodInfo method = null;
+		for (System.Type type = target.GetType(); method == null && type != null; type = type.BaseType)
+			method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+		if (method == null) throw new System.MissingMethodException(target.GetType().Name, methodName);
+		try
+		{
+			method.Invoke(target, null);
+		}
+		catch (TargetInvocationException e)
+		{
+			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+		}
+	}
 
 	public static void Execute(List<EventDelegate> list)
 	{

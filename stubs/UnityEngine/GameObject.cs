@@ -154,8 +154,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A copy of the object and its children; the copies' fields that pointed into the original
-		/// (its objects and components) point into the copy, as the engine's Instantiate does.
+		/// A copy of the object and its children, as the engine's Instantiate makes it: the game's
+		/// components copy their serialized fields (public or [SerializeField]) and start the others
+		/// at their initial values, the engine's and libraries' components copy their state, and the
+		/// copies' fields that pointed into the original (its objects and components) point into the copy.
 		/// </summary>
 		internal GameObject Clone(Transform parent)
 		{
@@ -164,10 +166,17 @@ namespace UnityEngine
 			copy._activeSelf = false;
 			foreach (Object clone in copies.Values.OfType<MonoBehaviour>())
 			{
+				object initial = null;
 				for (Type type = clone.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
 				{
 					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
+						if (type.Assembly != typeof(GameObject).Assembly && !IsSerializedField(field))
+						{
+							initial = initial ?? Activator.CreateInstance(clone.GetType(), true);
+							field.SetValue(clone, field.GetValue(initial));
+							continue;
+						}
 						object value = field.GetValue(clone);
 						if (value != null) field.SetValue(clone, CopySerialized(value, copies));
 					}
@@ -177,20 +186,41 @@ namespace UnityEngine
 			return copy;
 		}
 
+		/// <summary>Whether the engine saves the field with its object: a public or [SerializeField] field of a type it saves.</summary>
+		static bool IsSerializedField(FieldInfo field)
+		{
+			return !field.IsNotSerialized && !field.IsInitOnly && (field.IsPublic || field.IsDefined(typeof(SerializeField), true)) && IsSerializedType(field.FieldType);
+		}
+
+		static bool IsSerializedType(Type type)
+		{
+			if (type.IsArray) return IsSerializedType(type.GetElementType());
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializedType(type.GetGenericArguments()[0]);
+			return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
+				|| (type.IsValueType && type.Assembly == typeof(GameObject).Assembly)
+				|| (type.IsSerializable && !type.IsGenericType && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly);
+		}
+
 		/// <summary>
-		/// The field's value in the copy: an object of the original as its copy, and a [Serializable]
-		/// class of the game's (or an array of them) copied, with its fields the same way.
+		/// The field's value in the copy: an object of the original as its copy, an array or list
+		/// copied item by item, and a [Serializable] class copied, with its fields the same way.
 		/// </summary>
 		static object CopySerialized(object value, Dictionary<Object, Object> copies)
 		{
 			Object target;
 			if (value is Object original) return copies.TryGetValue(original, out target) ? target : original;
 			Type type = value.GetType();
-			if (value is Array array && IsGameSerialized(type.GetElementType()))
+			if (value is Array array)
 			{
 				var copy = (Array)array.Clone();
 				for (int i = 0; i < copy.Length; i++) if (copy.GetValue(i) != null) copy.SetValue(CopySerialized(copy.GetValue(i), copies), i);
 				return copy;
+			}
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (System.Collections.IList)Activator.CreateInstance(type);
+				foreach (object entry in (System.Collections.IList)value) list.Add(entry == null ? null : CopySerialized(entry, copies));
+				return list;
 			}
 			if (!IsGameSerialized(type)) return value;
 			object item = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
@@ -203,7 +233,7 @@ namespace UnityEngine
 
 		static bool IsGameSerialized(Type type)
 		{
-			return type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(GameObject).Assembly;
+			return type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly;
 		}
 
 		GameObject Clone(Transform parent, Dictionary<Object, Object> copies)

@@ -3,8 +3,10 @@
 // or other asset that the project does not hold is a blank placeholder, made once per path. A prefab
 // the project holds is a file path plus .prefab.json: its components by type name, each with the
 // values of its fields ("clips" names an Animation's clips; a component or object is named by its
-// path under the object, "." for itself, else a prefab by its path; an enum by name; an array or a
-// [Serializable] class member by member), and its children, each the same with its position.
+// path from the object, "." for itself and ".." for its parent, with ":Type" after the path to name
+// one of the object's components, else a prefab by its path; an enum by name; an array, a list or a
+// [Serializable] class member by member), and its children, each the same with its position. The
+// values are set once every object and component of the prefab is there.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,14 +76,19 @@ namespace UnityEngine
 			{
 				GameObject asset = GameObject.CreateAsset(Path.GetFileName(path));
 				string prefab = Path.Combine(Application.dataPath, "Resources", path + ".prefab.json");
-				if (File.Exists(prefab)) Build(asset, JsonDocument.Parse(File.ReadAllText(prefab)).RootElement);
+				if (File.Exists(prefab))
+				{
+					var values = new List<Action>();
+					Build(asset, JsonDocument.Parse(File.ReadAllText(prefab)).RootElement, values);
+					values.ForEach(setValue => setValue());
+				}
 				return asset;
 			}
 			if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) return (Object)Activator.CreateInstance(type);
 			return null;
 		}
 
-		static void Build(GameObject go, JsonElement prefab)
+		static void Build(GameObject go, JsonElement prefab, List<Action> values)
 		{
 			JsonElement list;
 			if (prefab.TryGetProperty("children", out list))
@@ -96,7 +103,7 @@ namespace UnityEngine
 						float[] v = position.EnumerateArray().Select(e => e.GetSingle()).ToArray();
 						child.transform.localPosition = new Vector3(v[0], v[1], v[2]);
 					}
-					Build(child, entry);
+					Build(child, entry, values);
 				}
 			}
 			if (prefab.TryGetProperty("components", out list))
@@ -107,7 +114,7 @@ namespace UnityEngine
 					Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).First(t => t != null);
 					Component component = go.GetComponent(type) ?? go.AddComponent(type);
 					foreach (JsonProperty value in entry.EnumerateObject().Where(v => v.Name != "type"))
-						SetValue(component, value);
+						values.Add(() => SetValue(component, value));
 				}
 			}
 		}
@@ -142,10 +149,10 @@ namespace UnityEngine
 			object converted;
 			if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type))
 			{
-				string path = value.GetString();
-				Transform found = path == "." ? component.transform : component.transform.Find(path);
-				GameObject target = found != null ? found.gameObject : Load<GameObject>(path);
-				converted = type == typeof(GameObject) ? (object)target : target.GetComponent(type);
+				string[] reference = value.GetString().Split(':');
+				Transform found = Find(component.transform, reference[0]);
+				GameObject target = found != null ? found.gameObject : Load<GameObject>(reference[0]);
+				converted = type == typeof(GameObject) ? (object)target : reference.Length > 1 ? target.GetComponent(reference[1]) : target.GetComponent(type);
 			}
 			else if (type.IsEnum && value.ValueKind == JsonValueKind.String)
 			{
@@ -157,6 +164,12 @@ namespace UnityEngine
 				Array array = Array.CreateInstance(type.GetElementType(), items.Length);
 				for (int i = 0; i < items.Length; i++) array.SetValue(Convert(component, type.GetElementType(), items[i]), i);
 				converted = array;
+			}
+			else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value.ValueKind == JsonValueKind.Array)
+			{
+				var list = (System.Collections.IList)Activator.CreateInstance(type);
+				foreach (JsonElement item in value.EnumerateArray()) list.Add(Convert(component, type.GetGenericArguments()[0], item));
+				converted = list;
 			}
 			else if (value.ValueKind == JsonValueKind.Object && type.IsClass && type.IsSerializable)
 			{
@@ -173,6 +186,17 @@ namespace UnityEngine
 				converted = JsonSerializer.Deserialize(value.GetRawText(), type);
 			}
 			return converted;
+		}
+
+		/// <summary>The object at the path from the transform: "." is the object itself and ".." its parent.</summary>
+		static Transform Find(Transform from, string path)
+		{
+			foreach (string part in path.Split('/'))
+			{
+				if (from == null) return null;
+				from = part == "." ? from : part == ".." ? from.parent : from.Find(part);
+			}
+			return from;
 		}
 	}
 }

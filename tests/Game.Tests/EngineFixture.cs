@@ -9,13 +9,14 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Starts every test on an empty scene with the clock at zero, and a save folder of its own.
+	/// Starts every test on an empty scene with the clock at zero, a fresh server and a save folder of its own.
 	/// </summary>
 	public abstract class EngineTest : IDisposable
 	{
 		protected EngineTest()
 		{
 			EngineLoop.Reset();
+			GameServerStandIn.GameServer.Current = new GameServerStandIn.GameServer();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		}
 

@@ -32,6 +32,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "rival_1", me, "rival_2" }, accessor.Scores.Select(s => s.PlayerId));
 
 			accessor.AddExpectedPoints(40);
+			LeaderboardsV2.SetScore(Board, 100, null);
 			Assert.Equal(new[] { me, "rival_1" }, accessor.GetTop(2).Select(s => s.PlayerId));
 			string saved = Json.Serialize(accessor.GetBlobDataToSave());
 			accessor.Dispose();
