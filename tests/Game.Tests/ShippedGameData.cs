@@ -640,7 +640,37 @@ namespace Game.Tests
 				OrderboardId = "ctm_orderboard", EventId = "ctm_event",
 				Rounds = new[] { new ProtoCtmRoundData { RoundId = 1, RoundDuration = 86400, CooloffDuration = 3600 }, new ProtoCtmRoundData { RoundId = 2, RoundDuration = 86400, CooloffDuration = 3600, IsFinalRound = true } }
 			};
+			FarmBoard(datas);
+			SocialAndStore(datas);
+			TimedEvents(datas);
+			ClubsAndCruise(datas);
+			MiniGames(datas);
 			return new ProtoDatabase { datas = datas };
+		}
+
+		/// <summary>The HUD's and the farm board's data.</summary>
+		static void FarmBoard(Dictionary<string, ProtoData> datas)
+		{
+		}
+
+		/// <summary>The social side's, the store's and the boosts' data.</summary>
+		static void SocialAndStore(Dictionary<string, ProtoData> datas)
+		{
+		}
+
+		/// <summary>The timed events' and the leaderboards' data.</summary>
+		static void TimedEvents(Dictionary<string, ProtoData> datas)
+		{
+		}
+
+		/// <summary>The clubs' and the cruise ship's data.</summary>
+		static void ClubsAndCruise(Dictionary<string, ProtoData> datas)
+		{
+		}
+
+		/// <summary>The mini-games', the terms' and the social centre's data.</summary>
+		static void MiniGames(Dictionary<string, ProtoData> datas)
+		{
 		}
 
 		/// <summary>A pack of the escalating starter offer, at full price.</summary>
