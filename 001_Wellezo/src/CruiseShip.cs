@@ -154,11 +154,17 @@ public class CruiseShip
 		return GuildLeaderboard != null && TopContributorLeaderboard != null;
 	}
 
-	/// <summary>The club leaderboard ranks the clubs of the cruise; the contributor one the club's members.</summary>
+	/// <summary>
+	/// The club leaderboard ranks the clubs of the cruise; the contributor one the club's members.
+	/// Restored from the save, the cruise is read before the guilds service has answered which club
+	/// the player is in: the leaderboards are then made once it has.
+	/// </summary>
 	public void InitializeLeaderboards(bool last)
 	{
+		AllianceManager.CurrentAllianceChanged -= OnClubKnown;
 		if (AllianceManager.CurrentAlliance == null)
 		{
+			AllianceManager.CurrentAllianceChanged += OnClubKnown;
 			return;
 		}
 		GuildLeaderboard = new SimpleLeaderboardAccessor();
@@ -166,6 +172,11 @@ public class CruiseShip
 		TopContributorLeaderboard = new SimpleLeaderboardAccessor();
 		TopContributorLeaderboard.Initialize(SVGameManager.PlayerIDString, TOP_CONTRIBUTOR_LEADERBOARD, Id + "_" + AllianceManager.CurrentAlliance.Id, 30);
 		SimpleLeaderboardAccessor.OnScoresUpdated += OnScoresUpdated;
+	}
+
+	private void OnClubKnown()
+	{
+		InitializeLeaderboards(false);
 	}
 
 	private void OnScoresUpdated(string leaderboard, List<LeaderboardPlayerData> scores)

@@ -24,12 +24,25 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		CruiseShipManager.ClaimedOrder += OnOrderTaken;
 		CruiseShipManager.SkippedOrder += OnOrderTaken;
 		CruiseShipBoostViewModel.CruiseBoostGranted += ActivateBoost;
+		AllianceManager.CurrentAllianceChanged += ReadClubsOrders;
 		if (_context.CurrentCruise != null && !_context.CurrentCruise.HasLeaderboards(false))
 		{
 			_context.CurrentCruise.InitializeLeaderboards(false);
 		}
 		ExcursionStarted?.Invoke();
-		ResetSubMachine();
+		ReadClubsOrders();
+	}
+
+	/// <summary>
+	/// Reads the club's orders once the club is known: restored from the save, the state is entered
+	/// before the guilds service has answered which club the player is in.
+	/// </summary>
+	private void ReadClubsOrders()
+	{
+		if (AllianceManager.CurrentAlliance != null)
+		{
+			ResetSubMachine();
+		}
 	}
 
 	protected override void DoEnteringFromStorage()
@@ -43,6 +56,7 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		CruiseShipManager.ClaimedOrder -= OnOrderTaken;
 		CruiseShipManager.SkippedOrder -= OnOrderTaken;
 		CruiseShipBoostViewModel.CruiseBoostGranted -= ActivateBoost;
+		AllianceManager.CurrentAllianceChanged -= ReadClubsOrders;
 		base.DoExiting();
 	}
 

@@ -304,6 +304,61 @@ namespace Game.Tests
 			Assert.Equal(orders[1].OrderId, context.Slots[0].MarketEntity.GetOrderId());
 			Assert.True(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[1].OrderId));
 			Assert.Equal(1, context.NumVisitorSlots - context.Slots.Count(s => s.MarketEntity != null));
+			Assert.NotNull(manager.finalRewards);
+
+			// Once the club is known again, its board and leaderboards are read again.
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 200));
+			Assert.True(EngineLoop.RunUntil(() => context.CurrentCruise.AreLeaderboardsInitialized(false), 300));
+			Assert.Equal(50, context.CurrentCruise.GuildScore);
+		}
+
+		[Fact]
+		public void ACruiseThatEndsWhileThePlayerIsAwayPaysTheClubsPlacementLeagueAndMilestoneRewardsOnceAtTheNextStart()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			game.Server.Leaderboards.Post("cruise_guild---cruise_1", 0, "club_rival", 60);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
+			FillOrder(manager, orders[0]);
+			FillOrder(manager, orders[1]);
+			int coins = InventoryHelper.Currency.GetCount("coins"), eggs = InventoryHelper.Currency.GetCount("egg");
+			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
+			EngineLoop.RunFrames(2);
+			EngineLoop.Quit();
+
+			// While the player is away the leader fills three more orders, and the cruise ends.
+			foreach (CruiseShipOrderModel order in orders.Skip(2).Take(3))
+			{
+				Assert.Equal("OK", game.Server.CruiseShips.Claim("200", club.Id, order.OrderId));
+				Assert.Equal("OK", game.Server.CruiseShips.Complete("200", club.Id, order.OrderId, false, out int added));
+			}
+			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
+			EngineLoop.Reset();
+			Boot();
+			manager = CruiseShipManager.Instance;
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>() != null, 300));
+			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
+			Assert.Equal(1, placement.Rank);
+			Assert.Equal(250, placement.Score);
+			placement.CloseDialog();
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>() != null, 60));
+			var league = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>();
+			Assert.Equal("Promote", league.LeaguePromotionState);
+			league.CloseDialog();
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
+
+			// The club's 250 of 400 reach two milestones; first place pays its reward and the promotion its own.
+			int[] paid = { coins + 30, eggs + 2, cash + 25, tickets + 3 };
+			Func<int[]> held = () => new[] { "coins", "egg", "cash", "tickets" }.Select(InventoryHelper.Currency.GetCount).ToArray();
+			Assert.Equal(paid, held());
+			EngineLoop.RunFrames(2);
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			EngineLoop.RunFrames(300);
+			Assert.IsType<CruiseShipCooldownState>(CruiseShipManager.Instance.GetState());
+			Assert.Equal(paid, held());
 		}
 	
 		[Fact]
