@@ -87,6 +87,7 @@ public static class AllianceManager
 		s_requested.Clear();
 		IsAllianceInitialized = false;
 		EdictAvailableTimes = new long[kNumEdicts];
+		GuildOfTheMoment = null;
 		SVGameManager.Instance.RegisterComponentForUserBlob(s_save);
 		SVEngineNotifications.GameDidLoad -= OnGameDidLoad;
 		SVEngineNotifications.GameDidLoad += OnGameDidLoad;
@@ -298,6 +299,23 @@ public static class AllianceManager
 	public static void BrowseByKnights(string namePattern, int offset, int limit, GetAllianceListCallback callback)
 	{
 		Search(g => namePattern == "*" || g.Guild.Name.IndexOf(namePattern, StringComparison.OrdinalIgnoreCase) >= 0, offset, limit, callback);
+	}
+
+	/// <summary>
+	/// The clubs a search asks for, a page at a time: their name holds the text (any for an empty
+	/// one), their members are within the range, their language is the locale's (any for null),
+	/// they are open when isPublic (open or closed otherwise), their members' weekly points average
+	/// at least averageWRR, and their members' median level is in the bucket of averageLevel (any for 0).
+	/// </summary>
+	public static void SearchAlliances(string name, int minMembers, int maxMembers, int averageLevel, int averageWRR, string locale, bool isPublic, int offset, int limit, GetAllianceListCallback callback)
+	{
+		int levelBucket = MatchmakingHelper.Buckets.GetCurrentBucket(MatchmakingHelper.Buckets.GetLevelBuckets(), averageLevel);
+		Search(g => (string.IsNullOrEmpty(name) || g.Guild.Name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
+			&& g.Guild.MemberCount >= minMembers && g.Guild.MemberCount <= maxMembers
+			&& (locale == null || g.Guild.Language == locale)
+			&& (!isPublic || g.Guild.InviteStatus == GuildInviteStatus.OPEN)
+			&& (g.Guild.MemberCount == 0 ? 0 : g.Guild.WcpPrevPts / g.Guild.MemberCount) >= averageWRR
+			&& (averageLevel == 0 || g.Guild.MedianMemberLevelBucket == levelBucket), offset, limit, callback);
 	}
 
 	private static void Search(Func<FullGuildDataModel, bool> filter, int offset, int limit, GetAllianceListCallback callback)

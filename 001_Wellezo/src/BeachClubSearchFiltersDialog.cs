@@ -255,11 +255,10 @@ public class BeachClubSearchFiltersDialog : ViewModelBase
 		string searchName = null;
 		if(searchInput != null)
 		{
-			// The typed name is read, but the dialog closes without passing any filter to the
-			// parent.
 			searchName = searchInput.value;
 		}
 		
+		_parentViewModel.Search(searchName, _minMembers, _maxMembers, _avgLevel, _avgWRR, _locale, _isPublic);
 		CloseDialog();
 	}
 	#endregion

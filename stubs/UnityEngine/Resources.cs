@@ -27,6 +27,9 @@ namespace UnityEngine
 
 		public byte[] bytes { get { return _bytes; } }
 		public string text { get { return Encoding.UTF8.GetString(_bytes); } }
+
+		/// <summary>The asset's text, as the engine gives it.</summary>
+		public override string ToString() { return text; }
 	}
 
 	public class Material : Object

@@ -36,6 +36,67 @@ namespace Game.Tests
 			Assert.DoesNotContain(Object.FindObjectsOfType<SVGenericMultifunctionDialog>(), d => d.Label("Title").text == "Beach clubs");
 		}
 
+		/// <summary>Taps the button of that name inside the screen.</summary>
+		static void Tap(Component screen, string button)
+		{
+			UICamera.Notify(System.Array.Find(screen.GetComponentsInChildren<UIButton>(), b => b.name == button).gameObject, "OnClick", null);
+		}
+
+		[Fact]
+		public void WithNoClubTheJoinViewListsTheClubsItsSearchFindsSomeAndACellJoinsItsClub()
+		{
+			Boot();
+			ReachLevel3();
+			var guilds = SVGameManager.Instance.Server.Guilds;
+			var sunny = new Club { Name = "Sunny Club", Language = "en_US" };
+			guilds.Create("200", sunny);
+			guilds.Create("201", new Club { Name = "Calm Club", Language = "en_US", Closed = true });
+			TapClubButton();
+			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
+			var join = dialog.GetComponentInChildren<BeachClubJoinContents>();
+			Assert.True(EngineLoop.RunUntil(() => join.GetComponentsInChildren<BeachClubInfoCell>().Length == 2, 300));
+			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(join.GetComponentsInChildren<BeachClubInfoCell>(), c => c.ClubName));
+			Assert.True(join.GetComponentsInChildren<BeachClubInfoCell>()[0].BadgeActive);
+
+			Tap(join, "SearchButton");
+			var filters = SVUIManager.Instance.GetOpenDialogByType<BeachClubSearchFiltersDialog>();
+			filters.GetComponentInChildren<UIInput>().value = "club";
+			Tap(filters, "PrivacyToggleButton");
+			Tap(filters, "SearchButton");
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BeachClubSearchFiltersDialog>());
+			Assert.Equal(BeachClubJoinContents.ViewState.ViewResults, join.CurrentState);
+			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(join.Clubs, c => c.Name));
+			Tap(join, "SearchButton");
+			filters = SVUIManager.Instance.GetOpenDialogByType<BeachClubSearchFiltersDialog>();
+			filters.GetComponentInChildren<UIInput>().value = "sunny";
+			Tap(filters, "SearchButton");
+			EngineLoop.RunFrames(2);
+			BeachClubInfoCell cell = Assert.Single(join.GetComponentsInChildren<BeachClubInfoCell>());
+			Assert.False(cell.BadgeActive);
+
+			UICamera.Notify(cell.gameObject, "OnClick", null);
+			Assert.Equal(sunny.Id, dialog.ViewedAlliance.Id);
+			Tap(dialog, "JoinButton");
+			Assert.Equal(sunny.Id, AllianceManager.CurrentAlliance.Id);
+			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
+		}
+
+		[Fact]
+		public void TheFirstVisitsFeaturedTabShowsTheSampleClubs()
+		{
+			Boot();
+			ReachLevel3();
+			TapClubButton();
+			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
+			Tap(dialog, "FeaturedTab");
+			EngineLoop.RunFrames(2);
+
+			Assert.Equal(BeachClubDialog.ViewState.FeaturedClubs, dialog.CurrentView);
+			var featured = dialog.GetComponentInChildren<BeachClubFeaturedContents>();
+			Assert.Equal(new[] { "Sunny Shores", "Palm Grove", "Coral Cove" }, System.Array.ConvertAll(featured.FeaturedClubs, c => c.Name));
+			Assert.Equal("Sunny Shores", featured.GetComponentInChildren<BeachClubInfoCell>().ClubName);
+		}
+
 		/// <summary>The open message dialog of that title.</summary>
 		static SVGenericMultifunctionDialog Message(string title)
 		{

@@ -666,6 +666,8 @@ namespace Game.Tests
 		/// <summary>The clubs' and the cruise ship's data.</summary>
 		static void ClubsAndCruise(Dictionary<string, ProtoData> datas)
 		{
+			var dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
+			dialogs.Add("BeachClubSearchFiltersDialog", "UI-Prefabs/BeachClubSearchFiltersDialog");
 		}
 
 		/// <summary>The mini-games', the terms' and the social centre's data.</summary>
