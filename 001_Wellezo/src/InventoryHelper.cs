@@ -116,6 +116,7 @@ public static class InventoryHelper
 		}
 		SVGenericMultifunctionDialog dialog = SVGenericMultifunctionDialog.OpenLocalized("ConfirmSpend_Title", "ConfirmSpend_Body", "ConfirmSpend_Yes", "ConfirmSpend_No");
 		dialog.SetLocReplacements(new Dictionary<string, object> { { "amount", amount }, { "currency", currency } });
+		dialog.DismissOnAnyButton = true;
 		dialog.SetButtonCallbacks(onConfirm, onCancel);
 	}
 

@@ -169,6 +169,7 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 		}
 		SVGenericMultifunctionDialog dialog = SVGenericMultifunctionDialog.OpenLocalized("LandExpansion_Title", expansion.customPurchaseText ?? "LandExpansion_Body", "LandExpansion_Buy", "LandExpansion_Cancel");
 		dialog.SetLocReplacements(new Dictionary<string, object> { { "cost", string.Join(", ", GetCost(expansion).Select(part => part.Value + " " + part.Key)) } });
+		dialog.DismissOnAnyButton = true;
 		dialog.SetButtonCallbacks(() => PurchaseExpansion(expansion), null);
 		return true;
 	}

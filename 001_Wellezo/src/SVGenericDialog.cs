@@ -11,6 +11,7 @@ public static class SVGenericDialog
 	public static SVGenericMultifunctionDialog Open(string title, string body, string button, Action onButton = null, Action onClose = null)
 	{
 		SVGenericMultifunctionDialog dialog = SVGenericMultifunctionDialog.Open(title, body, button);
+		dialog.DismissOnAnyButton = true;
 		dialog.SetButtonCallbacks(onButton);
 		if (onClose != null)
 		{

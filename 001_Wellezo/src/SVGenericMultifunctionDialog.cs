@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// A dialog with a title, a body and any number of buttons (children "Title", "Body" and
 /// "Button0", "Button1", … with a label each). Pressing a button runs its callback and, with
-/// DismissOnAnyButton, closes the dialog. The texts are either given as they are or looked up by
+/// DismissOnAnyButton, closes the dialog; a button without a callback only closes it. The texts are either given as they are or looked up by
 /// key in the "Dialogs" package, with the replacements filled in.
 /// </summary>
 public class SVGenericMultifunctionDialog : MonoBehaviour
@@ -19,7 +19,7 @@ public class SVGenericMultifunctionDialog : MonoBehaviour
 
 	public bool DismissOnFocusOutside;
 
-	public bool DismissOnAnyButton = true;
+	public bool DismissOnAnyButton;
 
 	private Action[] _callbacks = new Action[0];
 	private string[] _keys;
@@ -159,14 +159,12 @@ public class SVGenericMultifunctionDialog : MonoBehaviour
 		}
 	}
 
-	/// <summary>What pressing the button does: its callback, then closing if every button dismisses.</summary>
+	/// <summary>What pressing the button does: its callback, then closing if every button dismisses or it has none.</summary>
 	public void Press(int index)
 	{
-		if (index >= 0 && index < _callbacks.Length)
-		{
-			_callbacks[index]?.Invoke();
-		}
-		if (DismissOnAnyButton)
+		Action callback = index >= 0 && index < _callbacks.Length ? _callbacks[index] : null;
+		callback?.Invoke();
+		if (DismissOnAnyButton || callback == null)
 		{
 			Close();
 		}

@@ -181,17 +181,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AMultifunctionDialogRunsTheCallbackOfThePressedButton()
+		public void AMultifunctionDialogRunsTheCallbackOfThePressedButtonAndOnlyAButtonWithoutOneCloses()
 		{
 			Boot();
 			int pressed = -1;
 			SVGenericMultifunctionDialog dialog = SVGenericMultifunctionDialog.Open("Leave club?", "You can join again later.", "Stay", "Leave");
-			dialog.SetButtonCallbacks(() => pressed = 0, () => pressed = 1);
+			dialog.SetButtonCallbacks(null, () => pressed = 1);
 			Assert.Equal("Leave", dialog.Label("Button1").text);
 
 			UICamera.Notify(dialog.transform.Find("Button1").gameObject, "OnClick", null);
-
 			Assert.Equal(1, pressed);
+			Assert.True(SVUIManager.Instance.AnyOpenDialogs());
+
+			UICamera.Notify(dialog.transform.Find("Button0").gameObject, "OnClick", null);
 			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
 		}
 	}
