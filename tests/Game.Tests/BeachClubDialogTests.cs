@@ -55,6 +55,7 @@ namespace Game.Tests
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
 			var join = dialog.GetComponentInChildren<BeachClubJoinContents>();
 			Assert.True(EngineLoop.RunUntil(() => join.GetComponentsInChildren<BeachClubInfoCell>().Length == 2, 300));
+			EngineLoop.RunFrames(1);
 			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(join.GetComponentsInChildren<BeachClubInfoCell>(), c => c.ClubName));
 			Assert.True(join.GetComponentsInChildren<BeachClubInfoCell>()[0].BadgeActive);
 
