@@ -9,9 +9,10 @@ using UnityEngine;
 /// "Sprite" + (5 * y + x)) that the game server deals to the player and a rival. The player moves
 /// one cell up, down, left or right a move; a monkey or a crate reached first is caught and grants
 /// its loot. Out of moves, the round ends: it is won with more monkeys than the rival, and the
-/// cool down of the event's round starts.
+/// cool down of the event's round starts. The round's number, the rounds won and the cool down's
+/// end are kept in the player's save.
 /// </summary>
-public class CatchTheMonkeyManager : MonoBehaviour
+public class CatchTheMonkeyManager : MonoBehaviour, IUserBlobCallbacks2
 {
 	public enum CTMGridState
 	{
@@ -73,12 +74,13 @@ public class CatchTheMonkeyManager : MonoBehaviour
 		get { return NetStatus.GetServerAuthoritativeTime("CatchTheMonkey"); }
 	}
 
-	private void Awake()
+	public void Awake()
 	{
 		Instance = this;
 		MyContext = new CatchTheMonkeyContext();
 		roundsWon = 0;
 		RoundNum = 1;
+		SVGameManager.Instance.RegisterComponentForUserBlob(this, "CatchTheMonkey");
 	}
 
 	private void OnDestroy()
@@ -104,6 +106,12 @@ public class CatchTheMonkeyManager : MonoBehaviour
 	public bool IsInCooldown()
 	{
 		return Now < _coolDownEnd;
+	}
+
+	/// <summary>The seconds until the cool down ends; zero out of it.</summary>
+	public long CoolDownSecondsLeft
+	{
+		get { return Math.Max(0L, _coolDownEnd - Now); }
 	}
 
 	public void OpenCTMCoolDown()
@@ -187,10 +195,13 @@ public class CatchTheMonkeyManager : MonoBehaviour
 		return moves;
 	}
 
-	/// <summary>The rival's cell as "x AND y" from the server, or null while there is no rival.</summary>
+	/// <summary>
+	/// The rival's cell as "x AND y" from the server, in the round under way or just played (the
+	/// context's, as RoundNum is the next one once a round ends), or null while there is no rival.
+	/// </summary>
 	public string findSpriteForOtherPlayer()
 	{
-		int[] other = MyContext.mapId == 0 ? null : Server.CatchTheMonkey.OtherPosition(RoundNum, SVGameManager.PlayerIDString);
+		int[] other = MyContext.mapId == 0 ? null : Server.CatchTheMonkey.OtherPosition(MyContext.roundNum, SVGameManager.PlayerIDString);
 		return other == null ? null : other[0] + "AND" + other[1];
 	}
 
@@ -242,7 +253,7 @@ public class CatchTheMonkeyManager : MonoBehaviour
 		{
 			return;
 		}
-		CTMGridState caught = MyContext.mapId == 0 ? CTMMap[x, y] : (CTMGridState)Server.CatchTheMonkey.Move(RoundNum, SVGameManager.PlayerIDString, x, y);
+		CTMGridState caught = MyContext.mapId == 0 ? CTMMap[x, y] : (CTMGridState)Server.CatchTheMonkey.Move(MyContext.roundNum, SVGameManager.PlayerIDString, x, y);
 		CTMGridState held = CTMMap[x, y];
 		CTMMap[x, y] = CTMGridState.Empty;
 		MyContext.numMovesRemaining--;
@@ -286,5 +297,22 @@ public class CatchTheMonkeyManager : MonoBehaviour
 		_coolDownEnd = Now + (round != null ? round.CooloffDuration : 0);
 		RoundNum++;
 		StatManager.Instance.TrackCount("CTM_001", "round_end", MyContext.mapId.ToString(), roundsWon.ToString(), 1L);
+		SVGameManager.RequestSaveUserBlob();
+	}
+
+	public BlobSaveDictionary GetBlobDataToSave()
+	{
+		var data = new BlobSaveDictionary();
+		data.Add("RoundNum", RoundNum);
+		data.Add("RoundsWon", roundsWon);
+		data.Add("CoolDownEnd", _coolDownEnd);
+		return data;
+	}
+
+	public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
+	{
+		RoundNum = membersAndValues.GetOrDefault("RoundNum", 1);
+		roundsWon = membersAndValues.GetOrDefault("RoundsWon", 0);
+		_coolDownEnd = membersAndValues.GetOrDefault("CoolDownEnd", 0L);
 	}
 }

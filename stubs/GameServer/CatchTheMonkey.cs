@@ -65,10 +65,12 @@ namespace GameServerStandIn
 			return taken;
 		}
 
-		/// <summary>The other player's position in the round, or null while they have not joined.</summary>
+		/// <summary>The other player's position in the round, or null while they have not joined (or the round is not dealt yet).</summary>
 		public int[] OtherPosition(int roundNum, string playerId)
 		{
-			foreach (KeyValuePair<string, int[]> position in _rounds[roundNum].Positions)
+			Round round;
+			if (!_rounds.TryGetValue(roundNum, out round)) return null;
+			foreach (KeyValuePair<string, int[]> position in round.Positions)
 			{
 				if (position.Key != playerId) return position.Value;
 			}

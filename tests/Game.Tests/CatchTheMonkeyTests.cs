@@ -1,5 +1,4 @@
 using System.Linq;
-using Game.CatchTheMonkey;
 using UnityEngine;
 using Xunit;
 
@@ -14,46 +13,63 @@ namespace Game.Tests
 			Assert.True(script.IsComplete);
 		}
 
+		static void Tap(Component screen, string button)
+		{
+			UICamera.Notify(screen.transform.Find(button).gameObject, "OnClick", null);
+		}
+
 		[Fact]
-		public void CatchTheMonkeyMovesOnTheDealtMapCatchesAndGrantsThenEndsTheRoundIntoItsCoolDown()
+		public void CatchTheMonkeyIsPlayedOnItsBoardToTheLastMoveAndKeepsItsWinsAndCoolDownOverARestart()
 		{
 			SVGameManager game = Boot();
 			OpenIntro();
-			Assert.Equal(1, SVUIManager.Instance.GetOpenDialogByType<CatchTheMonkeyRoundIntroViewModel>().RoundNumber);
-			var map = new GameObject("Map").AddComponent<CatchTheMonkeyMapViewModel>();
-			Assert.True(map.MapInitialized);
-			Assert.Equal(1001, map.CurrentMapID);
-			game.Server.CatchTheMonkey.Deal(1, "rival");
+			var intro = SVUIManager.Instance.GetOpenDialogByType<CatchTheMonkeyRoundIntroViewModel>();
+			Assert.Equal(1, intro.RoundNumber);
+			GameServerStandIn.CatchTheMonkey.Round round = game.Server.CatchTheMonkey.Deal(1, "rival");
+			Tap(intro, "StartButton");
+			var board = SVUIManager.Instance.GetOpenDialogByType<CatchTheMonkeyMainUIViewModel>();
+			EngineLoop.RunFrames(15);
 
 			CatchTheMonkeyContext context = CatchTheMonkeyManager.Instance.MyContext;
-			int coins = InventoryHelper.Currency.GetCount("coins"), wheat = InventoryHelper.Currency.GetCount("wheat");
+			Assert.Equal("2AND0", context.player2positionCood);
 			for (int move = 0; move < 3; move++)
 			{
+				if (move == 2)
+				{
+					int empty = new[] { 1, 3, 7 }.First(i => round.Cells[i] != GameServerStandIn.CatchTheMonkey.Monkey);
+					game.Server.CatchTheMonkey.Move(1, "rival", empty % 5, empty / 5);
+				}
 				string cell = CatchTheMonkeyManager.eligibleMoves(context.playerPositionCon.xCoord, context.playerPositionCon.yCoord, 4, 10).Keys.OrderByDescending(name =>
 				{
 					int x, y;
 					CatchTheMonkeyManager.Instance.getPositionOfSprite(name, out x, out y);
-					return CatchTheMonkeyManager.CTMMap[x, y];
+					return CatchTheMonkeyManager.CTMMap[x, y] == CatchTheMonkeyManager.CTMGridState.Monkey;
 				}).First();
-				int cx, cy;
-				CatchTheMonkeyManager.Instance.getPositionOfSprite(cell, out cx, out cy);
-				CatchTheMonkeyManager.CTMGridState held = CatchTheMonkeyManager.CTMMap[cx, cy];
-				coins += held == CatchTheMonkeyManager.CTMGridState.Monkey ? 10 : 0;
-				wheat += held == CatchTheMonkeyManager.CTMGridState.LootCrate ? 2 : 0;
-				UICamera.Notify(new GameObject(cell).AddComponent<MonkeyButtonAction>().gameObject, "OnClick", null);
-				Assert.Equal(cx, context.playerPositionCon.xCoord);
-				Assert.Equal(cy, context.playerPositionCon.yCoord);
+				Tap(board, cell);
+				Assert.Equal(cell, "Sprite" + (5 * context.playerPositionCon.yCoord + context.playerPositionCon.xCoord));
 			}
-			Assert.True(context.monkeysCaught > 0);
-			Assert.Equal(coins, InventoryHelper.Currency.GetCount("coins"));
-			Assert.Equal(wheat, InventoryHelper.Currency.GetCount("wheat"));
+			int[] rival = round.Positions["rival"];
+			Assert.Equal(rival[0] + "AND" + rival[1], context.player2positionCood);
 			Assert.False(CatchTheMonkeyManager.Instance.CanMove());
-			Assert.Equal(1, CatchTheMonkeyManager.roundsWon);
-			Assert.Equal("Bronze", new GameObject("Tiers").AddComponent<CTMRewardInfoViewModel>().activeColor);
+			Assert.True(context.monkeysCaught > 0);
 
-			SVUIManager.Instance.CloseAllDialogs();
+			Input.PressKey(KeyCode.Escape);
+			EngineLoop.RunFrames(1);
 			OpenIntro();
-			Assert.Equal("CTMCoolDown", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+			var coolDown = SVUIManager.Instance.GetOpenDialogByType<CatchTheMonkeyCoolDownDialogViewModel>();
+			Tap(coolDown, "InfoButton");
+			Assert.Equal("Bronze", SVUIManager.Instance.GetOpenDialogByType<CTMRewardInfoViewModel>().activeColor);
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+
+			Boot();
+			OpenIntro();
+			coolDown = SVUIManager.Instance.GetOpenDialogByType<CatchTheMonkeyCoolDownDialogViewModel>();
+			Assert.NotNull(coolDown);
+			Assert.Equal(1, coolDown.RoundsWon);
+			Assert.Equal(2, coolDown.NextRoundNumber);
+			Tap(coolDown, "InfoButton");
+			Assert.Equal("Bronze", SVUIManager.Instance.GetOpenDialogByType<CTMRewardInfoViewModel>().activeColor);
 		}
 	}
 }

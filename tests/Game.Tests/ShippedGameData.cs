@@ -671,6 +671,13 @@ namespace Game.Tests
 		/// <summary>The mini-games', the terms' and the social centre's data.</summary>
 		static void MiniGames(Dictionary<string, ProtoData> datas)
 		{
+			datas["UIManagerData_MiniGames"] = new ProtoUIManagerData
+			{
+				prefabNameFromComponentType = new Dictionary<string, string>
+				{
+					{ "CatchTheMonkeyRoundIntroViewModel", "UI-Prefabs-F2M/CatchTheMonkey/CTMRoundIntro" }
+				}
+			};
 		}
 
 		/// <summary>A pack of the escalating starter offer, at full price.</summary>
