@@ -43,7 +43,10 @@ public class SVEntitiesManager : MonoBehaviour
 		SVEntityChunkManager.RaiseLoadAddedEntitiesComplete();
 	}
 
-	/// <summary>A new entity on the board from the prefab, at the position and scale.</summary>
+	/// <summary>
+	/// A new entity on the board from the prefab, at the position and scale; it shows the game data
+	/// entry that its prefab's SVDataScript names.
+	/// </summary>
 	public static GameObject CreateEntity(GameObject prefab, Vector3 position, float scale)
 	{
 		return CreateEntity(prefab, position, scale, null);

@@ -259,6 +259,20 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void AMillPlacedByAnActionOpensItsRecipeToolOnATap()
+		{
+			Boot();
+			var script = new SVActionSequence("Farm", new[] { new SVProtoAction { actionType = "PlaceWorldObjectAction", param1 = "feed_mill", param2 = "200", param3 = "0" } });
+			EngineLoop.RunUntil(() => { script.Update(); return script.IsComplete; }, 10);
+			MillStage placed = Object.FindObjectsOfType<MillStage>().OrderBy(m => m.transform.position.x).First();
+			Assert.Equal("feed_mill", placed.MillData.id);
+
+			Tap(ScreenPointOf(placed.gameObject));
+
+			Assert.Same(placed.transform, Object.FindObjectOfType<MillRecipeWindow>().GetComponent<SVUIFollowTarget>().Target);
+		}
+
+		[Fact]
 		public void TheTooltipsCraftButtonCentresTheCameraOnTheItemsBuildingAndOpensIt()
 		{
 			Boot();
