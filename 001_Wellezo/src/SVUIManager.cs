@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The game's screens: keeps the open dialogs (newest last) and the dialogs queued to open after
-/// them, the HUD and the toasters' and tooltips' layer. A dialog opens from its prefab (a prefab that
+/// them, the HUD (built from its layout) and the toasters' and tooltips' layer. A dialog opens from its prefab (a prefab that
 /// the game does not hold is a blank placeholder carrying the dialog's component), raising UIOpenDialog
 /// with its id; closing it raises UICloseDialog once it is gone, and opens the next queued dialog.
 /// The back key closes the newest dialog unless its handler refuses.
@@ -14,6 +14,9 @@ using UnityEngine;
 public class SVUIManager : MonoBehaviour
 {
 	public const float DOOBER_GLOBAL_Z_DEPTH = -10f;
+
+	/// <summary>The HUD's layout: the HUD and its widgets.</summary>
+	public const string HudPrefab = "UI-Prefabs/HUD";
 
 	/// <summary>A dialog waiting for the dialogs before it to close.</summary>
 	public class QueuedDialog
@@ -46,9 +49,8 @@ public class SVUIManager : MonoBehaviour
 		_uiRoot = new GameObject("UIRoot");
 		_uiRoot.transform.SetParent(transform, false);
 		_atlas = _uiRoot.AddComponent<UIAtlas>();
-		CurrentHud = new GameObject("HUD");
-		CurrentHud.transform.SetParent(_uiRoot.transform, false);
-		CurrentHud.AddComponent<HUD>();
+		CurrentHud = UnityEngine.Object.Instantiate(SVAssetManager.Load<GameObject>(HudPrefab), _uiRoot.transform);
+		CurrentHud.name = "HUD";
 	}
 
 	private void OnDestroy()

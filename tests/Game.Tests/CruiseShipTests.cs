@@ -165,10 +165,9 @@ namespace Game.Tests
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = ActivateCruise(game);
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
-			var node = new GameObject("VisitorNode").AddComponent<VisitorSpawnNode>();
 			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
 			manager.ClaimOrder(order, null);
-			Assert.True(node.IsOccupied);
+			VisitorSpawnNode node = UnityEngine.Object.FindObjectsOfType<VisitorSpawnNode>().Single(n => n.IsOccupied);
 			VisitorSlotModel slot = node.Visitor.Model;
 			Assert.Equal(VisitorSlotModel.VisitorSlotState.OCCUPIED, slot.State);
 
