@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Legacy.Wellezo.Dravalin.MarketV2Entity;
 using Legacy.Wellezo.Dravalin.MarketV2Model;
 using Solid.State;
 
@@ -23,6 +25,7 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		CruiseShipDAO.DAOUpdate += Update;
 		CruiseShipManager.ClaimedOrder += OnOrderTaken;
 		CruiseShipManager.SkippedOrder += OnOrderTaken;
+		CruiseShipManager.CompletedOrder += PayOrder;
 		CruiseShipBoostViewModel.CruiseBoostGranted += ActivateBoost;
 		AllianceManager.CurrentAllianceChanged += ReadClubsOrders;
 		if (_context.CurrentCruise != null && !_context.CurrentCruise.HasLeaderboards(false))
@@ -55,6 +58,7 @@ public class CruiseShipActiveState : CruiseShipStateBase
 		CruiseShipDAO.DAOUpdate -= Update;
 		CruiseShipManager.ClaimedOrder -= OnOrderTaken;
 		CruiseShipManager.SkippedOrder -= OnOrderTaken;
+		CruiseShipManager.CompletedOrder -= PayOrder;
 		CruiseShipBoostViewModel.CruiseBoostGranted -= ActivateBoost;
 		AllianceManager.CurrentAllianceChanged -= ReadClubsOrders;
 		base.DoExiting();
@@ -82,6 +86,21 @@ public class CruiseShipActiveState : CruiseShipStateBase
 	private void OnOrderTaken(string orderId)
 	{
 		ResetSubMachine();
+	}
+
+	/// <summary>A filled order pays the player its rewards; its happiness went to the club.</summary>
+	private void PayOrder(string orderId)
+	{
+		CruiseShipOrderModel order = _context.ExcursionOrderHistory.LastOrDefault(o => o.OrderId == orderId && o.Fulfilled);
+		var entity = order == null ? null : order.GetMarketEntity() as MarketV2EntityCruiseShipOrder;
+		if (entity == null)
+		{
+			return;
+		}
+		foreach (ItemReward reward in entity.ImplicitOrder.Rewards.Where(r => r.ItemId != CruiseShipManager.HAPPINESS_ID))
+		{
+			reward.Grant();
+		}
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the maker's cruise backend, a part of the game's server: it lists the club's
-// cruise orders on the market (target: the club), keeps who claimed, skipped, trashed and
+// cruise orders on the market (target: the club), picked from the visitors' orders of the cruise's
+// data that the game hands over, keeps who claimed, skipped, trashed and
 // completed which, and adds each completed order's happiness to the club and the member, posted
 // on the cruise's club leaderboard and the club's contributor leaderboard.
 using System;
@@ -38,19 +39,30 @@ namespace GameServerStandIn
 		/// <summary>The happiness each member gave, by cruise, club and player id.</summary>
 		public Dictionary<string, long> MemberHappiness { get; } = new Dictionary<string, long>();
 
+		/// <summary>A visitor's order as the cruise's data gives it: the visitor, the items it asks for and its rewards.</summary>
+		public class VisitorOrder
+		{
+			public int VisitorId;
+			public Dictionary<string, int> Tasks;
+			public Dictionary<string, int> Rewards;
+		}
+
 		/// <summary>
-		/// Lists count orders for the club, each asking two of one of the items, open until endTime;
-		/// while the club's board still has orders, the new ones wait out the cooldown first.
+		/// Lists count orders for the club, each one of the cruise's visitors' orders picked at random,
+		/// open until endTime; while the club's board still has orders, the new ones wait out the
+		/// cooldown first.
 		/// </summary>
-		public string GenerateOrders(string clubId, string cruiseId, string[] items, int happiness, int count, long endTime, long cooldownSeconds)
+		public string GenerateOrders(string clubId, string cruiseId, IList<VisitorOrder> orders, int count, long endTime, long cooldownSeconds)
 		{
 			if (clubId == null) return "CRUISESHIPS_NOT_IN_CLUB";
+			if (orders == null || orders.Count == 0) return "CRUISESHIPS_ORDER_NOT_AVAILABLE";
 			bool cooldown = _server.Market.ItemsFor(clubId).Any(i => i.Type == "CruiseShipOrder" && (string)i.Data["cruiseId"] == cruiseId);
 			for (int i = 0; i < count; i++)
 			{
-				var tasks = new Dictionary<string, object> { { items[_random.Next(items.Length)], 2 } };
-				var rewards = new Dictionary<string, object> { { "coin", 20 }, { "xp", 20 }, { "happiness", happiness } };
-				var item = _server.Market.List(clubId, clubId, "CruiseShipOrder", new Dictionary<string, object> { { "tasks", tasks }, { "rewards", rewards }, { "visitorId", _random.Next(4) }, { "cruiseId", cruiseId }, { "endTime", endTime }, { "hasCooldown", cooldown }, { "startTime", _server.Now + (cooldown ? cooldownSeconds : 0) } });
+				VisitorOrder order = orders[_random.Next(orders.Count)];
+				var tasks = order.Tasks.ToDictionary(t => t.Key, t => (object)t.Value);
+				var rewards = order.Rewards.ToDictionary(r => r.Key, r => (object)r.Value);
+				var item = _server.Market.List(clubId, clubId, "CruiseShipOrder", new Dictionary<string, object> { { "tasks", tasks }, { "rewards", rewards }, { "visitorId", order.VisitorId }, { "cruiseId", cruiseId }, { "endTime", endTime }, { "hasCooldown", cooldown }, { "startTime", _server.Now + (cooldown ? cooldownSeconds : 0) } });
 				item.EndTime = endTime;
 			}
 			return "OK";
@@ -99,7 +111,7 @@ namespace GameServerStandIn
 			if (item == null) return "CRUISESHIPS_ORDER_NOT_FOUND";
 			item.State = "REWARDED";
 			var rewards = (Dictionary<string, object>)item.Data["rewards"];
-			added = Convert.ToInt32(rewards["happiness"]) * (boosted ? 2 : 1);
+			added = (rewards.TryGetValue("happiness", out object happiness) ? Convert.ToInt32(happiness) : 0) * (boosted ? 2 : 1);
 			string cruise = (string)item.Data["cruiseId"];
 			string club = cruise + "/" + clubId, member = club + "/" + playerId;
 			ClubHappiness[club] = (ClubHappiness.TryGetValue(club, out long c) ? c : 0) + added;

@@ -116,12 +116,19 @@ namespace Game.Tests
 
 			// The board is refilled; the new order waits out the cruise's order cool down.
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Values.Any(o => o.IsInCooldown), 100));
-			var task = ((MarketV2EntityCruiseShipOrder)orders[1].GetMarketEntity()).ImplicitOrder.Tasks.Single();
-			InventoryHelper.Currency.Add(task.ItemId, 2, "test");
-			int held = InventoryHelper.Currency.GetCount(task.ItemId);
+			CruiseShipImplicitOrder filled = ((MarketV2EntityCruiseShipOrder)orders[1].GetMarketEntity()).ImplicitOrder;
+			OrderTask task = filled.Tasks.Single();
+			InventoryHelper.Currency.Add(task.ItemId, task.Amount, "test");
+			int held = InventoryHelper.Currency.GetCount(task.ItemId), coins = InventoryHelper.Currency.GetCount("coins"), xp = InventoryHelper.Currency.GetCount("xp");
 			manager.CompleteOrder(orders[1].OrderId, ok => claimed = ok);
 			Assert.True(claimed);
-			Assert.Equal(held - 2, InventoryHelper.Currency.GetCount(task.ItemId));
+			Assert.Equal(held - task.Amount, InventoryHelper.Currency.GetCount(task.ItemId));
+
+			// The order is a visitor's of the cruise's data, and pays its coins and xp.
+			ProtoScriptedOrder shipped = SVProtoDatabase.GetDataByTypeAndId<ProtoOrderboard>("cruise_orders").scriptedOrderSequences.Single(o => o.tasks == task.ItemId + ":" + task.Amount);
+			Assert.Equal(shipped.rewards, string.Join(",", filled.Rewards.Select(r => r.ItemId + ":" + r.Quantity)));
+			Assert.Equal(coins + filled.Rewards.Single(r => r.ItemId == "coins").Quantity, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(xp + orders[1].XpAmount, InventoryHelper.Currency.GetCount("xp"));
 			Assert.Equal(50, game.Server.CruiseShips.MemberHappiness["cruise_1/" + club.Id + "/" + SVGameManager.PlayerIDString]);
 			Assert.Equal(50, context.CurrentCruise.GuildScore);
 			Assert.True(context.HasAvailableSlot());

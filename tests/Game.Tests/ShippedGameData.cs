@@ -401,7 +401,6 @@ namespace Game.Tests
 			datas["ArbitraryLargeLevel"] = new ProtoSetting { stringValue = "999" };
 			datas["CruiseShipClubGoal"] = new ProtoSetting { stringValue = "400" };
 			datas["CruiseShipMinOrders"] = new ProtoSetting { stringValue = "2" };
-			datas["CruiseShipOrderItems"] = new ProtoSetting { stringValue = "wheat,egg" };
 			datas["CruiseShip_Milestone_Percent_1"] = new ProtoSetting { stringValue = "0.25" };
 			datas["CruiseShip_Milestone_Percent_2"] = new ProtoSetting { stringValue = "0.5" };
 			datas["CruiseShip_Milestone_Percent_3"] = new ProtoSetting { stringValue = "1" };
@@ -644,6 +643,7 @@ namespace Game.Tests
 			SocialAndStore(datas);
 			TimedEvents(datas);
 			ClubsAndCruise(datas);
+			CruiseShip(datas);
 			MiniGames(datas);
 			return new ProtoDatabase { datas = datas };
 		}
@@ -674,6 +674,24 @@ namespace Game.Tests
 		{
 			var dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
 			dialogs.Add("BeachClubSearchFiltersDialog", "UI-Prefabs/BeachClubSearchFiltersDialog");
+		}
+
+		/// <summary>The cruise's visitors' orders, its personal goal's reward and its settings.</summary>
+		static void CruiseShip(Dictionary<string, ProtoData> datas)
+		{
+			datas["CruiseShipOrderboard"] = new ProtoSetting { stringValue = "cruise_orders" };
+			datas["cruise_orders"] = new ProtoOrderboard
+			{
+				scriptedOrderSequences = new[]
+				{
+					new ProtoScriptedOrder { recipientId = "CruiseShip_Visitor_Surfer", tasks = "wheat:2", rewards = "coins:20,xp:12,happiness:50" },
+					new ProtoScriptedOrder { recipientId = "CruiseShip_Visitor_Surfer", tasks = "egg:2", rewards = "coins:30,xp:15,happiness:50" },
+					new ProtoScriptedOrder { recipientId = "CruiseShip_Visitor_Surfer", tasks = "wheat:3", rewards = "coins:25,xp:14,happiness:50" }
+				}
+			};
+			datas["CruiseShip_Excursion_Reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 50 }, new ProtoFixedLootInfo { item = "cash", amount = 2 } } };
+			datas["CruiseShipOrderFetchTime"] = new ProtoSetting { stringValue = "300" };
+			datas["ForceCruiseDLC"] = new ProtoSetting { stringValue = "1" };
 		}
 
 		/// <summary>The mini-games', the terms' and the social centre's data.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameServerStandIn;
 
 namespace Legacy.Wellezo.Dravalin.LambdaModel
@@ -30,17 +31,42 @@ namespace Legacy.Wellezo.Dravalin.LambdaModel
 		/// <summary>The cruise backend: the club's orders, who claims, skips, trashes and completes them.</summary>
 		public static class CruiseShip
 		{
-			/// <summary>Lists more orders for the player's club in the cruise, from the visitors the cruise's data names.</summary>
+			/// <summary>
+			/// Lists more orders for the player's club in the cruise, from the visitors' orders the
+			/// cruise's data names: the scripted orders of the order board of the setting
+			/// CruiseShipOrderboard, each with its visitor (one of the cruise theme's by name), the
+			/// "item:amount" tasks it asks for and its rewards.
+			/// </summary>
 			public static void GenerateMoreOrders(string cruiseId, int numOrders, int numQuests, Action<CallbackArgs<GenericDataModel>> callback)
 			{
 				ProtoCruiseShip data = SVProtoDatabase.GetDataByTypeAndId<ProtoCruiseShip>(cruiseId);
-				string[] items = ((string)SVProtoDatabase.GetSetting("CruiseShipOrderItems") ?? string.Empty).Split(',');
-				if (data == null)
+				ProtoOrderboard board = SVProtoDatabase.GetDataByTypeAndId<ProtoOrderboard>((string)SVProtoDatabase.GetSetting("CruiseShipOrderboard"));
+				if (data == null || board == null)
 				{
 					Send<GenericDataModel>(service => "CRUISESHIPS_ORDER_NOT_AVAILABLE", callback);
 					return;
 				}
-				Send(service => service.GenerateOrders(ClubId(), cruiseId, items, data.bonusHappiness, numOrders, data.startTimestamp + data.durationSeconds, data.orderCooldownSeconds), callback);
+				ProtoCruiseShipTheme theme = SVProtoDatabase.GetDataByTypeAndId<ProtoCruiseShipTheme>(data.themeId);
+				List<ProtoCruiseShipVisitor> visitors = theme == null || theme.visitors == null ? new List<ProtoCruiseShipVisitor>() : theme.visitors;
+				List<CruiseShips.VisitorOrder> orders = board.scriptedOrderSequences.Select(order => new CruiseShips.VisitorOrder
+				{
+					VisitorId = Math.Max(0, visitors.FindIndex(v => v.visitorNames != null && v.visitorNames.Contains(order.recipientId))),
+					Tasks = ParseItems(order.tasks),
+					Rewards = ParseItems(order.rewards)
+				}).ToList();
+				Send(service => service.GenerateOrders(ClubId(), cruiseId, orders, numOrders, data.startTimestamp + data.durationSeconds, data.orderCooldownSeconds), callback);
+			}
+
+			/// <summary>The "item:amount,…" list as amounts by item.</summary>
+			private static Dictionary<string, int> ParseItems(string items)
+			{
+				var parsed = new Dictionary<string, int>();
+				foreach (string item in (items ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] parts = item.Split(':');
+					parsed[parts[0].Trim()] = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+				}
+				return parsed;
 			}
 
 			public static void ClaimOrder(string orderId, Action<CallbackArgs<GenericDataModel>> callback)
