@@ -45,9 +45,17 @@ public static class GameActionUtils
 		SVGameManager.Instance.StartCoroutine(Pan(camera, new Vector3(position.x, position.y, camera.transform.position.z), zoom, onComplete));
 	}
 
-	/// <summary>As PanCameraUninterrupted, to the position moved by the offset.</summary>
+	/// <summary>
+	/// As PanCameraUninterrupted, to the position moved by the offset, which is in screen pixels (as
+	/// far on the board as that many pixels show).
+	/// </summary>
 	public static void PanCameraUninterruptedOffset(Vector3 position, Vector3 offset, float zoom, Action onComplete)
 	{
+		Camera camera = Camera.main;
+		if (camera != null)
+		{
+			offset = camera.ViewportToWorldPoint(new Vector3(0.5f + offset.x / Screen.width, 0.5f + offset.y / Screen.height, 0f)) - camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0f));
+		}
 		PanCameraUninterrupted(position + offset, zoom, onComplete);
 	}
 

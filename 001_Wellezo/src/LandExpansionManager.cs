@@ -42,7 +42,7 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 			{
 				expansion.x = x;
 				expansion.y = y;
-				expansion.position = new Vector3(x * PlotSize, 0f, y * PlotSize);
+				expansion.position = new Vector3(x * PlotSize, y * PlotSize, 0f);
 			}
 		}
 		LoadedExpansions = true;
@@ -61,10 +61,13 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 		return "expansion_" + x + "_" + y;
 	}
 
-	/// <summary>The id of the plot that holds the board position (plots lie on x and z, as in Start).</summary>
+	/// <summary>
+	/// The id of the plot that holds the board position (plots lie on the ground, x and y, as in
+	/// Start).
+	/// </summary>
 	public string GetId(Vector3 position)
 	{
-		return BuildKey(Mathf.FloorToInt(position.x / PlotSize), Mathf.FloorToInt(position.z / PlotSize));
+		return BuildKey(Mathf.FloorToInt(position.x / PlotSize), Mathf.FloorToInt(position.y / PlotSize));
 	}
 
 	public ProtoLandExpansion GetLandExpansion(string id)

@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Turns the finger gestures into touches on the board: each finger down, finger up, tap and drag
 /// goes first to the gesture listeners on this object (the drag tools), then, unless one of them took
-/// it, to the board object under the finger and its parents; every tap is also told to the generic
-/// touch listener (with the object tapped). A touch on the UI (a collider under the UI root) is the
+/// it, a tap goes to the land plot under the finger (LandExpansionManager.OnTapWorld: a plot not yet
+/// bought takes it), then the touch to the board object under the finger and its parents; every tap
+/// is also told to the generic touch listener (with the object tapped). A touch on the UI (a collider under the UI root) is the
 /// UI's and not handed on.
 /// The board is seen through the main camera.
 /// </summary>
@@ -119,6 +120,11 @@ public class SVTouchManager : MonoBehaviour
 			{
 				return true;
 			}
+		}
+		LandExpansionManager lands = LandExpansionManager.Instance;
+		if (gesture is SVTapEvent && lands != null && lands.OnTapWorld(lands.GetLandExpansion(lands.GetId(GroundPositionFromScreen(gesture.Position)))))
+		{
+			return true;
 		}
 		return gesture.Selection != null && EntityTouchController.Instance.HandleGestureOnObject(gesture, gesture.Selection);
 	}

@@ -145,7 +145,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The value as the field's type: an object by its path under the component's object (else a
-		/// prefab by its asset path), an enum by name, and an array or [Serializable] class member by member.
+		/// prefab by its asset path), an enum by name, and an array (of objects too) or [Serializable]
+		/// class member by member.
 		/// </summary>
 		static object Convert(Component component, Type type, JsonElement value)
 		{
@@ -161,7 +162,7 @@ namespace UnityEngine
 			{
 				converted = Enum.Parse(type, value.GetString());
 			}
-			else if (type.IsArray && value.ValueKind == JsonValueKind.Array && type.GetElementType().IsSerializable && !type.GetElementType().IsPrimitive && type.GetElementType() != typeof(string))
+			else if (type.IsArray && value.ValueKind == JsonValueKind.Array && (typeof(Object).IsAssignableFrom(type.GetElementType()) || type.GetElementType().IsSerializable && !type.GetElementType().IsPrimitive && type.GetElementType() != typeof(string)))
 			{
 				JsonElement[] items = value.EnumerateArray().ToArray();
 				Array array = Array.CreateInstance(type.GetElementType(), items.Length);

@@ -14,7 +14,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>A finger goes down at the point, then, a frame later, up, as the touch screen reports it.</summary>
-		static void Tap(Vector2 at)
+		internal static void Tap(Vector2 at)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
 			EngineLoop.Frame();

@@ -12,7 +12,7 @@ namespace Game.Tests
 			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(1);
 			UICamera.Notify(HUD.getHUDElementByName(widget), "OnClick", null);
-			EngineLoop.RunFrames(40);
+			EngineLoop.RunUntil(() => SVUIManager.Instance.AnyOpenDialogs(), 40);
 			return SVUIManager.Instance.GetOpenDialogs().Select(d => d.DialogId).ToArray();
 		}
 

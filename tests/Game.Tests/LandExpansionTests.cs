@@ -6,17 +6,38 @@ namespace Game.Tests
 {
 	public class LandExpansionTests : EngineTest
 	{
+		static void Tap(GameObject button)
+		{
+			UICamera.Notify(button, "OnClick", null);
+		}
+
+		/// <summary>The purchase dialog that a plot opens: its first button buys.</summary>
+		static void Buy()
+		{
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>() != null, 60));
+			Tap(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().transform.Find("Button0").gameObject);
+		}
+
+		/// <summary>The HUD's sale widget opens the sale's card; its show-me button pans to the first plot on sale and asks to buy it.</summary>
+		static void ShowMe()
+		{
+			Tap(HUD.getHUDElementByName("LandExpansionSale"));
+			Tap(SVUIManager.Instance.GetOpenDialogByType<LandExpansionSaleDialog>().transform.Find("ShowMeButton").gameObject);
+			Buy();
+		}
+
 		[Fact]
-		public void LandExpansion()
+		public void DuringTheLandSaleTheHudCountsDownAPlotTappedIsBoughtAtTheSalePriceAndFiveOpenTheReward()
 		{
 			SVGameManager game = Boot();
+			Buy();
 			game.Server.TimeOffsetSeconds = 1893456000 + 3600 - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			foreach (string part in new[] { "expansion_deed", "expansion_stake", "expansion_mallet" })
 			{
 				InventoryHelper.Currency.Add(part, 10, "test");
 			}
-			var hud = new GameObject("LandSaleHud").AddComponent<LandExpansionHudViewModel>();
 			EngineLoop.RunFrames(35);
+			var hud = HUD.getHUDElementByName("LandExpansionSale").GetComponent<LandExpansionHudViewModel>();
 			LandExpansionManager lands = LandExpansionManager.Instance;
 			Assert.True(hud.isActive);
 			Assert.Equal(50, hud.discountPercentage);
@@ -26,22 +47,30 @@ namespace Game.Tests
 			EngineLoop.RunFrames(30);
 			Assert.InRange(timeLeft - hud.timeLeft, 60, 61);
 
-			ProtoLandExpansion plot = lands.FirstLandOnSale();
-			Assert.True(lands.OnTapWorld(plot));
-			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().transform.Find("Button0").gameObject, "OnClick", null);
-			Assert.True(lands.IsPurchased(plot.id));
+			ShowMe();
+			Assert.True(lands.IsPurchased("expansion_1_0"));
 			Assert.Equal(240, InventoryHelper.Currency.GetCount("coins"));
 			Assert.Equal(8, InventoryHelper.Currency.GetCount("expansion_mallet"));
-			Assert.False(lands.PurchaseExpansion(plot));
-			Assert.Equal(240, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(1, lands.TotalPurchasedOnSale);
 
-			for (int i = 0; i < 4; i++)
+			// The next plot shows beside it: a tap on it asks to buy it; a tap on the bought plot asks nothing.
+			Vector3 plot = Camera.main.WorldToViewportPoint(lands.GetLandExpansion("expansion_2_0").position + new Vector3(0.5f, 0.5f, 0f));
+			Assert.True(plot.x > 0f && plot.x < 1f && plot.y > 0f && plot.y < 1f);
+			FarmBoardTests.Tap(new Vector2(plot.x * Screen.width, plot.y * Screen.height));
+			Buy();
+			Assert.True(lands.IsPurchased("expansion_2_0"));
+			plot = Camera.main.WorldToViewportPoint(lands.GetLandExpansion("expansion_1_0").position + new Vector3(5f, 5f, 0f));
+			FarmBoardTests.Tap(new Vector2(plot.x * Screen.width, plot.y * Screen.height));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>());
+
+			for (int i = 0; i < 3; i++)
 			{
-				Assert.True(lands.PurchaseExpansion(lands.FirstLandOnSale()));
+				ShowMe();
 			}
+			Assert.Equal(5, lands.TotalPurchasedOnSale);
 			var reward = SVUIManager.Instance.GetOpenDialogByType<LandExpansionSaleRewardDialog>();
 			int cash = InventoryHelper.Currency.GetCount("cash");
-			reward.OnButtonClick();
+			Tap(reward.transform.Find("CollectButton").gameObject);
 			EngineLoop.RunFrames(60);
 			Assert.Equal(cash + 10, InventoryHelper.Currency.GetCount("cash"));
 			Assert.False(lands.IsEligibleForRewards);
@@ -50,7 +79,7 @@ namespace Game.Tests
 			game = Boot();
 			Assert.Equal(5, LandExpansionManager.Instance.TotalPurchasedOnSale);
 			Assert.True(LandExpansionManager.Instance.HasRewardCollected);
-			Assert.True(LandExpansionManager.Instance.IsPurchased(plot.id));
+			Assert.True(LandExpansionManager.Instance.IsPurchased("expansion_2_0"));
 		}
 
 		[Fact]
