@@ -102,7 +102,7 @@ namespace Game.Tests
 			UICamera.Notify(toggle, "OnClick", null);
 			StatManager.Instance.TrackService.SendImmediately();
 
-			var tracked = game.Server.Services.Received("track").Where(t => t.StartsWith("count")).ToList();
+			var tracked = game.Server.Services.Received("track").Where(t => t.StartsWith("count {\"counter\":\"settings\"")).ToList();
 			Assert.Equal(new[] { "count {\"counter\":\"settings\",\"kingdom\":\"music\",\"phylum\":\"menu\",\"value\":2}" }, tracked);
 		}
 

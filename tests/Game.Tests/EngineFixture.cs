@@ -20,11 +20,18 @@ namespace Game.Tests
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		}
 
-		/// <summary>Boots the game the way the engine would, and runs frames until it has loaded.</summary>
-		protected static SVGameManager Boot()
+		/// <summary>
+		/// Boots the game the way the engine would, and runs frames until it has loaded; a new player
+		/// then accepts the terms by their button, unless told not to.
+		/// </summary>
+		protected static SVGameManager Boot(bool acceptTerms = true)
 		{
 			var game = new GameObject("Boot").AddComponent<SVGameManager>();
 			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300), "the game did not finish loading");
+			if (acceptTerms && FeatureTOS.TOSDialog.highestAckedVersion == 0 && EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>() != null, 2))
+			{
+				UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>().transform.Find("Button0").gameObject, "OnClick", null);
+			}
 			return game;
 		}
 

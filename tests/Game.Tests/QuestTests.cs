@@ -17,7 +17,7 @@ namespace Game.Tests
 			{
 				Boot();
 				Assert.True(SVQuestManager.isQuestActive("quest_welcome"));
-				Assert.Equal(new[] { "quest_welcome:ADDED", "quest_welcome:ACTIVE" }, events);
+				Assert.Equal(new[] { "quest_welcome:ADDED", "quest_welcome:ACTIVE" }, events.Where(e => e.StartsWith("quest_welcome")));
 
 				EngineLoop.RunFrames(15);
 				Assert.False(SVUIManager.Instance.AnyOpenDialogs());

@@ -71,6 +71,7 @@ namespace Game.Tests
 			{
 				questLine = "ftue",
 				isFTUE = true,
+				autoStart = true,
 				autoComplete = true,
 				tasks = new[] { new ProtoQuestTask("tos_task", "quest_tos") { type = QuestTaskType.GenericEvent, param = "tos_done", amount = 1 } },
 				onStartActions = new[]
@@ -675,7 +676,8 @@ namespace Game.Tests
 			{
 				prefabNameFromComponentType = new Dictionary<string, string>
 				{
-					{ "CatchTheMonkeyRoundIntroViewModel", "UI-Prefabs-F2M/CatchTheMonkey/CTMRoundIntro" }
+					{ "CatchTheMonkeyRoundIntroViewModel", "UI-Prefabs-F2M/CatchTheMonkey/CTMRoundIntro" },
+					{ "TOSFirstTimeDialog", "UI-Prefabs/TOSFirstTimeDialog" }
 				}
 			};
 		}

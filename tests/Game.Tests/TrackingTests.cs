@@ -19,11 +19,12 @@ namespace Game.Tests
 			Application.Quit();
 
 			var received = services.Received("track");
-			Assert.Equal(4, received.Count);
+			Assert.Equal(5, received.Count);
 			Assert.StartsWith("perf {\"name\":\"game_load\",\"milliseconds\":", received[0]);
-			Assert.Equal("count {\"counter\":\"game_actions\",\"kingdom\":\"market\",\"phylum\":\"buy\",\"class\":\"wheat\",\"value\":3}", received[1]);
-			Assert.Equal("economy {\"kingdom\":\"market\",\"phylum\":\"buy\",\"amount\":-50,\"currency\":\"coins\",\"flow\":\"outflow\"}", received[2]);
-			Assert.Equal("milestone {\"milestone\":\"level_up\",\"value\":\"2\"}", received[3]);
+			Assert.StartsWith("count {\"counter\":\"gdpr\",\"kingdom\":\"tos_view\"", received[1]);
+			Assert.Equal("count {\"counter\":\"game_actions\",\"kingdom\":\"market\",\"phylum\":\"buy\",\"class\":\"wheat\",\"value\":3}", received[2]);
+			Assert.Equal("economy {\"kingdom\":\"market\",\"phylum\":\"buy\",\"amount\":-50,\"currency\":\"coins\",\"flow\":\"outflow\"}", received[3]);
+			Assert.Equal("milestone {\"milestone\":\"level_up\",\"value\":\"2\"}", received[4]);
 			Assert.Single(services.Batches("track"));
 		}
 

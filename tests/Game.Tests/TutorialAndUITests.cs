@@ -9,34 +9,36 @@ namespace Game.Tests
 	public class TutorialAndUITests : EngineTest
 	{
 		[Fact]
-		public void TheTermsQuestWaitsForTheTermsDialogOnceAndRemovesTheTutorialsObject()
+		public void ANewPlayerSeesTheTermsWhichOnlyTheAcceptButtonAcceptsAndARestartDoesNotShowThemAgain()
 		{
-			Boot();
 			var hut = new GameObject("__STP::Hut");
 			FTUEManager.objectThatSpawned = hut.name;
-			SVQuestManager.Instance.StartQuest(SVQuestManager.Instance.GetQuest("quest_tos"), false);
+			Boot(false);
 			EngineLoop.RunFrames(3);
-
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>();
 			Assert.NotNull(dialog);
 			Assert.True(FTUEManager.IsFTUEActive());
-			Assert.True(hut != null);
 
-			dialog.GetComponent<SVDialog>().CloseDialog();
+			Input.PressKey(KeyCode.Escape);
 			EngineLoop.RunFrames(3);
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>());
+			Assert.Equal(0, TOSDialog.highestAckedVersion);
+			Assert.False(SVQuestManager.isQuestCompleted("quest_tos"));
+
+			UICamera.Notify(dialog.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(3);
+			Assert.Equal(1, TOSDialog.highestAckedVersion);
 			Assert.True(SVQuestManager.isQuestCompleted("quest_tos"));
 			Assert.False(FTUEManager.IsFTUEActive());
 			Assert.True(hut == null);
 			Assert.Equal("Hut", FTUEManager.objectThatSpawned);
-
+			EngineLoop.Quit();
 			EngineLoop.Reset();
-			TOSDialog.highestAckedVersion = 0;
+
 			Boot();
-			SVQuestManager.Instance.ResetQuest("quest_tos");
-			SVQuestManager.Instance.StartQuest(SVQuestManager.Instance.GetQuest("quest_tos"), false);
 			EngineLoop.RunFrames(3);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>());
-			Assert.True(SVQuestManager.isQuestCompleted("quest_tos"));
+			Assert.Equal(1, TOSDialog.highestAckedVersion);
 		}
 			[Fact]
 		public void TheElbowGreaseAndSpeedSeedButtonsOpenTheirCardDialogIntroOrSocialCenter()

@@ -1,14 +1,16 @@
 using System;
 using System.Collections.Generic;
+using Legacy.Wellezo.Dravalin.ZLocalization;
 using UnityEngine;
 
 namespace FeatureTOS
 {
 	/// <summary>
-	/// The terms of service dialog. Closing it accepts the current terms: the highest version the
-	/// player accepted is kept in the player's save, and the dialog tells its listeners it closes.
+	/// The terms of service dialog. Its accept button accepts the current terms: the highest version
+	/// the player accepted is kept in the player's save, and the dialog closes; the back key is refused.
+	/// The dialog tells its listeners it closes.
 	/// </summary>
-	public class TOSDialog : MonoBehaviour
+	public class TOSDialog : MonoBehaviour, IHardwareBackButtonHandler
 	{
 		/// <summary>The version of the terms the game shows.</summary>
 		public const int CurrentVersion = 1;
@@ -19,7 +21,23 @@ namespace FeatureTOS
 		/// <summary>Raised with the dialog's object as it closes.</summary>
 		public event Action<GameObject, bool> OnDialogClosing;
 
-		/// <summary>On SVDialog.DialogClosing: a closing terms dialog accepts the terms.</summary>
+		/// <summary>The accept button: the current terms are accepted and the dialog closes.</summary>
+		public void OnAcceptClicked()
+		{
+			highestAckedVersion = Math.Max(highestAckedVersion, CurrentVersion);
+			SVGameManager.RequestSaveUserBlob();
+			GetComponent<SVDialog>().CloseDialog();
+		}
+
+		/// <summary>The terms are accepted only by the accept button: the back key is refused.</summary>
+		public void OnHardwareBackButtonPressed(ref BackButtonFlags flags)
+		{
+			ToasterHelper.ShowInfoToaster(ZLoc.T2("Dialogs", "Toaster_BackButtonDisabled"));
+			flags.BackButtonEnabled = false;
+			flags.CloseDialogInEngine = false;
+		}
+
+		/// <summary>On SVDialog.DialogClosing: a closing terms dialog tells its listeners.</summary>
 		public static void OnDialogClose(SVDialog dialog)
 		{
 			TOSDialog tos = dialog.GetComponent<TOSDialog>();
@@ -28,8 +46,6 @@ namespace FeatureTOS
 				return;
 			}
 			SVDialog.DialogClosing -= OnDialogClose;
-			highestAckedVersion = Math.Max(highestAckedVersion, CurrentVersion);
-			SVGameManager.RequestSaveUserBlob();
 			tos.OnDialogClosing?.Invoke(dialog.gameObject, false);
 		}
 
