@@ -42,7 +42,6 @@ namespace AppStoreStandIn
 		};
 
 		private readonly Dictionary<string, string> _open = new Dictionary<string, string>();
-		private int _nextTransaction;
 
 		/// <summary>Whether the player pays; only a test sets it.</summary>
 		public bool ApprovePurchases { get; set; }
@@ -61,7 +60,8 @@ namespace AppStoreStandIn
 		/// </summary>
 		public Dictionary<string, object> Purchase(string productId)
 		{
-			string id = "txn_" + (++_nextTransaction).ToString(CultureInfo.InvariantCulture);
+			// The store's ids are unique for good, not only within one start of the game.
+			string id = "txn_" + System.Guid.NewGuid().ToString("N");
 			string state = !Products.Any(p => p.Id == productId) ? "failed" : ApprovePurchases ? "purchased" : "cancelled";
 			if (state == "purchased")
 			{

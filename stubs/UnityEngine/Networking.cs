@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Networking: UnityWebRequest sends for real through
 // System.Net.Http on a worker thread. Its answer (status, headers, and the body in the download
 // handler) is in place on the engine stand-in's next frame, when isDone turns true, as the engine
-// finishes a request on its main thread. A request that gets no answer ends with an error.
+// finishes a request on its main thread. A request that gets no answer, or an error status, ends with an error.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,7 +66,7 @@ namespace UnityEngine.Networking
 		/// <summary>The answer's HTTP status; 0 until it comes, or when none came.</summary>
 		public long responseCode { get; private set; }
 
-		/// <summary>Why no answer came, or null.</summary>
+		/// <summary>Why no answer came, or the error status that came ("HTTP/1.1 404 Not Found"); else null.</summary>
 		public string error { get; private set; }
 
 		public bool isDone { get; private set; }
@@ -104,6 +104,7 @@ namespace UnityEngine.Networking
 					using (HttpResponseMessage reply = await s_client.SendAsync(message))
 					{
 						code = (long)reply.StatusCode;
+						if (code >= 400) failure = "HTTP/1.1 " + code + " " + reply.ReasonPhrase;
 						body = await reply.Content.ReadAsByteArrayAsync();
 						headers = reply.Headers.Concat(reply.Content.Headers).ToDictionary(h => h.Key, h => string.Join(", ", h.Value), StringComparer.OrdinalIgnoreCase);
 					}
