@@ -91,6 +91,7 @@ public class AvatarManager : MonoBehaviour, IUserBlobCallbacks2
 		_selectedId = avatar.id;
 		RefreshStates();
 		SVGameManager.RequestSaveUserBlob();
+		SocialManager.Instance?.PublishPlayer();
 	}
 
 	private bool IsOwned(CustomAvatar avatar)

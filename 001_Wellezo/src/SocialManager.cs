@@ -123,14 +123,48 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 	private void Start()
 	{
 		SVGameManager.Instance.RegisterComponentForUserBlob(this);
+		SVEngineNotifications.GameDidLoad += PublishPlayer;
+		SVLevelManager.LevelUp += OnLevelUp;
+		ConnectionChanged += OnConnectionChanged;
 	}
 
 	private void OnDestroy()
 	{
+		SVEngineNotifications.GameDidLoad -= PublishPlayer;
+		SVLevelManager.LevelUp -= OnLevelUp;
+		ConnectionChanged -= OnConnectionChanged;
 		if (Instance == this)
 		{
 			Instance = null;
 		}
+	}
+
+	private void OnLevelUp(SVLevelManager levelManager, ProtoLevel level)
+	{
+		PublishPlayer();
+	}
+
+	private void OnConnectionChanged(ZDKSNID snid, bool connected)
+	{
+		PublishPlayer();
+	}
+
+	/// <summary>
+	/// Publishes the player's own public data (name, level, avatar) to the game server, where other
+	/// players read it as this player reads theirs: at start and whenever it changes. The name is
+	/// the one the player's network gives, else the one published before, else the player's id.
+	/// </summary>
+	public void PublishPlayer()
+	{
+		if (Server == null)
+		{
+			return;
+		}
+		PlayerProfile profile = Server.Social.Find(SVGameManager.PlayerIDString) ?? new PlayerProfile { Id = SVGameManager.PlayerIDString };
+		profile.Name = WellezoMiSocial.PlayerName ?? profile.Name ?? SVGameManager.PlayerIDString;
+		profile.Level = SVLevelManager.Instance != null ? SVLevelManager.Instance.Level : 1;
+		profile.AvatarId = AvatarManager.Instance != null ? AvatarManager.Instance.SelectedAvatarId : null;
+		Server.Social.SetPlayer(profile);
 	}
 
 	/// <summary>

@@ -42,6 +42,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AfterARestartThePlayerIsStillInTheClubWithTheirPublishedLevelAndName()
+		{
+			Boot();
+			Assert.Equal(1, SVGameManager.Instance.Server.Social.Find(SVGameManager.PlayerIDString).Level);
+			Club club = ClubOf("200", "Sunny Club");
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			Assert.True(EngineLoop.RunUntil(() => AllianceManager.CurrentAlliance != null, 100));
+
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			Assert.True(EngineLoop.RunUntil(() => AllianceManager.CurrentAlliance != null, 100));
+			Assert.Equal(club.Id, AllianceManager.CurrentAlliance.Id);
+			GameServerStandIn.PlayerProfile me = SVGameManager.Instance.Server.Social.Find(SVGameManager.PlayerIDString);
+			Assert.Equal(2, me.Level);
+			AllianceManager.SendCustomMessageToChat(club.Id, new AllianceChatMessage("chat"), null);
+			Assert.Equal(me.Name, SVGameManager.Instance.Server.Chat.Messages(club.Id + "_chat")[0].Body["playerName"]);
+		}
+
+		[Fact]
 		public void AClubChatMessageReachesTheOtherMemberAndTheirAnswerShowsAsAChatTile()
 		{
 			Boot();

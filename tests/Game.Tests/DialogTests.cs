@@ -181,6 +181,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASecondCardDialogShowsOnlyItsOwnCardAndClosesWithIt()
+		{
+			Boot();
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			MotdMainDialog.OpenCustomMotd(MotdCardType.ElbowGrease);
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+
+			MotdMainDialog second = MotdMainDialog.OpenCustomMotd(MotdCardType.ElbowGrease);
+			second.DismissCardNow(second.Cards.Single());
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
+		}
+
+		[Fact]
 		public void AMultifunctionDialogRunsTheCallbackOfThePressedButtonAndOnlyAButtonWithoutOneCloses()
 		{
 			Boot();

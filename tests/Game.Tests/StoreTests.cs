@@ -67,6 +67,13 @@ namespace Game.Tests
 			Restart();
 			Assert.Equal(1, PlayerPurchaseTracker.Instance.getTotalTransactions());
 			Assert.NotEqual(0, PlayerPurchaseTracker.Instance.getLastTransactionTimestamp());
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Equal("cancelled coins_small", results.Last());
+			InAppPurchasePackage.Instance.Store.AppStore.ApprovePurchases = true;
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Equal("success coins_small", results.Last());
+			Assert.Equal(coins + 600, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(2, PlayerPurchaseTracker.Instance.getTotalTransactions());
 			Assert.False(PlayerPurchaseTracker.IsMarkedAsCheater());
 		}
 
