@@ -171,6 +171,7 @@ public class SVGameManager : MonoBehaviour
 		GameLoaded = true;
 		StatManager.Instance.CompleteTrackPerf(LoadPerfName);
 		SVEngineNotifications.RaiseGameDidLoad();
+		AnimalXPBoostManager.Instance.checkAndAddMOTD();
 	}
 
 	private void OnApplicationQuit()

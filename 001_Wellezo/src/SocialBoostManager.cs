@@ -66,14 +66,23 @@ public class SocialBoostManager : MonoBehaviour, IUserBlobCallbacks2
 	public int GetBuyCooldownRemaining(SocialBoostBuyOffer offer)
 	{
 		long end;
-		_cooldownEnds.TryGetValue(offer.item, out end);
+		_cooldownEnds.TryGetValue(CooldownKey(offer), out end);
 		return (int)System.Math.Max(0, end - NetStatus.GetServerAuthoritativeTime("socialBoosts"));
 	}
 
 	public void StartBuyCooldown(SocialBoostBuyOffer offer)
 	{
-		_cooldownEnds[offer.item] = NetStatus.GetServerAuthoritativeTime("socialBoosts") + offer.cooldown;
+		_cooldownEnds[CooldownKey(offer)] = NetStatus.GetServerAuthoritativeTime("socialBoosts") + offer.cooldown;
 		SVGameManager.RequestSaveUserBlob();
+	}
+
+	/// <summary>
+	/// An offer's cooldown is kept under its place among the game data's offers, since several
+	/// offers may sell the same item.
+	/// </summary>
+	private string CooldownKey(SocialBoostBuyOffer offer)
+	{
+		return "offer_" + System.Array.IndexOf(Data.buyOffers, offer);
 	}
 
 	/// <summary>The boosts active for this player on the market, as the market answers now (the last answer when offline).</summary>
@@ -107,9 +116,9 @@ public class SocialBoostManager : MonoBehaviour, IUserBlobCallbacks2
 	public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
 	{
 		_cooldownEnds.Clear();
-		foreach (string item in membersAndValues.Keys)
+		foreach (string offer in membersAndValues.Keys)
 		{
-			_cooldownEnds[item] = membersAndValues.GetOrDefault(item, 0L);
+			_cooldownEnds[offer] = membersAndValues.GetOrDefault(offer, 0L);
 		}
 	}
 }

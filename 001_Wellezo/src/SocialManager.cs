@@ -135,7 +135,8 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 
 	/// <summary>
 	/// Signs the player in to the network and, once signed in, fetches their friends there; the
-	/// callback hears whether it worked. Offline, or when the network refuses, nothing changes.
+	/// first Facebook connect of a player eligible for the incentive pays it. The callback hears
+	/// whether it worked. Offline, or when the network refuses, nothing changes.
 	/// </summary>
 	public void Connect(ZDKSNID snid, Action<bool> callback = null)
 	{
@@ -143,10 +144,16 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 		{
 			if (success)
 			{
+				bool incentivized = snid == ZDKSNID.Facebook && IsEligibleForFBIncentive();
 				_connected.Add(snid);
 				if (snid == ZDKSNID.Facebook)
 				{
 					_fbIncentiveClaimed = true;
+				}
+				// The incentive is the hard currency, which the game calls crowns.
+				if (incentivized)
+				{
+					InventoryHelper.Currency.Add(GameProtoDatabase.GetHardCostCurrencyName(), GetFBIncentiveCrownAmount(), "fb_connect_incentive");
 				}
 				SVGameManager.RequestSaveUserBlob();
 				ConnectionChanged?.Invoke(snid, true);

@@ -20,6 +20,8 @@ public class EventDelegate
 	/// <summary>The name of the target's method, one without parameters.</summary>
 	public string methodName;
 
+	public EventDelegate() { }
+
 	public EventDelegate(Callback call) { _callback = call; }
 
 	public EventDelegate(MonoBehaviour target, string methodName)

@@ -12,30 +12,39 @@ namespace Game.Tests
 			SVQuestManager.Instance.CompleteQuestWithId("FTUE_Screenshot", false);
 		}
 
+		static void Tap(Transform button)
+		{
+			UICamera.Notify(button.gameObject, "OnClick", null);
+		}
+
 		[Fact]
-		public void TheAnimalXPBoostOffersItsWindowAndActivatesByGemsButNotByAnUnpaidDollarPurchase()
+		public void TheBoostsCardOpensItsDialogWhichActivatesTheBoostByGemsButNotByAnUnpaidDollarPurchase()
 		{
 			Boot();
-			AnimalXPBoostManager manager = AnimalXPBoostManager.Instance;
-			Assert.False(manager.IsFeatureReady());
+			Assert.False(AnimalXPBoostManager.Instance.IsFeatureReady());
 			FinishScreenshotTutorial();
-			Assert.True(manager.IsFeatureReady());
-			Assert.True(manager.IsBoostEnabled);
-			Assert.InRange(manager.GetTimeLeftForBoostBuildable(), 2 * 86400 - 5, 2 * 86400);
+			Assert.True(AnimalXPBoostManager.Instance.IsFeatureReady());
+			Assert.InRange(AnimalXPBoostManager.Instance.GetTimeLeftForBoostBuildable(), 2 * 86400 - 5, 2 * 86400);
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			AnimalXPBoostManager manager = AnimalXPBoostManager.Instance;
 
-			var viewModel = new GameObject("AnimalXPBoostDialog").AddComponent<AnimalXPBoostViewModel>();
+			Tap(SVUIManager.Instance.GetOpenDialogByType<AnimalXPBoostMOTDViewModel>().transform.Find("OkayButton"));
 			EngineLoop.RunFrames(1);
-			Assert.Equal("$1.99", viewModel.Price);
-			Assert.Equal(50, viewModel.GemAmount);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<AnimalXPBoostMOTDViewModel>());
+			var dialog = SVUIManager.Instance.GetOpenDialogByType<AnimalXPBoostViewModel>();
+			Assert.Equal("$1.99", dialog.Price);
+			Assert.Equal(50, dialog.GemAmount);
 
-			viewModel.OnBuyThroughDollarActivate();
+			Tap(dialog.transform.Find("DollarButton"));
 			Assert.False(manager.IsBoostActive);
 			Assert.Null(BoostManager.GetActiveBoostById("Animal_XP_2X_Boost"));
 
 			InventoryHelper.Currency.Add("cash", 60 - InventoryHelper.Currency.GetCount("cash"), "test");
-			viewModel.OnBuyThroughGemActivate();
+			Tap(dialog.transform.Find("GemButton"));
 			var confirm = SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>();
-			UICamera.Notify(confirm.transform.Find("Button0").gameObject, "OnClick", null);
+			Tap(confirm.transform.Find("Button0"));
 
 			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
 			Assert.True(manager.IsBoostActive);

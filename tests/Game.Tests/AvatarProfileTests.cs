@@ -32,30 +32,36 @@ namespace Game.Tests
 			Assert.Equal("flag_03", picture.getClubIcon);
 		}
 
+		/// <summary>The player opens the avatar's message-of-the-day card.</summary>
+		static AvatarMOTDViewModel OpenAvatarCard()
+		{
+			MotdMainDialog.OpenCustomMotd(SVProtoDatabase.GetDataByTypeAndId<ProtoMotd>("motd_avatar"), false, false, false);
+			EngineLoop.RunFrames(1);
+			return SVUIManager.Instance.GetOpenDialogByType<AvatarMOTDViewModel>();
+		}
+
+		static void Tap(Component button)
+		{
+			UICamera.Notify(button.gameObject, "OnClick", null);
+		}
+
 		[Fact]
 		public void TheAvatarCardOpensThePickerWhereABoughtAvatarIsEquippedAndKeptOverARestart()
 		{
 			Boot();
-			var motd = SVUIManager.Instance.OpenCustomDialog<MotdMainDialog>();
-			var card = NGUITools.AddChild(motd.gameObject).AddComponent<AvatarMOTDViewModel>();
-			card.MotdMainDialog = motd;
-			EngineLoop.RunFrames(1);
-
-			card.OnEditClick();
+			Tap(OpenAvatarCard().transform.Find("EditButton"));
 			EngineLoop.RunFrames(1);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
 			var picker = SVUIManager.Instance.GetOpenDialogByType<AvatarCustomizationViewModel>();
-			Assert.Equal(new[] { "Avatar_default", "Avatar_farmer", "Avatar_captain" }, picker.GetAvailableAvatars);
-			var farmer = NGUITools.AddChild(picker.gameObject).AddComponent<AvatarCardViewModel>();
-			farmer.Initialize(picker, "Avatar_farmer");
-			var captain = NGUITools.AddChild(picker.gameObject).AddComponent<AvatarCardViewModel>();
-			captain.Initialize(picker, "Avatar_captain");
+			AvatarCardViewModel[] cards = picker.GetComponentsInChildren<AvatarCardViewModel>();
+			Assert.Equal(new[] { "Avatar_default", "Avatar_farmer", "Avatar_captain" }, System.Array.ConvertAll(cards, c => c.avatar.id));
+			AvatarCardViewModel farmer = cards[1], captain = cards[2];
 
 			Assert.True(captain.NeedButtonConfirm);
-			captain.OnButtonTap();
+			Tap(captain);
 			Assert.Equal(CustomAvatar.AVATARSTATE.BOUGHT, captain.GetState);
-			farmer.OnButtonTap();
-			farmer.OnButtonTap();
+			Tap(farmer);
+			Tap(farmer);
 			Assert.Equal(150, InventoryHelper.Currency.GetCount("coins"));
 			Assert.True(farmer.IsCurrent);
 			Assert.Equal("avatar_bg_01", farmer.GetBackgroundSprite);
@@ -87,14 +93,15 @@ namespace Game.Tests
 		public void OfflineThePickerClosesAndNeitherItNorTheSocialCenterOpensButTheNoConnectionToasterShows()
 		{
 			Boot();
-			SVUIManager.Instance.OpenCustomDialog<AvatarCustomizationViewModel>().Initialize(null);
-			var card = NGUITools.AddChild(SVUIManager.Instance.UIRoot.gameObject).AddComponent<AvatarMOTDViewModel>();
+			Tap(OpenAvatarCard().transform.Find("EditButton"));
 			EngineLoop.RunFrames(1);
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<AvatarCustomizationViewModel>());
 
 			SVGameManager.Instance.Server.Online = false;
 			EngineLoop.RunFrames(1);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<AvatarCustomizationViewModel>());
-			card.OnEditClick();
+			SVUIManager.Instance.CloseAllDialogs();
+			Tap(OpenAvatarCard().transform.Find("EditButton"));
 			var script = new SVActionSequence("Social", new[] { new SVProtoAction { actionType = "OpenSocialCenterAction", param1 = "friends" } });
 			script.Update();
 			EngineLoop.RunFrames(20);

@@ -22,35 +22,40 @@ namespace Game.Tests
 			return graph;
 		}
 
-		[Fact]
-		public void TheFacebookButtonConnectsLogsOutAndShowsTheOfflineToaster()
+		/// <summary>The player opens the friends-connect screen.</summary>
+		private static FriendsConnectDialog OpenFriendsConnect()
 		{
-			BootWithFacebookUser(true);
-			var button = new GameObject("FacebookButton");
-			var label = button.AddComponent<UILabel>();
-			var connect = button.AddComponent<ButtonConnectToFacebook>();
-			connect.buttonLabel = label;
-			connect.incentivizedGroup = new GameObject("Incentive");
+			FriendsConnectDialog dialog = SVUIManager.Instance.OpenCustomDialog<FriendsConnectDialog>();
 			EngineLoop.RunFrames(1);
-			Assert.Equal("Connect for 10 crowns", label.text);
+			return dialog;
+		}
 
-			UICamera.Notify(button, "OnClick", null);
+		[Fact]
+		public void TheFriendsConnectScreensFacebookButtonConnectsListsTheFriendsAndPaysTheIncentiveOnce()
+		{
+			SocialGraph graph = BootWithFacebookUser(true);
+			graph.SetPlayer(new PlayerProfile { Id = "200", Name = "Rosa", Level = 7 });
+			graph.MakeFriends(SVGameManager.PlayerIDString, "200");
+			graph.LinkAccount("200", (int)Snid.Facebook, "fb_rosa");
+			Transform screen = OpenFriendsConnect().transform;
+			GameObject incentive = screen.Find("FacebookIncentiveButton").gameObject;
+			Assert.Equal("Connect for 10 crowns", incentive.GetComponentInChildren<UILabel>().text);
+			Assert.False(screen.Find("FacebookButton").gameObject.activeSelf);
+
+			UICamera.Notify(incentive, "OnClick", null);
 			Assert.True(EngineLoop.RunUntil(() => SocialManager.IsFacebookAuthenticated, 30));
-			EngineLoop.RunFrames(1);
-			Assert.Equal("Log out", label.text);
-			Assert.True(FB.IsLoggedIn);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>());
+			Assert.Equal("Rosa", SocialManager.Instance.GetFriendByPID("200").FarmName);
+			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
 
-			UICamera.Notify(button, "OnClick", null);
-			EngineLoop.RunFrames(2);
-			Assert.False(SocialManager.IsFacebookAuthenticated);
-			Assert.False(FB.IsLoggedIn);
-			Assert.Equal("Connect", label.text);
-
-			SVGameManager.Instance.Server.Online = false;
-			UICamera.Notify(button, "OnClick", null);
-			EngineLoop.RunFrames(30);
-			Assert.False(SocialManager.IsFacebookAuthenticated);
-			Assert.Equal("The farm can't reach the servers. Try again later.", SVToaster.Shown.Single().GetComponentInChildren<UILabel>(true).text);
+			SocialManager.Logout(Snid.Facebook);
+			screen = OpenFriendsConnect().transform;
+			Assert.False(screen.Find("FacebookIncentiveButton").gameObject.activeSelf);
+			GameObject plain = screen.Find("FacebookButton").gameObject;
+			Assert.Equal("Connect", plain.GetComponentInChildren<UILabel>().text);
+			UICamera.Notify(plain, "OnClick", null);
+			Assert.True(EngineLoop.RunUntil(() => SocialManager.IsFacebookAuthenticated, 30));
+			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
 		}
 
 		[Fact]

@@ -656,6 +656,11 @@ namespace Game.Tests
 		/// <summary>The social side's, the store's and the boosts' data.</summary>
 		static void SocialAndStore(Dictionary<string, ProtoData> datas)
 		{
+			Dictionary<string, string> dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
+			dialogs["FriendsConnectDialog"] = "UI-Prefabs/FriendsConnect";
+			dialogs["SocialBoostBuyViewModel"] = "UI-Prefabs/SocialBoostBuy";
+			dialogs["SocialBoostBuyConfirmViewModel"] = "UI-Prefabs/SocialBoostBuyConfirm";
+			datas["motd_avatar"] = new ProtoMotd { cardType = MotdCardType.GenericIntro, prefab = "UI-Prefabs/AvatarMOTD", levelRequirement = 1 };
 		}
 
 		/// <summary>The timed events' and the leaderboards' data.</summary>

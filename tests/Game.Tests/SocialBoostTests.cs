@@ -1,33 +1,57 @@
 using System.Collections.Generic;
 using Legacy.Wellezo.Dravalin.MarketV2Entity;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
 	public class SocialBoostTests : EngineTest
 	{
+		/// <summary>The player opens the social boost shop; gives its offer cards.</summary>
+		static SocialBoostBuyCardViewModel[] OpenShop()
+		{
+			SVUIManager.Instance.OpenCustomDialog<SocialBoostBuyViewModel>().Initialize(null);
+			EngineLoop.RunFrames(1);
+			return SVUIManager.Instance.GetOpenDialogByType<SocialBoostBuyViewModel>().GetComponentsInChildren<SocialBoostBuyCardViewModel>();
+		}
+
+		/// <summary>Taps the offer's card, then the buy button of the confirmation it opens.</summary>
+		static void Buy(SocialBoostBuyCardViewModel card)
+		{
+			UICamera.Notify(card.gameObject, "OnClick", null);
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<SocialBoostBuyConfirmViewModel>().transform.Find("BuyButton").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+		}
+
 		[Fact]
-		public void TheBuyDialogListsTheOffersBuyingOnePaysAndStartsItsCooldownAndAMarketBoostIsRead()
+		public void BuyingASocialBoostOfferFromItsCardCoolsDownThatOfferAndNotTheOther()
 		{
 			Boot();
-			var buyDialog = SVUIManager.Instance.OpenCustomDialog<SocialBoostBuyViewModel>();
-			buyDialog.Initialize(null);
-			Assert.Equal(new[] { "coins", "cash" }, System.Array.ConvertAll(buyDialog.BuyCards, offer => offer.costCurrency));
-			var card = NGUITools.AddChild(buyDialog.gameObject).AddComponent<SocialBoostBuyCardViewModel>();
-			card.Initialize(buyDialog, buyDialog.BuyCards[0]);
-			Assert.Equal(100, card.costCount);
-			Assert.True(card.isCoinBottleBadgeOn);
+			SocialBoostBuyCardViewModel[] cards = OpenShop();
+			Assert.Equal(new[] { 100, 10 }, System.Array.ConvertAll(cards, card => card.costCount));
+			Assert.Equal(new[] { false, true }, System.Array.ConvertAll(cards, card => card.costIsGem));
+			Assert.True(cards[0].isCoinBottleBadgeOn);
 			int coins = InventoryHelper.Currency.GetCount("coins");
 
-			card.OnClickBuy();
-			SVUIManager.Instance.GetOpenDialogByType<SocialBoostBuyConfirmViewModel>().OnClickBuy();
-
+			Buy(cards[0]);
 			Assert.Equal(coins - 100, InventoryHelper.Currency.GetCount("coins"));
 			Assert.Equal(1, InventoryHelper.Currency.GetCount("SocialBoost_Bottle"));
-			Assert.InRange(card.cooldownRemaining, 3595, 3600);
-			Assert.False(card.isCoinBottleBadgeOn);
 			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
 
+			cards = OpenShop();
+			Assert.InRange(cards[0].cooldownRemaining, 3595, 3600);
+			Assert.False(cards[0].isCoinBottleBadgeOn);
+			Assert.Equal(0, cards[1].cooldownRemaining);
+			InventoryHelper.Currency.Add("cash", 10, "test");
+			Buy(cards[1]);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("cash"));
+			Assert.InRange(OpenShop()[0].cooldownRemaining, 3595, 3600);
+		}
+
+		[Fact]
+		public void AFriendsMarketBoostIsActiveForThePlayerUntilItEnds()
+		{
+			Boot();
 			var server = SVGameManager.Instance.Server;
 			var listed = server.Market.List("friend_1", SVGameManager.PlayerIDString, "Boost", new Dictionary<string, object> { { "boostId", "SocialBoost_Harvest" }, { "activatorId", "friend_1" } });
 			listed.EndTime = server.Now + 3600;

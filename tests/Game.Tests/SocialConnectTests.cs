@@ -7,14 +7,17 @@ namespace Game.Tests
 {
 	public class SocialConnectTests : EngineTest
 	{
-		static T AddButton<T>(GameObject parent = null) where T : SVButtonAction
+		/// <summary>The player opens the friends-connect screen; gives its button of that name.</summary>
+		static GameObject OpenAtButton(string button)
 		{
-			return NGUITools.AddChild(parent).AddComponent<T>();
+			FriendsConnectDialog dialog = SVUIManager.Instance.OpenCustomDialog<FriendsConnectDialog>();
+			EngineLoop.RunFrames(1);
+			return dialog.transform.Find(button).gameObject;
 		}
 
-		static void Tap(Component button)
+		static void Tap(GameObject button)
 		{
-			UICamera.Notify(button.gameObject, "OnClick", null);
+			UICamera.Notify(button, "OnClick", null);
 		}
 
 		static void LinkAccount(Snid network, string accountId)
@@ -26,10 +29,8 @@ namespace Game.Tests
 		public void TheTwitterButtonConnectsThroughTwitterSignInKeepsTheTokenAndLogsOut()
 		{
 			Boot();
-			var twitter = AddButton<ButtonConnectToTwitter>();
-			UILabel label = twitter.buttonLabel = twitter.gameObject.AddComponent<UILabel>();
-			twitter.button = twitter.gameObject.AddComponent<UIButton>();
-			EngineLoop.RunFrames(1);
+			GameObject twitter = OpenAtButton("TwitterButton");
+			UILabel label = twitter.GetComponentInChildren<UILabel>();
 			Assert.Equal("Connect Twitter", label.text);
 
 			Tap(twitter);
@@ -39,14 +40,13 @@ namespace Game.Tests
 			Tap(twitter);
 			Assert.Equal("Log out of Twitter", label.text);
 			Assert.True(TwitterManager.Instance.HasCachedAccessToken());
-			Assert.True(twitter.button.isEnabled);
+			Assert.True(twitter.GetComponent<UIButton>().isEnabled);
 			EngineLoop.RunFrames(1);
 
 			EngineLoop.Reset();
 			Boot();
-			twitter = AddButton<ButtonConnectToTwitter>();
-			label = twitter.buttonLabel = twitter.gameObject.AddComponent<UILabel>();
-			EngineLoop.RunFrames(1);
+			twitter = OpenAtButton("TwitterButton");
+			label = twitter.GetComponentInChildren<UILabel>();
 			Assert.Equal("Log out of Twitter", label.text);
 
 			Tap(twitter);
@@ -58,28 +58,25 @@ namespace Game.Tests
 		public void TheGoogleButtonConnectsTheLinkedAccountShowsItAndASecondTapLogsOut()
 		{
 			Boot();
-			var google = AddButton<ButtonConnectToGoogleOrGC>();
-			UILabel label = google.centeredLabel = google.gameObject.AddComponent<UILabel>();
-			bool? heard = null;
-			google.callback = success => heard = success;
-			EngineLoop.RunFrames(1);
-			Assert.Equal("Sign in with Google", label.text);
+			GameObject google = OpenAtButton("GoogleButton");
+			Assert.Equal("Sign in with Google", google.transform.Find("IconLabel").GetComponent<UILabel>().text);
 
 			Tap(google);
-			Assert.False(heard);
+			EngineLoop.RunFrames(1);
+			Assert.Empty(SVUIManager.Instance.GetOpenDialogs());
 			Assert.False(SocialManager.IsGoogleGamesAuthenticated);
 
 			LinkAccount(Snid.GoogleGames, "google_1");
-			Tap(google);
+			Tap(OpenAtButton("GoogleButton"));
 			EngineLoop.RunFrames(1);
-			Assert.True(heard);
 			Assert.True(SocialManager.IsGoogleGamesAuthenticated);
-			Assert.Equal("Sign out of Google", label.text);
+			google = OpenAtButton("GoogleButton");
+			Assert.Equal("Sign out of Google", google.transform.Find("IconLabel").GetComponent<UILabel>().text);
 
 			Tap(google);
 			EngineLoop.RunFrames(1);
 			Assert.False(SocialManager.IsGoogleGamesAuthenticated);
-			Assert.Equal("Sign in with Google", label.text);
+			Assert.Equal("Sign in with Google", google.transform.Find("IconLabel").GetComponent<UILabel>().text);
 		}
 
 		[Fact]
@@ -87,11 +84,9 @@ namespace Game.Tests
 		{
 			Boot();
 			LinkAccount(Snid.WellezoWithFriends, "wfn_1");
-			GameObject dialog = SVUIManager.Instance.OpenDialogByName("UI-Prefabs/FriendsConnect");
-			var wfn = AddButton<ButtonConnectToWFN>(dialog);
-			wfn.parentDialog = dialog.GetComponent<SVDialog>();
 
-			Tap(wfn);
+			Tap(OpenAtButton("WFNButton"));
+			EngineLoop.RunFrames(1);
 
 			Assert.Empty(SVUIManager.Instance.GetOpenDialogs());
 			Assert.True(SocialManager.IsConnected(Snid.WellezoWithFriends));
@@ -105,15 +100,17 @@ namespace Game.Tests
 			TwitterSignIn.PendingUser = new TwitterSession { UserId = "tw_1", AccessToken = "token_1" };
 			SVGameManager.Instance.Server.Online = false;
 
-			Tap(AddButton<ButtonConnectToTwitter>());
-			Tap(AddButton<ButtonConnectToGooglePlay>());
-			Tap(AddButton<ButtonConnectToGoogleOrGC>());
+			Tap(OpenAtButton("TwitterButton"));
+			Tap(OpenAtButton("GoogleButton"));
+			Tap(OpenAtButton("FacebookIncentiveButton"));
+			EngineLoop.RunFrames(1);
 
 			Assert.Equal(3, SVToaster.Shown.Count);
 			Assert.NotNull(TwitterSignIn.PendingUser);
 			TwitterSignIn.PendingUser = null;
 			Assert.False(TwitterManager.Instance.HasCachedAccessToken());
 			Assert.False(SocialManager.IsGoogleGamesAuthenticated);
+			Assert.False(SocialManager.IsFacebookAuthenticated);
 		}
 	}
 }

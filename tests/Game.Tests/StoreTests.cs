@@ -102,6 +102,38 @@ namespace Game.Tests
 			Assert.Equal(new[] { "failed gems_huge" }, results);
 		}
 
+		/// <summary>The player opens the starter pack's card.</summary>
+		static BuyPageCardMOTD OpenStarterPackCard()
+		{
+			MotdMainDialog.OpenCustomMotd(SVProtoDatabase.GetDataByTypeAndId<ProtoMotd>("motd_starterpack"), false, false, false);
+			EngineLoop.RunFrames(1);
+			return SVUIManager.Instance.GetOpenDialogByType<BuyPageCardMOTD>();
+		}
+
+		[Fact]
+		public void TheStarterPacksCardBuysItsPackOnlyWhenPaidAndGrantsItOnce()
+		{
+			Boot();
+			BuyPageCardMOTD card = OpenStarterPackCard();
+			Assert.Equal("starterpack_01", card.card.Data.id);
+			Assert.NotNull(card.GetComponentInChildren<StarterPackTimeBadgeViewModel>());
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			GameObject buy = card.transform.Find("BuyButton").gameObject;
+
+			UICamera.Notify(buy, "OnClick", null);
+			Assert.Equal(coins, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("cash"));
+
+			InAppPurchasePackage.Instance.Store.AppStore.ApprovePurchases = true;
+			UICamera.Notify(buy, "OnClick", null);
+			UICamera.Notify(buy, "OnClick", null);
+			EngineLoop.RunFrames(1);
+			Assert.Equal(coins + 2000, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BuyPageCardMOTD>());
+			Assert.Null(IAPDynamicStarterPack.Instance.GetCurrentStarterPack());
+		}
+
 		/// <summary>Moves the starter pack's saved clock back, as if the player came back that much later.</summary>
 		static void ComeBackLater(long seconds)
 		{
@@ -124,7 +156,7 @@ namespace Game.Tests
 			Boot();
 			ProtoInAppPurchase first = IAPDynamicStarterPack.Instance.GetCurrentStarterPack();
 			Assert.Equal("starterpack_01", first.id);
-			new GameObject("cell").AddComponent<InAppPurchaseCell>().Show(first);
+			OpenStarterPackCard();
 			Assert.Equal("starterpack_01", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
 
 			ComeBackLater(24 * 3600);
@@ -132,7 +164,7 @@ namespace Game.Tests
 			var hud = new GameObject("hud");
 			hud.AddComponent<SVDataScript>().Data = SVProtoDatabase.GetDataByID("motd_starterpack");
 			StarterPackMotdRepopButton repop = hud.AddComponent<StarterPackMotdRepopButton>();
-			StarterPackTimeBadgeViewModel badge = hud.AddComponent<StarterPackTimeBadgeViewModel>();
+			StarterPackTimeBadgeViewModel badge = OpenStarterPackCard().GetComponentInChildren<StarterPackTimeBadgeViewModel>();
 			EngineLoop.RunFrames(2);
 			Assert.True(repop.isActive);
 			Assert.True(badge.isActive);
