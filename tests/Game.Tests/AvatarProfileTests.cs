@@ -32,10 +32,10 @@ namespace Game.Tests
 			Assert.Equal("flag_03", picture.getClubIcon);
 		}
 
-		/// <summary>The player opens the avatar's message-of-the-day card.</summary>
+		/// <summary>The player taps the HUD's button to the avatar's message-of-the-day card.</summary>
 		static AvatarMOTDViewModel OpenAvatarCard()
 		{
-			MotdMainDialog.OpenCustomMotd(SVProtoDatabase.GetDataByTypeAndId<ProtoMotd>("motd_avatar"), false, false, false);
+			UICamera.Notify(HUD.getHUDElementByName("AvatarRepop"), "OnClick", null);
 			EngineLoop.RunFrames(1);
 			return SVUIManager.Instance.GetOpenDialogByType<AvatarMOTDViewModel>();
 		}

@@ -22,12 +22,12 @@ namespace Game.Tests
 			return graph;
 		}
 
-		/// <summary>The player opens the friends-connect screen.</summary>
+		/// <summary>The player taps the HUD's button to the friends-connect screen.</summary>
 		private static FriendsConnectDialog OpenFriendsConnect()
 		{
-			FriendsConnectDialog dialog = SVUIManager.Instance.OpenCustomDialog<FriendsConnectDialog>();
-			EngineLoop.RunFrames(1);
-			return dialog;
+			UICamera.Notify(HUD.getHUDElementByName("FriendsConnect"), "OnClick", null);
+			EngineLoop.RunFrames(2);
+			return SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>();
 		}
 
 		[Fact]

@@ -24,7 +24,7 @@ namespace Game.Tests
 			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().transform.Find("Button0").gameObject, "OnClick", null);
 			GameObject hud = SVUIManager.Instance.CurrentHud;
 			Assert.Equal(
-				new[] { "StarterPack", "LandExpansionSale", "SiloBarnUpgrade", "FlashSale", "BoostCollection", "Lighthouse", "Club", "CruiseShip", "LoginSeriesQuest", "RUXRepop", "Settings", "ElbowGrease", "SpeedSeed" },
+				new[] { "StarterPack", "LandExpansionSale", "SiloBarnUpgrade", "FlashSale", "BoostCollection", "Lighthouse", "Club", "CruiseShip", "LoginSeriesQuest", "RUXRepop", "Settings", "ElbowGrease", "SpeedSeed", "FriendsConnect", "AvatarRepop" },
 				Enumerable.Range(0, hud.transform.childCount).Select(i => hud.transform.GetChild(i)).Where(w => w.gameObject.activeSelf).Select(w => w.name));
 			Assert.False(HUD.getHUDElementByName("AlertBadge").activeSelf);
 

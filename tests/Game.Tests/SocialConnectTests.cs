@@ -7,12 +7,12 @@ namespace Game.Tests
 {
 	public class SocialConnectTests : EngineTest
 	{
-		/// <summary>The player opens the friends-connect screen; gives its button of that name.</summary>
+		/// <summary>The player taps the HUD's button to the friends-connect screen; gives its button of that name.</summary>
 		static GameObject OpenAtButton(string button)
 		{
-			FriendsConnectDialog dialog = SVUIManager.Instance.OpenCustomDialog<FriendsConnectDialog>();
-			EngineLoop.RunFrames(1);
-			return dialog.transform.Find(button).gameObject;
+			UICamera.Notify(HUD.getHUDElementByName("FriendsConnect"), "OnClick", null);
+			EngineLoop.RunFrames(2);
+			return SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>().transform.Find(button).gameObject;
 		}
 
 		static void Tap(GameObject button)

@@ -109,10 +109,10 @@ namespace Game.Tests
 			Assert.Equal(new[] { "failed gems_huge" }, results);
 		}
 
-		/// <summary>The player opens the starter pack's card.</summary>
+		/// <summary>The player taps the HUD's starter pack button, which opens the pack's card.</summary>
 		static BuyPageCardMOTD OpenStarterPackCard()
 		{
-			MotdMainDialog.OpenCustomMotd(SVProtoDatabase.GetDataByTypeAndId<ProtoMotd>("motd_starterpack"), false, false, false);
+			UICamera.Notify(HUD.getHUDElementByName("StarterPack"), "OnClick", null);
 			EngineLoop.RunFrames(1);
 			return SVUIManager.Instance.GetOpenDialogByType<BuyPageCardMOTD>();
 		}
@@ -168,9 +168,7 @@ namespace Game.Tests
 
 			ComeBackLater(24 * 3600);
 			Assert.Equal("starterpack_02", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
-			var hud = new GameObject("hud");
-			hud.AddComponent<SVDataScript>().Data = SVProtoDatabase.GetDataByID("motd_starterpack");
-			StarterPackMotdRepopButton repop = hud.AddComponent<StarterPackMotdRepopButton>();
+			StarterPackMotdRepopButton repop = HUD.getHUDElementByName("StarterPack").GetComponent<StarterPackMotdRepopButton>();
 			StarterPackTimeBadgeViewModel badge = OpenStarterPackCard().GetComponentInChildren<StarterPackTimeBadgeViewModel>();
 			EngineLoop.RunFrames(2);
 			Assert.True(repop.isActive);
