@@ -1,8 +1,14 @@
 using UnityEngine;
 
-/// <summary>A cruise visitor standing on the board: the slot it shows and the node it stands on.</summary>
-public class VisitorGameboardViewModel : MonoBehaviour
+/// <summary>
+/// A cruise visitor standing on the board: the slot it shows and the node it stands on. A tap on it
+/// opens its request.
+/// </summary>
+public class VisitorGameboardViewModel : SVTouchBehavior
 {
+	/// <summary>The layout of a visitor's request.</summary>
+	public const string RequestDialog = "UI-Prefabs-F2M/CruiseShip/CruiseShip_VisitorRequest";
+
 	public VisitorSlotModel Model { get; private set; }
 
 	public VisitorSpawnNode Node { get; private set; }
@@ -11,5 +17,15 @@ public class VisitorGameboardViewModel : MonoBehaviour
 	{
 		Node = node;
 		Model = model;
+	}
+
+	public override bool OnTouch(SVGestureEvent gesture)
+	{
+		if (SVGameManager.VisitMode || !(gesture is SVTapEvent) || Model == null)
+		{
+			return false;
+		}
+		SVUIManager.Instance.OpenDialogByName(RequestDialog).GetComponent<VisitorRequestViewModel>().Initialize(null, Model);
+		return true;
 	}
 }

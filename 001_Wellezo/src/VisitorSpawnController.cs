@@ -43,9 +43,19 @@ public class VisitorSpawnController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A node joins the board: a free one takes the visitor of a claimed order that stands on no node
+	/// yet (one claimed before the node was there, as before a restart).
+	/// </summary>
 	public void RegisterSpawnNode(VisitorSpawnNode node)
 	{
 		_nodes.Add(node);
+		CruiseShipContext context = CruiseShipManager.Instance == null ? null : CruiseShipManager.Instance.MyContext;
+		VisitorSlotModel waiting = context == null ? null : context.Slots.FirstOrDefault(s => s.State == VisitorSlotModel.VisitorSlotState.ACTIVE);
+		if (waiting != null && !node.IsOccupied)
+		{
+			node.CreateVisitor(waiting);
+		}
 	}
 
 	/// <summary>The slots of the visitors standing on the nodes.</summary>

@@ -83,9 +83,13 @@ public class UICamera : MonoBehaviour
 	/// <summary>The camera that draws the world: the scene's main camera.</summary>
 	public static Camera mainCamera { get { return Camera.main; } }
 
-	/// <summary>Sends the event message (such as "OnClick") to the object, as a touch on it would.</summary>
+	/// <summary>
+	/// Sends the event message (such as "OnClick") to the object, as a touch on it would; the event
+	/// comes through the scene's camera.
+	/// </summary>
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
+		currentCamera = Camera.main;
 		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 }

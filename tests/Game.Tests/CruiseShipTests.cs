@@ -160,36 +160,39 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void VisitorsASpawnNodeShowsAVisitorAndDroppingTheWantedItemFillsItsRequest()
+		public void AClaimedOrdersVisitorStandsOnTheBoardATapOpensItsRequestAndTheDroppedItemsFillIt()
 		{
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = ActivateCruise(game);
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
 			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
 			manager.ClaimOrder(order, null);
-			VisitorSpawnNode node = UnityEngine.Object.FindObjectsOfType<VisitorSpawnNode>().Single(n => n.IsOccupied);
-			VisitorSlotModel slot = node.Visitor.Model;
-			Assert.Equal(VisitorSlotModel.VisitorSlotState.OCCUPIED, slot.State);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<VisitorSpawnNode>(), n => n.IsOccupied);
 
-			var request = new GameObject("VisitorRequest").AddComponent<VisitorRequestViewModel>();
-			NGUITools.AddWidget<UIWidget>(request.gameObject, 0).name = "DropRegion";
-			request.Initialize(null, slot);
-			var cell = new GameObject("RequestItem").AddComponent<VisitorRequestItemCellViewModel>();
-			NGUITools.AddWidget<UISprite>(cell.gameObject, 0);
-			OrderTask task = slot.Tasks.Single();
-			cell.Initialize(request, task);
-			UICamera.currentCamera = new GameObject("UICamera").AddComponent<Camera>();
-			UICamera.lastHit = new RaycastHit { point = request.transform.position };
+			// After a restart the board's new nodes take the claimed order's visitor.
+			EngineLoop.RunFrames(2);
+			EngineLoop.Reset();
+			Boot();
+			SVUIManager.Instance.CloseAllDialogs();
+			manager = CruiseShipManager.Instance;
+			VisitorSpawnNode node = UnityEngine.Object.FindObjectsOfType<VisitorSpawnNode>().Single(n => n.IsOccupied);
+			Assert.Equal(order.OrderId, node.Visitor.Model.MarketEntity.GetOrderId());
+
+			FarmBoardTests.Tap(FarmBoardTests.ScreenPointOf(node.Visitor.gameObject));
+			var request = SVUIManager.Instance.GetOpenDialogByType<VisitorRequestViewModel>();
+			GameObject cell = request.GetComponentInChildren<VisitorRequestItemCellViewModel>().gameObject;
+			OrderTask task = node.Visitor.Model.Tasks.Single();
+			UICamera.lastHit = new RaycastHit { point = request.transform.Find("DropRegion").position };
 
 			// Dropped without the items, the request stays open; with them, the visitor's order is filled.
 			InventoryHelper.Currency.Remove(task.ItemId, InventoryHelper.Currency.GetCount(task.ItemId), "test");
-			cell.OnDrag();
-			cell.OnDragEnd();
+			UICamera.Notify(cell, "OnDrag", Vector2.zero);
+			UICamera.Notify(cell, "OnDragEnd", null);
 			EngineLoop.RunFrames(2);
 			Assert.True(node.IsOccupied);
 			InventoryHelper.Currency.Add(task.ItemId, task.Quantity, "test");
-			cell.OnDrag();
-			cell.OnDragEnd();
+			UICamera.Notify(cell, "OnDrag", Vector2.zero);
+			UICamera.Notify(cell, "OnDragEnd", null);
 			EngineLoop.RunFrames(2);
 			Assert.Equal(0, InventoryHelper.Currency.GetCount(task.ItemId));
 			Assert.True(manager.MyContext.ExcursionOrderHistory.Single().Fulfilled);

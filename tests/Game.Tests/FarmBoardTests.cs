@@ -7,7 +7,7 @@ namespace Game.Tests
 	public class FarmBoardTests : EngineTest
 	{
 		/// <summary>Where a board object shows on the screen, in pixels.</summary>
-		static Vector2 ScreenPointOf(GameObject target)
+		internal static Vector2 ScreenPointOf(GameObject target)
 		{
 			Vector3 viewport = Camera.main.WorldToViewportPoint(target.transform.position);
 			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
