@@ -4,18 +4,11 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The request of a visitor on the board: the items its order wants, each in a cell of the item
-/// grid. Dragged items dropped on the dialog's drop region fill the order once the player holds all
-/// of them.
+/// The request of a visitor on the board: the items its order wants. Dragged items dropped on the
+/// dialog's drop region fill the order once the player holds all of them.
 /// </summary>
 public class VisitorRequestViewModel : ViewModelBase
 {
-	/// <summary>The cell of one wanted item.</summary>
-	public VisitorRequestItemCellViewModel ItemCellPrefab;
-
-	/// <summary>Where the item cells are listed.</summary>
-	public UIGrid ItemGrid;
-
 	private VisitorSlotModel _model;
 	private bool _dropped;
 
@@ -33,19 +26,6 @@ public class VisitorRequestViewModel : ViewModelBase
 
 		VisitorRequestItemCellViewModel.DragEnd -= OnDragEnd;
 		VisitorRequestItemCellViewModel.DragEnd += OnDragEnd;
-
-		if (ItemCellPrefab != null && ItemGrid != null)
-		{
-			foreach (Transform cell in ItemGrid.transform.Cast<Transform>().ToList())
-			{
-				Destroy(cell.gameObject);
-			}
-			foreach (OrderTask task in Tasks)
-			{
-				NGUITools.AddChild(ItemGrid.gameObject, ItemCellPrefab.gameObject).GetComponent<VisitorRequestItemCellViewModel>().Initialize(this, task);
-			}
-			ItemGrid.Reposition();
-		}
 	}
 
 	protected override void OnDestroy()
