@@ -51,6 +51,64 @@ namespace Game.Tests
 			Assert.Equal("c4_board_2", Connect4EventV2Manager.Instance.Connect4Context.OfferSetManager.ActiveOfferSet.Id);
 		}
 
+		/// <summary>Reaches the event board's level and opens the event's main screen from the board on the farm: its order board.</summary>
+		static Connect4EventV2_OrderBoardViewModel OpenBoard()
+		{
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			return EventBoardPlay.OpenEventScreen(EventId).GetComponentInChildren<Connect4EventV2_OrderBoardViewModel>();
+		}
+
+		static void Tap(Component cell, string button)
+		{
+			UICamera.Notify(cell.transform.Find(button).gameObject, "OnClick", null);
+		}
+
+		[Fact]
+		public void TheEventBoardOpensTheBoardWhoseOffersFillOnlyWithTheItemsHeld()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4EventV2_OrderBoardViewModel board = OpenBoard();
+			Connect4EventV2_OrderBoardOfferViewModel[] cells = board.GetComponentsInChildren<Connect4EventV2_OrderBoardOfferViewModel>();
+			Assert.Equal(16, cells.Length);
+			Assert.All(cells, cell => Assert.Equal("wheat", cell.getItemId));
+			Connect4Offer offer = context.OfferSetManager.ActiveOfferSet.Offers[0];
+			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
+
+			Tap(cells[0], "FillButton");
+			EngineLoop.RunFrames(60);
+			Assert.Equal(Connect4OfferState.Incomplete, offer.State);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("c4_points"));
+
+			InventoryHelper.Currency.Add("wheat", 3, "test");
+			Tap(cells[0], "FillButton");
+			EngineLoop.RunFrames(60);
+			Assert.Equal(Connect4OfferState.Complete, offer.State);
+			Assert.Equal(1, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("c4_points"));
+		}
+
+		[Fact]
+		public void TheBoardsBuyThroughChargesOnceForABoard()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4EventV2_OrderBoardViewModel board = OpenBoard();
+			InventoryHelper.Currency.Add("cash", 65 - InventoryHelper.Currency.GetCount("cash"), "test");
+
+			for (int tap = 0; tap < 2; tap++)
+			{
+				Tap(board, "BuyThroughButton");
+				SVGenericMultifunctionDialog confirm = SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>();
+				if (confirm != null)
+				{
+					UICamera.Notify(confirm.transform.Find("Button0").gameObject, "OnClick", null);
+				}
+			}
+			Assert.Equal(35, InventoryHelper.Currency.GetCount("cash"));
+			Assert.True(context.OfferSetManager.ActiveOfferSet.DidBuythrough);
+		}
+
 		[Fact]
 		public void FillingARowSolvesTheBoardGrantsTheSubRewardWithTheSetsPointsAndLoadsTheNextSet()
 		{

@@ -24,7 +24,7 @@ namespace Game.Tests
 				Assert.Equal(0.5f, festival.phases.Single().buyThroughDiscount);
 				Assert.Equal(250, (int)SVProtoDatabase.GetSetting("StartingCoins"));
 				Assert.Equal("cash", GameProtoDatabase.GetHardCostCurrencyName());
-				Assert.Equal(4, SVProtoDatabase.GetDataByType<ProtoLevel>(false).Count);
+				Assert.Equal(10, SVProtoDatabase.GetDataByType<ProtoLevel>(false).Count);
 				Assert.Equal("WaitForSecondsAction", SVProtoDatabase.GetDataByTypeAndId<ProtoQuest>("quest_welcome").onStartActions[0].actionType);
 				Assert.NotNull(game.GetComponent<SchedulerManager>());
 				Assert.Same(SVLevelManager.Instance, game.GetComponent<SVLevelManager>());

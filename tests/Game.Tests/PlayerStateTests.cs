@@ -105,8 +105,8 @@ namespace Game.Tests
 				InventoryHelper.Currency.Add("xp", 25, "quest");
 				Assert.Equal(new[] { 2, 3 }, levels);
 				Assert.False(SVLevelManager.Instance.isEGOon());
-				InventoryHelper.Currency.Add("xp", 100, "quest");
-				Assert.Equal(4, SVLevelManager.GetMaxLevel());
+				InventoryHelper.Currency.Add("xp", 450, "quest");
+				Assert.Equal(10, SVLevelManager.GetMaxLevel());
 				Assert.True(SVLevelManager.Instance.isEGOon());
 			}
 			finally

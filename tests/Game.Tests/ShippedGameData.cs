@@ -32,6 +32,12 @@ namespace Game.Tests
 			datas["level_2"] = new ProtoLevel { level = 2, xpRequirement = 10 };
 			datas["level_3"] = new ProtoLevel { level = 3, xpRequirement = 30 };
 			datas["level_4"] = new ProtoLevel { level = 4, xpRequirement = 60 };
+			datas["level_5"] = new ProtoLevel { level = 5, xpRequirement = 100 };
+			datas["level_6"] = new ProtoLevel { level = 6, xpRequirement = 150 };
+			datas["level_7"] = new ProtoLevel { level = 7, xpRequirement = 210 };
+			datas["level_8"] = new ProtoLevel { level = 8, xpRequirement = 280 };
+			datas["level_9"] = new ProtoLevel { level = 9, xpRequirement = 360 };
+			datas["level_10"] = new ProtoLevel { level = 10, xpRequirement = 450 };
 			datas["coins"] = new ProtoInventoryItem { icon = "icon_coins" };
 			datas["cash"] = new ProtoInventoryItem { icon = "icon_cash" };
 			datas["xp"] = new ProtoInventoryItem { icon = "icon_xp" };
@@ -643,6 +649,7 @@ namespace Game.Tests
 			FarmBoard(datas);
 			SocialAndStore(datas);
 			TimedEvents(datas);
+			EventScreens(datas);
 			ClubsAndCruise(datas);
 			MiniGames(datas);
 			return new ProtoDatabase { datas = datas };
@@ -661,6 +668,12 @@ namespace Game.Tests
 		/// <summary>The timed events' and the leaderboards' data.</summary>
 		static void TimedEvents(Dictionary<string, ProtoData> datas)
 		{
+		}
+
+		/// <summary>The timed events' screens: their main screens' tabs and the event board's.</summary>
+		static void EventScreens(Dictionary<string, ProtoData> datas)
+		{
+			((ProtoEventV2)datas["c4_bingo"]).gemTabs = new[] { new ProtoEventV2GemTab { name = "Bingo_Tab_Board", icon = "icon_bingo_board", prefab = "UI-Prefabs-F2M/Bingo_OrderBoard" } };
 		}
 
 		/// <summary>The clubs' and the cruise ship's data.</summary>
