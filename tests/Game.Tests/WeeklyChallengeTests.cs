@@ -124,6 +124,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
 			Assert.Equal(1, context.Tournament.Leaderboard.GetLeaderboardSnapshotFromTimestamp(0).GetPlayerMember().Rank);
 			int cash = InventoryHelper.Currency.GetCount("cash");
+			game.Server.TimeOffsetSeconds = 0;
 			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
 			EngineLoop.RunFrames(60);
 			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
