@@ -12,7 +12,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheCraftingIntroStartsItsEventAndItsRewardCollectsThePhaseTheCoopBuildingShowsItsThemeAndTheBonusQuestRewardItsLootTable()
+		public void TheCraftingIntroStartsItsEventAndItsRewardCollectsThePhaseAndTheBonusQuestRewardShowsItsLootTable()
 		{
 			SVGameManager game = Boot();
 			InventoryHelper.Currency.Add("xp", 10, "test");
@@ -34,17 +34,25 @@ namespace Game.Tests
 			Assert.Equal("CraftingEventV2EndedState", StateMachineManager.GetStateName("event_harvest_festival"));
 			Assert.Equal(wheat + 3, InventoryHelper.Currency.GetCount("wheat"));
 
-			var building = new GameObject("CoopBoard").AddComponent<CoopEventV2_OrderBoardBuildingViewModel>();
-			building.Initialize(null, StateMachineManager.GetContext("coop_barn_raising"));
-			Assert.Equal(string.Empty, building.getThemeId);
-			MoveServerTimeTo(game, 1893456000 + 8 * 86400);
-			EngineLoop.RunFrames(1);
-			Assert.Equal("theme_dairy", building.getThemeId);
-
 			var bonus = new GameObject("BonusQuestReward").AddComponent<EventV2_BonusQuestRewarDialogViewModel>();
 			bonus.Initialize(null, new ProtoEventV2BonusQuest { lootTableId = "loot_harvest" });
 			Assert.Equal("icon_wheat", bonus.getRewardIcon);
 			Assert.Equal("Harvest Basket", bonus.getRewardName);
+		}
+
+		[Fact]
+		public void TheEventBoardOpensTheCoopEventsBuildingViewWithItsChallengesTheme()
+		{
+			SVGameManager game = Boot();
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			MoveServerTimeTo(game, 1893456000 + 8 * 86400);
+			EngineLoop.RunFrames(2);
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen("coop_barn_raising");
+			Assert.Equal("Coop_Main", main.GetComponent<SVDialog>().DialogId);
+			Assert.Equal("theme_dairy", main.GetComponentInChildren<CoopEventV2_OrderBoardBuildingViewModel>().getThemeId);
 		}
 	}
 }

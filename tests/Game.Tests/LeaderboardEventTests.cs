@@ -42,7 +42,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLeaderboardEventOpensRunsItsFirstStageAndPostsThePointsEarnedAsTheStagesScore()
+		public void TheLeaderboardEventOpensRunsItsFirstStageAndPostsThePointsEarnedAsTheStagesScoreThatItsMainScreenRanks()
 		{
 			SVGameManager game = BootPastWelcome();
 			Assert.Equal("LeaderboardEventV2NotStartedState", State());
@@ -59,14 +59,20 @@ namespace Game.Tests
 			InventoryHelper.Currency.Add("lb_points", 50, "test");
 			Assert.Equal(80, game.Server.Leaderboards.Ranking("lb_event_stage1", 0).Single(e => e.PlayerId == SVGameManager.PlayerIDString).Score);
 
-			var tab = new GameObject("Tab").AddComponent<LeaderboardEventV2_LeaderboardTabViewModel>();
-			tab.Initialize(null, context);
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			Assert.Equal("Leaderboard_Main", main.GetComponent<SVDialog>().DialogId);
+			var tab = main.GetComponentInChildren<LeaderboardEventV2_LeaderboardTabViewModel>();
 			Assert.Equal(2, tab.getPlayerPosition);
 			Assert.Equal(3, tab.getMemberCount);
 			Assert.Equal(new[] { "rival_2", SVGameManager.PlayerIDString, "rival_1" }, tab.getWorldleaderboardPlayerDataInfo.Select(p => p.PlayerId));
 			Assert.Equal("Harvest Fair: Week 1", tab.getPhaseName);
-			var info = new GameObject("Info").AddComponent<LeaderboardEventV2_InfoTabViewModel>();
-			info.Initialize(null, context);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[1].gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+			Assert.Null(main.GetComponentInChildren<LeaderboardEventV2_LeaderboardTabViewModel>());
+			var info = main.GetComponentInChildren<LeaderboardEventV2_InfoTabViewModel>();
 			Assert.Equal(new[] { Start, Start + 4 * 86400 }, info.getStageStartDates);
 			Assert.Equal(new[] { Start + 3 * 86400, Start + 7 * 86400 }, info.getStageEndDates);
 		}

@@ -686,6 +686,21 @@ namespace Game.Tests
 		static void EventScreens(Dictionary<string, ProtoData> datas)
 		{
 			((ProtoEventV2)datas["c4_bingo"]).gemTabs = new[] { new ProtoEventV2GemTab { name = "Bingo_Tab_Board", icon = "icon_bingo_board", prefab = "UI-Prefabs-F2M/Bingo_OrderBoard" } };
+			((ProtoEventV2)datas["lb_event"]).gemTabs = new[]
+			{
+				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Leaderboard", icon = "icon_tab_leaderboard", prefab = "UI-Prefabs-F2M/Leaderboard_LeaderboardTab" },
+				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Info", icon = "icon_tab_info", prefab = "UI-Prefabs-F2M/Leaderboard_InfoTab" }
+			};
+			ProtoEventV2 weekly = (ProtoEventV2)datas["weekly_challenge"];
+			weekly.GemDialog = "UI-Prefabs-F2M/WeeklyChallenge_Main";
+			weekly.gemTabs = new[]
+			{
+				new ProtoEventV2GemTab { name = "WeeklyChallenge_Tab_LastWeek", icon = "icon_tab_lastweek", prefab = "UI-Prefabs-F2M/WeeklyChallenge_LastWeekResult" },
+				new ProtoEventV2GemTab { name = "WeeklyChallenge_Tab_Buffs", icon = "icon_tab_buffs", prefab = "UI-Prefabs-F2M/WeeklyChallenge_Buffs" }
+			};
+			ProtoEventV2 coop = (ProtoEventV2)datas["coop_barn_raising"];
+			coop.GemDialog = "UI-Prefabs-F2M/Coop_Main";
+			coop.gemTabs = new[] { new ProtoEventV2GemTab { name = "Coop_Tab_OrderBoard", icon = "icon_tab_orderboard", prefab = "UI-Prefabs-F2M/Coop_OrderBoardBuilding" } };
 		}
 
 		/// <summary>The clubs' and the cruise ship's data.</summary>

@@ -85,14 +85,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLastWeeksResultAndTheBuffsScreensShowTheTopThreeThePlayersRankTheLeagueChangeAndTheReels()
+		public void TheEventBoardOpensTheLastWeeksResultAndTheBuffsScreensWithTheTopThreeThePlayersRankTheLeagueChangeAndTheReels()
 		{
 			SVGameManager game = BootPastWelcome();
-			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			StartWeek(game);
 			PlayWeek(game);
 
-			var result = new GameObject("Result").AddComponent<WCTournament_LastWeekResultViewModel>();
-			result.Initialize(null, context.Tournament);
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			var result = main.GetComponentInChildren<WCTournament_LastWeekResultViewModel>();
 			Assert.Equal(new[] { "rival_1", SVGameManager.PlayerIDString, "rival_2" }, result.GetMembers.Select(m => m.PlayerId));
 			Assert.Equal(2, result.getLastRank);
 			Assert.Equal(250, result.getLastScore);
@@ -101,8 +104,8 @@ namespace Game.Tests
 			Assert.Equal("icon_league_bronze", result.getLastLeagueIcon);
 			Assert.Equal("I", result.getLastLeagueNumber);
 
-			var buffs = new GameObject("Buffs").AddComponent<WCTournament_BuffsViewModel>();
-			buffs.Initialize(null, context.Tournament);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[1].gameObject, "OnClick", null);
+			var buffs = main.GetComponentInChildren<WCTournament_BuffsViewModel>();
 			Assert.Equal("wc_reel_loot", buffs.GetReels.Single().ProtoData.lootTableId);
 			Assert.True(buffs.IsItemFreeSpin("wc_reel_boost"));
 			Assert.False(buffs.IsItemFreeSpin("cash"));
