@@ -115,6 +115,7 @@ namespace Game.Tests
 			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
 			long week = context.ChallengeStartTimestamp;
 			PlayWeek(game);
+			game.Server.TimeOffsetSeconds = 0;
 			EngineLoop.Reset();
 			game = BootPastWelcome();
 
