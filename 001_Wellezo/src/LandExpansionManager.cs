@@ -5,9 +5,10 @@ using UnityEngine;
 /// <summary>
 /// The land plots of the farm (ProtoLandExpansion, their ids built from their grid x and y): which
 /// the player bought, buying one for its cost, and the timed sale the settings describe, which puts
-/// plots on sale at a discount and rewards the fifth plot bought on it. Kept in the player's save.
+/// plots on sale at a discount and rewards the fifth plot bought on it. The plot whose pollution is
+/// highlighted is cleared with the gloom vacuum, which makes it the player's. Kept in the player's save.
 /// </summary>
-public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
+public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2, IToolInteractDelegate
 {
 	/// <summary>Plots bought on one sale that unlock its reward.</summary>
 	public const int UNLOCKED_SALE_REWARD_COUNT = 5;
@@ -157,13 +158,18 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 
 	/// <summary>
 	/// A tap on a plot not yet bought asks the player to buy it for its cost (true: the tap is
-	/// handled); a bought plot leaves the tap to what stands on it (false).
+	/// handled), or, on the plot whose pollution is highlighted, takes out the gloom vacuum over it;
+	/// a bought plot leaves the tap to what stands on it (false).
 	/// </summary>
 	public bool OnTapWorld(ProtoLandExpansion expansion)
 	{
 		if (expansion == null || IsPurchased(expansion.id))
 		{
 			return false;
+		}
+		if (expansion.id == HighlightedPollution)
+		{
+			return GloomVacuumController.Instance.EnterInteractionMode(GloomVacuumController.ToolItem, 0, gameObject, false, null);
 		}
 		if (!CanExpand(expansion))
 		{
@@ -184,6 +190,19 @@ public class LandExpansionManager : MonoBehaviour, IUserBlobCallbacks2
 	public void HighlightPollution(string id)
 	{
 		HighlightedPollution = GetLandExpansion(id) == null ? null : id;
+	}
+
+	/// <summary>The gloom vacuum used on the highlighted plot clears its gloom: the plot is the player's, free.</summary>
+	public bool OnInteract(string tool)
+	{
+		if (tool != GloomVacuumController.ToolItem || HighlightedPollution == null || IsPurchased(HighlightedPollution))
+		{
+			return false;
+		}
+		_purchased.Add(HighlightedPollution);
+		HighlightedPollution = null;
+		SVGameManager.RequestSaveUserBlob();
+		return true;
 	}
 
 	/// <summary>Unlocks, free, every plot not yet bought that holds the point of interest; gives how many.</summary>

@@ -251,35 +251,18 @@ namespace Game.Tests
 			Assert.Equal(30, Connect4EventV2Manager.Instance.RewardsEarned.Single().Quantity);
 		}
 
-		/// <summary>A board object whose touch opens the shovel's tool window over it; the shovel used on it is counted.</summary>
-		class Pump : SVTouchBehavior, IToolInteractDelegate
-		{
-			public int Used;
-
-			public override bool OnTouch(SVGestureEvent gesture)
-			{
-				return ToolInteractController.Instance.EnterInteractionMode("shovel", 0, gameObject, true, null);
-			}
-
-			public bool OnInteract(string tool)
-			{
-				Used++;
-				return tool == "shovel";
-			}
-		}
+		/// <summary>The shipped pump on the farm, whose tap takes out its wrench.</summary>
+		const string Pump = "WaterPump(Clone)";
 
 		[Fact]
 		public void TheFourScriptedActionsRunInAnActionSequence()
 		{
 			StartEvent(Boot());
-			GameObject pump = new GameObject("pump");
-			pump.AddComponent<SVTouchDelegate>();
-			Pump used = pump.AddComponent<Pump>();
 			var script = new SVActionSequence("Forced", new[]
 			{
 				new SVProtoAction { actionType = "OpenMainConnectRewardMOTD" },
 				new SVProtoAction { actionType = "OpenSubRewardConnectRewardMOTD", param1 = "2" },
-				new SVProtoAction { actionType = "ForceUseToolAction", param1 = "pump" },
+				new SVProtoAction { actionType = "ForceUseToolAction", param1 = Pump },
 				new SVProtoAction { actionType = "WaitForAllDialogsClosedAction" }
 			});
 			script.Update();
@@ -289,12 +272,11 @@ namespace Game.Tests
 			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
 			Assert.Equal(2, Connect4EventV2Manager.Instance.LastWonReward);
 			ToolInteractionWindow tool = ToolInteractController.Instance.ToolUI;
-			Assert.Equal("shovel", tool.ToolItem);
+			Assert.Equal("wrench", tool.ToolItem);
 			Assert.False(script.IsComplete);
 
 			Assert.True(tool.DoInteraction());
 			script.Update();
-			Assert.Equal(1, used.Used);
 			Assert.False(script.IsComplete);
 			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(2);
@@ -306,10 +288,8 @@ namespace Game.Tests
 		public void AForcedToolClosedBeforeItIsUsedStartsItsSequenceAgain()
 		{
 			Boot();
-			GameObject pump = new GameObject("pump");
-			pump.AddComponent<SVTouchDelegate>();
-			Pump used = pump.AddComponent<Pump>();
-			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = "pump" } });
+			EngineLoop.RunFrames(1);
+			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = Pump } });
 			script.Update();
 			ToolInteractController.Instance.EndInteractionMode();
 			Assert.True(ToolFlow.onPrematureToolEnd);
@@ -321,7 +301,23 @@ namespace Game.Tests
 			script.Update();
 			Assert.False(ToolFlow.onPrematureToolEnd);
 			Assert.True(script.IsComplete);
-			Assert.Equal(1, used.Used);
+		}
+
+		[Fact]
+		public void AForcedToolOnAPollutedPlotIsTheGloomVacuumWhichClearsThePlot()
+		{
+			Boot();
+			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = "expansion_2_0" } });
+			script.Update();
+			ToolInteractionWindow vacuum = ToolInteractController.Instance.ToolUI;
+			Assert.Equal(GloomVacuumController.ToolItem, vacuum.ToolItem);
+			Assert.Empty(SVUIManager.Instance.GetOpenDialogs());
+
+			Assert.True(vacuum.DoInteraction());
+			script.Update();
+			Assert.True(script.IsComplete);
+			Assert.True(LandExpansionManager.Instance.IsPurchased("expansion_2_0"));
+			Assert.False(LandExpansionManager.Instance.IsPurchased("expansion_1_0"));
 		}
 	}
 }

@@ -367,7 +367,7 @@ namespace Game.Tests
 				additionalActivationCosts = new KeyValuePair<string, int>[0],
 				socialboostType = "harvest"
 			};
-			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3,cruise_dock 5.8 1.5,cruise_ship 5.5 3.8,waterfall_board -5.5 -3,daily_login_bonus_prop -5.5 4,watch_to_earn_prop -5.5 0.5,visitor_node -2 2,visitor_node 2 2,visitor_node -1 -1.3" };
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3,cruise_dock 5.8 1.5,cruise_ship 5.5 3.8,waterfall_board -5.5 -3,daily_login_bonus_prop -5.5 4,watch_to_earn_prop -5.5 0.5,visitor_node -2 2,visitor_node 2 2,visitor_node -1 -1.3,water_pump 0 -5" };
 			datas["farm_path"] = new ProtoBuilding { prefab = "Buildings/FarmPath" };
 			datas["daily_chest"] = new ProtoTreasureChest { prefab = "Props/DailyTreasureChest", lootTableId = "daily_chest_loot" };
 			datas["daily_chest_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 40 } } };
@@ -665,6 +665,7 @@ namespace Game.Tests
 			datas["daily_login_bonus_prop"] = new ProtoBuilding { prefab = "Props/DailyLoginBonus" };
 			datas["watch_to_earn_prop"] = new ProtoBuilding { prefab = "Props/WatchToEarn" };
 			datas["visitor_node"] = new ProtoBuilding { prefab = "CruiseShip/VisitorSpawnNode" };
+			datas["water_pump"] = new ProtoMill { groupName = "water_pump", prefab = "Buildings/WaterPump", recipeList = new ProtoMillRecipe[0] };
 		}
 
 		/// <summary>The social side's, the store's and the boosts' data.</summary>
