@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 using Solid.State;
@@ -257,7 +258,7 @@ public class Connect4EventV2Manager : EventTypeV2Manager
 	public int LastWonReward { get; set; }
 
 	/// <summary>
-	/// The prize box rewards of the board just solved.
+	/// The prize box rewards of the board just solved, kept in the save until the chest is collected.
 	/// </summary>
 	public List<IGrantableReward> RewardsEarned { get; private set; }
 
@@ -412,6 +413,15 @@ public class Connect4EventV2Manager : EventTypeV2Manager
 		data.Add("double", DoubleBingoCount);
 		data.Add("triple", TripleBingoCount);
 		data.Add("buyThrough", TripleBingoBuyThrough);
+		BlobSaveList rewardsEarned = new BlobSaveList();
+		foreach (IGrantableReward reward in RewardsEarned)
+		{
+			BlobSaveDictionary saved = new BlobSaveDictionary();
+			saved.Add("item", reward.ItemId);
+			saved.Add("amount", reward.Quantity);
+			rewardsEarned.Add(saved);
+		}
+		data.Add("rewardsEarned", rewardsEarned);
 		return data;
 	}
 
@@ -426,6 +436,14 @@ public class Connect4EventV2Manager : EventTypeV2Manager
 			DoubleBingoCount = Convert.ToInt32(membersAndValues["double"]);
 			TripleBingoCount = Convert.ToInt32(membersAndValues["triple"]);
 			TripleBingoBuyThrough = Convert.ToInt32(membersAndValues["buyThrough"]);
+		}
+		RewardsEarned.Clear();
+		if (membersAndValues.TryGetValue("rewardsEarned", out value) && value is List<object>)
+		{
+			foreach (Dictionary<string, object> saved in (value as List<object>).OfType<Dictionary<string, object>>())
+			{
+				RewardsEarned.Add(new ItemReward(saved["item"] as string, Convert.ToInt32(saved["amount"])));
+			}
 		}
 	}
 }

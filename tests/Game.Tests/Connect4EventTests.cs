@@ -19,13 +19,29 @@ namespace Game.Tests
 			game.Server.TimeOffsetSeconds = time - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		/// <summary>Boots, opens the shipped event on the server's clock and plays its intro tutorial.</summary>
+		const string IntroText = "Bingo is here! Fill the orders on its board to complete lines and win prizes.";
+
+		/// <summary>Taps the button of the open message that says the text.</summary>
+		static void TapMessage(string text)
+		{
+			SVGenericMultifunctionDialog message = null;
+			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
+			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>Taps the button of the open dialog that carries the view model.</summary>
+		static void Tap<T>(string button) where T : Component
+		{
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<T>().transform.Find(button).gameObject, "OnClick", null);
+		}
+
+		/// <summary>Boots, opens the shipped event on the server's clock and plays its intro tutorial by its tap.</summary>
 		static Connect4EventV2Manager.EventContext StartEvent(SVGameManager game)
 		{
 			MoveServerTimeTo(game, Connect4EventV2Manager.Instance.Connect4Context.StartTimestamp + 60);
 			EngineLoop.RunFrames(2);
-			QuestHooks.RaiseGenericQuestEvent("c4_intro_read");
-			EngineLoop.RunFrames(1);
+			TapMessage(IntroText);
 			return Connect4EventV2Manager.Instance.Connect4Context;
 		}
 
@@ -44,8 +60,8 @@ namespace Game.Tests
 			Assert.True(SVQuestManager.isQuestActive("c4_intro"));
 			Assert.True(Connect4EventV2Manager.Instance.FTUEStarted);
 
-			QuestHooks.RaiseGenericQuestEvent("c4_intro_read");
-			EngineLoop.RunFrames(1);
+			TapMessage(IntroText);
+			Assert.True(SVQuestManager.isQuestCompleted("c4_intro"));
 			Assert.Equal("Connect4EventV2ActiveState", State());
 			Assert.Equal(PhaseStates.InProgress, Connect4EventV2Manager.Instance.Connect4Context.CurrentPhase.state);
 			Assert.Equal("c4_board_2", Connect4EventV2Manager.Instance.Connect4Context.OfferSetManager.ActiveOfferSet.Id);
@@ -69,8 +85,8 @@ namespace Game.Tests
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
 			Assert.Equal(8, InventoryHelper.Currency.GetCount("c4_points"));
 
-			GameObject chest = SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "Bingo_EndOfRound_Reward").gameObject;
-			chest.AddComponent<Connect4EventV2SubRewardViewModel>().collect();
+			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
+			Tap<Connect4EventV2SubRewardViewModel>("CollectButton");
 
 			Assert.Equal("Connect4EventV2ActiveState", State());
 			Assert.Equal(8 + 5, InventoryHelper.Currency.GetCount("c4_points"));
@@ -78,6 +94,31 @@ namespace Game.Tests
 			Assert.Equal(1, Connect4EventV2Manager.Instance.SingleBingoCount);
 			Assert.Equal("c4_board_1", context.OfferSetManager.ActiveOfferSet.Id);
 			Assert.DoesNotContain(context.OfferSetManager.ActiveOfferSet.Offers, o => o.State == Connect4OfferState.Complete);
+		}
+
+		[Fact]
+		public void ASolvedBoardsChestLeftUncollectedAtARestartIsStillPaidByItsButton()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			InventoryHelper.Currency.Add("wheat", 8, "test");
+			foreach (Connect4Offer offer in context.OfferSetManager.ActiveOfferSet.Offers.Take(4))
+			{
+				Connect4EventV2PurchaseManager.SellOffer(context, offer, Vector3.zero, offer.Points, false);
+			}
+			EngineLoop.RunFrames(90);
+			Assert.Equal("Connect4EventV2SubRewardState", State());
+			int points = InventoryHelper.Currency.GetCount("c4_points");
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			Assert.Equal("Connect4EventV2SubRewardState", State());
+			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
+			Tap<Connect4EventV2SubRewardViewModel>("CollectButton");
+			Assert.Equal(points + 5, InventoryHelper.Currency.GetCount("c4_points"));
+			Assert.Equal(coins + 10, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal("Connect4EventV2ActiveState", State());
 		}
 
 		[Fact]
@@ -95,8 +136,7 @@ namespace Game.Tests
 			Assert.Equal("Connect4EventV2RewardState", State());
 			Assert.Equal(25, Connect4EventV2Manager.Instance.Connect4Context.currentScore);
 			Assert.True(new ProtoExpression("isStateMachineActiveForMe('c4_bingo')").EvaluateOrDefault(false));
-			Connect4EventV2_RewardViewModel reward = SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>();
-			reward.collect();
+			Tap<Connect4EventV2_RewardViewModel>("CollectButton");
 			Assert.Equal(1, Connect4EventV2Manager.Instance.Connect4Context.PhaseIndex);
 			Assert.Equal("Connect4EventV2ActiveState", State());
 		}
@@ -114,7 +154,7 @@ namespace Game.Tests
 			Assert.Equal("Connect4EventV2RewardState", State());
 			Connect4EventV2_RewardViewModel reward = SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>();
 			Assert.Equal(5, reward.PeekRewards()["cash"]);
-			reward.collect();
+			Tap<Connect4EventV2_RewardViewModel>("CollectButton");
 			reward.collect();
 			Assert.Equal(cash + 5, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal(1, context.PhaseIndex);
@@ -123,9 +163,8 @@ namespace Game.Tests
 			InventoryHelper.Currency.Add("c4_points", 20, "test");
 			Assert.Equal("Connect4EventV2EndSequenceState", State());
 			Assert.True(SVQuestManager.isQuestActive("c4_end"));
-			QuestHooks.RaiseGenericQuestEvent("c4_end_read");
-			EngineLoop.RunFrames(1);
-			SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>().collect();
+			TapMessage("Bingo is over. Thank you for playing!");
+			Tap<Connect4EventV2_RewardViewModel>("CollectButton");
 			Assert.Equal("Connect4EventV2CompleteState", State());
 			Assert.True(context.DidWinEvent);
 			Assert.Equal(3, InventoryHelper.Currency.GetCount("egg"));
@@ -165,7 +204,7 @@ namespace Game.Tests
 				Assert.True(board.DidBuythrough);
 				Assert.Equal("Connect4EventV2SubRewardState", State());
 
-				SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "Bingo_EndOfRound_Reward").gameObject.AddComponent<Connect4EventV2SubRewardViewModel>().collect();
+				Tap<Connect4EventV2SubRewardViewModel>("CollectButton");
 				Assert.Equal(20, InventoryHelper.Currency.GetCount("c4_points"));
 				Assert.Equal(1, Connect4EventV2Manager.Instance.TripleBingoBuyThrough);
 				Assert.Equal(5, InventoryHelper.Currency.GetCount("cash"));

@@ -150,13 +150,23 @@ namespace Game.Tests
 			{
 				questLine = "c4_ftue",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("c4_intro_task", "c4_intro") { type = QuestTaskType.GenericEvent, param = "c4_intro_read", amount = 1 } }
+				tasks = new[] { new ProtoQuestTask("c4_intro_task", "c4_intro") { type = QuestTaskType.GenericEvent, param = "c4_intro_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "c4_intro_body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "c4_intro_read" }
+				}
 			};
 			datas["c4_end"] = new ProtoQuest
 			{
 				questLine = "c4_ftue",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("c4_end_task", "c4_end") { type = QuestTaskType.GenericEvent, param = "c4_end_read", amount = 1 } }
+				tasks = new[] { new ProtoQuestTask("c4_end_task", "c4_end") { type = QuestTaskType.GenericEvent, param = "c4_end_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "c4_end_body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "c4_end_read" }
+				}
 			};
 			datas["c4_bingo"] = new ProtoConnect4EventV2
 			{
@@ -203,7 +213,12 @@ namespace Game.Tests
 				{
 					questLine = "lb_ftue",
 					autoComplete = true,
-					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } }
+					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } },
+					onStartActions = new[]
+					{
+						new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = quest + "_body", param2 = "Okay" },
+						new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = quest + "_read" }
+					}
 				};
 			}
 			datas["lb_boost_50"] = new ProtoInventoryItem { icon = "icon_lb_boost_50" };
@@ -256,7 +271,12 @@ namespace Game.Tests
 			{
 				questLine = "wc_ftue",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("wc_intro_task", "wc_intro") { type = QuestTaskType.GenericEvent, param = "wc_intro_read", amount = 1 } }
+				tasks = new[] { new ProtoQuestTask("wc_intro_task", "wc_intro") { type = QuestTaskType.GenericEvent, param = "wc_intro_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "wc_intro_body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "wc_intro_read" }
+				}
 			};
 			datas["weekly_challenge"] = new ProtoWeeklyChallengeEventV2
 			{
