@@ -270,12 +270,6 @@ public class LeaderboardEventV2Manager : EventTypeV2Manager
 
 	protected override void StartMachine(string savedStateName)
 	{
-		// The reward dialog carries its view model, as OpenEventDialog gives the event's dialogs theirs.
-		SVDialog rewardDialog = SVUIManager.Instance.GetCustomDialogPrefab(GetContext().ProtoEventV2.RewardDialog);
-		if (rewardDialog != null && rewardDialog.GetComponent<LeaderboardEventV2_RewardDialogViewModel>() == null)
-		{
-			rewardDialog.gameObject.AddComponent<LeaderboardEventV2_RewardDialogViewModel>();
-		}
 		if (string.IsNullOrEmpty(savedStateName) || savedStateName == StateMachineStateBase.UNDEFINED_STATE)
 		{
 			_machine.Start();

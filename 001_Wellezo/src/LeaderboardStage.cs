@@ -109,7 +109,8 @@ public class LeaderboardStage
 
 	/// <summary>
 	/// Posts the score and reads the player's rank, the player count and, when asked, the world
-	/// and friends' leaderboards; a final sync marks the stage's final score as synced.
+	/// and friends' leaderboards; a final sync marks the stage's final score as synced and records
+	/// the rank and player count it read as the final ones.
 	/// </summary>
 	public void SyncScore(bool isFinal, Action<bool> onSynced, bool readLeaderboards)
 	{
@@ -119,6 +120,11 @@ public class LeaderboardStage
 			if (success)
 			{
 				Read(args.ResponseContainer.Data);
+				if (isFinal)
+				{
+					finalRank = rank;
+					finalCardinality = cardinality;
+				}
 				finalScoreSynced |= isFinal;
 				if (readLeaderboards)
 				{

@@ -17,8 +17,7 @@ namespace Game.Tests
 		static SVGameManager BootInClub(out Club club)
 		{
 			SVGameManager game = Boot();
-			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>() != null, 60));
-			TapDialogButton();
+			TapDialogButton("Welcome to your farm!");
 			club = new Club { Name = "Sunny Club", Description = "Sun and sand", Banner = "flag_02", Language = "en_US", MedianBuckets = new int[3] };
 			Assert.Equal("SUCCESS", game.Server.Guilds.Create("200", club));
 			AllianceManager.JoinAlliance(new AllianceInfo(new GuildDataModel { GuildId = club.Id }), null);
@@ -32,9 +31,11 @@ namespace Game.Tests
 			game.Server.TimeOffsetSeconds = time - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		static void TapDialogButton()
+		/// <summary>Taps the button of the open message that begins with the text (the timed events' intros open beside the cruise's).</summary>
+		static void TapDialogButton(string text)
 		{
-			SVGenericMultifunctionDialog dialog = SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>();
+			SVGenericMultifunctionDialog dialog = null;
+			Assert.True(EngineLoop.RunUntil(() => (dialog = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).LastOrDefault(d => d != null && d.Label("Body").text.StartsWith(text))) != null, 300));
 			UICamera.Notify(dialog.transform.Find("Button0").gameObject, "OnClick", null);
 		}
 
@@ -48,8 +49,7 @@ namespace Game.Tests
 			CruiseShipIntroState.RaiseHUDBUttonClicked();
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroFTUEState, 100));
 			CruiseShipIntroFTUEState.RaiseStartFtue();
-			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>() != null, 60));
-			TapDialogButton();
+			TapDialogButton("Your club's cruise ship is in!");
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipActiveState, 60));
 			return manager;
 		}
@@ -83,9 +83,7 @@ namespace Game.Tests
 			card.OnOkayClick();
 			Assert.True(SVQuestManager.isQuestActive("FTUE_Cruise_Ship"));
 			card.MotdMainDialog.DismissCardNow(card);
-			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>() != null, 60));
-			Assert.StartsWith("Your club's cruise ship is in!", SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().Label("Body").text);
-			TapDialogButton();
+			TapDialogButton("Your club's cruise ship is in!");
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipActiveState, 60));
 			Assert.True(ship.ShouldShowShipObject);
 			Assert.Equal("UI-Prefabs-F2M/CruiseShip/CruiseShip_Main", ship.DialogToOpen);
@@ -312,6 +310,9 @@ namespace Game.Tests
 			SVGameManager game = BootInClub(out Club club);
 			game.Server.Leaderboards.Post("cruise_guild---cruise_1", 0, "club_rival", 60);
 			CruiseShipManager manager = ActivateCruise(game);
+			// The timed events that open with the cruise show their intros, which would stand in front of its result.
+			TapDialogButton("Bingo is here!");
+			TapDialogButton("The Harvest Fair has begun!");
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
 			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
 			Assert.True(EngineLoop.RunUntil(() => manager.MyContext.CurrentCruise.GuildLeaderboard.IsSuccessfullyInitialized, 200));

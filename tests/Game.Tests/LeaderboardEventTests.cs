@@ -29,14 +29,36 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>Opens the event on the server's clock at that time and plays the stage's intro.</summary>
+		const string Intro1 = "The Harvest Fair has begun! Earn Fair Points to climb its leaderboard.";
+		const string Intro2 = "Week 2 of the Harvest Fair has begun: a new leaderboard awaits!";
+
+		/// <summary>Taps the button of the open message that says the text.</summary>
+		static void TapMessage(string text)
+		{
+			SVGenericMultifunctionDialog message = null;
+			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
+			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
+		}
+
+		static void Tap(Component dialog, string button)
+		{
+			UICamera.Notify(dialog.transform.Find(button).gameObject, "OnClick", null);
+		}
+
+		/// <summary>Opens the event on the server's clock at that time and plays the stage's intro by its tap.</summary>
 		static LeaderboardEventV2Manager.EventContext PlayStage(SVGameManager game, long time, string intro)
 		{
 			MoveServerTimeTo(game, time);
+			EngineLoop.RunFrames(2);
+			if (StateMachineManager.GetStateName("c4_bingo") == "Connect4EventV2TutorialState")
+			{
+				// Bingo opens with the fair, and the fair's stage waits behind its intro.
+				TapMessage("Bingo is here! Fill the orders on its board to complete lines and win prizes.");
+			}
 			EngineLoop.RunFrames(190);
 			Assert.Equal("LeaderboardEventV2ReadyState", State());
-			QuestHooks.RaiseGenericQuestEvent(intro + "_read");
-			EngineLoop.RunFrames(1);
+			TapMessage(intro);
 			Assert.Equal("LeaderboardEventV2ActiveState", State());
 			return LeaderboardEventV2Manager.Instance.GetContext();
 		}
@@ -50,7 +72,7 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			Assert.Equal("LeaderboardEventV2ActiveForAllState", State());
 
-			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, "lb_intro_1");
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
 			Assert.Equal(0, context.StageIndex);
 			Assert.Equal("tier_a", context.PersonalGoalTierValue[0]);
 			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_1", 50);
@@ -85,7 +107,7 @@ namespace Game.Tests
 		{
 			SVGameManager game = BootPastWelcome();
 			new GameObject("Camera").AddComponent<Camera>();
-			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, "lb_intro_1");
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
 			for (int i = 1; i <= 9; i++)
 			{
 				game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_" + i, 10 * i);
@@ -93,18 +115,23 @@ namespace Game.Tests
 			InventoryHelper.Currency.Add("lb_points", 95, "test");
 			int cash = InventoryHelper.Currency.GetCount("cash");
 
-			LeaderboardEventV2_RewardDialogViewModel reward = EndStage(game, Start + 3 * 86400 + 60);
+			MoveServerTimeTo(game, Start + 3 * 86400 + 60);
+			Assert.True(EngineLoop.RunUntil(() => context.CurrentStageData.finalScoreSynced, 190));
+			// A score posted after the stage's final sync counts neither for the place nor for the player count.
+			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_late", 500);
+			LeaderboardEventV2_RewardDialogViewModel reward = null;
+			Assert.True(EngineLoop.RunUntil(() => (reward = SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>()) != null, 190));
 			Assert.Equal("gold", reward.getTierId);
 			Assert.Equal(1, reward.getFinalPosition);
 			Assert.Equal(10, reward.getFinalCardinality);
-			reward.collect();
+			Tap(reward, "CollectButton");
 			reward.collect();
 			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal("LeaderboardEventV2CoolDownState", State());
 			EngineLoop.RunFrames(100);
 			Assert.Equal("LeaderboardEventV2CoolDownState", State());
 
-			PlayStage(game, Start + 4 * 86400 + 60, "lb_intro_2");
+			PlayStage(game, Start + 4 * 86400 + 60, Intro2);
 			Assert.Equal(1, context.StageIndex);
 			for (int i = 1; i <= 4; i++)
 			{
@@ -114,15 +141,14 @@ namespace Game.Tests
 			int coins = InventoryHelper.Currency.GetCount("coins");
 			reward = EndStage(game, Start + 7 * 86400 + 60);
 			Assert.Equal("notrophy", reward.getTierId);
-			reward.collect();
+			Tap(reward, "CollectButton");
 			Assert.Equal(coins + 10, InventoryHelper.Currency.GetCount("coins"));
 			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
 
 			EngineLoop.RunFrames(100);
 			Assert.Equal("LeaderboardEventV2EndSequenceState", State());
 			Assert.True(SVQuestManager.isQuestActive("lb_end"));
-			QuestHooks.RaiseGenericQuestEvent("lb_end_read");
-			EngineLoop.RunFrames(1);
+			TapMessage("The Harvest Fair is over. Thank you for taking part!");
 			Assert.Equal("LeaderboardEventV2EndState", State());
 			Assert.False(context.ActiveForMe);
 			Assert.Equal(-1, context.StageIndex);
@@ -132,7 +158,7 @@ namespace Game.Tests
 		public void TheStagesScoreAndTheRewardStateSurviveARestartAndTheRewardIsPaidOnce()
 		{
 			SVGameManager game = BootPastWelcome();
-			PlayStage(game, Start + 60, "lb_intro_1");
+			PlayStage(game, Start + 60, Intro1);
 			InventoryHelper.Currency.Add("lb_points", 70, "test");
 			EngineLoop.RunFrames(1);
 			EngineLoop.Reset();
@@ -149,7 +175,7 @@ namespace Game.Tests
 			Assert.Equal("LeaderboardEventV2RewardState", State());
 			MoveServerTimeTo(game, Start + 3 * 86400 + 60);
 			EngineLoop.RunFrames(190);
-			SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>().collect();
+			Tap(SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>(), "CollectButton");
 			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal("LeaderboardEventV2CoolDownState", State());
 			Assert.True(LeaderboardEventV2Manager.Instance.GetContext().GetStageData(0).isRewarded);
@@ -159,7 +185,7 @@ namespace Game.Tests
 		public void TheOfferSlotsTimedOrderDeliveryActivatesTheEventsPointsBoost()
 		{
 			SVGameManager game = BootPastWelcome();
-			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, "lb_intro_1");
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
 			var slot = new GameObject("OfferSlot").AddComponent<LeaderboardEventV2_OfferSlotViewModel>();
 			slot.Initialize(null, "lb_event_orderboard", 0);
 			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
