@@ -334,6 +334,8 @@ namespace Game.Tests
 			EngineLoop.Reset();
 			Boot();
 			manager = CruiseShipManager.Instance;
+			// The leaderboard event that ended while the player was away shows its end message in front of the cruise's result.
+			TapDialogButton("The Harvest Fair is over.");
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>() != null, 300));
 			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
 			Assert.Equal(1, placement.Rank);
