@@ -71,6 +71,7 @@ namespace Game.Tests
 			{
 				questLine = "ftue",
 				isFTUE = true,
+				autoStart = true,
 				autoComplete = true,
 				tasks = new[] { new ProtoQuestTask("tos_task", "quest_tos") { type = QuestTaskType.GenericEvent, param = "tos_done", amount = 1 } },
 				onStartActions = new[]
@@ -682,6 +683,11 @@ namespace Game.Tests
 		/// <summary>The social side's, the store's and the boosts' data.</summary>
 		static void SocialAndStore(Dictionary<string, ProtoData> datas)
 		{
+			Dictionary<string, string> dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
+			dialogs["FriendsConnectDialog"] = "UI-Prefabs/FriendsConnect";
+			dialogs["SocialBoostBuyViewModel"] = "UI-Prefabs/SocialBoostBuy";
+			dialogs["SocialBoostBuyConfirmViewModel"] = "UI-Prefabs/SocialBoostBuyConfirm";
+			datas["motd_avatar"] = new ProtoMotd { cardType = MotdCardType.GenericIntro, prefab = "UI-Prefabs/AvatarMOTD", levelRequirement = 1 };
 		}
 
 		/// <summary>The timed events' and the leaderboards' data.</summary>
@@ -703,7 +709,8 @@ namespace Game.Tests
 			{
 				prefabNameFromComponentType = new Dictionary<string, string>
 				{
-					{ "CatchTheMonkeyRoundIntroViewModel", "UI-Prefabs-F2M/CatchTheMonkey/CTMRoundIntro" }
+					{ "CatchTheMonkeyRoundIntroViewModel", "UI-Prefabs-F2M/CatchTheMonkey/CTMRoundIntro" },
+					{ "TOSFirstTimeDialog", "UI-Prefabs/TOSFirstTimeDialog" }
 				}
 			};
 		}
