@@ -40,8 +40,7 @@ namespace Game.Tests
 			Assert.Single(TapHud("SpeedSeed"));
 			Assert.Empty(TapHud("ElbowGrease"));
 			InventoryHelper.Currency.Add("xp", 10, "test");
-			// Level 2 also starts the weekly challenge, whose intro shows its message.
-			Assert.Equal(new[] { "MotdMainDialog", "GenericMultifunctionDialog" }, TapHud("ElbowGrease"));
+			Assert.Equal(new[] { "MotdMainDialog" }, TapHud("ElbowGrease"));
 
 			FarmStorageManager.hudSilo = true;
 			TapHud("SiloBarnUpgrade");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +12,25 @@ namespace Game.Tests
 			UICamera.Notify(button, "OnClick", null);
 		}
 
+		const string PurchaseText = "Clear this land for";
+
+		/// <summary>The open message that begins with the text (the timed events that open with the sale show theirs too), or null.</summary>
+		static SVGenericMultifunctionDialog Message(string text)
+		{
+			return SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).LastOrDefault(d => d != null && d.Label("Body").text.StartsWith(text));
+		}
+
+		/// <summary>Taps the first button of the message that begins with the text.</summary>
+		static void TapMessage(string text)
+		{
+			Assert.True(EngineLoop.RunUntil(() => Message(text) != null, 60));
+			Tap(Message(text).transform.Find("Button0").gameObject);
+		}
+
 		/// <summary>The purchase dialog that a plot opens: its first button buys.</summary>
 		static void Buy()
 		{
-			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>() != null, 60));
-			Tap(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().transform.Find("Button0").gameObject);
+			TapMessage(PurchaseText);
 		}
 
 		/// <summary>The HUD's sale widget opens the sale's card; its show-me button pans to the first plot on sale and asks to buy it.</summary>
@@ -30,7 +45,7 @@ namespace Game.Tests
 		public void DuringTheLandSaleTheHudCountsDownAPlotTappedIsBoughtAtTheSalePriceAndFiveOpenTheReward()
 		{
 			SVGameManager game = Boot();
-			Buy();
+			TapMessage("Welcome to your farm!");
 			game.Server.TimeOffsetSeconds = 1893456000 + 3600 - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			foreach (string part in new[] { "expansion_deed", "expansion_stake", "expansion_mallet" })
 			{
@@ -61,7 +76,7 @@ namespace Game.Tests
 			Assert.True(lands.IsPurchased("expansion_2_0"));
 			plot = Camera.main.WorldToViewportPoint(lands.GetLandExpansion("expansion_1_0").position + new Vector3(5f, 5f, 0f));
 			FarmBoardTests.Tap(new Vector2(plot.x * Screen.width, plot.y * Screen.height));
-			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>());
+			Assert.Null(Message(PurchaseText));
 
 			for (int i = 0; i < 3; i++)
 			{
