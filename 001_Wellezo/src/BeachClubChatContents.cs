@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The club chat panel: it joins the player's club chat, shows each message as a tile (a chat
-/// tile for what members write, a help tile for help requests when it has one) and sends what
-/// the player writes.
+/// tile for what members write, a help tile for help requests when it has one, which a help
+/// answer marks answered) and sends what the player writes and their helping hands.
 /// </summary>
 public class BeachClubChatContents : AllianceChatPanel
 {
@@ -42,7 +42,11 @@ public class BeachClubChatContents : AllianceChatPanel
 		}
 		foreach (SVConversationMessage message in _cursor.NextMessages)
 		{
-			AddTile(new AllianceChatMessage(message));
+			AllianceChatMessage chatMessage = new AllianceChatMessage(message);
+			if (!MarkAnswered(chatMessage, _tiles))
+			{
+				AddTile(chatMessage);
+			}
 		}
 		AllianceChatManager.MarkRead(AllianceChatConversationType.Chat);
 	}
@@ -60,6 +64,12 @@ public class BeachClubChatContents : AllianceChatPanel
 	public void OnSendClicked()
 	{
 		SVUIManager.Instance.OpenCustomDialog<BeachClubChatInputDialogUnity>().Initialize(this);
+	}
+
+	/// <summary>Opens the helping hand dialog, where the player sends a farm hand to ask the club for help.</summary>
+	public void OnHelpingHandClicked()
+	{
+		SVUIManager.Instance.OpenCustomDialog<HelpingHandDialog>().Setup(this, true);
 	}
 
 	/// <summary>Sends what the player wrote to the club chat.</summary>

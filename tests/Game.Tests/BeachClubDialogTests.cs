@@ -108,7 +108,7 @@ namespace Game.Tests
 		static BeachClubCreateContents OpenCreatePanel(int flag)
 		{
 			TapClubButton();
-			SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().SwitchToCreateContents();
+			Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "CreateTab");
 			var create = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().GetComponentInChildren<BeachClubCreateContents>();
 			create.OnChangeClicked();
 			var flags = SVUIManager.Instance.GetOpenDialogByType<BeachClubSelectFlagDialog>();
@@ -173,7 +173,7 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			TapClubButton();
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
-			dialog.SwitchToFeaturedContents();
+			Tap(dialog, "FeaturedTab");
 			EngineLoop.RunFrames(2);
 
 			var featured = dialog.GetComponentInChildren<BeachClubFeaturedContents>();
@@ -183,8 +183,8 @@ namespace Game.Tests
 			Assert.Equal("AllianceManager_AllianceCell_SuperAccomplished", cell.ClubSubTextLocKey);
 			Assert.True(cell.BadgeActive);
 
-			cell.OnCellClicked();
-			dialog.JoinAlliance(dialog.ViewedAlliance, null);
+			UICamera.Notify(cell.gameObject, "OnClick", null);
+			Tap(dialog, "JoinButton");
 			Assert.Equal(sunny.Id, AllianceManager.CurrentAlliance.Id);
 			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
 		}

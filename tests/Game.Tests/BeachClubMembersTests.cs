@@ -33,7 +33,7 @@ namespace Game.Tests
 			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
 			EngineLoop.RunFrames(30);
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
-			dialog.SwitchToMyClubContents();
+			UICamera.Notify(System.Array.Find(dialog.GetComponentsInChildren<UIButton>(), b => b.name == "MyClubTab").gameObject, "OnClick", null);
 			EngineLoop.RunFrames(2);
 
 			var info = dialog.GetComponentInChildren<BeachClubInfoContents>();
@@ -59,7 +59,7 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			Assert.Equal(new[] { SVGameManager.PlayerIDString, "Ann" }, info.GetComponentsInChildren<BeachClubMemberInfoCell>().Select(c => c.IsPlayer ? SVGameManager.PlayerIDString : c.MemberName));
 
-			info.OnLeaveButtonClicked();
+			UICamera.Notify(System.Array.Find(info.GetComponentsInChildren<UIButton>(), b => b.name == "LeaveButton").gameObject, "OnClick", null);
 			Object.FindObjectsOfType<SVGenericMultifunctionDialog>().Last().Press(1);
 			Assert.Null(AllianceManager.CurrentAlliance);
 			Assert.Equal(new[] { "200" }, club.Roles.Keys);

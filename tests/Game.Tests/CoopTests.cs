@@ -27,12 +27,12 @@ namespace Game.Tests
 			ClubOf("200", "Closed Club", closed: true);
 			ClubOf("201", "High Club", level: 10);
 			Club open = ClubOf("202", "Sunny Club");
-			var motd = SVUIManager.Instance.OpenCustomDialog<MotdMainDialog>();
-			var card = NGUITools.AddChild(motd.gameObject).AddComponent<RecommendedCoOpsGemMOTD>();
-			card.MotdMainDialog = motd;
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			MotdMainDialog.OpenCustomMotd(MotdCardType.JoinCoop);
+			var card = SVUIManager.Instance.GetOpenDialogByType<RecommendedCoOpsGemMOTD>();
 			Assert.True(RunUntilAnswered(() => card.IsInitialized));
 
-			card.OnJoinGemClubButton();
+			UICamera.Notify(System.Array.Find(card.GetComponentsInChildren<UIButton>(), b => b.name == "JoinButton").gameObject, "OnClick", null);
 			Assert.True(EngineLoop.RunUntil(() => InventoryHelper.Currency.GetCount("cash") == 5, 300));
 			Assert.Equal(open.Id, AllianceManager.CurrentAlliance.Id);
 			Assert.Equal("MEMBER", open.Roles[SVGameManager.PlayerIDString]);
@@ -41,8 +41,29 @@ namespace Game.Tests
 			Assert.Equal("chat", SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>().SelectedTab);
 		}
 
+		/// <summary>Taps the button of that name inside the screen.</summary>
+		static void Tap(Component screen, string button)
+		{
+			UICamera.Notify(System.Array.Find(screen.GetComponentsInChildren<UIButton>(), b => b.name == button).gameObject, "OnClick", null);
+		}
+
+		/// <summary>
+		/// The player, at the clubs' level, joins the club and opens its chat: the club button opens
+		/// the club dialog on the club, whose chat button opens the community dialog's chat panel.
+		/// </summary>
+		static BeachClubChatContents JoinAndOpenClubChat(Club club)
+		{
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
+			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
+			EngineLoop.RunFrames(30);
+			Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubInfoContents>(), "ChatButton");
+			EngineLoop.RunFrames(2);
+			return SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>().GetComponentInChildren<BeachClubChatContents>();
+		}
+
 		[Fact]
-		public void AClubChatMessageReachesTheOtherMemberAndTheirAnswerShowsAsAChatTile()
+		public void TwoMembersChatThroughTheClubChatPanelsInput()
 		{
 			Boot();
 			GameServer server = SVGameManager.Instance.Server;
@@ -51,16 +72,13 @@ namespace Game.Tests
 			server.Chat.Join("200", conversation);
 			var pushedTo200 = new System.Collections.Generic.List<string>();
 			server.Chat.Pushed += (to, from, notice) => { if (to == "200") pushedTo200.Add(notice); };
-			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
-			var panel = new GameObject("ClubChat").AddComponent<BeachClubChatContents>();
-			panel.ChatTilePrefab = new GameObject("ChatTile");
-			EngineLoop.RunFrames(1);
+			BeachClubChatContents panel = JoinAndOpenClubChat(club);
 
-			panel.OnSendClicked();
+			Tap(panel, "SendButton");
 			var input = SVUIManager.Instance.GetOpenDialogByType<BeachClubChatInputDialogUnity>();
-			input.textInput = input.gameObject.AddComponent<UIInput>();
 			input.textInput.value = "Hello club";
-			input.OnSendClicked();
+			Tap(input, "SendButton");
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BeachClubChatInputDialogUnity>());
 			Assert.Equal("Hello club", server.Chat.Messages(conversation)[0].Body["text"]);
 			Assert.Contains("Hello club", Assert.Single(pushedTo200));
 
@@ -75,18 +93,12 @@ namespace Game.Tests
 			Assert.Equal(0, AllianceChatManager.GetNewMessageCount(AllianceChatConversationType.Chat));
 		}
 
-		/// <summary>Opens the helping hand dialog over the club chat panel, with its farm hand cells.</summary>
+		/// <summary>Opens the helping hand dialog from the club chat panel's button.</summary>
 		static HelpingHandDialog OpenHelpingHands(BeachClubChatContents panel)
 		{
-			var dialog = SVUIManager.Instance.OpenCustomDialog<HelpingHandDialog>();
-			dialog.InfoStateContainer = NGUITools.AddChild(dialog.gameObject);
-			dialog.FunctionalStateContainer = NGUITools.AddChild(dialog.gameObject);
-			dialog.HelpingHandsGridObject = NGUITools.AddChild(dialog.gameObject);
-			dialog.HelpingHandCellPrefab = new GameObject("Cell");
-			dialog.HelpingHandCellPrefab.AddComponent<HelpingHandDonateCell>();
-			dialog.Setup(panel, true);
+			Tap(panel, "HelpingHandButton");
 			EngineLoop.RunFrames(1);
-			return dialog;
+			return SVUIManager.Instance.GetOpenDialogByType<HelpingHandDialog>();
 		}
 
 		[Fact]
@@ -95,13 +107,12 @@ namespace Game.Tests
 			Boot();
 			GameServer server = SVGameManager.Instance.Server;
 			Club club = ClubOf("200", "Sunny Club");
-			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
-			var panel = new GameObject("ClubChat").AddComponent<BeachClubChatContents>();
+			BeachClubChatContents panel = JoinAndOpenClubChat(club);
 			for (int i = 0; i < AllianceManager.kNumEdicts; i++)
 			{
 				HelpingHandDialog hands = OpenHelpingHands(panel);
 				Assert.Equal(AllianceManager.kNumEdicts - i, hands.HandsToSend);
-				hands.HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().OnClick();
+				UICamera.Notify(hands.HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().gameObject, "OnClick", null);
 				EngineLoop.RunFrames(2);
 				Assert.Null(SVUIManager.Instance.GetOpenDialogByType<HelpingHandDialog>());
 			}
@@ -112,14 +123,49 @@ namespace Game.Tests
 			Assert.InRange(LocalNotificationManager.Instance.GetLocalNotification("notif_edict_ready_farmhand_01").timestamp, lastReady - 1, lastReady);
 			Assert.Equal("Your helping hand is back!", LocalNotificationManager.Instance.GetLocalNotification("notif_edict_ready_2").message);
 
-			OpenHelpingHands(panel).HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().OnClick();
+			UICamera.Notify(OpenHelpingHands(panel).HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().gameObject, "OnClick", null);
 			Assert.Equal(AllianceManager.kNumEdicts, server.Chat.Messages(club.Id + "_chat").Count);
 			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>());
 
 			EngineLoop.Reset();
 			Boot();
 			Assert.Equal(lastReady, AllianceManager.EdictAvailableTimes[AllianceManager.kNumEdicts - 1]);
-			Assert.Equal(0, OpenHelpingHands(new GameObject("ClubChat").AddComponent<BeachClubChatContents>()).HandsToSend);
+			Assert.Equal(0, OpenHelpingHands(JoinAndOpenClubChat(club)).HandsToSend);
+		}
+
+		[Fact]
+		public void AHelpRequestShowsAsAHelpTileToTheOtherMemberWhoseButtonLendsAHeroAndMarksItAnswered()
+		{
+			Boot();
+			GameServer server = SVGameManager.Instance.Server;
+			Club club = ClubOf("200", "Sunny Club");
+			string asker = SVGameManager.PlayerIDString;
+			BeachClubChatContents panel = JoinAndOpenClubChat(club);
+			UICamera.Notify(OpenHelpingHands(panel).HelpingHandsGridObject.GetComponentInChildren<HelpingHandDonateCell>().gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
+			var request = Assert.IsType<BeachClubHelpChatTile>(Assert.Single(panel.Tiles));
+			Assert.False(request.ShowButton);
+
+			// The other member plays on another device: a restart under another save.
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Application.persistentDataPath = System.IO.Path.Combine(Application.persistentDataPath, "other");
+			Boot();
+			Assert.NotEqual(asker, SVGameManager.PlayerIDString);
+			panel = JoinAndOpenClubChat(club);
+			request = Assert.IsType<BeachClubHelpChatTile>(Assert.Single(panel.Tiles));
+			Assert.True(request.ShowButton);
+			Assert.EndsWith("needs a helping hand!", request.MessageText);
+			Assert.Equal("Send help", request.ButtonText);
+
+			Tap(request, "Button");
+			EngineLoop.RunFrames(1);
+			ChatMessage answer = server.Chat.Messages(club.Id + "_chat")[1];
+			Assert.Equal(new object[] { "sendHero", "farmhand_01", asker }, new[] { answer.Body["type"], answer.Body["hero"], answer.Body["receiverId"] });
+			Assert.True(request.IsAnswered);
+			Assert.False(request.ShowButton);
+			Assert.StartsWith("You sent a helping hand to", request.MessageText);
+			Assert.Single(panel.Tiles);
 		}
 
 		[Fact]
@@ -277,22 +323,15 @@ namespace Game.Tests
 		public void TheChatTabIsLockedBelowTheClubLevelThenOffersAClubAndItsBadgeCountsUnreadMessages()
 		{
 			Boot();
-			var tabs = new GameObject("Tabs");
-			var tabObject = NGUITools.AddChild(tabs);
-			tabObject.SetActive(false);
-			var tab = tabObject.AddComponent<ChatPanelTab>();
-			tab.targetPrefabParent = NGUITools.AddChild(tabs);
-			tab.targetPrefab = new GameObject("Chat");
-			tab.targetPrefabNoClub = new GameObject("NoClub");
-			tab.targetPrefabLocked = new GameObject("Locked");
-			tab.ChatAlertBadge = NGUITools.AddChild(tabs).AddComponent<AllianceChatAlertBadge>();
-			tabObject.SetActive(true);
-			Assert.StartsWith("Locked", tab.target.name);
+			new SVActionSequence("Social", new[] { new SVProtoAction { actionType = "OpenSocialCenterAction", param1 = "chat" } }).Update();
+			EngineLoop.RunFrames(1);
+			var tab = SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>().GetComponentInChildren<ChatPanelTab>();
+			Assert.StartsWith("ChatPanelLocked", tab.target.name);
 
 			InventoryHelper.Currency.Add("xp", 10, "test");
-			tab.Select();
+			UICamera.Notify(tab.gameObject, "OnClick", null);
 			EngineLoop.RunFrames(1);
-			Assert.StartsWith("NoClub", tab.target.name);
+			Assert.StartsWith("ChatPanelNoClub", tab.target.name);
 
 			Club club = ClubOf("200", "Sunny Club");
 			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);

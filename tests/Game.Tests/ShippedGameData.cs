@@ -668,6 +668,10 @@ namespace Game.Tests
 		{
 			var dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
 			dialogs.Add("BeachClubSearchFiltersDialog", "UI-Prefabs/BeachClubSearchFiltersDialog");
+			dialogs.Add("CommunityDialog", "UI-Prefabs/CommunityDialog");
+			dialogs.Add("BeachClubChatInputDialogUnity", "UI-Prefabs/BeachClubChatInputDialog");
+			dialogs.Add("HelpingHandDialog", "UI-Prefabs/HelpingHandDialog");
+			datas["motd_recommended_coops_gem"] = new ProtoMotd { cardType = MotdCardType.JoinCoop, prefab = "UI-Prefabs/MOTDCard-RecommendedCoOpsGem", levelRequirement = 2 };
 		}
 
 		/// <summary>The mini-games', the terms' and the social centre's data.</summary>
