@@ -9,7 +9,7 @@ namespace Game.Tests
 		/// <summary>The player taps the club button on the HUD; the camera pans to the beach club first.</summary>
 		static void TapClubButton()
 		{
-			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
+			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
 			EngineLoop.RunFrames(30);
 		}
 
@@ -54,7 +54,8 @@ namespace Game.Tests
 			TapClubButton();
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
 			var join = dialog.GetComponentInChildren<BeachClubJoinContents>();
-			Assert.True(EngineLoop.RunUntil(() => join.GetComponentsInChildren<BeachClubInfoCell>().Length == 2, 300));
+			// The recommended clubs come from the finder, over HTTP.
+			Assert.True(EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(2); return join.GetComponentsInChildren<BeachClubInfoCell>().Length == 2; }, 2500));
 			EngineLoop.RunFrames(1);
 			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(join.GetComponentsInChildren<BeachClubInfoCell>(), c => c.ClubName));
 			Assert.True(join.GetComponentsInChildren<BeachClubInfoCell>()[0].BadgeActive);

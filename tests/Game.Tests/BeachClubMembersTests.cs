@@ -30,7 +30,7 @@ namespace Game.Tests
 			server.Guilds.Join("200", club.Id, 5);
 			server.Guilds.Join("201", club.Id, 6);
 			AllianceManager.Refresh(null);
-			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
+			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
 			EngineLoop.RunFrames(30);
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
 			UICamera.Notify(System.Array.Find(dialog.GetComponentsInChildren<UIButton>(), b => b.name == "MyClubTab").gameObject, "OnClick", null);

@@ -55,7 +55,7 @@ namespace Game.Tests
 		{
 			InventoryHelper.Currency.Add("xp", 10, "test");
 			AllianceManager.JoinAlliance(new AllianceInfo(new Legacy.Wellezo.Dravalin.GuildsModelV2.GuildDataModel { GuildId = club.Id }), null);
-			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
+			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
 			EngineLoop.RunFrames(30);
 			Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubInfoContents>(), "ChatButton");
 			EngineLoop.RunFrames(2);
@@ -193,7 +193,7 @@ namespace Game.Tests
 		{
 			Boot();
 			GameServer server = SVGameManager.Instance.Server;
-			Assert.True(RunUntilAnswered(() => MatchmakingManager.PlayerDocument != null));
+			Assert.True(RunUntilAnswered(() => MatchmakingManager.PlayerDocument != null && server.Finder.Document(MatchmakingManager.PlayersIndex, SVGameManager.PlayerIDString) != null));
 			var document = server.Finder.Document(MatchmakingManager.PlayersIndex, SVGameManager.PlayerIDString);
 			Assert.Equal(1L, document["level"]);
 			Assert.Equal(0L, document["LevelBucket"]);
