@@ -9,7 +9,7 @@ namespace Game.Tests
 		/// <summary>The player taps the club button on the HUD; the camera pans to the beach club first.</summary>
 		static void TapClubButton()
 		{
-			UICamera.Notify(new GameObject("ClubButton").AddComponent<ButtonOpenClubManager>().gameObject, "OnClick", null);
+			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
 			EngineLoop.RunFrames(30);
 		}
 
@@ -54,7 +54,8 @@ namespace Game.Tests
 			TapClubButton();
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
 			var join = dialog.GetComponentInChildren<BeachClubJoinContents>();
-			Assert.True(EngineLoop.RunUntil(() => join.GetComponentsInChildren<BeachClubInfoCell>().Length == 2, 300));
+			// The recommended clubs come from the finder, over HTTP.
+			Assert.True(EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(2); return join.GetComponentsInChildren<BeachClubInfoCell>().Length == 2; }, 2500));
 			EngineLoop.RunFrames(1);
 			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(join.GetComponentsInChildren<BeachClubInfoCell>(), c => c.ClubName));
 			Assert.True(join.GetComponentsInChildren<BeachClubInfoCell>()[0].BadgeActive);
@@ -108,7 +109,7 @@ namespace Game.Tests
 		static BeachClubCreateContents OpenCreatePanel(int flag)
 		{
 			TapClubButton();
-			SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().SwitchToCreateContents();
+			Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "CreateTab");
 			var create = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().GetComponentInChildren<BeachClubCreateContents>();
 			create.OnChangeClicked();
 			var flags = SVUIManager.Instance.GetOpenDialogByType<BeachClubSelectFlagDialog>();
@@ -173,7 +174,7 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			TapClubButton();
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
-			dialog.SwitchToFeaturedContents();
+			Tap(dialog, "FeaturedTab");
 			EngineLoop.RunFrames(2);
 
 			var featured = dialog.GetComponentInChildren<BeachClubFeaturedContents>();
@@ -183,8 +184,8 @@ namespace Game.Tests
 			Assert.Equal("AllianceManager_AllianceCell_SuperAccomplished", cell.ClubSubTextLocKey);
 			Assert.True(cell.BadgeActive);
 
-			cell.OnCellClicked();
-			dialog.JoinAlliance(dialog.ViewedAlliance, null);
+			UICamera.Notify(cell.gameObject, "OnClick", null);
+			Tap(dialog, "JoinButton");
 			Assert.Equal(sunny.Id, AllianceManager.CurrentAlliance.Id);
 			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
 		}

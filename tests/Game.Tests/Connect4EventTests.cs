@@ -19,13 +19,29 @@ namespace Game.Tests
 			game.Server.TimeOffsetSeconds = time - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		/// <summary>Boots, opens the shipped event on the server's clock and plays its intro tutorial.</summary>
+		const string IntroText = "Bingo is here! Fill the orders on its board to complete lines and win prizes.";
+
+		/// <summary>Taps the button of the open message that says the text.</summary>
+		static void TapMessage(string text)
+		{
+			SVGenericMultifunctionDialog message = null;
+			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
+			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
+		}
+
+		/// <summary>Taps the button of the open dialog that carries the view model.</summary>
+		static void Tap<T>(string button) where T : Component
+		{
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<T>().transform.Find(button).gameObject, "OnClick", null);
+		}
+
+		/// <summary>Boots, opens the shipped event on the server's clock and plays its intro tutorial by its tap.</summary>
 		static Connect4EventV2Manager.EventContext StartEvent(SVGameManager game)
 		{
 			MoveServerTimeTo(game, Connect4EventV2Manager.Instance.Connect4Context.StartTimestamp + 60);
 			EngineLoop.RunFrames(2);
-			QuestHooks.RaiseGenericQuestEvent("c4_intro_read");
-			EngineLoop.RunFrames(1);
+			TapMessage(IntroText);
 			return Connect4EventV2Manager.Instance.Connect4Context;
 		}
 
@@ -44,11 +60,69 @@ namespace Game.Tests
 			Assert.True(SVQuestManager.isQuestActive("c4_intro"));
 			Assert.True(Connect4EventV2Manager.Instance.FTUEStarted);
 
-			QuestHooks.RaiseGenericQuestEvent("c4_intro_read");
-			EngineLoop.RunFrames(1);
+			TapMessage(IntroText);
+			Assert.True(SVQuestManager.isQuestCompleted("c4_intro"));
 			Assert.Equal("Connect4EventV2ActiveState", State());
 			Assert.Equal(PhaseStates.InProgress, Connect4EventV2Manager.Instance.Connect4Context.CurrentPhase.state);
 			Assert.Equal("c4_board_2", Connect4EventV2Manager.Instance.Connect4Context.OfferSetManager.ActiveOfferSet.Id);
+		}
+
+		/// <summary>Reaches the event board's level and opens the event's main screen from the board on the farm: its order board.</summary>
+		static Connect4EventV2_OrderBoardViewModel OpenBoard()
+		{
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			return EventBoardPlay.OpenEventScreen(EventId).GetComponentInChildren<Connect4EventV2_OrderBoardViewModel>();
+		}
+
+		static void Tap(Component cell, string button)
+		{
+			UICamera.Notify(cell.transform.Find(button).gameObject, "OnClick", null);
+		}
+
+		[Fact]
+		public void TheEventBoardOpensTheBoardWhoseOffersFillOnlyWithTheItemsHeld()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4EventV2_OrderBoardViewModel board = OpenBoard();
+			Connect4EventV2_OrderBoardOfferViewModel[] cells = board.GetComponentsInChildren<Connect4EventV2_OrderBoardOfferViewModel>();
+			Assert.Equal(16, cells.Length);
+			Assert.All(cells, cell => Assert.Equal("wheat", cell.getItemId));
+			Connect4Offer offer = context.OfferSetManager.ActiveOfferSet.Offers[0];
+			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
+
+			Tap(cells[0], "FillButton");
+			EngineLoop.RunFrames(60);
+			Assert.Equal(Connect4OfferState.Incomplete, offer.State);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("c4_points"));
+
+			InventoryHelper.Currency.Add("wheat", 3, "test");
+			Tap(cells[0], "FillButton");
+			EngineLoop.RunFrames(60);
+			Assert.Equal(Connect4OfferState.Complete, offer.State);
+			Assert.Equal(1, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("c4_points"));
+		}
+
+		[Fact]
+		public void TheBoardsBuyThroughChargesOnceForABoard()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			Connect4EventV2_OrderBoardViewModel board = OpenBoard();
+			InventoryHelper.Currency.Add("cash", 65 - InventoryHelper.Currency.GetCount("cash"), "test");
+
+			for (int tap = 0; tap < 2; tap++)
+			{
+				Tap(board, "BuyThroughButton");
+				SVGenericMultifunctionDialog confirm = SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>();
+				if (confirm != null)
+				{
+					UICamera.Notify(confirm.transform.Find("Button0").gameObject, "OnClick", null);
+				}
+			}
+			Assert.Equal(35, InventoryHelper.Currency.GetCount("cash"));
+			Assert.True(context.OfferSetManager.ActiveOfferSet.DidBuythrough);
 		}
 
 		[Fact]
@@ -69,8 +143,8 @@ namespace Game.Tests
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
 			Assert.Equal(8, InventoryHelper.Currency.GetCount("c4_points"));
 
-			GameObject chest = SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "Bingo_EndOfRound_Reward").gameObject;
-			chest.AddComponent<Connect4EventV2SubRewardViewModel>().collect();
+			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
+			Tap<Connect4EventV2SubRewardViewModel>("CollectButton");
 
 			Assert.Equal("Connect4EventV2ActiveState", State());
 			Assert.Equal(8 + 5, InventoryHelper.Currency.GetCount("c4_points"));
@@ -78,6 +152,31 @@ namespace Game.Tests
 			Assert.Equal(1, Connect4EventV2Manager.Instance.SingleBingoCount);
 			Assert.Equal("c4_board_1", context.OfferSetManager.ActiveOfferSet.Id);
 			Assert.DoesNotContain(context.OfferSetManager.ActiveOfferSet.Offers, o => o.State == Connect4OfferState.Complete);
+		}
+
+		[Fact]
+		public void ASolvedBoardsChestLeftUncollectedAtARestartIsStillPaidByItsButton()
+		{
+			Connect4EventV2Manager.EventContext context = StartEvent(Boot());
+			InventoryHelper.Currency.Add("wheat", 8, "test");
+			foreach (Connect4Offer offer in context.OfferSetManager.ActiveOfferSet.Offers.Take(4))
+			{
+				Connect4EventV2PurchaseManager.SellOffer(context, offer, Vector3.zero, offer.Points, false);
+			}
+			EngineLoop.RunFrames(90);
+			Assert.Equal("Connect4EventV2SubRewardState", State());
+			int points = InventoryHelper.Currency.GetCount("c4_points");
+			int coins = InventoryHelper.Currency.GetCount("coins");
+
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			Assert.Equal("Connect4EventV2SubRewardState", State());
+			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
+			Tap<Connect4EventV2SubRewardViewModel>("CollectButton");
+			Assert.Equal(points + 5, InventoryHelper.Currency.GetCount("c4_points"));
+			Assert.Equal(coins + 10, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal("Connect4EventV2ActiveState", State());
 		}
 
 		[Fact]
@@ -95,8 +194,7 @@ namespace Game.Tests
 			Assert.Equal("Connect4EventV2RewardState", State());
 			Assert.Equal(25, Connect4EventV2Manager.Instance.Connect4Context.currentScore);
 			Assert.True(new ProtoExpression("isStateMachineActiveForMe('c4_bingo')").EvaluateOrDefault(false));
-			Connect4EventV2_RewardViewModel reward = SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>();
-			reward.collect();
+			Tap<Connect4EventV2_RewardViewModel>("CollectButton");
 			Assert.Equal(1, Connect4EventV2Manager.Instance.Connect4Context.PhaseIndex);
 			Assert.Equal("Connect4EventV2ActiveState", State());
 		}
@@ -114,7 +212,7 @@ namespace Game.Tests
 			Assert.Equal("Connect4EventV2RewardState", State());
 			Connect4EventV2_RewardViewModel reward = SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>();
 			Assert.Equal(5, reward.PeekRewards()["cash"]);
-			reward.collect();
+			Tap<Connect4EventV2_RewardViewModel>("CollectButton");
 			reward.collect();
 			Assert.Equal(cash + 5, InventoryHelper.Currency.GetCount("cash"));
 			Assert.Equal(1, context.PhaseIndex);
@@ -123,9 +221,8 @@ namespace Game.Tests
 			InventoryHelper.Currency.Add("c4_points", 20, "test");
 			Assert.Equal("Connect4EventV2EndSequenceState", State());
 			Assert.True(SVQuestManager.isQuestActive("c4_end"));
-			QuestHooks.RaiseGenericQuestEvent("c4_end_read");
-			EngineLoop.RunFrames(1);
-			SVUIManager.Instance.GetOpenDialogByType<Connect4EventV2_RewardViewModel>().collect();
+			TapMessage("Bingo is over. Thank you for playing!");
+			Tap<Connect4EventV2_RewardViewModel>("CollectButton");
 			Assert.Equal("Connect4EventV2CompleteState", State());
 			Assert.True(context.DidWinEvent);
 			Assert.Equal(3, InventoryHelper.Currency.GetCount("egg"));
@@ -165,7 +262,7 @@ namespace Game.Tests
 				Assert.True(board.DidBuythrough);
 				Assert.Equal("Connect4EventV2SubRewardState", State());
 
-				SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "Bingo_EndOfRound_Reward").gameObject.AddComponent<Connect4EventV2SubRewardViewModel>().collect();
+				Tap<Connect4EventV2SubRewardViewModel>("CollectButton");
 				Assert.Equal(20, InventoryHelper.Currency.GetCount("c4_points"));
 				Assert.Equal(1, Connect4EventV2Manager.Instance.TripleBingoBuyThrough);
 				Assert.Equal(5, InventoryHelper.Currency.GetCount("cash"));
@@ -193,35 +290,18 @@ namespace Game.Tests
 			Assert.Equal(30, Connect4EventV2Manager.Instance.RewardsEarned.Single().Quantity);
 		}
 
-		/// <summary>A board object whose touch opens the shovel's tool window over it; the shovel used on it is counted.</summary>
-		class Pump : SVTouchBehavior, IToolInteractDelegate
-		{
-			public int Used;
-
-			public override bool OnTouch(SVGestureEvent gesture)
-			{
-				return ToolInteractController.Instance.EnterInteractionMode("shovel", 0, gameObject, true, null);
-			}
-
-			public bool OnInteract(string tool)
-			{
-				Used++;
-				return tool == "shovel";
-			}
-		}
+		/// <summary>The shipped pump on the farm, whose tap takes out its wrench.</summary>
+		const string Pump = "WaterPump(Clone)";
 
 		[Fact]
 		public void TheFourScriptedActionsRunInAnActionSequence()
 		{
 			StartEvent(Boot());
-			GameObject pump = new GameObject("pump");
-			pump.AddComponent<SVTouchDelegate>();
-			Pump used = pump.AddComponent<Pump>();
 			var script = new SVActionSequence("Forced", new[]
 			{
 				new SVProtoAction { actionType = "OpenMainConnectRewardMOTD" },
 				new SVProtoAction { actionType = "OpenSubRewardConnectRewardMOTD", param1 = "2" },
-				new SVProtoAction { actionType = "ForceUseToolAction", param1 = "pump" },
+				new SVProtoAction { actionType = "ForceUseToolAction", param1 = Pump },
 				new SVProtoAction { actionType = "WaitForAllDialogsClosedAction" }
 			});
 			script.Update();
@@ -231,12 +311,11 @@ namespace Game.Tests
 			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "Bingo_EndOfRound_Reward");
 			Assert.Equal(2, Connect4EventV2Manager.Instance.LastWonReward);
 			ToolInteractionWindow tool = ToolInteractController.Instance.ToolUI;
-			Assert.Equal("shovel", tool.ToolItem);
+			Assert.Equal("wrench", tool.ToolItem);
 			Assert.False(script.IsComplete);
 
 			Assert.True(tool.DoInteraction());
 			script.Update();
-			Assert.Equal(1, used.Used);
 			Assert.False(script.IsComplete);
 			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(2);
@@ -248,10 +327,8 @@ namespace Game.Tests
 		public void AForcedToolClosedBeforeItIsUsedStartsItsSequenceAgain()
 		{
 			Boot();
-			GameObject pump = new GameObject("pump");
-			pump.AddComponent<SVTouchDelegate>();
-			Pump used = pump.AddComponent<Pump>();
-			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = "pump" } });
+			EngineLoop.RunFrames(1);
+			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = Pump } });
 			script.Update();
 			ToolInteractController.Instance.EndInteractionMode();
 			Assert.True(ToolFlow.onPrematureToolEnd);
@@ -263,7 +340,23 @@ namespace Game.Tests
 			script.Update();
 			Assert.False(ToolFlow.onPrematureToolEnd);
 			Assert.True(script.IsComplete);
-			Assert.Equal(1, used.Used);
+		}
+
+		[Fact]
+		public void AForcedToolOnAPollutedPlotIsTheGloomVacuumWhichClearsThePlot()
+		{
+			Boot();
+			var script = new SVActionSequence("Forced", new[] { new SVProtoAction { actionType = "ForceUseToolAction", param1 = "expansion_2_0" } });
+			script.Update();
+			ToolInteractionWindow vacuum = ToolInteractController.Instance.ToolUI;
+			Assert.Equal(GloomVacuumController.ToolItem, vacuum.ToolItem);
+			Assert.Empty(SVUIManager.Instance.GetOpenDialogs());
+
+			Assert.True(vacuum.DoInteraction());
+			script.Update();
+			Assert.True(script.IsComplete);
+			Assert.True(LandExpansionManager.Instance.IsPurchased("expansion_2_0"));
+			Assert.False(LandExpansionManager.Instance.IsPurchased("expansion_1_0"));
 		}
 	}
 }

@@ -24,9 +24,18 @@ namespace Game.Tests
 			return game;
 		}
 
+		/// <summary>Taps the button of the open message that says the text.</summary>
+		static void TapMessage(string text)
+		{
+			SVGenericMultifunctionDialog message = null;
+			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
+			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
+		}
+
 		/// <summary>
 		/// Puts the server's clock ten days behind the device's, so the week the player starts has
-		/// ended three days ago on the device's clock, reaches the event's level and plays its intro.
+		/// ended three days ago on the device's clock, reaches the event's level and plays its intro by its tap.
 		/// </summary>
 		static WeeklyChallengeEventV2Manager.EventContext StartWeek(SVGameManager game)
 		{
@@ -34,8 +43,7 @@ namespace Game.Tests
 			SVEngineNotifications.RaiseResourceChanged("player", SVLevelManager.XpItemId, 10, 10);
 			EngineLoop.RunFrames(2);
 			Assert.Equal("WeeklyChallengeEventV2TutorialState", State());
-			QuestHooks.RaiseGenericQuestEvent("wc_intro_read");
-			EngineLoop.RunFrames(1);
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
 			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
 			return WeeklyChallengeEventV2Manager.Instance.WeeklyContext;
 		}
@@ -67,7 +75,7 @@ namespace Game.Tests
 			Assert.Equal(1, context.getTierAttained());
 			game.Server.TimeOffsetSeconds = 0;
 			WeeklyChallengeEventV2_RatingRewardViewModel rating = SVUIManager.Instance.GetOpenDialogByType<WeeklyChallengeEventV2_RatingRewardViewModel>();
-			rating.collect();
+			UICamera.Notify(rating.transform.Find("CollectButton").gameObject, "OnClick", null);
 			EngineLoop.RunFrames(60);
 			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
 			EngineLoop.RunFrames(60);
@@ -85,14 +93,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheLastWeeksResultAndTheBuffsScreensShowTheTopThreeThePlayersRankTheLeagueChangeAndTheReels()
+		public void TheEventBoardOpensTheLastWeeksResultAndTheBuffsScreensWithTheTopThreeThePlayersRankTheLeagueChangeAndTheReels()
 		{
 			SVGameManager game = BootPastWelcome();
-			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			StartWeek(game);
 			PlayWeek(game);
 
-			var result = new GameObject("Result").AddComponent<WCTournament_LastWeekResultViewModel>();
-			result.Initialize(null, context.Tournament);
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			var result = main.GetComponentInChildren<WCTournament_LastWeekResultViewModel>();
 			Assert.Equal(new[] { "rival_1", SVGameManager.PlayerIDString, "rival_2" }, result.GetMembers.Select(m => m.PlayerId));
 			Assert.Equal(2, result.getLastRank);
 			Assert.Equal(250, result.getLastScore);
@@ -101,8 +112,8 @@ namespace Game.Tests
 			Assert.Equal("icon_league_bronze", result.getLastLeagueIcon);
 			Assert.Equal("I", result.getLastLeagueNumber);
 
-			var buffs = new GameObject("Buffs").AddComponent<WCTournament_BuffsViewModel>();
-			buffs.Initialize(null, context.Tournament);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[1].gameObject, "OnClick", null);
+			var buffs = main.GetComponentInChildren<WCTournament_BuffsViewModel>();
 			Assert.Equal("wc_reel_loot", buffs.GetReels.Single().ProtoData.lootTableId);
 			Assert.True(buffs.IsItemFreeSpin("wc_reel_boost"));
 			Assert.False(buffs.IsItemFreeSpin("cash"));
@@ -115,6 +126,7 @@ namespace Game.Tests
 			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
 			long week = context.ChallengeStartTimestamp;
 			PlayWeek(game);
+			game.Server.TimeOffsetSeconds = 0;
 			EngineLoop.Reset();
 			game = BootPastWelcome();
 
@@ -124,6 +136,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
 			Assert.Equal(1, context.Tournament.Leaderboard.GetLeaderboardSnapshotFromTimestamp(0).GetPlayerMember().Rank);
 			int cash = InventoryHelper.Currency.GetCount("cash");
+			game.Server.TimeOffsetSeconds = 0;
 			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
 			EngineLoop.RunFrames(60);
 			Assert.Equal(cash + 20, InventoryHelper.Currency.GetCount("cash"));
