@@ -384,9 +384,13 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => manager.MyContext.CurrentCruise.GuildLeaderboard.IsSuccessfullyInitialized, 200));
 			FillOrder(manager, orders[0]);
 			FillOrder(manager, orders[1]);
-			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
 
 			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
+			// The week's other events end too: the leaderboard event's stage reward and the next rally's intro come first.
+			TapDialogButton("The Weekly Rally has begun!");
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>() != null, 300));
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>().transform.Find("CollectButton").gameObject, "OnClick", null);
+			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>() != null, 300));
 			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
 			Assert.Equal(1, placement.Rank);
