@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The farm's storages, the barn and the silo: each holds the items that show in it, up to the
 /// totalItems of its ProtoStorageLevel for the storage's level (level 1 to start, kept in the save).
-/// The static flags say which storage the HUD and the UI are showing.
+/// The static flags say which storage the HUD and the UI are showing; a start shows none.
 /// </summary>
 public class FarmStorageManager : MonoBehaviour, IUserBlobCallbacks2
 {
@@ -25,6 +25,7 @@ public class FarmStorageManager : MonoBehaviour, IUserBlobCallbacks2
 			return;
 		}
 		Instance = this;
+		hudBarn = hudSilo = uiActiveBarn = uiActiveSilo = false;
 		SVGameManager.Instance.RegisterComponentForUserBlob(this);
 	}
 
@@ -76,8 +77,8 @@ public class FarmStorageManager : MonoBehaviour, IUserBlobCallbacks2
 	}
 
 	/// <summary>
-	/// Opens the upgrade dialog of the storage that the loot overflowed, and marks its upgrade pack
-	/// for the HUD's promotion (hudBarn or hudSilo).
+	/// Opens the upgrade dialog of the storage that the loot overflowed (unless it is open), and
+	/// marks its upgrade pack for the HUD's promotion (hudBarn or hudSilo).
 	/// </summary>
 	public static void ShowUpgradeDialog(StorageCheckResult result)
 	{
@@ -92,7 +93,8 @@ public class FarmStorageManager : MonoBehaviour, IUserBlobCallbacks2
 				hudSilo = uiActiveSilo = true;
 			}
 		}
-		if (result != null && !result.success && SVUIManager.Instance != null)
+		if (result != null && !result.success && SVUIManager.Instance != null
+			&& !SVUIManager.Instance.GetOpenDialogs().Any(d => d.DialogId == "StorageUpgrade_" + result.storage))
 		{
 			SVUIManager.Instance.OpenDialogByName("UI-Prefabs/StorageUpgrade_" + result.storage);
 		}

@@ -8,9 +8,11 @@ using UnityEngine;
 /// production: Idle with nothing in it, Active while a recipe waits by game time, Done while the
 /// recipe's output waits to be collected. A tap on an idle one opens the recipe tool, a tap on a
 /// done one collects it, and a finger going down on a done one opens the harvest drag tool over its
-/// group; the harvest tool collects it as it passes over.
+/// group; the harvest tool collects it as it passes over. A harvest that the farm's storage has no
+/// space for opens the storage's upgrade dialog instead. The board's save keeps the stage's
+/// production.
 /// </summary>
-public class MillStage : SVTouchBehavior, IToolInteractDelegate
+public class MillStage : SVTouchBehavior, IToolInteractDelegate, IUserBlobCallbacksSimple
 {
 	public const string CollectSource = "mill_collect";
 
@@ -52,6 +54,8 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 	/// <summary>The unix time of the last harvest's doobers; 0 for none out.</summary>
 	protected long _dooberTime;
 	protected bool _isDoobering;
+	/// <summary>Whether the stage's production came from the save (a restored stage doesn't start harvestable).</summary>
+	private bool _restored;
 
 	public MillStageState State { get { return _currentState; } }
 
@@ -77,7 +81,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		get { return _waitSeconds <= 0f ? 1f : Mathf.Clamp01(1f - (_doneAt - Time.time) / _waitSeconds); }
 	}
 
-	/// <summary>A mill whose data says it starts harvestable starts done, with its first recipe.</summary>
+	/// <summary>A new mill whose data says it starts harvestable starts done, with its first recipe.</summary>
 	protected virtual void Start()
 	{
 		if (fastFinishComponent == null)
@@ -90,7 +94,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		}
 		checkExpiryKey();
 		ProtoMill data = MillData;
-		if (data != null && data.startHarvestable && _currentState == MillStageState.Idle && data.recipeList.Length > 0)
+		if (data != null && data.startHarvestable && !_restored && _currentState == MillStageState.Idle && data.recipeList.Length > 0)
 		{
 			_activeRecipe = _lastRecipe = 0;
 			SetState(MillStageState.Done);
@@ -273,7 +277,14 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		}
 		ProtoMill data = MillData;
 		int recipeIndex = _activeRecipe;
-		foreach (KeyValuePair<string, int> doober in calcDoobers(calcActiveRecipe().lootItem, new Dictionary<Boost, Dictionary<string, int>>()))
+		Dictionary<string, int> doobers = calcDoobers(calcActiveRecipe().lootItem, new Dictionary<Boost, Dictionary<string, int>>());
+		StorageCheckResult storage = FarmStorageManager.Instance.CheckForOverflow(doobers);
+		if (!storage.success)
+		{
+			FarmStorageManager.ShowUpgradeDialog(storage);
+			return;
+		}
+		foreach (KeyValuePair<string, int> doober in doobers)
 		{
 			InventoryHelper.Currency.Add(doober.Key, doober.Value, CollectSource);
 		}
@@ -294,6 +305,7 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 	{
 		_currentState = state;
 		OnStateChanged();
+		SVGameManager.RequestSaveUserBlob();
 	}
 
 	/// <summary>Called after every change of the stage's state.</summary>
@@ -332,5 +344,31 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate
 		}
 		Complete();
 		return true;
+	}
+
+	/// <summary>The stage's production: its state, recipes, the wait it has left and its harvests.</summary>
+	public BlobSaveDictionary GetBlobDataToSave()
+	{
+		var data = new BlobSaveDictionary();
+		data.Add("state", _currentState.ToString());
+		data.Add("activeRecipe", _activeRecipe);
+		data.Add("lastRecipe", _lastRecipe);
+		data.Add("waitSeconds", _waitSeconds);
+		data.Add("waitLeft", Mathf.Max(0f, _doneAt - Time.time));
+		data.Add("savedAt", SVTime.CurrentUnix());
+		data.Add("harvests", numTimesHarvested);
+		return data;
+	}
+
+	/// <summary>The saved production goes on: the wait left is less the time since the save.</summary>
+	public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
+	{
+		_currentState = (MillStageState)Enum.Parse(typeof(MillStageState), membersAndValues.GetOrDefault("state", MillStageState.Idle.ToString()));
+		_activeRecipe = membersAndValues.GetOrDefault("activeRecipe", -1);
+		_lastRecipe = membersAndValues.GetOrDefault("lastRecipe", -1);
+		_waitSeconds = membersAndValues.GetOrDefault("waitSeconds", 0f);
+		_doneAt = Time.time + membersAndValues.GetOrDefault("waitLeft", 0f) - (SVTime.CurrentUnix() - membersAndValues.GetOrDefault("savedAt", 0L));
+		numTimesHarvested = membersAndValues.GetOrDefault("harvests", 0);
+		_restored = true;
 	}
 }

@@ -7,9 +7,9 @@ using UnityEngine;
 /// An obstacle on the board (its SVDataScript shows its ProtoObstacles). A touch opens its clearing
 /// tool; using the tool pays the next clearing part's tool item and rolls the part's loot, which
 /// flies out as doobers. Once every part is cleared, it waits its removal time, grants its final
-/// loot and goes away.
+/// loot and goes away. The board's save keeps the parts cleared.
 /// </summary>
-public class RemovableObstacle : ViewModelBase
+public class RemovableObstacle : ViewModelBase, IUserBlobCallbacksSimple
 {
 	public const string ClearSource = "obstacle_clear";
 
@@ -115,5 +115,24 @@ public class RemovableObstacle : ViewModelBase
 	public virtual void destroyObject()
 	{
 		Destroy(gameObject);
+	}
+
+	public BlobSaveDictionary GetBlobDataToSave()
+	{
+		var data = new BlobSaveDictionary();
+		data.Add("partsCleared", _partsCleared);
+		return data;
+	}
+
+	/// <summary>The saved parts stay cleared; an obstacle cleared of them all goes on to its removal.</summary>
+	public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
+	{
+		_partsCleared = membersAndValues.GetOrDefault("partsCleared", 0);
+		ProtoObstacleClearingPart[] parts = ProtoData.clearingParts ?? new ProtoObstacleClearingPart[0];
+		if (_partsCleared > 0 && NextPart == null)
+		{
+			_currentState = GeodeState.Cleared;
+			StartCoroutine(GrantFinalLoot(parts[parts.Length - 1].costItem));
+		}
 	}
 }

@@ -20,6 +20,9 @@ public class EventDelegate
 	/// <summary>The name of the target's method, one without parameters.</summary>
 	public string methodName;
 
+	/// <summary>An empty delegate, as a layout's loader makes one before it sets the target and method.</summary>
+	public EventDelegate() { }
+
 	public EventDelegate(Callback call) { _callback = call; }
 
 	public EventDelegate(MonoBehaviour target, string methodName)

@@ -7,14 +7,14 @@ namespace Game.Tests
 	public class FarmBoardTests : EngineTest
 	{
 		/// <summary>Where a board object shows on the screen, in pixels.</summary>
-		static Vector2 ScreenPointOf(GameObject target)
+		internal static Vector2 ScreenPointOf(GameObject target)
 		{
 			Vector3 viewport = Camera.main.WorldToViewportPoint(target.transform.position);
 			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
 		}
 
 		/// <summary>A finger goes down at the point, then, a frame later, up, as the touch screen reports it.</summary>
-		static void Tap(Vector2 at)
+		internal static void Tap(Vector2 at)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
 			EngineLoop.Frame();
@@ -24,24 +24,24 @@ namespace Game.Tests
 			EngineLoop.Frame();
 		}
 
-		static GameObject Entity<T>() where T : Component
+		internal static GameObject Entity<T>() where T : Component
 		{
 			return Object.FindObjectsOfType<T>().Single().gameObject;
 		}
 
-		static MillStage[] Mills(string groupName)
+		internal static MillStage[] Mills(string groupName)
 		{
 			return Object.FindObjectsOfType<MillStage>().Where(m => m.MillData.groupName == groupName).OrderBy(m => m.transform.position.x).ToArray();
 		}
 
 		/// <summary>The finger goes down, or moves, to the point; two frames run.</summary>
-		static void Touch(Vector2 at, TouchPhase phase)
+		internal static void Touch(Vector2 at, TouchPhase phase)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = phase });
 			EngineLoop.RunFrames(2);
 		}
 
-		static void Release()
+		internal static void Release()
 		{
 			Input.SetTouches();
 			EngineLoop.RunFrames(2);

@@ -641,6 +641,7 @@ namespace Game.Tests
 				Rounds = new[] { new ProtoCtmRoundData { RoundId = 1, RoundDuration = 86400, CooloffDuration = 3600 }, new ProtoCtmRoundData { RoundId = 2, RoundDuration = 86400, CooloffDuration = 3600, IsFinalRound = true } }
 			};
 			FarmBoard(datas);
+			FarmSaveAndStorage(datas);
 			SocialAndStore(datas);
 			TimedEvents(datas);
 			ClubsAndCruise(datas);
@@ -651,6 +652,12 @@ namespace Game.Tests
 		/// <summary>The HUD's and the farm board's data.</summary>
 		static void FarmBoard(Dictionary<string, ProtoData> datas)
 		{
+		}
+
+		/// <summary>The farm's save and its storages' data.</summary>
+		static void FarmSaveAndStorage(Dictionary<string, ProtoData> datas)
+		{
+			datas["storage_silo_2"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
 		}
 
 		/// <summary>The social side's, the store's and the boosts' data.</summary>
