@@ -67,11 +67,10 @@ namespace Game.Tests
 			StorageUpgradeDialog dialog = SVUIManager.Instance.GetOpenDialogByType<StorageUpgradeDialog>();
 			Assert.Equal("StorageUpgrade_Silo", dialog.GetComponent<SVDialog>().DialogId);
 			GameObject upgrade = dialog.transform.Find("UpgradeButton").gameObject;
-			int coins = InventoryHelper.Currency.GetCount("coins");
-			InventoryHelper.Currency.Remove("coins", coins - 99, "test");
+			InventoryHelper.Currency.Remove("coins", InventoryHelper.Currency.GetCount("coins"), "test");
 			UICamera.Notify(upgrade, "OnClick", null);
 			Assert.Equal(1, storage.GetLevel(FarmStorageType.Silo));
-			InventoryHelper.Currency.Add("coins", 1, "test");
+			InventoryHelper.Currency.Add("coins", 100, "test");
 			UICamera.Notify(upgrade, "OnClick", null);
 			EngineLoop.RunFrames(1);
 
