@@ -123,19 +123,54 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 	private void Start()
 	{
 		SVGameManager.Instance.RegisterComponentForUserBlob(this);
+		SVEngineNotifications.GameDidLoad += PublishPlayer;
+		SVLevelManager.LevelUp += OnLevelUp;
+		ConnectionChanged += OnConnectionChanged;
 	}
 
 	private void OnDestroy()
 	{
+		SVEngineNotifications.GameDidLoad -= PublishPlayer;
+		SVLevelManager.LevelUp -= OnLevelUp;
+		ConnectionChanged -= OnConnectionChanged;
 		if (Instance == this)
 		{
 			Instance = null;
 		}
 	}
 
+	private void OnLevelUp(SVLevelManager levelManager, ProtoLevel level)
+	{
+		PublishPlayer();
+	}
+
+	private void OnConnectionChanged(ZDKSNID snid, bool connected)
+	{
+		PublishPlayer();
+	}
+
+	/// <summary>
+	/// Publishes the player's own public data (name, level, avatar) to the game server, where other
+	/// players read it as this player reads theirs: at start and whenever it changes. The name is
+	/// the one the player's network gives, else the one published before, else the player's id.
+	/// </summary>
+	public void PublishPlayer()
+	{
+		if (Server == null)
+		{
+			return;
+		}
+		PlayerProfile profile = Server.Social.Find(SVGameManager.PlayerIDString) ?? new PlayerProfile { Id = SVGameManager.PlayerIDString };
+		profile.Name = WellezoMiSocial.PlayerName ?? profile.Name ?? SVGameManager.PlayerIDString;
+		profile.Level = SVLevelManager.Instance != null ? SVLevelManager.Instance.Level : 1;
+		profile.AvatarId = AvatarManager.Instance != null ? AvatarManager.Instance.SelectedAvatarId : null;
+		Server.Social.SetPlayer(profile);
+	}
+
 	/// <summary>
 	/// Signs the player in to the network and, once signed in, fetches their friends there; the
-	/// callback hears whether it worked. Offline, or when the network refuses, nothing changes.
+	/// first Facebook connect of a player eligible for the incentive pays it. The callback hears
+	/// whether it worked. Offline, or when the network refuses, nothing changes.
 	/// </summary>
 	public void Connect(ZDKSNID snid, Action<bool> callback = null)
 	{
@@ -143,10 +178,16 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 		{
 			if (success)
 			{
+				bool incentivized = snid == ZDKSNID.Facebook && IsEligibleForFBIncentive();
 				_connected.Add(snid);
 				if (snid == ZDKSNID.Facebook)
 				{
 					_fbIncentiveClaimed = true;
+				}
+				// The incentive is the hard currency, which the game calls crowns.
+				if (incentivized)
+				{
+					InventoryHelper.Currency.Add(GameProtoDatabase.GetHardCostCurrencyName(), GetFBIncentiveCrownAmount(), "fb_connect_incentive");
 				}
 				SVGameManager.RequestSaveUserBlob();
 				ConnectionChanged?.Invoke(snid, true);

@@ -12,7 +12,7 @@ namespace Game.Tests
 			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(1);
 			UICamera.Notify(HUD.getHUDElementByName(widget), "OnClick", null);
-			EngineLoop.RunFrames(40);
+			EngineLoop.RunUntil(() => SVUIManager.Instance.AnyOpenDialogs(), 40);
 			return SVUIManager.Instance.GetOpenDialogs().Select(d => d.DialogId).ToArray();
 		}
 
@@ -24,7 +24,7 @@ namespace Game.Tests
 			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<SVGenericMultifunctionDialog>().transform.Find("Button0").gameObject, "OnClick", null);
 			GameObject hud = SVUIManager.Instance.CurrentHud;
 			Assert.Equal(
-				new[] { "StarterPack", "LandExpansionSale", "SiloBarnUpgrade", "FlashSale", "BoostCollection", "Lighthouse", "Club", "CruiseShip", "LoginSeriesQuest", "RUXRepop", "Settings", "ElbowGrease", "SpeedSeed" },
+				new[] { "StarterPack", "LandExpansionSale", "SiloBarnUpgrade", "FlashSale", "BoostCollection", "Lighthouse", "Club", "CruiseShip", "LoginSeriesQuest", "RUXRepop", "Settings", "ElbowGrease", "SpeedSeed", "FriendsConnect", "AvatarRepop" },
 				Enumerable.Range(0, hud.transform.childCount).Select(i => hud.transform.GetChild(i)).Where(w => w.gameObject.activeSelf).Select(w => w.name));
 			Assert.False(HUD.getHUDElementByName("AlertBadge").activeSelf);
 

@@ -67,6 +67,13 @@ namespace Game.Tests
 			Restart();
 			Assert.Equal(1, PlayerPurchaseTracker.Instance.getTotalTransactions());
 			Assert.NotEqual(0, PlayerPurchaseTracker.Instance.getLastTransactionTimestamp());
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Equal("cancelled coins_small", results.Last());
+			InAppPurchasePackage.Instance.Store.AppStore.ApprovePurchases = true;
+			GameMECOManager.Singleton.PurchaseItem(Iap("coins_small"), 0, "store");
+			Assert.Equal("success coins_small", results.Last());
+			Assert.Equal(coins + 600, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(2, PlayerPurchaseTracker.Instance.getTotalTransactions());
 			Assert.False(PlayerPurchaseTracker.IsMarkedAsCheater());
 		}
 
@@ -102,6 +109,38 @@ namespace Game.Tests
 			Assert.Equal(new[] { "failed gems_huge" }, results);
 		}
 
+		/// <summary>The player taps the HUD's starter pack button, which opens the pack's card.</summary>
+		static BuyPageCardMOTD OpenStarterPackCard()
+		{
+			UICamera.Notify(HUD.getHUDElementByName("StarterPack"), "OnClick", null);
+			EngineLoop.RunFrames(1);
+			return SVUIManager.Instance.GetOpenDialogByType<BuyPageCardMOTD>();
+		}
+
+		[Fact]
+		public void TheStarterPacksCardBuysItsPackOnlyWhenPaidAndGrantsItOnce()
+		{
+			Boot();
+			BuyPageCardMOTD card = OpenStarterPackCard();
+			Assert.Equal("starterpack_01", card.card.Data.id);
+			Assert.NotNull(card.GetComponentInChildren<StarterPackTimeBadgeViewModel>());
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			GameObject buy = card.transform.Find("BuyButton").gameObject;
+
+			UICamera.Notify(buy, "OnClick", null);
+			Assert.Equal(coins, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("cash"));
+
+			InAppPurchasePackage.Instance.Store.AppStore.ApprovePurchases = true;
+			UICamera.Notify(buy, "OnClick", null);
+			UICamera.Notify(buy, "OnClick", null);
+			EngineLoop.RunFrames(1);
+			Assert.Equal(coins + 2000, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(10, InventoryHelper.Currency.GetCount("cash"));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BuyPageCardMOTD>());
+			Assert.Null(IAPDynamicStarterPack.Instance.GetCurrentStarterPack());
+		}
+
 		/// <summary>Moves the starter pack's saved clock back, as if the player came back that much later.</summary>
 		static void ComeBackLater(long seconds)
 		{
@@ -124,15 +163,13 @@ namespace Game.Tests
 			Boot();
 			ProtoInAppPurchase first = IAPDynamicStarterPack.Instance.GetCurrentStarterPack();
 			Assert.Equal("starterpack_01", first.id);
-			new GameObject("cell").AddComponent<InAppPurchaseCell>().Show(first);
+			OpenStarterPackCard();
 			Assert.Equal("starterpack_01", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
 
 			ComeBackLater(24 * 3600);
 			Assert.Equal("starterpack_02", IAPDynamicStarterPack.Instance.GetCurrentStarterPack().id);
-			var hud = new GameObject("hud");
-			hud.AddComponent<SVDataScript>().Data = SVProtoDatabase.GetDataByID("motd_starterpack");
-			StarterPackMotdRepopButton repop = hud.AddComponent<StarterPackMotdRepopButton>();
-			StarterPackTimeBadgeViewModel badge = hud.AddComponent<StarterPackTimeBadgeViewModel>();
+			StarterPackMotdRepopButton repop = HUD.getHUDElementByName("StarterPack").GetComponent<StarterPackMotdRepopButton>();
+			StarterPackTimeBadgeViewModel badge = OpenStarterPackCard().GetComponentInChildren<StarterPackTimeBadgeViewModel>();
 			EngineLoop.RunFrames(2);
 			Assert.True(repop.isActive);
 			Assert.True(badge.isActive);
