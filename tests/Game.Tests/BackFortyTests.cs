@@ -30,10 +30,34 @@ namespace Game.Tests
 			var full = SVUIManager.Instance.GetOpenDialogByType<BackFortyInventoryFullDialog>();
 			Assert.Equal("150", full.priceText.text);
 			int coins = InventoryHelper.Currency.GetCount("coins");
-			full.gameObject.SendMessage("OnSellClicked");
+			UICamera.Notify(full.transform.Find("SellButton").gameObject, "OnClick", null);
 			Assert.Equal(coins + 150, InventoryHelper.Currency.GetCount("coins"));
 			Assert.Empty(game.Server.WebFarm.Waiting(SVGameManager.PlayerIDString));
 			Assert.Empty(BackFortyManager.Instance.WaitingPackages);
+		}
+
+		[Fact]
+		public void TheFullBarnsUpgradeButtonOpensTheBarnWhoseUpgradeMakesRoomForTheGoods()
+		{
+			SVGameManager game = Boot();
+			InventoryHelper.Currency.Add("egg", 20, "test");
+			game.Server.WebFarm.Send(SVGameManager.PlayerIDString, "Rosie", "egg", 10);
+			Assert.True(EngineLoop.RunUntil(() => BackFortyManager.Instance.WaitingPackages.Count == 1, 400));
+			BackFortyManager.Instance.ShowDialog();
+			EngineLoop.RunFrames(2);
+			GameObject cell = SVUIManager.Instance.GetOpenDialogByType<BackFortyDialog>().transform.Find("Cell0").gameObject;
+			UICamera.Notify(cell, "OnClick", null);
+			EngineLoop.RunFrames(2);
+
+			var full = SVUIManager.Instance.GetOpenDialogByType<BackFortyInventoryFullDialog>();
+			UICamera.Notify(full.transform.Find("UpgradeButton").gameObject, "OnClick", null);
+			StorageUpgradeDialog barn = SVUIManager.Instance.GetOpenDialogByType<StorageUpgradeDialog>();
+			Assert.Equal("Barn-New", barn.GetComponent<SVDialog>().DialogId);
+			UICamera.Notify(barn.transform.Find("UpgradeButton").gameObject, "OnClick", null);
+			UICamera.Notify(cell, "OnClick", null);
+
+			Assert.Equal(2, FarmStorageManager.Instance.GetLevel(FarmStorageType.Barn));
+			Assert.Equal(30, InventoryHelper.Currency.GetCount("egg"));
 		}
 	}
 }

@@ -28,17 +28,10 @@ namespace Game.Tests
 				&& DapiClientV2.Singleton.CurrentSessionObject != null && DapiClientV2.Singleton.CurrentSessionObject.SessionToken == token);
 		}
 
+		/// <summary>The trading buy view as it ships, with its tabs.</summary>
 		static TradingTabMain BuyViewTabs()
 		{
-			var view = new GameObject("BuyView").AddComponent<TradingTabMain>();
-			foreach (string name in new[] { "GlobalTab", "FriendsTab" })
-			{
-				var tab = new GameObject(name);
-				tab.transform.parent = view.transform;
-				tab.AddComponent<SVTab>();
-				ToggleTab toggle = tab.AddComponent<ToggleTab>();
-				if (name == "GlobalTab") view.GlobalTab = toggle; else view.FriendsTab = toggle;
-			}
+			var view = UnityEngine.Object.Instantiate(SVAssetManager.Load<GameObject>("UI-Prefabs/TradingTabMain")).GetComponent<TradingTabMain>();
 			EngineLoop.RunFrames(1);
 			return view;
 		}
@@ -73,7 +66,7 @@ namespace Game.Tests
 
 			TradingTabMain view = BuyViewTabs();
 			Assert.True(view.GlobalTab.IsActive);
-			UICamera.Notify(view.FriendsTab.gameObject, "OnClick", null);
+			UICamera.Notify(view.transform.Find("FriendsTab").gameObject, "OnClick", null);
 			UnityEngine.Object.Destroy(view.gameObject);
 			view = BuyViewTabs();
 			Assert.True(view.FriendsTab.IsActive);
