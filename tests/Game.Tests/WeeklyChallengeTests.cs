@@ -123,6 +123,7 @@ namespace Game.Tests
 			Assert.Equal(week, context.ChallengeStartTimestamp);
 			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
 			Assert.Equal(1, context.Tournament.Leaderboard.GetLeaderboardSnapshotFromTimestamp(0).GetPlayerMember().Rank);
+			game.Server.TimeOffsetSeconds = 0;
 			int cash = InventoryHelper.Currency.GetCount("cash");
 			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
 			EngineLoop.RunFrames(60);
