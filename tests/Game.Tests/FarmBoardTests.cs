@@ -7,14 +7,14 @@ namespace Game.Tests
 	public class FarmBoardTests : EngineTest
 	{
 		/// <summary>Where a board object shows on the screen, in pixels.</summary>
-		static Vector2 ScreenPointOf(GameObject target)
+		internal static Vector2 ScreenPointOf(GameObject target)
 		{
 			Vector3 viewport = Camera.main.WorldToViewportPoint(target.transform.position);
 			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
 		}
 
 		/// <summary>A finger goes down at the point, then, a frame later, up, as the touch screen reports it.</summary>
-		static void Tap(Vector2 at)
+		internal static void Tap(Vector2 at)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
 			EngineLoop.Frame();
