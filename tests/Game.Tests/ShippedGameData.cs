@@ -157,13 +157,23 @@ namespace Game.Tests
 			{
 				questLine = "c4_ftue",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("c4_intro_task", "c4_intro") { type = QuestTaskType.GenericEvent, param = "c4_intro_read", amount = 1 } }
+				tasks = new[] { new ProtoQuestTask("c4_intro_task", "c4_intro") { type = QuestTaskType.GenericEvent, param = "c4_intro_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "c4_intro_body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "c4_intro_read" }
+				}
 			};
 			datas["c4_end"] = new ProtoQuest
 			{
 				questLine = "c4_ftue",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("c4_end_task", "c4_end") { type = QuestTaskType.GenericEvent, param = "c4_end_read", amount = 1 } }
+				tasks = new[] { new ProtoQuestTask("c4_end_task", "c4_end") { type = QuestTaskType.GenericEvent, param = "c4_end_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "c4_end_body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "c4_end_read" }
+				}
 			};
 			datas["c4_bingo"] = new ProtoConnect4EventV2
 			{
@@ -210,7 +220,12 @@ namespace Game.Tests
 				{
 					questLine = "lb_ftue",
 					autoComplete = true,
-					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } }
+					tasks = new[] { new ProtoQuestTask(quest + "_task", quest) { type = QuestTaskType.GenericEvent, param = quest + "_read", amount = 1 } },
+					onStartActions = new[]
+					{
+						new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = quest + "_body", param2 = "Okay" },
+						new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = quest + "_read" }
+					}
 				};
 			}
 			datas["lb_boost_50"] = new ProtoInventoryItem { icon = "icon_lb_boost_50" };
@@ -263,7 +278,12 @@ namespace Game.Tests
 			{
 				questLine = "wc_ftue",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("wc_intro_task", "wc_intro") { type = QuestTaskType.GenericEvent, param = "wc_intro_read", amount = 1 } }
+				tasks = new[] { new ProtoQuestTask("wc_intro_task", "wc_intro") { type = QuestTaskType.GenericEvent, param = "wc_intro_read", amount = 1 } },
+				onStartActions = new[]
+				{
+					new SVProtoAction { actionType = "ShowBasicDialogAction", param1 = "wc_intro_body", param2 = "Okay" },
+					new SVProtoAction { actionType = "DispatchGenericEventAction", param1 = "wc_intro_read" }
+				}
 			};
 			datas["weekly_challenge"] = new ProtoWeeklyChallengeEventV2
 			{
@@ -367,7 +387,7 @@ namespace Game.Tests
 				additionalActivationCosts = new KeyValuePair<string, int>[0],
 				socialboostType = "harvest"
 			};
-			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3,cruise_dock 5.8 1.5,cruise_ship 5.5 3.8,waterfall_board -5.5 -3,daily_login_bonus_prop -5.5 4,watch_to_earn_prop -5.5 0.5,visitor_node -2 2,visitor_node 2 2,visitor_node -1 -1.3" };
+			datas["StartingFarm"] = new ProtoSetting { stringValue = "silo -3 0,event_board 3 0,wheat_field -3 -3,wheat_field -1 -3,wheat_field 1 -3,feed_mill 4 3,rock 0 3,farm_path -6 2,beach_club 6 -3,cruise_dock 5.8 1.5,cruise_ship 5.5 3.8,waterfall_board -5.5 -3,daily_login_bonus_prop -5.5 4,watch_to_earn_prop -5.5 0.5,visitor_node -2 2,visitor_node 2 2,visitor_node -1 -1.3,water_pump 0 -5" };
 			datas["farm_path"] = new ProtoBuilding { prefab = "Buildings/FarmPath" };
 			datas["daily_chest"] = new ProtoTreasureChest { prefab = "Props/DailyTreasureChest", lootTableId = "daily_chest_loot" };
 			datas["daily_chest_loot"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 40 } } };
@@ -648,6 +668,7 @@ namespace Game.Tests
 				Rounds = new[] { new ProtoCtmRoundData { RoundId = 1, RoundDuration = 86400, CooloffDuration = 3600 }, new ProtoCtmRoundData { RoundId = 2, RoundDuration = 86400, CooloffDuration = 3600, IsFinalRound = true } }
 			};
 			FarmBoard(datas);
+			FarmSaveAndStorage(datas);
 			SocialAndStore(datas);
 			TimedEvents(datas);
 			EventScreens(datas);
@@ -665,6 +686,13 @@ namespace Game.Tests
 			datas["daily_login_bonus_prop"] = new ProtoBuilding { prefab = "Props/DailyLoginBonus" };
 			datas["watch_to_earn_prop"] = new ProtoBuilding { prefab = "Props/WatchToEarn" };
 			datas["visitor_node"] = new ProtoBuilding { prefab = "CruiseShip/VisitorSpawnNode" };
+			datas["water_pump"] = new ProtoMill { groupName = "water_pump", prefab = "Buildings/WaterPump", recipeList = new ProtoMillRecipe[0] };
+		}
+
+		/// <summary>The farm's save and its storages' data.</summary>
+		static void FarmSaveAndStorage(Dictionary<string, ProtoData> datas)
+		{
+			datas["storage_silo_2"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
 		}
 
 		/// <summary>The social side's, the store's and the boosts' data.</summary>
@@ -708,6 +736,10 @@ namespace Game.Tests
 		{
 			var dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
 			dialogs.Add("BeachClubSearchFiltersDialog", "UI-Prefabs/BeachClubSearchFiltersDialog");
+			dialogs.Add("CommunityDialog", "UI-Prefabs/CommunityDialog");
+			dialogs.Add("BeachClubChatInputDialogUnity", "UI-Prefabs/BeachClubChatInputDialog");
+			dialogs.Add("HelpingHandDialog", "UI-Prefabs/HelpingHandDialog");
+			datas["motd_recommended_coops_gem"] = new ProtoMotd { cardType = MotdCardType.JoinCoop, prefab = "UI-Prefabs/MOTDCard-RecommendedCoOpsGem", levelRequirement = 2 };
 		}
 
 		/// <summary>The mini-games', the terms' and the social centre's data.</summary>
