@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Solid.State;
 
 /// <summary>
-/// The crafting event: its intro card starts it, each phase's quest leads to the phase's reward,
-/// and the event ends after its last phase or at its end time on the server's clock. One machine
-/// per shipped ProtoCraftingEventV2.
+/// The crafting event: its intro card, opened while the event is open to all, starts it, each
+/// phase's quest leads to the phase's reward, and the event ends after its last phase or at its
+/// end time on the server's clock. One machine per shipped ProtoCraftingEventV2.
 /// </summary>
 public class CraftingEventV2Manager : EventTypeV2Manager
 {
@@ -148,5 +149,15 @@ public class CraftingEventV2Manager : EventTypeV2Manager
 		{
 			_machine.Trigger(Trigger.EndEvent);
 		}
+	}
+
+	/// <summary>
+	/// Opens the event's intro card, the shipped ProtoMotd whose card data names the event, after
+	/// the dialogs open before it; its start button starts the event.
+	/// </summary>
+	public void OpenIntroMOTD()
+	{
+		ProtoMotd motd = SVProtoDatabase.GetDataByType<ProtoMotd>(true).Values.FirstOrDefault(m => m.cardDataProtoId == Context.ID);
+		MotdMainDialog.OpenCustomMotd(motd, true, false, true);
 	}
 }

@@ -9,6 +9,15 @@ public class CraftingEventV2RewardState : BaseCraftingEventV2RewardState<Craftin
 		OpenRewardDialog<CraftingEventV2_RewardViewModel>();
 	}
 
+	/// <summary>
+	/// The phase's loot is granted and the reward dialog closes, as collecting leaves the state.
+	/// </summary>
+	protected override void DoExiting()
+	{
+		base.DoExiting();
+		SVUIManager.Instance.CloseDialogsByType<CraftingEventV2_RewardViewModel>();
+	}
+
 	protected override void AdvancePhase()
 	{
 		if (!_context.IsLastPhase)

@@ -7,7 +7,8 @@ using UnityEngine;
 /// the saved state back at once. The machine itself starts on the first frame after the UI
 /// managers exist, so no state opens a dialog before there is a UI. The event is eligible for all
 /// between its start and end times on the server's clock, and for this player from its unlock
-/// level when its requirements hold.
+/// level when its requirements hold. The context's bonus quest manager runs the event's bonus
+/// quests while the machine runs.
 /// </summary>
 public abstract class EventTypeV2Manager : StateMachineManager
 {
@@ -29,6 +30,7 @@ public abstract class EventTypeV2Manager : StateMachineManager
 		context.EndTimestamp = proto.endTimestamp.EvaluateOrDefault(0L);
 		context.Requirements = proto.requirements;
 		context.GemTabs = proto.gemTabs;
+		context.BonusQuestManager = new EventV2BonusQuestManager(context);
 		SVGameManager.Instance.RegisterComponentForUserBlob(this, protoData.id);
 	}
 
@@ -50,6 +52,11 @@ public abstract class EventTypeV2Manager : StateMachineManager
 			StartMachine(SavedStateName);
 		}
 		base.Update();
+		IEventTypeV2Context context = Context as IEventTypeV2Context;
+		if (!_startPending && context.BonusQuestManager != null && GetState() != null)
+		{
+			context.BonusQuestManager.Update(GetState().IsActiveForMeState);
+		}
 	}
 
 	public override string GetStateName()
@@ -94,6 +101,11 @@ public abstract class EventTypeV2Manager : StateMachineManager
 		BlobSaveDictionary data = new BlobSaveDictionary();
 		data.Add("state", _startPending ? SavedStateName : GetStateName());
 		data.Add("context", Context.GetBlobDataToSave());
+		IEventTypeV2Context context = Context as IEventTypeV2Context;
+		if (context.BonusQuestManager != null)
+		{
+			data.Add("bonusQuestsRewarded", context.BonusQuestManager.GetBlobDataToSave());
+		}
 		return data;
 	}
 
@@ -104,6 +116,12 @@ public abstract class EventTypeV2Manager : StateMachineManager
 		if (membersAndValues.TryGetValue("context", out context) && context is Dictionary<string, object>)
 		{
 			Context.RestoreFromBlobData(context as Dictionary<string, object>);
+		}
+		object rewarded;
+		IEventTypeV2Context eventContext = Context as IEventTypeV2Context;
+		if (eventContext.BonusQuestManager != null && membersAndValues.TryGetValue("bonusQuestsRewarded", out rewarded) && rewarded is List<object>)
+		{
+			eventContext.BonusQuestManager.RestoreFromBlobData(rewarded as List<object>);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,33 +12,60 @@ namespace Game.Tests
 			game.Server.TimeOffsetSeconds = time - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
+		/// <summary>Taps the button of the open message that says the text.</summary>
+		static void TapMessage(string text)
+		{
+			SVGenericMultifunctionDialog message = null;
+			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
+			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
+		}
+
+		static void Tap(Component dialog, string button)
+		{
+			UICamera.Notify(dialog.transform.Find(button).gameObject, "OnClick", null);
+		}
+
 		[Fact]
-		public void TheCraftingIntroStartsItsEventAndItsRewardCollectsThePhaseAndTheBonusQuestRewardShowsItsLootTable()
+		public void TheCraftingEventsIntroCardOpensWhileItIsOpenToAllStartsItItsRewardsButtonCollectsThePhaseAndItsBonusQuestPaysByItsDialog()
 		{
 			SVGameManager game = Boot();
-			InventoryHelper.Currency.Add("xp", 10, "test");
+			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
 			MoveServerTimeTo(game, 1767225600 + 60);
-			EngineLoop.RunFrames(2);
+			EngineLoop.RunFrames(100);
 			Assert.Equal("CraftingEventV2ActiveForAllState", StateMachineManager.GetStateName("event_harvest_festival"));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CraftingEventV2_IntroMOTDViewModel>());
 
-			var intro = new GameObject("IntroMOTD").AddComponent<CraftingEventV2_IntroMOTDViewModel>();
-			intro.Initialize(null, StateMachineManager.GetContext("event_harvest_festival"));
-			intro.StartEvent();
-			Assert.Equal("CraftingEventV2ActiveState", StateMachineManager.GetStateName("event_harvest_festival"));
+			// The event's level opens its card, behind the weekly challenge's intro that the level opens too.
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
+			CraftingEventV2_IntroMOTDViewModel intro = null;
+			Assert.True(EngineLoop.RunUntil(() => (intro = SVUIManager.Instance.GetOpenDialogByType<CraftingEventV2_IntroMOTDViewModel>()) != null, 100));
+			Tap(intro, "StartButton");
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>());
 
+			// The phase's quest (the welcome) is done: its reward is there at once; the bonus quest starts.
+			Assert.Equal("CraftingEventV2RewardState", StateMachineManager.GetStateName("event_harvest_festival"));
+			EngineLoop.RunFrames(1);
+			Assert.True(SVQuestManager.isQuestActive("festival_bonus_1"));
 			int wheat = InventoryHelper.Currency.GetCount("wheat");
-			SVQuestManager.Instance.CompleteQuestWithId("quest_welcome", false);
 			var reward = SVUIManager.Instance.GetOpenDialogByType<CraftingEventV2_RewardViewModel>();
 			Assert.Equal("icon_wheat", reward.rewardIcon);
 			Assert.Equal("Harvest Basket", reward.rewardLabel);
-			reward.collect();
+			Tap(reward, "CollectButton");
 			Assert.Equal("CraftingEventV2EndedState", StateMachineManager.GetStateName("event_harvest_festival"));
 			Assert.Equal(wheat + 3, InventoryHelper.Currency.GetCount("wheat"));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CraftingEventV2_RewardViewModel>());
 
-			var bonus = new GameObject("BonusQuestReward").AddComponent<EventV2_BonusQuestRewarDialogViewModel>();
-			bonus.Initialize(null, new ProtoEventV2BonusQuest { lootTableId = "loot_harvest" });
+			// The phase's wheat completes the bonus quest, whose reward dialog shows its loot and pays it by its button.
+			EventV2_BonusQuestRewarDialogViewModel bonus = null;
+			Assert.True(EngineLoop.RunUntil(() => (bonus = SVUIManager.Instance.GetOpenDialogByType<EventV2_BonusQuestRewarDialogViewModel>()) != null, 10));
 			Assert.Equal("icon_wheat", bonus.getRewardIcon);
 			Assert.Equal("Harvest Basket", bonus.getRewardName);
+			Tap(bonus, "CollectButton");
+			EngineLoop.RunFrames(2);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<EventV2_BonusQuestRewarDialogViewModel>());
+			Assert.Equal(wheat + 6, InventoryHelper.Currency.GetCount("wheat"));
 		}
 
 		[Fact]

@@ -700,6 +700,16 @@ namespace Game.Tests
 		/// <summary>The timed events' and the leaderboards' data.</summary>
 		static void TimedEvents(Dictionary<string, ProtoData> datas)
 		{
+			datas["motd_harvest_festival_intro"] = new ProtoMotd { prefab = "UI-Prefabs-F2M/Crafting_IntroMOTD", cardDataProtoId = "event_harvest_festival", levelRequirement = 2 };
+			datas["festival_bonus_1"] = new ProtoQuest
+			{
+				questLine = "festival_bonus",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("festival_bonus_1_task", "festival_bonus_1") { type = QuestTaskType.ResourceChanged, param = "wheat", amount = 3 } }
+			};
+			ProtoEventV2 festival = (ProtoEventV2)datas["event_harvest_festival"];
+			festival.bonusQuests = new[] { new ProtoEventV2BonusQuest { questId = "festival_bonus_1", lootTableId = "loot_harvest" } };
+			festival.BonusRewardDialog = "UI-Prefabs-F2M/Crafting_BonusReward";
 		}
 
 		/// <summary>The timed events' screens: their main screens' tabs and the event board's.</summary>
