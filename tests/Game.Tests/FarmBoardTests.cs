@@ -24,24 +24,24 @@ namespace Game.Tests
 			EngineLoop.Frame();
 		}
 
-		static GameObject Entity<T>() where T : Component
+		internal static GameObject Entity<T>() where T : Component
 		{
 			return Object.FindObjectsOfType<T>().Single().gameObject;
 		}
 
-		static MillStage[] Mills(string groupName)
+		internal static MillStage[] Mills(string groupName)
 		{
 			return Object.FindObjectsOfType<MillStage>().Where(m => m.MillData.groupName == groupName).OrderBy(m => m.transform.position.x).ToArray();
 		}
 
 		/// <summary>The finger goes down, or moves, to the point; two frames run.</summary>
-		static void Touch(Vector2 at, TouchPhase phase)
+		internal static void Touch(Vector2 at, TouchPhase phase)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = phase });
 			EngineLoop.RunFrames(2);
 		}
 
-		static void Release()
+		internal static void Release()
 		{
 			Input.SetTouches();
 			EngineLoop.RunFrames(2);
