@@ -667,6 +667,7 @@ namespace Game.Tests
 				Rounds = new[] { new ProtoCtmRoundData { RoundId = 1, RoundDuration = 86400, CooloffDuration = 3600 }, new ProtoCtmRoundData { RoundId = 2, RoundDuration = 86400, CooloffDuration = 3600, IsFinalRound = true } }
 			};
 			FarmBoard(datas);
+			FarmSaveAndStorage(datas);
 			SocialAndStore(datas);
 			TimedEvents(datas);
 			EventScreens(datas);
@@ -688,6 +689,12 @@ namespace Game.Tests
 			datas["water_pump"] = new ProtoMill { groupName = "water_pump", prefab = "Buildings/WaterPump", recipeList = new ProtoMillRecipe[0] };
 		}
 
+		/// <summary>The farm's save and its storages' data.</summary>
+		static void FarmSaveAndStorage(Dictionary<string, ProtoData> datas)
+		{
+			datas["storage_silo_2"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
+		}
+
 		/// <summary>The social side's, the store's and the boosts' data.</summary>
 		static void SocialAndStore(Dictionary<string, ProtoData> datas)
 		{
@@ -701,6 +708,16 @@ namespace Game.Tests
 		/// <summary>The timed events' and the leaderboards' data.</summary>
 		static void TimedEvents(Dictionary<string, ProtoData> datas)
 		{
+			datas["motd_harvest_festival_intro"] = new ProtoMotd { prefab = "UI-Prefabs-F2M/Crafting_IntroMOTD", cardDataProtoId = "event_harvest_festival", levelRequirement = 2 };
+			datas["festival_bonus_1"] = new ProtoQuest
+			{
+				questLine = "festival_bonus",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("festival_bonus_1_task", "festival_bonus_1") { type = QuestTaskType.ResourceChanged, param = "wheat", amount = 3 } }
+			};
+			ProtoEventV2 festival = (ProtoEventV2)datas["event_harvest_festival"];
+			festival.bonusQuests = new[] { new ProtoEventV2BonusQuest { questId = "festival_bonus_1", lootTableId = "loot_harvest" } };
+			festival.BonusRewardDialog = "UI-Prefabs-F2M/Crafting_BonusReward";
 		}
 
 		/// <summary>The timed events' screens: their main screens' tabs and the event board's.</summary>
