@@ -79,8 +79,8 @@ public abstract class EventTypeV2Manager : StateMachineManager
 	}
 
 	/// <summary>
-	/// Opens the event's dialog of that path with a view model of type T on its root, initialized
-	/// with the event's context.
+	/// Opens the event's dialog of that path, whose layout carries a view model of type T on its
+	/// root, and initializes the view model with the event's context.
 	/// </summary>
 	public void OpenEventDialog<T>(string dialog) where T : ViewModelBase
 	{
@@ -88,12 +88,7 @@ public abstract class EventTypeV2Manager : StateMachineManager
 		{
 			return;
 		}
-		SVDialog prefab = SVUIManager.Instance.GetCustomDialogPrefab(dialog);
-		if (prefab.GetComponent<T>() == null)
-		{
-			prefab.gameObject.AddComponent<T>();
-		}
-		SVUIManager.Instance.OpenDialog(prefab).GetComponent<T>().Initialize(null, Context);
+		SVUIManager.Instance.OpenDialogByName(dialog).GetComponent<T>().Initialize(null, Context);
 	}
 
 	public override BlobSaveDictionary GetBlobDataToSave()
