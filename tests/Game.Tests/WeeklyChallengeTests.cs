@@ -135,6 +135,7 @@ namespace Game.Tests
 			Assert.Equal(week, context.ChallengeStartTimestamp);
 			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
 			Assert.Equal(1, context.Tournament.Leaderboard.GetLeaderboardSnapshotFromTimestamp(0).GetPlayerMember().Rank);
+			game.Server.TimeOffsetSeconds = 0;
 			int cash = InventoryHelper.Currency.GetCount("cash");
 			game.Server.TimeOffsetSeconds = 0;
 			WeeklyChallengeEventV2Manager.Instance.CollectRatingRewards();
