@@ -1,6 +1,9 @@
 using System;
 
-/// <summary>The cruise's main dialog: opening it is told to the HUD button, which then hides.</summary>
+/// <summary>
+/// The cruise's main dialog: opening it is told to the HUD button, which then hides. Its panels
+/// (the club goal, the excursion, the order board and panel) show the cruise with it.
+/// </summary>
 public class CruiseShipMainViewModel : CruiseShipViewModelBase
 {
 	public static event Action OnMainDialogOpen;
@@ -13,6 +16,13 @@ public class CruiseShipMainViewModel : CruiseShipViewModelBase
 	public override void Initialize(ViewModelBase parent, params object[] models)
 	{
 		base.Initialize(parent, models);
+		foreach (ViewModelBase panel in GetComponentsInChildren<ViewModelBase>(true))
+		{
+			if (panel != this && !panel.IsInitialized)
+			{
+				panel.Initialize(this);
+			}
+		}
 		if (OnMainDialogOpen != null)
 		{
 			OnMainDialogOpen();

@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Shows the items of the bound array or list property as cells of its grid: a copy of cellPrefab
 /// for each item, whose view model is initialized with the bound view model as its parent and the
-/// item as its model. The cells are made again when the property announces other items.
+/// item and its index as its models. The cells are made again when the property announces other items.
 /// </summary>
 [RequireComponent(typeof(UIGrid))]
 public class UIGridBinder : UIBinderBase
@@ -50,7 +50,7 @@ public class UIGridBinder : UIBinderBase
 			ViewModelBase viewModel = cell.GetComponent<ViewModelBase>();
 			if (viewModel != null)
 			{
-				viewModel.Initialize(hostViewModel, items[i]);
+				viewModel.Initialize(hostViewModel, items[i], i);
 			}
 		}
 		grid.Reposition();

@@ -39,54 +39,120 @@ namespace Game.Tests
 			UICamera.Notify(dialog.transform.Find("Button0").gameObject, "OnClick", null);
 		}
 
-		/// <summary>Sails the cruise in and through its intro and tutorial: the cruise is active.</summary>
+		/// <summary>Taps the HUD's cruise button.</summary>
+		static void TapHud()
+		{
+			UICamera.Notify(HUD.getHUDElementByName("CruiseShip"), "OnClick", null);
+			EngineLoop.RunFrames(1);
+		}
+
+		/// <summary>A finger goes down on the cruise dock and, a frame later, up.</summary>
+		static void TapDock()
+		{
+			Vector3 viewport = Camera.main.WorldToViewportPoint(UnityEngine.Object.FindObjectsOfType<CruiseShipGameboardViewModel>().Single().transform.position);
+			var at = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
+			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
+			EngineLoop.Frame();
+			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Ended });
+			EngineLoop.Frame();
+			Input.SetTouches();
+			EngineLoop.Frame();
+		}
+
+		/// <summary>Taps the button of that name inside the screen.</summary>
+		static void Tap(Component screen, string button)
+		{
+			UICamera.Notify(screen.transform.Find(button).gameObject, "OnClick", null);
+		}
+
+		/// <summary>The open screen that carries a T, once it has opened.</summary>
+		static T Opened<T>() where T : Component
+		{
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<T>() != null, 300), typeof(T).Name + " did not open");
+			return SVUIManager.Instance.GetOpenDialogByType<T>();
+		}
+
+		/// <summary>
+		/// Sails the cruise in; the HUD button starts its intro, the dock opens the intro card, whose
+		/// button starts the tutorial: the cruise is active.
+		/// </summary>
 		static CruiseShipManager ActivateCruise(SVGameManager game)
 		{
 			CruiseShipManager manager = CruiseShipManager.Instance;
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
 			SetServerTime(game, CruiseStart + 60);
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroState, 200));
-			CruiseShipIntroState.RaiseHUDBUttonClicked();
+			TapHud();
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroFTUEState, 100));
-			CruiseShipIntroFTUEState.RaiseStartFtue();
+			TapDock();
+			var card = Opened<CruiseShipIntroMotdViewModel>();
+			Tap(card, "OkayButton");
+			Tap(card, "CloseButton");
 			TapDialogButton("Your club's cruise ship is in!");
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipActiveState, 60));
 			return manager;
 		}
 
+		/// <summary>Taps the dock, which opens the cruise's main screen.</summary>
+		static CruiseShipMainViewModel OpenMain()
+		{
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			TapDock();
+			return Opened<CruiseShipMainViewModel>();
+		}
+
 		[Fact]
-		public void InAClubTheShipCoolsDownThenItsIntroAndTutorialMakeTheCruiseActive()
+		public void TheCruiseOpensFromTheHudAndTheDockItsOrderPanelClaimsAndFillsTheClubsOrdersAndARestartStillShowsThem()
 		{
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = CruiseShipManager.Instance;
+			var hud = HUD.getHUDElementByName("CruiseShip").GetComponent<CruiseShipHUDButtonViewModel>();
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
-			var hud = new GameObject("CruiseHud").AddComponent<CruiseShipHUDButtonViewModel>();
-			var ship = new GameObject("CruiseShip").AddComponent<CruiseShipGameboardViewModel>();
-			EngineLoop.RunFrames(1);
 			Assert.False(hud.Active);
-
-			SetServerTime(game, CruiseStart + 60);
-			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroState, 200));
-			Assert.Equal("cruise_1", manager.MyContext.CurrentCruise.Id);
+			ActivateCruise(game);
 			Assert.Equal("tropic", SVAssetManager.CruiseShipVariant);
-			Assert.True(hud.Active);
-			Assert.False(ship.ShouldShowShipObject);
+			Assert.True(SVQuestManager.isQuestCompleted("FTUE_Cruise_Ship"));
 
-			hud.OnClick();
-			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroFTUEState, 100));
-			Assert.True(SVQuestManager.isQuestCompleted("FTUE_Repeatable_Cruise_Ship_Intro"));
-			Assert.Equal("UI-Prefabs-F2M/CruiseShip/CruiseShip_IntroMotd", ship.DialogToOpen);
+			// The HUD button pans to the ship; the dock opens the main screen with the club's board.
+			TapHud();
+			float dock = UnityEngine.Object.FindObjectsOfType<CruiseShipGameboardViewModel>().Single().transform.position.x;
+			Assert.True(EngineLoop.RunUntil(() => Camera.main.transform.position.x == dock, 60));
+			CruiseShipMainViewModel main = OpenMain();
+			Transform board = main.transform.Find("OrderBoard/Orders");
+			Assert.True(EngineLoop.RunUntil(() => board.childCount == CruiseShipManager.MAX_ORDERS / 2, 100));
 
-			MotdMainDialog.OpenCustomMotd(SVProtoDatabase.GetDataByTypeAndId<ProtoMotd>("MOTD_CruiseShip_Intro"), false, false, false);
-			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>() != null, 30));
-			var card = SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>().GetComponentInChildren<CruiseShipIntroMotdViewModel>();
-			card.OnOkayClick();
-			Assert.True(SVQuestManager.isQuestActive("FTUE_Cruise_Ship"));
-			card.MotdMainDialog.DismissCardNow(card);
-			TapDialogButton("Your club's cruise ship is in!");
-			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipActiveState, 60));
-			Assert.True(ship.ShouldShowShipObject);
-			Assert.Equal("UI-Prefabs-F2M/CruiseShip/CruiseShip_Main", ship.DialogToOpen);
+			// A cell selects its order for the panel, which claims it and, with its items, fills it.
+			var panel = main.GetComponentInChildren<CruiseShipUpdateableOrderViewModel>();
+			UICamera.Notify(board.GetChild(0).gameObject, "OnClick", null);
+			CruiseShipOrderModel order = panel.SelectedOrder;
+			Tap(panel, "ClaimButton");
+			Assert.Equal(order.OrderId, manager.MyContext.Slots[0].MarketEntity.GetOrderId());
+			OrderTask task = order.Tasks.Single();
+			InventoryHelper.Currency.Add(task.ItemId, task.Amount, "test");
+			int coins = InventoryHelper.Currency.GetCount("coins");
+			Tap(panel, "FillButton");
+			Assert.True(manager.MyContext.ExcursionOrderHistory.Single().Fulfilled);
+			Assert.True(InventoryHelper.Currency.GetCount("coins") > coins);
+			Assert.Equal(50, manager.MyContext.CurrentCruise.GuildScore);
+
+			// The next one is claimed and kept; the club's leader claims another while the player is away.
+			Assert.True(EngineLoop.RunUntil(() => board.childCount == CruiseShipManager.MAX_ORDERS / 2, 100));
+			UICamera.Notify(board.GetChild(0).gameObject, "OnClick", null);
+			CruiseShipOrderModel kept = panel.SelectedOrder;
+			Tap(panel, "ClaimButton");
+			EngineLoop.RunFrames(2);
+			EngineLoop.Quit();
+			CruiseShipOrderModel taken = manager.CruiseShipOrders.Values.First(o => o.OrderId != kept.OrderId);
+			Assert.Equal("OK", game.Server.CruiseShips.Claim("200", club.Id, taken.OrderId));
+			EngineLoop.Reset();
+			Boot();
+			manager = CruiseShipManager.Instance;
+			Assert.Equal(kept.OrderId, manager.MyContext.Slots[0].MarketEntity.GetOrderId());
+			main = OpenMain();
+			board = main.transform.Find("OrderBoard/Orders");
+			Assert.True(EngineLoop.RunUntil(() => board.childCount == CruiseShipManager.MAX_ORDERS / 2, 200));
+			Assert.False(manager.CruiseShipOrders.ContainsKey(taken.OrderId));
 		}
 	
 		[Fact]
@@ -138,17 +204,22 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => context.CurrentCruise.GuildScore == 100, 400));
 			Assert.Equal(50, context.CurrentCruise.TopContributorLeaderboard.TargetPlayerScore);
 
-			CruiseShipOrderModel waiting = manager.CruiseShipOrders.Values.First(o => o.IsInCooldown);
-			manager.SkipOrder(waiting.OrderId, ok => claimed = ok);
-			Assert.True(claimed);
+			// The main screen's panel skips the selected order that cools down, for its cost, and
+			// trashes the order of the visitor who waited longest.
+			CruiseShipMainViewModel main = OpenMain();
+			Transform board = main.transform.Find("OrderBoard/Orders");
+			var panel = main.GetComponentInChildren<CruiseShipUpdateableOrderViewModel>();
+			Assert.True(EngineLoop.RunUntil(() => board.childCount == CruiseShipManager.MAX_ORDERS / 2, 100));
+			UICamera.Notify(Enumerable.Range(0, board.childCount).Select(board.GetChild).First(c => c.GetComponent<CruiseShipOrderCellViewModel>().IsInCooldown).gameObject, "OnClick", null);
+			string waiting = panel.SelectedOrder.OrderId;
+			Tap(panel, "SkipButton");
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("cash"));
-			Assert.False(manager.CruiseShipOrders.ContainsKey(waiting.OrderId));
+			Assert.False(manager.CruiseShipOrders.ContainsKey(waiting));
 
 			manager.ClaimOrder(orders[2], ok => claimed = ok);
 			manager.ClaimOrder(orders[3], ok => claimed = ok);
 			Assert.False(context.HasAvailableSlot());
-			manager.Trash(orders[2].OrderId, ok => claimed = ok);
-			Assert.True(claimed);
+			Tap(panel, "TrashButton");
 			Assert.True(context.HasAvailableSlot());
 			Assert.False(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[2].OrderId));
 		}
@@ -204,6 +275,15 @@ namespace Game.Tests
 			Assert.False(node.IsOccupied);
 		}
 
+		/// <summary>The main screen's cell of a visitor slot in that state.</summary>
+		static VisitorExcursionCellViewModel SlotCell(CruiseShipMainViewModel main, VisitorSlotModel.VisitorSlotState state, int slot = -1)
+		{
+			Transform slots = main.transform.Find("Excursion/Visitors");
+			VisitorExcursionCellViewModel cell = null;
+			Assert.True(EngineLoop.RunUntil(() => (cell = slots.GetComponentsInChildren<VisitorExcursionCellViewModel>().FirstOrDefault(c => c.State == state && (slot < 0 || c.SlotNumber == slot))) != null, 60));
+			return cell;
+		}
+
 		[Fact]
 		public void AnExcursionCellBuysTheNextSlotAndSkipsATrashedSlotsCoolDownPayingOnceAndRefusesWithoutCurrency()
 		{
@@ -215,13 +295,14 @@ namespace Game.Tests
 			string hard = GameProtoDatabase.GetHardCostCurrencyName();
 			InventoryHelper.Currency.Remove(hard, InventoryHelper.Currency.GetCount(hard), "test");
 
-			var next = new GameObject("NextSlot").AddComponent<VisitorExcursionCellViewModel>();
-			next.Initialize(null, context.Slots[2]);
-			next.AddSlot();
+			// The main screen's excursion lists the player's visitor slots, the next one to buy among them.
+			CruiseShipMainViewModel main = OpenMain();
+			VisitorExcursionCellViewModel next = SlotCell(main, VisitorSlotModel.VisitorSlotState.LOCKED);
+			Tap(next, "AddSlotButton");
 			Assert.Equal(VisitorSlotModel.VisitorSlotState.LOCKED, next.State);
 			InventoryHelper.Currency.Add(hard, next.SlotCost, "test");
-			next.AddSlot();
-			next.AddSlot();
+			Tap(next, "AddSlotButton");
+			Tap(SlotCell(main, VisitorSlotModel.VisitorSlotState.EMPTY, next.SlotNumber), "AddSlotButton");
 			Assert.Equal(VisitorSlotModel.VisitorSlotState.EMPTY, next.State);
 			Assert.Equal(3, context.NumVisitorSlots);
 			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
@@ -229,32 +310,32 @@ namespace Game.Tests
 			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
 			manager.ClaimOrder(order, null);
 			manager.Trash(order.OrderId, null);
-			var cooling = new GameObject("CoolingSlot").AddComponent<VisitorExcursionCellViewModel>();
-			cooling.Initialize(null, context.Slots[0]);
-			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+			main = OpenMain();
+			VisitorExcursionCellViewModel cooling = SlotCell(main, VisitorSlotModel.VisitorSlotState.COOLDOWN);
 			Assert.Equal(10, cooling.CooldownSkipCost);
-			cooling.SkipCooldown();
+			Tap(cooling, "SkipCooldownButton");
 			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
 
 			// The slot still cools down after a restart.
 			EngineLoop.RunFrames(2);
 			EngineLoop.Reset();
 			Boot();
-			cooling = new GameObject("CoolingSlot").AddComponent<VisitorExcursionCellViewModel>();
-			cooling.Initialize(null, CruiseShipManager.Instance.MyContext.Slots[0]);
-			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, cooling.State);
+			cooling = SlotCell(OpenMain(), VisitorSlotModel.VisitorSlotState.COOLDOWN);
 			InventoryHelper.Currency.Add(hard, 10, "test");
-			cooling.SkipCooldown();
-			cooling.SkipCooldown();
+			Tap(cooling, "SkipCooldownButton");
+			Tap(cooling, "SkipCooldownButton");
 			Assert.Equal(VisitorSlotModel.VisitorSlotState.EMPTY, cooling.State);
 			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
 		}
 
 		[Fact]
-		public void TheClubGoalAndStatsShowTheClubsAndPlayersHappinessAndAReachedMilestonePaysOnce()
+		public void TheClubGoalAndStatsShowTheClubsAndPlayersHappinessThePersonalGoalAndAReachedMilestonePayOnce()
 		{
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = ActivateCruise(game);
+			// The timed events that open with the cruise show their intros, which would stand in front of its screens.
+			TapDialogButton("Bingo is here!");
+			TapDialogButton("The Harvest Fair has begun!");
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
 			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
 			FillOrder(manager, orders[0]);
@@ -263,28 +344,48 @@ namespace Game.Tests
 			Assert.Equal("SUCCESS", game.Server.Guilds.SetMemberValues("200", club.Id, new Dictionary<string, object> { { AllianceMemberInfo.CruiseOrdersKey, 1 } }, null));
 			AllianceManager.CurrentAlliance.RefreshMembers(null);
 
-			var goal = new GameObject("ClubGoal").AddComponent<CruiseShipClubGoalViewModel>();
-			goal.Initialize(null);
+			// The main screen's goal panel shows the club's and the player's happiness; its button opens the stats.
+			CruiseShipMainViewModel main = OpenMain();
+			var goal = main.GetComponentInChildren<CruiseShipClubGoalViewModel>();
 			Assert.True(EngineLoop.RunUntil(() => goal.GetGuildHappiness == 100 && goal.GetPlayerHappiness == 50, 400));
 			Assert.Equal("00000100", goal.GuildHappinessWithLeadingZeroes);
 			Assert.Equal(0.25f, goal.GuildProgress);
 			Assert.False(goal.MinOrdersRequirementMet);
 
-			var stats = new GameObject("Stats").AddComponent<CruiseShipStatsViewModel>();
+			UICamera.Notify(main.transform.Find("StatsButton").gameObject, "OnClick", null);
+			var stats = Opened<CruiseShipStatsViewModel>();
 			Assert.Equal(orders[0].OrderId, stats.PersonalOrders.Single().OrderId);
 			Assert.True(stats.PersonalOrders.Single().Fulfilled);
 			Assert.Equal(new[] { 1, 1 }, stats.ClubMembers.Select(m => m.OrdersCompleted));
 			Assert.Equal(new[] { "200", SVGameManager.PlayerIDString }.OrderBy(id => id), stats.ClubMembers.Select(m => m.Id).OrderBy(id => id));
+			Tap(stats, "ClubTabButton");
+			Assert.False(stats.ShowPersonalStats);
+			Tap(stats, "CloseButton");
+			Tap(main, "CloseButton");
+			EngineLoop.RunFrames(1);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CruiseShipStatsViewModel>());
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CruiseShipMainViewModel>());
 
-			// A second order meets the minimum; the cruise's end pays the reached milestone once.
+			// A second order meets the minimum; the third, the personal goal, pays its reward once collected.
 			FillOrder(manager, orders[2]);
 			Assert.True(goal.MinOrdersRequirementMet);
-			int coins = InventoryHelper.Currency.GetCount("coins");
+			int coins = InventoryHelper.Currency.GetCount("coins"), cash = InventoryHelper.Currency.GetCount("cash");
+			FillOrder(manager, orders[3]);
+			coins = InventoryHelper.Currency.GetCount("coins");
+			TapDialogButton("The Weekly Rally has begun!");
+			Tap(Opened<CruiseShipExcursionRewardViewModel>(), "CollectButton");
+			Assert.Equal(new[] { coins + 50, cash + 2 }, new[] { InventoryHelper.Currency.GetCount("coins"), InventoryHelper.Currency.GetCount("cash") });
+			EngineLoop.RunFrames(1);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CruiseShipExcursionRewardViewModel>());
+
+			// The cruise's end pays the milestones the club's 200 of 400 reached, once.
+			coins = InventoryHelper.Currency.GetCount("coins");
+			int eggs = InventoryHelper.Currency.GetCount("egg");
 			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipLeaderboardRewardsState, 200));
 			EngineLoop.RunFrames(200);
-			Assert.Equal(coins + 30, InventoryHelper.Currency.GetCount("coins"));
-			Assert.Equal(2, InventoryHelper.GetFlag("CruiseShipOrdersCompleted"));
+			Assert.Equal(new[] { coins + 30, eggs + 2 }, new[] { InventoryHelper.Currency.GetCount("coins"), InventoryHelper.Currency.GetCount("egg") });
+			Assert.Equal(3, InventoryHelper.GetFlag("CruiseShipOrdersCompleted"));
 		}
 	
 		[Fact]
@@ -350,11 +451,11 @@ namespace Game.Tests
 			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
 			Assert.Equal(1, placement.Rank);
 			Assert.Equal(250, placement.Score);
-			placement.CloseDialog();
+			Tap(placement, "ContinueButton");
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>() != null, 60));
 			var league = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>();
 			Assert.Equal("Promote", league.LeaguePromotionState);
-			league.CloseDialog();
+			Tap(league, "CollectButton");
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
 
 			// The club's 250 of 400 reach two milestones; first place pays its reward and the promotion its own.
@@ -398,14 +499,14 @@ namespace Game.Tests
 			Assert.Equal(100, placement.Score);
 			Assert.Equal(2, placement.NumGuildsInLeaderboard);
 			Assert.Equal("cruise_league_silver", placement.NextLeagueName);
-			placement.CloseDialog();
+			Tap(placement, "ContinueButton");
 
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>() != null, 60));
 			var league = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase4ViewModel>();
 			Assert.Equal("Promote", league.LeaguePromotionState);
 			Assert.Equal("Silver Cruise League", league.NextLeagueName);
 			Assert.Equal(cash, InventoryHelper.Currency.GetCount("cash"));
-			league.CloseDialog();
+			Tap(league, "CollectButton");
 
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
 			EngineLoop.RunFrames(100);
@@ -418,13 +519,13 @@ namespace Game.Tests
 		}
 	
 		[Fact]
-		public void OutsideAClubTheShipIsLockedAndLeavingTheClubResetsIt()
+		public void OutsideAClubTheDockShowsTheLockInAClubTheCountdownAndLeavingTheClubResetsIt()
 		{
 			SVGameManager game = Boot();
-			var ship = new GameObject("CruiseShip").AddComponent<CruiseShipGameboardViewModel>();
+			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(2);
 			Assert.IsType<CruiseShipNotStartedState>(CruiseShipManager.Instance.GetState());
-			ship.OpenLockedDialog();
+			TapDock();
 			GenericLockedPanel locked = SVUIManager.Instance.GetOpenDialogByType<GenericLockedPanel>();
 			Assert.Equal(GenericLockedPanel.IconType.CruiseShip, locked.Icon);
 			Assert.Equal("Cruise Ship", locked.Title);
@@ -435,6 +536,11 @@ namespace Game.Tests
 			AllianceManager.JoinAlliance(new AllianceInfo(new GuildDataModel { GuildId = club.Id }), null);
 			CruiseShipManager manager = CruiseShipManager.Instance;
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
+
+			// In a club, the dock opens the cruise's screen, which counts down to the next cruise.
+			TapDock();
+			long left = Opened<CruiseShipMainViewModel>().GetComponentInChildren<CruiseShipExcursionViewModel>().TimeUntilNextCruise;
+			Assert.InRange(CruiseStart - NetStatus.ServerTime - left, -1, 1);
 			SetServerTime(game, CruiseStart + 60);
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroState, 200));
 

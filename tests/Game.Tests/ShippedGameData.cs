@@ -752,9 +752,13 @@ namespace Game.Tests
 			datas["motd_recommended_coops_gem"] = new ProtoMotd { cardType = MotdCardType.JoinCoop, prefab = "UI-Prefabs/MOTDCard-RecommendedCoOpsGem", levelRequirement = 2 };
 		}
 
-		/// <summary>The cruise's visitors' orders, its personal goal's reward and its settings.</summary>
+		/// <summary>The cruise's reward dialogs, its visitors' orders, its personal goal's reward and its settings.</summary>
 		static void CruiseShip(Dictionary<string, ProtoData> datas)
 		{
+			var dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
+			dialogs.Add("CruiseShipRewardsPhase3ViewModel", "UI-Prefabs-F2M/CruiseShip/CruiseShip_RewardsPhase3");
+			dialogs.Add("CruiseShipRewardsPhase4ViewModel", "UI-Prefabs-F2M/CruiseShip/CruiseShip_RewardsPhase4");
+			dialogs.Add("CruiseShipExcursionRewardViewModel", "UI-Prefabs-F2M/CruiseShip/CruiseShip_ExcursionReward");
 			datas["CruiseShipOrderboard"] = new ProtoSetting { stringValue = "cruise_orders" };
 			datas["cruise_orders"] = new ProtoOrderboard
 			{
