@@ -6,6 +6,7 @@ using UnityEngine;
 /// The waterfall's bubble-shooter minigame: its cells laid out from the current template, the fruits
 /// the fallen cells collect, and what reward cells spray: LTA tokens, or a roll of the data
 /// template's silver or gold loot table. When no cell is left in play the next template is drawn.
+/// Closing it goes back to the waterfall's screen.
 /// </summary>
 public class WaterfallMinigame1ViewModel : ViewModelBase
 {
@@ -88,6 +89,13 @@ public class WaterfallMinigame1ViewModel : ViewModelBase
 		{
 			(reward as ItemReward)?.GrantWithDoobers(position, index++);
 		}
+	}
+
+	/// <summary>The close button: the minigame ends and the waterfall's screen opens again.</summary>
+	public void OnCloseClicked()
+	{
+		SVUIManager.Instance.CloseDialog(gameObject);
+		WaterfallManager.Instance.ShowAppropriateDialog();
 	}
 
 	/// <summary>Once no cell is still in play, the next round is laid out.</summary>

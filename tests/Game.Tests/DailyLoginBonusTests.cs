@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,45 +6,53 @@ namespace Game.Tests
 {
 	public class DailyLoginBonusTests : EngineTest
 	{
-		static DailyLoginBonus_Date_ViewModel Cell(string dateId)
+		/// <summary>Taps the board's prop; gives the calendar's day cells.</summary>
+		static DailyLoginBonus_Date_ViewModel[] OpenCalendar()
 		{
-			var cell = new GameObject(dateId).AddComponent<DailyLoginBonus_Date_ViewModel>();
-			cell.Initialize(null, SVProtoDatabase.GetDataByTypeAndId<ProtoDailyLoginSeriesReward_Date>(dateId));
-			return cell;
+			SVUIManager.Instance.CloseAllDialogs();
+			UICamera.Notify(Object.FindObjectsOfType<DailyLoginBonusGameboardProp>().Single().gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+			return SVUIManager.Instance.GetOpenDialogByType<DailyLoginBonus_Series_ViewModel>().GetComponentsInChildren<DailyLoginBonus_Date_ViewModel>();
+		}
+
+		static void Tap(Component button)
+		{
+			UICamera.Notify(button.gameObject, "OnClick", null);
 		}
 
 		[Fact]
-		public void TheDailyLoginBonusCollectsOneVisitADayCountsMissedDaysAndTheFinalRewardOnce()
+		public void ThePropOpensTheCalendarWhoseCellsCollectOneVisitADayCountMissedDaysAndTheFinalRewardOnce()
 		{
 			SVGameManager game = Boot();
-			var prop = new GameObject("DLBProp").AddComponent<DailyLoginBonusGameboardProp>();
+			var prop = Object.FindObjectsOfType<DailyLoginBonusGameboardProp>().Single();
 			EngineLoop.RunFrames(1);
 			Assert.True(prop.Enabled);
 			Assert.True(prop.Active);
 
 			int wheat = InventoryHelper.Currency.GetCount("wheat");
-			DailyLoginBonus_Date_ViewModel day1 = Cell("dlb_series_1_day_1");
-			day1.onClick();
-			day1.onClick();
+			DailyLoginBonus_Date_ViewModel[] days = OpenCalendar();
+			Assert.Equal(new[] { "Active", "Ready", "Ready", "Ready" }, days.Select(d => d.rewardState));
+			Tap(days[0]);
+			Tap(days[0]);
+			Tap(days[1]);
 			EngineLoop.RunFrames(60);
 			Assert.Equal(wheat + 5, InventoryHelper.Currency.GetCount("wheat"));
-			Assert.Equal("Collected", day1.rewardState);
+			Assert.Equal(new[] { "Collected", "Ready", "Ready", "Ready" }, days.Select(d => d.rewardState));
 			Assert.False(prop.Active);
 
 			game.Server.TimeOffsetSeconds += 2 * 86400;
-			DailyLoginBonusManager.Instance.openDailyLoginSeriesDialog();
+			days = OpenCalendar();
 			Assert.Equal(1, DailyLoginBonusManager.Instance.GetDaysMissed());
 			int eggs = InventoryHelper.Currency.GetCount("egg");
-			DailyLoginBonus_Date_ViewModel day2 = Cell("dlb_series_1_day_2");
-			day2.onClick();
-			SVUIManager.Instance.CloseAllDialogs();
+			Tap(days[1]);
+			Tap(SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "DailyLoginBonus_Reward").transform.Find("CollectButton"));
 			Assert.Equal(eggs + 2, InventoryHelper.Currency.GetCount("egg"));
-			Assert.Equal("Lapsed", Cell("dlb_series_1_day_4").rewardState);
+			Assert.Equal("Lapsed", days[3].rewardState);
 
 			game.Server.TimeOffsetSeconds += 86400;
-			DailyLoginBonusManager.Instance.openDailyLoginSeriesDialog();
+			days = OpenCalendar();
 			int coins = InventoryHelper.Currency.GetCount("coins");
-			Cell("dlb_series_1_day_3").onClick();
+			Tap(days[2]);
 			EngineLoop.RunFrames(60);
 			Assert.Equal(coins + 40, InventoryHelper.Currency.GetCount("coins"));
 			int cash = InventoryHelper.Currency.GetCount("cash");

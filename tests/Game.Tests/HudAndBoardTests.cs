@@ -54,7 +54,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>A finger goes down on the board object and, a frame later, up.</summary>
-		static void TapBoard(GameObject target)
+		internal static void TapBoard(GameObject target)
 		{
 			Vector3 viewport = Camera.main.WorldToViewportPoint(target.transform.position);
 			var at = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);

@@ -760,7 +760,10 @@ namespace Game.Tests
 				prefabNameFromComponentType = new Dictionary<string, string>
 				{
 					{ "CatchTheMonkeyRoundIntroViewModel", "UI-Prefabs-F2M/CatchTheMonkey/CTMRoundIntro" },
-					{ "TOSFirstTimeDialog", "UI-Prefabs/TOSFirstTimeDialog" }
+					{ "TOSFirstTimeDialog", "UI-Prefabs/TOSFirstTimeDialog" },
+					{ "WaterfallMilestoneClaimViewModel", "UI-Prefabs/Waterfall_MilestoneClaim" },
+					{ "WaterfallMinigame1ConversionViewModel", "UI-Prefabs/Waterfall_Minigame1Conversion" },
+					{ "SocialCenterDialog", "UI-Prefabs/SocialCenter" }
 				}
 			};
 		}

@@ -68,9 +68,16 @@ namespace Game.Tests
 			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
 			SVUIManager.Instance.CloseAllDialogs();
 
+			game.Server.Social.SetPlayer(new GameServerStandIn.PlayerProfile { Id = "42", Name = "Ann", Level = 7 });
+			game.Server.Social.MakeFriends(SVGameManager.PlayerIDString, "42");
+			game.Server.Social.LinkAccount(SVGameManager.PlayerIDString, (int)Wellezo.Core.Util.Snid.WellezoWithFriends, "acct");
+			SocialManager.Instance.Connect(Wellezo.Core.Util.Snid.WellezoWithFriends);
 			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
-			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>());
+			var socialCenter = SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>();
+			Assert.Equal("sunshine", socialCenter.View);
+			Assert.Equal(new[] { 7 }, socialCenter.GetComponentsInChildren<FriendProfileImageViewModel>().Select(cell => cell.getLevel));
 		}
 			[Fact]
 		public void TheSettingsButtonHidesWhileTheMarketIsOpenUnlessItsResourceKeepsItHidden()

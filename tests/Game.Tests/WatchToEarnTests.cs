@@ -7,21 +7,32 @@ namespace Game.Tests
 {
 	public class WatchToEarnTests : EngineTest
 	{
+		/// <summary>The player flicks the wheel: a press on the spinner, a drag down and the release.</summary>
+		static void Flick(GameObject spinner)
+		{
+			UICamera.Notify(spinner, "OnPress", true);
+			UICamera.Notify(spinner, "OnDrag", new Vector2(0f, -300f));
+			UICamera.Notify(spinner, "OnPress", false);
+		}
+
 		[Fact]
-		public void WatchToEarnSpinsAfterTheVideoGrantsTheDrawnSlotOnceAndCountsTheView()
+		public void ThePropOpensTheWheelWhichSpinsAfterTheVideoGrantsTheDrawnSlotOnceAndCountsTheView()
 		{
 			Boot();
-			RewardWheelManager.Instance.OpenGameBoardWheelDialog();
+			SVUIManager.Instance.CloseAllDialogs();
+			UICamera.Notify(Object.FindObjectsOfType<WatchToEarnGameBoardProp>().Single().gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+			GameObject spinner = SVUIManager.Instance.GetOpenDialogByType<WatchToEarnSpinner>().gameObject;
 			RewardWheelModel wheel = RewardWheelManager.Instance.CurrentGameWheel;
-			RewardWheelManager.Instance.SpinCurrentGameWheel();
 			Assert.Equal(RewardWheelModel.GameState.WATCHVIDEO, wheel.CurrentState);
 			UnityAdsBootstrap.UnityAdsPackage.FinishVideo(true);
 			Assert.Equal(RewardWheelModel.GameState.SPIN, wheel.CurrentState);
 
-			RewardWheelManager.Instance.SpinCurrentGameWheel();
+			Flick(spinner);
 			Dictionary<string, int> prize = wheel.GetSlotLootRewards(wheel.LastSlotWon).ToDictionary(p => p.Key, p => InventoryHelper.Currency.GetCount(p.Key) + p.Value);
+			Assert.NotEqual(0f, spinner.transform.parent.Find("Wheel").GetComponent<Rigidbody2D>().angularVelocity);
 			Assert.True(EngineLoop.RunUntil(() => wheel.CurrentState == RewardWheelModel.GameState.COLLECT, 600));
-			RewardWheelManager.Instance.SpinCurrentGameWheel();
+			Flick(spinner);
 			EngineLoop.RunFrames(300);
 			Assert.All(prize, p => Assert.Equal(p.Value, InventoryHelper.Currency.GetCount(p.Key)));
 			RewardWheelManager.Instance.CollectCurrentGameWheel();

@@ -20,9 +20,10 @@ namespace Game.Tests
 			Boot();
 			WaterfallManager manager = WaterfallManager.Instance;
 			Assert.True(manager.IsActive);
-			var board = new GameObject("Waterfall", typeof(WaterfallLTAViewModel));
-			WaterfallLTATouchBehavior touch = board.AddComponent<WaterfallLTATouchBehavior>();
+			GameObject board = Object.FindObjectsOfType<WaterfallLTAViewModel>().Single().gameObject;
+			WaterfallLTATouchBehavior touch = board.GetComponent<WaterfallLTATouchBehavior>();
 			EngineLoop.RunFrames(1);
+			SVUIManager.Instance.CloseAllDialogs();
 
 			manager.AddLTAToken(40);
 			Assert.True(board.GetComponent<WaterfallLTAViewModel>().IsPendingReadyToClaimMilestone);
@@ -59,54 +60,77 @@ namespace Game.Tests
 			Assert.Equal("waterfall_daily_wheat", manager.DailyObjectiveName);
 		}
 
+		static void Tap(Component screen, string button)
+		{
+			UICamera.Notify(screen.transform.Find(button).gameObject, "OnClick", null);
+		}
+
 		[Fact]
-		public void TheBubbleShooterCellGrantsItsFruitAndItsGoldLoot()
+		public void TheBoardObjectOpensTheWaterfallWhoseMinigameFillsItsMilestonesClaimedOnceByThePopupAndTheBoostActivatesByItsButton()
 		{
 			Boot();
-			var splat = new GameObject("Splat");
-			new GameObject("Clip", typeof(Animator)).transform.SetParent(splat.transform);
-			var minigame = new GameObject("Minigame").AddComponent<WaterfallMinigame1ViewModel>();
-			minigame.animator = minigame.gameObject.AddComponent<WaterfallMinigame1Animator>();
-			minigame.animator.fruitSplatAnimation = splat;
-			minigame.bottomBoundary = new GameObject("Bottom");
-			var cell = new GameObject("Cell", typeof(CircleCollider2D)).AddComponent<WaterfallMinigame1CellViewModel>();
-			cell.sprite = new GameObject("Sprite");
-			cell.debugText = new GameObject("Debug").AddComponent<UILabel>();
-			minigame.cells = new[] { cell };
-			minigame.currentTemplate = new[] { (int)WaterfallMinigame1CellType.goldReward };
-			minigame.Initialize(null, WaterfallManager.Instance.WaterfallData.miniGameData["bubble_shooter"]);
+			EngineLoop.RunFrames(40);
+			SVUIManager.Instance.CloseAllDialogs();
+			WaterfallManager manager = WaterfallManager.Instance;
+			GameObject board = Object.FindObjectsOfType<WaterfallLTAViewModel>().Single().gameObject;
+			HudAndBoardTests.TapBoard(board);
+			var main = SVUIManager.Instance.GetOpenDialogByType<WaterfallMainScreenViewModel>();
+			Assert.Equal("0/100", main.ConstructionMilestoneProgressText);
+
+			Tap(main, "PlayButton");
+			Tap(SVUIManager.Instance.GetOpenDialogByType<WaterfallMinigame1ConversionViewModel>(), "PlayButton");
+			var minigame = SVUIManager.Instance.GetOpenDialogByType<WaterfallMinigame1ViewModel>();
 			int fruits = InventoryHelper.Currency.GetCount("Dummy_WaterfallV1_Fruits"), coins = InventoryHelper.Currency.GetCount("coins");
+			for (int round = 0; round < 7; round++)
+			{
+				foreach (WaterfallMinigame1CellViewModel cell in minigame.cells)
+				{
+					cell.collidedWithProjectile();
+				}
+				EngineLoop.RunFrames(1);
+			}
+			Assert.Equal(105, manager.LTATokenCount);
+			Assert.Equal(fruits + 28, InventoryHelper.Currency.GetCount("Dummy_WaterfallV1_Fruits"));
+			Assert.True(EngineLoop.RunUntil(() => InventoryHelper.Currency.GetCount("coins") == coins + 7 * 20, 300));
 
-			cell.collidedWithProjectile();
+			Tap(minigame, "CloseButton");
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<WaterfallMilestoneClaimViewModel>() != null, 150));
+			var claim = SVUIManager.Instance.GetOpenDialogByType<WaterfallMilestoneClaimViewModel>();
+			Tap(claim, "ClaimButton");
+			Tap(claim, "ClaimButton");
+			Assert.All(manager.CurrentLTAProgress.MilestoneProgress, m => Assert.Equal(LTAMilestoneClaimStates.Claimed, m.Claimed));
 			EngineLoop.RunFrames(1);
+			main = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponent<WaterfallMainScreenViewModel>()).Single(m => m != null);
 
-			Assert.Equal(fruits + 1, InventoryHelper.Currency.GetCount("Dummy_WaterfallV1_Fruits"));
-			Assert.Equal(1, minigame.fruitsCollected);
-			Assert.True(EngineLoop.RunUntil(() => InventoryHelper.Currency.GetCount("coins") == coins + 20, 300));
-			Assert.Equal(WaterfallMinigame1CellCurrentState.active, cell.currentState);
+			Tap(main, "ActivateButton");
+			Assert.True(manager.IsBoostActive);
+			Assert.Equal(5, manager.LTATokenCount);
+			Tap(main, "CloseButton");
+			EngineLoop.RunFrames(30);
+			HudAndBoardTests.TapBoard(board);
+			Assert.Equal("Waterfall_BoostActivated", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
 		}
 
 		[Fact]
 		public void TheMainScreenShowsTheLTAsProgressAndMetersTokensIntoItUpToTheMilestoneClaim()
 		{
 			Boot();
-			WaterfallManager manager = WaterfallManager.Instance;
-			manager.AddLTAToken(30);
-			var screen = new GameObject("Waterfall_Main").AddComponent<WaterfallMainScreenViewModel>();
-			screen.MinigameCardGrid = new GameObject("Cards").AddComponent<WaterfallV2MinigameCardGridViewModel>();
-			screen.minigameGridController = new GameObject("Grid").AddComponent<WaterfallV2MinigameGridControllerViewModel>();
-			screen.ltaDooberOrigin = new GameObject("Origin");
 			EngineLoop.RunFrames(1);
+			SVUIManager.Instance.CloseAllDialogs();
+			WaterfallManager manager = WaterfallManager.Instance;
+			manager.AddLTAToken(20);
+			HudAndBoardTests.TapBoard(Object.FindObjectsOfType<WaterfallLTAViewModel>().Single().gameObject);
+			var screen = SVUIManager.Instance.GetOpenDialogByType<WaterfallMainScreenViewModel>();
 
-			Assert.Equal("30/100", screen.ConstructionMilestoneProgressText);
-			Assert.Equal(0.3f, screen.Progress, 3);
+			Assert.Equal("20/100", screen.ConstructionMilestoneProgressText);
+			Assert.Equal(0.2f, screen.Progress, 3);
 			Assert.False(screen.isMoreThanOneMinigameEnabled);
 			Assert.Equal("waterfall_daily_wheat", screen.DailyObjectiveTaskName);
 
 			screen.dooberLTAToProgressBar(10, true);
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.IsDialogTypeOpenOrQueued<WaterfallMilestoneClaimViewModel>(), 600));
-			Assert.Equal(40, manager.LTATokenCount);
-			Assert.Equal(40, screen.LTATokenCount);
+			Assert.Equal(30, manager.LTATokenCount);
+			Assert.Equal(30, screen.LTATokenCount);
 		}
 	}
 }
