@@ -198,6 +198,48 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PressingAWantedItemShowsItsTooltipWhoseCraftButtonGoesToTheFieldThatGrowsIt()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			GameObject OpenTheRequestOfAVisitorWanting(string itemId)
+			{
+				CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First(o => ((MarketV2EntityCruiseShipOrder)o.GetMarketEntity()).ImplicitOrder.Tasks.Single().ItemId == itemId);
+				manager.ClaimOrder(order, null);
+				VisitorSpawnNode node = UnityEngine.Object.FindObjectsOfType<VisitorSpawnNode>().Single(n => n.IsOccupied && n.Visitor.Model.MarketEntity.GetOrderId() == order.OrderId);
+				FarmBoardTests.Tap(FarmBoardTests.ScreenPointOf(node.Visitor.gameObject));
+				EngineLoop.RunFrames(1);
+				return SVUIManager.Instance.GetOpenDialogByType<VisitorRequestViewModel>().GetComponentInChildren<VisitorRequestItemCellViewModel>().gameObject;
+			}
+
+			// An egg is made by nothing on the farm: its tooltip shows while the item is pressed.
+			GameObject cell = OpenTheRequestOfAVisitorWanting("egg");
+			UICamera.Notify(cell, "OnPress", true);
+			TitledTooltip tooltip = cell.GetComponentInChildren<TitledTooltip>();
+			Assert.IsNotType<TitledTooltipRevamp>(tooltip);
+			Assert.True(tooltip.Equals(cell.transform.Find("TooltipAnchor").gameObject, "Egg", "Laid by the hens."));
+			UICamera.Notify(cell, "OnPress", false);
+			EngineLoop.RunFrames(1);
+			Assert.Null(cell.GetComponentInChildren<TitledTooltip>());
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+
+			// Wheat grows in the wheat fields: its tooltip's craft button goes to one.
+			cell = OpenTheRequestOfAVisitorWanting("wheat");
+			UICamera.Notify(cell, "OnPress", true);
+			var revamp = cell.GetComponentInChildren<TitledTooltipRevamp>();
+			Assert.Equal("sheaf of wheat", revamp.Title);
+			Assert.Equal("Craft", revamp.ButtonText);
+			UICamera.Notify(revamp.transform.Find("CraftButton").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(60);
+
+			Assert.Empty(SVUIManager.Instance.GetOpenDialogs());
+			Vector3 camera = Camera.main.transform.position;
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<GenericCropStage>(), f => f.transform.position.x == camera.x && f.transform.position.y == camera.y);
+		}
+
+		[Fact]
 		public void AnExcursionCellBuysTheNextSlotAndSkipsATrashedSlotsCoolDownPayingOnceAndRefusesWithoutCurrency()
 		{
 			SVGameManager game = BootInClub(out Club club);

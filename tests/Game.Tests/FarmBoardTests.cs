@@ -273,25 +273,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTooltipsCraftButtonCentresTheCameraOnTheItemsBuildingAndOpensIt()
-		{
-			Boot();
-			GameObject mill = Mills("feed_mill").Single().gameObject;
-			var prefab = new GameObject("TooltipPrefab");
-			var tooltipPrefab = prefab.AddComponent<TitledTooltipRevamp>();
-			tooltipPrefab.TitleLabel = tooltipPrefab.buttonText = prefab.AddComponent<UILabel>();
-			tooltipPrefab.icon = prefab.AddComponent<UISprite>();
-			var tooltip = (TitledTooltipRevamp)TitledTooltipRevamp.AddTooltip(new GameObject("anchor"), prefab, "Chicken feed", "Made at the feed mill", "chicken_feed");
-
-			tooltip.GoToButtonAction();
-			EngineLoop.RunFrames(20);
-			Assert.NotNull(Object.FindObjectOfType<MillRecipeWindow>());
-			EngineLoop.RunFrames(40);
-
-			Assert.True(Camera.main.transform.position.x == mill.transform.position.x && Camera.main.transform.position.y == mill.transform.position.y);
-		}
-
-		[Fact]
 		public void ACenterCameraBinderCentresTheCameraOnItsBuilding()
 		{
 			Boot();
@@ -310,38 +291,6 @@ namespace Game.Tests
 			Assert.False(SVRtsCameraController.Instance.IsPanning);
 			Assert.True(Camera.main.transform.position == mill.transform.position - new Vector3(0f, 0f, 1000f));
 			Assert.True(ScreenPointOf(mill) == new Vector2(Screen.width / 2, Screen.height / 2));
-		}
-
-		class TooltipViewModel : TestViewModel
-		{
-			public string[] Titles { get { return new[] { "Wheat", "Chicken feed" }; } }
-			public string Text { get { return "Made at the feed mill"; } }
-		}
-
-		[Fact]
-		public void PressingATooltipBindersWidgetShowsItsTitledTooltipUntilReleased()
-		{
-			Boot();
-			var view = new GameObject("view").AddComponent<TooltipViewModel>();
-			var widget = new GameObject("widget");
-			widget.transform.SetParent(view.transform, false);
-			var binder = widget.AddComponent<UITitledTooltipRevampBinder>();
-			binder.localizedTitleProperty = "Titles";
-			binder.titleIndex = 1;
-			binder.localizedTextProperty = "Text";
-			var prefab = new GameObject("TooltipPrefab");
-			prefab.AddComponent<TitledTooltip>().TitleLabel = prefab.AddComponent<UILabel>();
-			binder.tooltipPrefab = prefab;
-			EngineLoop.RunFrames(1);
-
-			UICamera.Notify(widget, "OnPress", true);
-			var tooltip = widget.GetComponentInChildren<TitledTooltip>();
-			Assert.Equal("Chicken feed", tooltip.Title);
-			Assert.True(tooltip.Equals(widget.transform.Find("TooltipAnchor").gameObject, "Made at the feed mill"));
-			UICamera.Notify(widget, "OnPress", false);
-			EngineLoop.RunFrames(1);
-
-			Assert.Null(widget.GetComponentInChildren<TitledTooltip>());
 		}
 
 		class FastFinishViewModel : TestViewModel

@@ -43,7 +43,7 @@ namespace Game.Tests
 			datas["xp"] = new ProtoInventoryItem { icon = "icon_xp" };
 			datas["tickets"] = new ProtoInventoryItem { icon = "icon_tickets", customNotifyExpression = new ProtoExpression("true") };
 			datas["egg"] = new ProtoInventoryItem { icon = "icon_egg", sellPrice = 5, levelUnlock = 2, showInBarn = true, hardCashPrice = 2 };
-			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1, showInSilo = true, hardCashPrice = 1, visibleExpression = new ProtoExpression("@levelUnlock <= 1 && @sellPrice * 10 >= 20") };
+			datas["wheat"] = new ProtoInventoryItem { icon = "icon_wheat", sellPrice = 2, levelUnlock = 1, showInSilo = true, hardCashPrice = 1, source1 = "wheat_field", visibleExpression = new ProtoExpression("@levelUnlock <= 1 && @sellPrice * 10 >= 20") };
 			datas["storage_barn_1"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 1, totalItems = 25 };
 			datas["storage_barn_2"] = new ProtoStorageLevel { type = FarmStorageType.Barn, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
 			datas["storage_silo_1"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 1, totalItems = 25 };
@@ -689,9 +689,10 @@ namespace Game.Tests
 			datas["water_pump"] = new ProtoMill { groupName = "water_pump", prefab = "Buildings/WaterPump", recipeList = new ProtoMillRecipe[0] };
 		}
 
-		/// <summary>The farm's save and its storages' data.</summary>
+		/// <summary>The farm's save, its storages' and the wanted items' tooltips' data.</summary>
 		static void FarmSaveAndStorage(Dictionary<string, ProtoData> datas)
 		{
+			datas["tt_easy_navigation_onoff"] = new ProtoExperiment { defaultValue = 1 };
 			datas["storage_silo_2"] = new ProtoStorageLevel { type = FarmStorageType.Silo, level = 2, totalItems = 50, upgradeCosts = new[] { new KeyValuePair<string, int>("coins", 100) } };
 		}
 
