@@ -114,12 +114,19 @@ namespace Game.Tests
 
 			// The board is refilled; the new order waits out the cruise's order cool down.
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Values.Any(o => o.IsInCooldown), 100));
-			var task = ((MarketV2EntityCruiseShipOrder)orders[1].GetMarketEntity()).ImplicitOrder.Tasks.Single();
-			InventoryHelper.Currency.Add(task.ItemId, 2, "test");
-			int held = InventoryHelper.Currency.GetCount(task.ItemId);
+			CruiseShipImplicitOrder filled = ((MarketV2EntityCruiseShipOrder)orders[1].GetMarketEntity()).ImplicitOrder;
+			OrderTask task = filled.Tasks.Single();
+			InventoryHelper.Currency.Add(task.ItemId, task.Amount, "test");
+			int held = InventoryHelper.Currency.GetCount(task.ItemId), coins = InventoryHelper.Currency.GetCount("coins"), xp = InventoryHelper.Currency.GetCount("xp");
 			manager.CompleteOrder(orders[1].OrderId, ok => claimed = ok);
 			Assert.True(claimed);
-			Assert.Equal(held - 2, InventoryHelper.Currency.GetCount(task.ItemId));
+			Assert.Equal(held - task.Amount, InventoryHelper.Currency.GetCount(task.ItemId));
+
+			// The order is a visitor's of the cruise's data, and pays its coins and xp.
+			ProtoScriptedOrder shipped = SVProtoDatabase.GetDataByTypeAndId<ProtoOrderboard>("cruise_orders").scriptedOrderSequences.Single(o => o.tasks == task.ItemId + ":" + task.Amount);
+			Assert.Equal(shipped.rewards, string.Join(",", filled.Rewards.Select(r => r.ItemId + ":" + r.Quantity)));
+			Assert.Equal(coins + filled.Rewards.Single(r => r.ItemId == "coins").Quantity, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(xp + orders[1].XpAmount, InventoryHelper.Currency.GetCount("xp"));
 			Assert.Equal(50, game.Server.CruiseShips.MemberHappiness["cruise_1/" + club.Id + "/" + SVGameManager.PlayerIDString]);
 			Assert.Equal(50, context.CurrentCruise.GuildScore);
 			Assert.True(context.HasAvailableSlot());
@@ -195,6 +202,48 @@ namespace Game.Tests
 			Assert.Equal(0, InventoryHelper.Currency.GetCount(task.ItemId));
 			Assert.True(manager.MyContext.ExcursionOrderHistory.Single().Fulfilled);
 			Assert.False(node.IsOccupied);
+		}
+
+		[Fact]
+		public void PressingAWantedItemShowsItsTooltipWhoseCraftButtonGoesToTheFieldThatGrowsIt()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
+			GameObject OpenTheRequestOfAVisitorWanting(string itemId)
+			{
+				CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First(o => ((MarketV2EntityCruiseShipOrder)o.GetMarketEntity()).ImplicitOrder.Tasks.Single().ItemId == itemId);
+				manager.ClaimOrder(order, null);
+				VisitorSpawnNode node = UnityEngine.Object.FindObjectsOfType<VisitorSpawnNode>().Single(n => n.IsOccupied && n.Visitor.Model.MarketEntity.GetOrderId() == order.OrderId);
+				FarmBoardTests.Tap(FarmBoardTests.ScreenPointOf(node.Visitor.gameObject));
+				EngineLoop.RunFrames(1);
+				return SVUIManager.Instance.GetOpenDialogByType<VisitorRequestViewModel>().GetComponentInChildren<VisitorRequestItemCellViewModel>().gameObject;
+			}
+
+			// An egg is made by nothing on the farm: its tooltip shows while the item is pressed.
+			GameObject cell = OpenTheRequestOfAVisitorWanting("egg");
+			UICamera.Notify(cell, "OnPress", true);
+			TitledTooltip tooltip = cell.GetComponentInChildren<TitledTooltip>();
+			Assert.IsNotType<TitledTooltipRevamp>(tooltip);
+			Assert.True(tooltip.Equals(cell.transform.Find("TooltipAnchor").gameObject, "Egg", "Laid by the hens."));
+			UICamera.Notify(cell, "OnPress", false);
+			EngineLoop.RunFrames(1);
+			Assert.Null(cell.GetComponentInChildren<TitledTooltip>());
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+
+			// Wheat grows in the wheat fields: its tooltip's craft button goes to one.
+			cell = OpenTheRequestOfAVisitorWanting("wheat");
+			UICamera.Notify(cell, "OnPress", true);
+			var revamp = cell.GetComponentInChildren<TitledTooltipRevamp>();
+			Assert.Equal("sheaf of wheat", revamp.Title);
+			Assert.Equal("Craft", revamp.ButtonText);
+			UICamera.Notify(revamp.transform.Find("CraftButton").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(60);
+
+			Assert.Empty(SVUIManager.Instance.GetOpenDialogs());
+			Vector3 camera = Camera.main.transform.position;
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<GenericCropStage>(), f => f.transform.position.x == camera.x && f.transform.position.y == camera.y);
 		}
 
 		[Fact]
@@ -377,9 +426,13 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => manager.MyContext.CurrentCruise.GuildLeaderboard.IsSuccessfullyInitialized, 200));
 			FillOrder(manager, orders[0]);
 			FillOrder(manager, orders[1]);
-			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
 
 			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
+			// The week's other events end too: the leaderboard event's stage reward and the next rally's intro come first.
+			TapDialogButton("The Weekly Rally has begun!");
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>() != null, 300));
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>().transform.Find("CollectButton").gameObject, "OnClick", null);
+			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>() != null, 300));
 			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
 			Assert.Equal(1, placement.Rank);
