@@ -25,11 +25,12 @@ namespace Game.Tests
 			Assert.Null(manager.collectedRewards[1]);
 
 			manager.timestampBoostedTill = SVTime.CurrentUnix() + 3600;
-			var hud = new GameObject("BoostCollectionHUD").AddComponent<BoostCollectionHUDViewModel>();
+			GameObject button = HUD.getHUDElementByName("BoostCollection");
+			var hud = button.GetComponent<BoostCollectionHUDViewModel>();
 			EngineLoop.RunFrames(1);
 			Assert.True(hud.ShouldShowIcon);
 			Assert.InRange(hud.TimeUntilExpiration, 3590f, 3600f);
-			hud.OnClickForBinding();
+			UICamera.Notify(button, "OnClick", null);
 			Assert.InRange(SVUIManager.Instance.GetOpenDialogByType<BoostCollectionHudMotdViewModel>().TimeUntilExpiration, 3590f, 3600f);
 
 			SVUIManager.Instance.CloseAllDialogs();

@@ -26,9 +26,7 @@ namespace Game.Tests
 		public void LighthouseMerchantAndTreasureHunting()
 		{
 			Boot();
-			var hud = new GameObject("LighthouseHud").AddComponent<LighthouseHudButton>();
-			hud.AlertBadge = new GameObject("Badge");
-			EngineLoop.RunFrames(1);
+			var hud = HUD.getHUDElementByName("Lighthouse").GetComponent<LighthouseHudButton>();
 			InventoryHelper.Currency.Add("egg", 3, "test");
 			Assert.False(hud.AlertBadge.activeSelf);
 			InventoryHelper.SetFlag("LighthouseFirstFtue", 1);

@@ -66,9 +66,7 @@ namespace Game.Tests
 		public void TheLoginSeriesHudButtonOpensTheQuestLogAndTracksTheTap()
 		{
 			SVGameManager game = Boot();
-			var button = new GameObject("LoginSeriesButton").AddComponent<LoginSeriesQuestHudButtonAction>();
-
-			UICamera.Notify(button.gameObject, "OnClick", null);
+			UICamera.Notify(HUD.getHUDElementByName("LoginSeriesQuest"), "OnClick", null);
 			StatManager.Instance.TrackService.SendImmediately();
 
 			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.name.StartsWith("QuestLog"));

@@ -12,8 +12,7 @@ namespace Game.Tests
 			var game = new GameObject("Boot").AddComponent<SVGameManager>();
 			game.Server.ExperimentVariants["tt_upgradepack_np"] = 1;
 			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300));
-			var hud = new GameObject("SiloBarnHud").AddComponent<SiloBarnHudViewModel>();
-			EngineLoop.RunFrames(1);
+			var hud = HUD.getHUDElementByName("SiloBarnUpgrade").GetComponent<SiloBarnHudViewModel>();
 			Assert.False(hud.isActive);
 
 			FarmStorageManager.ShowUpgradeDialog(FarmStorageManager.Instance.CheckForOverflow(new Dictionary<string, int> { { "egg", 100 } }));

@@ -183,11 +183,9 @@ namespace Game.Tests
 		public void TheFlashSaleHudShowsTheSaleDiscountAndTheFreeGiftSpriteItsIcon()
 		{
 			Boot();
-			var hud = new GameObject("hud");
-
 			Assert.Equal(FlashSaleType.Preset, IAPManager.GetFlashSaleType());
-			Assert.Equal(50, hud.AddComponent<FlashSaleHudViewModel>().DiscountPercent);
-			Assert.Equal("icon_egg", hud.AddComponent<FreeGiftWithPurchaseSprite>().spriteName);
+			Assert.Equal(50, HUD.getHUDElementByName("FlashSale").GetComponent<FlashSaleHudViewModel>().DiscountPercent);
+			Assert.Equal("icon_egg", new GameObject("FreeGift").AddComponent<FreeGiftWithPurchaseSprite>().spriteName);
 		}
 	}
 }

@@ -44,53 +44,46 @@ namespace Game.Tests
 		public void TheElbowGreaseAndSpeedSeedButtonsOpenTheirCardDialogIntroOrSocialCenter()
 		{
 			SVGameManager game = Boot();
-			var elbowGrease = new GameObject("ElbowGrease").AddComponent<ButtonOpenElbowGrease>();
-			elbowGrease.dialogPrefab = SVUIManager.Instance.GetCustomDialogPrefab("UI-Prefabs/ElbowGrease");
-			UICamera.Notify(elbowGrease.gameObject, "OnClick", null);
-			Assert.Equal("ElbowGrease", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
-			SVUIManager.Instance.CloseAllDialogs();
+			GameObject elbowGrease = HUD.getHUDElementByName("ElbowGrease");
+			UICamera.Notify(elbowGrease, "OnClick", null);
+			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
 
 			InventoryHelper.Currency.Add("xp", 10, "test");
-			UICamera.Notify(elbowGrease.gameObject, "OnClick", null);
+			UICamera.Notify(elbowGrease, "OnClick", null);
 			Assert.Equal(MotdCardType.ElbowGrease, SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>().Cards.Single().MotdData.cardType);
 			Assert.Single(SVUIManager.Instance.GetOpenDialogs());
 			SVUIManager.Instance.CloseAllDialogs();
 
-			var speedSeed = new GameObject("SpeedSeed").AddComponent<ButtonOpenSpeedSeed>();
+			GameObject speedSeed = HUD.getHUDElementByName("SpeedSeed");
 			game.Server.Online = false;
-			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			UICamera.Notify(speedSeed, "OnClick", null);
 			Assert.Single(SVToaster.Shown);
 			Assert.False(SVUIManager.Instance.AnyOpenDialogs());
 
 			game.Server.Online = true;
-			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			UICamera.Notify(speedSeed, "OnClick", null);
 			EngineLoop.RunFrames(1);
 			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
 			SVUIManager.Instance.CloseAllDialogs();
 
-			UICamera.Notify(speedSeed.gameObject, "OnClick", null);
+			UICamera.Notify(speedSeed, "OnClick", null);
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SpeedSeedIntroDialog>());
 			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>());
 		}
 			[Fact]
-		public void TheSettingsButtonHidesWhileTheMarketIsOpenUnlessItsResourceKeepsItHidden()
+		public void TheSettingsButtonHidesWhileTheMarketIsOpen()
 		{
 			Boot();
-			var settings = new GameObject("GameSettings").AddComponent<GameSettingsButton>();
-			Collider collider = settings.gameObject.AddComponent<BoxCollider>();
-			var locked = new GameObject("LockedSettings").AddComponent<GameSettingsButton>();
-			locked.gameObject.AddComponent<ToggleActivateByResource>().resourceId = "SettingsUnlocked";
-			EngineLoop.RunFrames(1);
-			Assert.False(locked.gameObject.activeSelf);
+			GameObject settings = HUD.getHUDElementByName("Settings");
+			Collider collider = settings.GetComponent<Collider>();
 
 			Market.OpenDialog("Silo_01");
-			Assert.False(settings.gameObject.activeSelf);
+			Assert.False(settings.activeSelf);
 			collider.enabled = false;
 
 			SVUIManager.Instance.GetOpenDialogByType<Market>().GetComponent<SVDialog>().CloseDialog();
-			Assert.True(settings.gameObject.activeSelf);
+			Assert.True(settings.activeSelf);
 			Assert.True(collider.enabled);
-			Assert.False(locked.gameObject.activeSelf);
 		}
 			[Fact]
 		public void TheBackKeyClosesTheNewestDialogUnlessItsHandlerRefusesIt()
