@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// Shows the items of the bound array or list property as cells of its grid: a copy of cellPrefab
 /// for each item, whose view model is initialized with the bound view model as its parent and the
-/// item and its index as its models. The cells are made again when the property announces other items.
+/// item as its model (with withIndex, the item and then its index, for cells that take both). The
+/// cells are made again when the property announces other items.
 /// </summary>
 [RequireComponent(typeof(UIGrid))]
 public class UIGridBinder : UIBinderBase
@@ -15,6 +16,8 @@ public class UIGridBinder : UIBinderBase
 	public string itemsProperty;
 
 	public GameObject cellPrefab;
+
+	public bool withIndex;
 
 	private object[] _items;
 
@@ -50,7 +53,14 @@ public class UIGridBinder : UIBinderBase
 			ViewModelBase viewModel = cell.GetComponent<ViewModelBase>();
 			if (viewModel != null)
 			{
-				viewModel.Initialize(hostViewModel, items[i], i);
+				if (withIndex)
+				{
+					viewModel.Initialize(hostViewModel, items[i], i);
+				}
+				else
+				{
+					viewModel.Initialize(hostViewModel, items[i]);
+				}
 			}
 		}
 		grid.Reposition();
