@@ -21,15 +21,6 @@ namespace Game.Tests
 
 		const string IntroText = "Bingo is here! Fill the orders on its board to complete lines and win prizes.";
 
-		/// <summary>Taps the button of the open message that says the text.</summary>
-		static void TapMessage(string text)
-		{
-			SVGenericMultifunctionDialog message = null;
-			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
-			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
-			EngineLoop.RunFrames(2);
-		}
-
 		/// <summary>Taps the button of the open dialog that carries the view model.</summary>
 		static void Tap<T>(string button) where T : Component
 		{

@@ -49,14 +49,7 @@ namespace Game.Tests
 		/// <summary>A finger goes down on the cruise dock and, a frame later, up.</summary>
 		static void TapDock()
 		{
-			Vector3 viewport = Camera.main.WorldToViewportPoint(UnityEngine.Object.FindObjectsOfType<CruiseShipGameboardViewModel>().Single().transform.position);
-			var at = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
-			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
-			EngineLoop.Frame();
-			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Ended });
-			EngineLoop.Frame();
-			Input.SetTouches();
-			EngineLoop.Frame();
+			HudAndBoardTests.TapBoard(UnityEngine.Object.FindObjectsOfType<CruiseShipGameboardViewModel>().Single().gameObject);
 		}
 
 		/// <summary>Taps the button of that name inside the screen.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,15 @@ namespace Game.Tests
 				UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>().transform.Find("Button0").gameObject, "OnClick", null);
 			}
 			return game;
+		}
+
+		/// <summary>Taps the first button of the open message that says the text.</summary>
+		protected static void TapMessage(string text)
+		{
+			SVGenericMultifunctionDialog message = null;
+			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
+			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(2);
 		}
 
 		public void Dispose()

@@ -56,14 +56,7 @@ namespace Game.Tests
 		/// <summary>A finger goes down on the board object and, a frame later, up.</summary>
 		internal static void TapBoard(GameObject target)
 		{
-			Vector3 viewport = Camera.main.WorldToViewportPoint(target.transform.position);
-			var at = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
-			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
-			EngineLoop.Frame();
-			Input.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Ended });
-			EngineLoop.Frame();
-			Input.SetTouches();
-			EngineLoop.Frame();
+			FarmBoardTests.Tap(FarmBoardTests.ScreenPointOf(target));
 		}
 
 		[Fact]

@@ -32,15 +32,6 @@ namespace Game.Tests
 		const string Intro1 = "The Harvest Fair has begun! Earn Fair Points to climb its leaderboard.";
 		const string Intro2 = "Week 2 of the Harvest Fair has begun: a new leaderboard awaits!";
 
-		/// <summary>Taps the button of the open message that says the text.</summary>
-		static void TapMessage(string text)
-		{
-			SVGenericMultifunctionDialog message = null;
-			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
-			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
-			EngineLoop.RunFrames(2);
-		}
-
 		static void Tap(Component dialog, string button)
 		{
 			UICamera.Notify(dialog.transform.Find(button).gameObject, "OnClick", null);

@@ -24,15 +24,6 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>Taps the button of the open message that says the text.</summary>
-		static void TapMessage(string text)
-		{
-			SVGenericMultifunctionDialog message = null;
-			Assert.True(EngineLoop.RunUntil(() => (message = SVUIManager.Instance.GetOpenDialogs().Select(d => d.GetComponentInChildren<SVGenericMultifunctionDialog>(true)).FirstOrDefault(d => d != null && d.Label("Body").text == text)) != null, 60), "no message: " + text);
-			UICamera.Notify(message.transform.Find("Button0").gameObject, "OnClick", null);
-			EngineLoop.RunFrames(2);
-		}
-
 		/// <summary>
 		/// Puts the server's clock ten days behind the device's, so the week the player starts has
 		/// ended three days ago on the device's clock, reaches the event's level and plays its intro by its tap.
