@@ -278,7 +278,8 @@ public static class AllianceManager
 
 	/// <summary>
 	/// The open clubs with room that the player may join (their level is enough), but the player's own
-	/// club, at most count of them; the first becomes the club of the moment when there is none.
+	/// club, at most count of them; the first becomes the club of the moment when there is none or
+	/// it is not among them (the first visit's sample club).
 	/// </summary>
 	public static void FeaturedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
 	{
@@ -287,7 +288,7 @@ public static class AllianceManager
 		Search(g => g.Guild.InviteStatus == GuildInviteStatus.OPEN && g.Guild.MemberCount < MaximumMembersPerAlliance && g.Guild.LevelRequirement <= level && g.Guild.GuildId != ownId, 0, count, delegate (CallbackArgs result, List<AllianceInfo> found)
 		{
 			bool success = result.Result == Result.Success;
-			if (success && GuildOfTheMoment == null && found.Count > 0)
+			if (success && found.Count > 0 && (GuildOfTheMoment == null || !found.Exists(a => a.Id == GuildOfTheMoment.GuildId)))
 			{
 				GuildOfTheMoment = found[0].GetGuildDataModel();
 			}

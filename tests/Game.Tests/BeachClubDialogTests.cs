@@ -83,22 +83,6 @@ namespace Game.Tests
 			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
 		}
 
-		[Fact]
-		public void TheFirstVisitsFeaturedTabShowsTheSampleClubs()
-		{
-			Boot();
-			ReachLevel3();
-			TapClubButton();
-			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
-			Tap(dialog, "FeaturedTab");
-			EngineLoop.RunFrames(2);
-
-			Assert.Equal(BeachClubDialog.ViewState.FeaturedClubs, dialog.CurrentView);
-			var featured = dialog.GetComponentInChildren<BeachClubFeaturedContents>();
-			Assert.Equal(new[] { "Sunny Shores", "Palm Grove", "Coral Cove" }, System.Array.ConvertAll(featured.FeaturedClubs, c => c.Name));
-			Assert.Equal("Sunny Shores", featured.GetComponentInChildren<BeachClubInfoCell>().ClubName);
-		}
-
 		/// <summary>The open message dialog of that title.</summary>
 		static SVGenericMultifunctionDialog Message(string title)
 		{
@@ -111,10 +95,11 @@ namespace Game.Tests
 			TapClubButton();
 			Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "CreateTab");
 			var create = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().GetComponentInChildren<BeachClubCreateContents>();
-			create.OnChangeClicked();
+			Tap(create, "ChangeFlagButton");
 			var flags = SVUIManager.Instance.GetOpenDialogByType<BeachClubSelectFlagDialog>();
-			flags.SelectedIndex = flag;
-			flags.ChooseIndex();
+			EngineLoop.RunFrames(1);
+			Tap(flags, "Cell" + (flag - 1).ToString("D2"));
+			Tap(flags, "ChooseButton");
 			return create;
 		}
 
@@ -126,16 +111,16 @@ namespace Game.Tests
 			BeachClubCreateContents create = OpenCreatePanel(7);
 			Assert.True(create.CanCreateClub);
 			Assert.Equal("200", create.AllianceCreationCost);
-			create.OnCreateClicked();
+			Tap(create, "CreateButton");
 			Assert.Equal("Give your club a name.", Message("Create a club").Label("Body").text);
 			Message("Create a club").Press(0);
 			Assert.Null(AllianceManager.CurrentAlliance);
 
-			create.OnLanguageIndexIncreaseButtonClicked();
-			create.OnMinimumLevelIncreaseButtonClicked();
+			Tap(create, "LanguageIndexIncreaseButton");
+			Tap(create, "MinimumLevelIncreaseButton");
 			create.GetComponentsInChildren<UIInput>()[0].value = "Sandy Toes";
 			create.GetComponentsInChildren<UIInput>()[1].value = "Sun all day";
-			create.OnCreateClicked();
+			Tap(create, "CreateButton");
 			EngineLoop.RunFrames(1);
 
 			Club club = SVGameManager.Instance.Server.Guilds.ClubOf(SVGameManager.PlayerIDString);
@@ -151,14 +136,14 @@ namespace Game.Tests
 			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>());
 			create = OpenCreatePanel(2);
 			create.GetComponentsInChildren<UIInput>()[0].value = "Second Club";
-			create.OnCreateClicked();
+			Tap(create, "CreateButton");
 			Assert.Equal("You need 200 Coins to create a club.", Message("Create a club").Label("Body").text);
 			Assert.Null(SVGameManager.Instance.Server.Guilds.ClubOf(SVGameManager.PlayerIDString));
 			Assert.Equal(50, InventoryHelper.Currency.GetCount("coins"));
 		}
 
 		[Fact]
-		public void TheFeaturedClubsListTheOpenClubsWithTheClubOfTheMomentAndJoinThePickedOne()
+		public void TheFeaturedTabShowsTheSampleClubsOnTheFirstVisitThenTheOpenClubsFromTheServerWhoseClubOfTheMomentJoins()
 		{
 			Boot();
 			ReachLevel3();
@@ -168,24 +153,25 @@ namespace Game.Tests
 			guilds.Create("201", new Club { Name = "Closed Club", Language = "en_US", Closed = true });
 			guilds.Create("202", new Club { Name = "High Club", Language = "en_US", LevelRequirement = 10 });
 			guilds.Create("203", new Club { Name = "Calm Club", Language = "en_US" });
-			// The first visit shows the tutorial's sample clubs; the featured clubs come from the second.
-			TapClubButton();
-			SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().CloseDialog();
-			EngineLoop.RunFrames(2);
-			TapClubButton();
-			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
-			Tap(dialog, "FeaturedTab");
-			EngineLoop.RunFrames(2);
-
-			var featured = dialog.GetComponentInChildren<BeachClubFeaturedContents>();
-			Assert.Equal(new[] { "Sunny Club", "Calm Club" }, System.Array.ConvertAll(featured.FeaturedClubs, c => c.Name));
-			var cell = featured.GetComponentInChildren<BeachClubInfoCell>();
-			Assert.Equal("Sunny Club", cell.ClubName);
+			// The first visit shows the tutorial's sample clubs; the featured clubs come from the next.
+			BeachClubInfoCell cell = null;
+			foreach (string[] clubs in new[] { new[] { "Sunny Shores", "Palm Grove", "Coral Cove" }, new[] { "Sunny Club", "Calm Club" } })
+			{
+				SVUIManager.Instance.CloseAllDialogs();
+				EngineLoop.RunFrames(2);
+				TapClubButton();
+				Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "FeaturedTab");
+				EngineLoop.RunFrames(2);
+				Transform featured = SVUIManager.Instance.GetOpenDialogByType<BeachClubFeaturedContents>().transform;
+				Assert.Equal(clubs, System.Array.ConvertAll(featured.Find("FeaturedClubs").GetComponentsInChildren<BeachClubInfoCell>(), c => c.ClubName));
+				cell = featured.Find("ClubOfTheMoment").GetComponentInChildren<BeachClubInfoCell>();
+				Assert.Equal(clubs[0], cell.ClubName);
+			}
 			Assert.Equal("AllianceManager_AllianceCell_SuperAccomplished", cell.ClubSubTextLocKey);
 			Assert.True(cell.BadgeActive);
 
 			UICamera.Notify(cell.gameObject, "OnClick", null);
-			Tap(dialog, "JoinButton");
+			Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "JoinButton");
 			Assert.Equal(sunny.Id, AllianceManager.CurrentAlliance.Id);
 			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
 		}

@@ -17,6 +17,12 @@ namespace Game.Tests
 			dialog.Press(0);
 		}
 
+		/// <summary>Taps the button of that name inside the screen.</summary>
+		static void Tap(Component screen, string button)
+		{
+			UICamera.Notify(screen.transform.Find(button).gameObject, "OnClick", null);
+		}
+
 		[Fact]
 		public void MyClubListsMembersWithRolesTheLeaderPromotesDemotesAndKicksAndLeaving()
 		{
@@ -33,7 +39,7 @@ namespace Game.Tests
 			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
 			EngineLoop.RunFrames(30);
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
-			UICamera.Notify(System.Array.Find(dialog.GetComponentsInChildren<UIButton>(), b => b.name == "MyClubTab").gameObject, "OnClick", null);
+			Tap(dialog, "MyClubTab");
 			EngineLoop.RunFrames(2);
 
 			var info = dialog.GetComponentInChildren<BeachClubInfoContents>();
@@ -44,22 +50,22 @@ namespace Game.Tests
 			BeachClubMemberInfoCell ann = cells.Single(c => c.MemberName == "Ann");
 			Assert.Equal(5, ann.Level);
 
-			ann.OnPromoteButtonClicked();
+			Tap(ann, "PromoteButton");
 			Confirm();
 			Assert.Equal("MODERATOR", club.Roles["200"]);
 			ann = info.GetComponentsInChildren<BeachClubMemberInfoCell>().Single(c => c.MemberName == "Ann");
 			Assert.Equal("RichProfile_Guild_Moderator", ann.RoleLocKey);
-			ann.OnDemoteButtonClicked();
+			Tap(ann, "DemoteButton");
 			Confirm();
 			Assert.Equal("MEMBER", club.Roles["200"]);
 
-			info.GetComponentsInChildren<BeachClubMemberInfoCell>().Single(c => c.MemberName == "Bob").OnKickButtonClicked();
+			Tap(info.GetComponentsInChildren<BeachClubMemberInfoCell>().Single(c => c.MemberName == "Bob"), "KickButton");
 			Confirm();
 			Assert.False(club.Roles.ContainsKey("201"));
 			EngineLoop.RunFrames(2);
 			Assert.Equal(new[] { SVGameManager.PlayerIDString, "Ann" }, info.GetComponentsInChildren<BeachClubMemberInfoCell>().Select(c => c.IsPlayer ? SVGameManager.PlayerIDString : c.MemberName));
 
-			UICamera.Notify(System.Array.Find(info.GetComponentsInChildren<UIButton>(), b => b.name == "LeaveButton").gameObject, "OnClick", null);
+			Tap(info, "LeaveButton");
 			Object.FindObjectsOfType<SVGenericMultifunctionDialog>().Last().Press(1);
 			Assert.Null(AllianceManager.CurrentAlliance);
 			Assert.Equal(new[] { "200" }, club.Roles.Keys);

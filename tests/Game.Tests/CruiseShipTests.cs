@@ -213,7 +213,7 @@ namespace Game.Tests
 			manager.ClaimOrder(orders[3], ok => claimed = ok);
 			Assert.False(context.HasAvailableSlot());
 			Tap(panel, "TrashButton");
-			Assert.True(context.HasAvailableSlot());
+			Assert.Equal(VisitorSlotModel.VisitorSlotState.COOLDOWN, context.Slots[0].State);
 			Assert.False(context.CurrentCruise.CurrentClaimedOrders.ContainsKey(orders[2].OrderId));
 		}
 	
@@ -326,7 +326,6 @@ namespace Game.Tests
 			CruiseShipManager manager = ActivateCruise(game);
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
 			CruiseShipContext context = manager.MyContext;
-			context.MyData.trashCooldownSeconds = 600;
 			string hard = GameProtoDatabase.GetHardCostCurrencyName();
 			InventoryHelper.Currency.Remove(hard, InventoryHelper.Currency.GetCount(hard), "test");
 
@@ -342,9 +341,10 @@ namespace Game.Tests
 			Assert.Equal(3, context.NumVisitorSlots);
 			Assert.Equal(0, InventoryHelper.Currency.GetCount(hard));
 
-			CruiseShipOrderModel order = manager.CruiseShipOrders.Values.First();
-			manager.ClaimOrder(order, null);
-			manager.Trash(order.OrderId, null);
+			// The order panel claims the board's first order into a slot and trashes it: the slot cools down for the cruise's time.
+			UICamera.Notify(main.transform.Find("OrderBoard/Orders").GetChild(0).gameObject, "OnClick", null);
+			Tap(main.transform.Find("OrderPanel"), "ClaimButton");
+			Tap(main.transform.Find("OrderPanel"), "TrashButton");
 			main = OpenMain();
 			VisitorExcursionCellViewModel cooling = SlotCell(main, VisitorSlotModel.VisitorSlotState.COOLDOWN);
 			Assert.Equal(10, cooling.CooldownSkipCost);

@@ -492,6 +492,7 @@ namespace Game.Tests
 				startTimestamp = 1893456000,
 				durationSeconds = 7 * 86400,
 				orderCooldownSeconds = 600,
+				trashCooldownSeconds = 600,
 				personalGoal = 3,
 				numExcursion = 1,
 				skipCoolDownCost = 5,
@@ -747,6 +748,7 @@ namespace Game.Tests
 		{
 			var dialogs = ((ProtoUIManagerData)datas["UIManagerData"]).prefabNameFromComponentType;
 			dialogs.Add("BeachClubSearchFiltersDialog", "UI-Prefabs/BeachClubSearchFiltersDialog");
+			dialogs.Add("BeachClubSelectFlagDialog", "UI-Prefabs/BeachClubSelectFlagDialog");
 			dialogs.Add("CommunityDialog", "UI-Prefabs/CommunityDialog");
 			dialogs.Add("BeachClubChatInputDialogUnity", "UI-Prefabs/BeachClubChatInputDialog");
 			dialogs.Add("HelpingHandDialog", "UI-Prefabs/HelpingHandDialog");
