@@ -5,8 +5,9 @@
 // values of its fields ("clips" names an Animation's clips; a component or object is named by its
 // path from the object, "." for itself and ".." for its parent, with ":Type" after the path to name
 // one of the object's components, else a prefab by its path; an enum by name; an array, a list or a
-// [Serializable] class member by member), and its children, each the same with its position. The
-// values are set once every object and component of the prefab is there.
+// [Serializable] class member by member), and its children, each the same with its position and
+// whether it starts active ("active": false). The values are set once every object and component of
+// the prefab is there.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +107,8 @@ namespace UnityEngine
 						float[] v = position.EnumerateArray().Select(e => e.GetSingle()).ToArray();
 						child.transform.localPosition = new Vector3(v[0], v[1], v[2]);
 					}
+					JsonElement active;
+					if (entry.TryGetProperty("active", out active)) child.SetActive(active.GetBoolean());
 					Build(child, entry, values);
 				}
 			}

@@ -41,8 +41,8 @@ namespace Game.Tests
 			Buy();
 		}
 
-		[Fact]
-		public void DuringTheLandSaleTheHudCountsDownAPlotTappedIsBoughtAtTheSalePriceAndFiveOpenTheReward()
+		/// <summary>Boots a new player an hour into the land sale, with the parts for ten plots.</summary>
+		static SVGameManager BootIntoSale()
 		{
 			SVGameManager game = Boot();
 			TapMessage("Welcome to your farm!");
@@ -52,6 +52,13 @@ namespace Game.Tests
 				InventoryHelper.Currency.Add(part, 10, "test");
 			}
 			EngineLoop.RunFrames(35);
+			return game;
+		}
+
+		[Fact]
+		public void DuringTheLandSaleTheHudCountsDownAPlotTappedIsBoughtAtTheSalePriceAndFiveOpenTheReward()
+		{
+			SVGameManager game = BootIntoSale();
 			var hud = HUD.getHUDElementByName("LandExpansionSale").GetComponent<LandExpansionHudViewModel>();
 			LandExpansionManager lands = LandExpansionManager.Instance;
 			Assert.True(hud.isActive);
@@ -95,6 +102,26 @@ namespace Game.Tests
 			Assert.Equal(5, LandExpansionManager.Instance.TotalPurchasedOnSale);
 			Assert.True(LandExpansionManager.Instance.HasRewardCollected);
 			Assert.True(LandExpansionManager.Instance.IsPurchased("expansion_2_0"));
+		}
+
+		/// <summary>Opens the sale's card from the HUD, counts the ticks it shows once the newest has come in, and closes it.</summary>
+		static int CardTicks()
+		{
+			Tap(HUD.getHUDElementByName("LandExpansionSale"));
+			EngineLoop.RunFrames(30);
+			var card = SVUIManager.Instance.GetOpenDialogByType<LandExpansionSaleDialog>();
+			Tap(card.transform.Find("CloseButton").gameObject);
+			return card.SignChecks.Count(tick => tick.activeSelf);
+		}
+
+		[Fact]
+		public void TheLandSaleCardShowsAsManyTicksAsPlotsBought()
+		{
+			BootIntoSale();
+			Assert.Equal(0, CardTicks());
+			ShowMe();
+			ShowMe();
+			Assert.Equal(2, CardTicks());
 		}
 
 		[Fact]
