@@ -4,10 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// Fills a scroll panel's grid a page at a time from the ISVStreamingScrollPanel on its object:
-/// the first page is asked for when it starts, the next one by FetchNextPage (as the player scrolls
-/// to the end). Each item gets a cell, a copy of cellPrefab under the grid, that the panel's
-/// PopulateCell fills. A page shorter than pageSize ends the list. Reset starts again from the first
-/// page; without clearGrid the cells shown stay until the new pages refill them.
+/// the first page is asked for when it starts, the next one by FetchNextPage when a drag of DragPanel
+/// ends with the grid's last cell dragged to where its first stood (the view's end). Each item gets
+/// a cell, a copy of cellPrefab under the grid, that the panel's PopulateCell fills. A page shorter
+/// than pageSize ends the list. Reset starts again from the first page; without clearGrid the cells
+/// shown stay until the new pages refill them.
 /// </summary>
 public class SVStreamingScrollPanelDataManager : MonoBehaviour
 {
@@ -36,7 +37,21 @@ public class SVStreamingScrollPanelDataManager : MonoBehaviour
 
 	private void Start()
 	{
+		if (DragPanel != null)
+		{
+			DragPanel.onDragFinished += OnDragFinished;
+		}
 		FetchNextPage();
+	}
+
+	private void OnDragFinished()
+	{
+		Transform last = grid.GetChildList().LastOrDefault();
+		Vector3 shown = last == null ? Vector3.zero : last.localPosition + DragPanel.scrollOffset;
+		if (shown.x <= 0f && shown.y >= 0f)
+		{
+			FetchNextPage();
+		}
 	}
 
 	public void Reset(bool clearGrid)

@@ -104,9 +104,31 @@ public class UISlider : MonoBehaviour
 	}
 }
 
+/// <summary>
+/// A drag on its object (the OnPress and OnDrag that NGUI's UIDragScrollView passes to its Press and
+/// Drag) moves its contents by as much; the release that ends a drag calls onDragFinished.
+/// </summary>
 public class UIScrollView : MonoBehaviour
 {
+	public delegate void OnDragNotification();
+
+	public OnDragNotification onDragFinished;
+
+	bool _dragged;
+
 	public Vector3 scrollOffset { get; private set; }
 
 	public void ResetPosition() { scrollOffset = Vector3.zero; }
+
+	void OnPress(bool pressed)
+	{
+		if (!pressed && _dragged && onDragFinished != null) onDragFinished();
+		_dragged = false;
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		_dragged = true;
+		scrollOffset += (Vector3)delta;
+	}
 }

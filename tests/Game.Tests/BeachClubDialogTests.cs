@@ -84,6 +84,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DraggingTheJoinViewToItsEndShowsAllThirtyThreeClubs()
+		{
+			Boot();
+			ReachLevel3();
+			for (int i = 0; i < 33; i++)
+			{
+				SVGameManager.Instance.Server.Guilds.Create((300 + i).ToString(), new Club { Name = "Club " + i, Language = "en_US" });
+			}
+			TapClubButton();
+			var join = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().GetComponentInChildren<BeachClubJoinContents>();
+			Assert.True(EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(2); return join.GetComponentsInChildren<BeachClubInfoCell>().Length == 30; }, 2500));
+			foreach (float left in new[] { 1000f, 5000f })
+			{
+				Assert.Equal(30, join.GetComponentsInChildren<BeachClubInfoCell>().Length);
+				UICamera.Notify(join.gameObject, "OnPress", true);
+				UICamera.Notify(join.gameObject, "OnDrag", new Vector2(-left, 0f));
+				UICamera.Notify(join.gameObject, "OnPress", false);
+			}
+			Assert.Equal(33, join.GetComponentsInChildren<BeachClubInfoCell>().Length);
+		}
+
+		[Fact]
 		public void TheFirstVisitsFeaturedTabShowsTheSampleClubs()
 		{
 			Boot();
