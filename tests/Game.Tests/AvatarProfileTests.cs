@@ -21,9 +21,9 @@ namespace Game.Tests
 			social.LinkAccount(me, (int)Wellezo.Core.Util.Snid.WellezoWithFriends, "acct");
 			SocialManager.Instance.Connect(Wellezo.Core.Util.Snid.WellezoWithFriends);
 
-			Assert.Null(SocialManager.Instance.GetFriendByPID("43"));
-			var picture = new GameObject("Picture").AddComponent<FriendProfileImageViewModel>();
-			picture.Initialize(null, SocialManager.Instance.GetFriendByPID("42"));
+			Tap(OpenAvatarCard().transform.Find("ProfileButton"));
+			EngineLoop.RunFrames(1);
+			var picture = SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>().GetComponentsInChildren<FriendProfileImageViewModel>().Single();
 
 			Assert.Equal(7, picture.getLevel);
 			Assert.Equal("pic_ann", picture.getAvatarURL);
@@ -33,7 +33,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The player taps the HUD's button to the avatar's message-of-the-day card.</summary>
-		static AvatarMOTDViewModel OpenAvatarCard()
+		internal static AvatarMOTDViewModel OpenAvatarCard()
 		{
 			UICamera.Notify(HUD.getHUDElementByName("AvatarRepop"), "OnClick", null);
 			EngineLoop.RunFrames(1);
