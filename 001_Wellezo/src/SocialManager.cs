@@ -124,6 +124,7 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 	{
 		SVGameManager.Instance.RegisterComponentForUserBlob(this);
 		SVEngineNotifications.GameDidLoad += PublishPlayer;
+		SVEngineNotifications.GameDidLoad += FetchRestoredFriends;
 		SVLevelManager.LevelUp += OnLevelUp;
 		ConnectionChanged += OnConnectionChanged;
 	}
@@ -131,6 +132,7 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 	private void OnDestroy()
 	{
 		SVEngineNotifications.GameDidLoad -= PublishPlayer;
+		SVEngineNotifications.GameDidLoad -= FetchRestoredFriends;
 		SVLevelManager.LevelUp -= OnLevelUp;
 		ConnectionChanged -= OnConnectionChanged;
 		if (Instance == this)
@@ -228,6 +230,15 @@ public class SocialManager : MonoBehaviour, IUserBlobCallbacks2
 		}
 		done(true);
 		GetGameDataForFriends(Server.Social.FriendsOf(SVGameManager.PlayerIDString).ToList(), null, null, true);
+	}
+
+	/// <summary>Signs in again to each network the save kept connected, which fetches its friends.</summary>
+	private void FetchRestoredFriends()
+	{
+		foreach (ZDKSNID snid in _connected.ToList())
+		{
+			SignIn(snid, delegate { });
+		}
 	}
 
 	/// <summary>A known player's game data, or null until GetGameDataForFriends has fetched it.</summary>

@@ -59,6 +59,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AfterARestartTheSocialCenterOpenedFromTheAvatarCardListsTheFacebookFriends()
+		{
+			SocialGraph graph = BootWithFacebookUser(true);
+			graph.SetPlayer(new PlayerProfile { Id = "200", Name = "Rosa", Level = 7 });
+			graph.MakeFriends(SVGameManager.PlayerIDString, "200");
+			graph.LinkAccount("200", (int)Snid.Facebook, "fb_rosa");
+			UICamera.Notify(OpenFriendsConnect().transform.Find("FacebookIncentiveButton").gameObject, "OnClick", null);
+			Assert.True(EngineLoop.RunUntil(() => SocialManager.IsFacebookAuthenticated, 30));
+
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			UICamera.Notify(AvatarProfileTests.OpenAvatarCard().transform.Find("ProfileButton").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+
+			Assert.Equal(new[] { 7 }, SVUIManager.Instance.GetOpenDialogByType<SocialCenterDialog>().GetComponentsInChildren<FriendProfileImageViewModel>().Select(cell => cell.getLevel));
+		}
+
+		[Fact]
 		public void AFacebookConnectWithoutALinkedAccountIsRefused()
 		{
 			BootWithFacebookUser(false);
