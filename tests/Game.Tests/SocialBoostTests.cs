@@ -11,14 +11,14 @@ namespace Game.Tests
 		static SocialBoostBuyCardViewModel[] OpenShop()
 		{
 			SVUIManager.Instance.OpenCustomDialog<SocialBoostBuyViewModel>().Initialize(null);
-			EngineLoop.RunFrames(1);
+			EngineLoop.RunFrames(2);
 			return SVUIManager.Instance.GetOpenDialogByType<SocialBoostBuyViewModel>().GetComponentsInChildren<SocialBoostBuyCardViewModel>();
 		}
 
-		/// <summary>Taps the offer's card, then the buy button of the confirmation it opens.</summary>
+		/// <summary>Taps the offer card's buy button, then the buy button of the confirmation it opens.</summary>
 		static void Buy(SocialBoostBuyCardViewModel card)
 		{
-			UICamera.Notify(card.gameObject, "OnClick", null);
+			UICamera.Notify(card.transform.Find("BuyButton").gameObject, "OnClick", null);
 			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<SocialBoostBuyConfirmViewModel>().transform.Find("BuyButton").gameObject, "OnClick", null);
 			EngineLoop.RunFrames(1);
 		}
@@ -46,6 +46,25 @@ namespace Game.Tests
 			Buy(cards[1]);
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("cash"));
 			Assert.InRange(OpenShop()[0].cooldownRemaining, 3595, 3600);
+		}
+
+		[Fact]
+		public void ACoolingOfferCantBeBoughtFromItsCardUntilItsCooldownEnds()
+		{
+			Boot();
+			Buy(OpenShop()[0]);
+			SocialBoostBuyCardViewModel card = OpenShop()[0];
+
+			UICamera.Notify(card.transform.Find("BuyButton").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(31);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<SocialBoostBuyConfirmViewModel>());
+			Assert.Equal(150, InventoryHelper.Currency.GetCount("coins"));
+
+			SVGameManager.Instance.Server.TimeOffsetSeconds = 3600;
+			EngineLoop.RunFrames(31);
+			Buy(card);
+			Assert.Equal(50, InventoryHelper.Currency.GetCount("coins"));
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("SocialBoost_Bottle"));
 		}
 
 		[Fact]
