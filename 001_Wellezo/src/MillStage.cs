@@ -248,7 +248,10 @@ public class MillStage : SVTouchBehavior, IToolInteractDelegate, IUserBlobCallba
 		{
 			foreach (Boost boost in BoostManager.Instance.ActiveBoosts)
 			{
-				int extra = boost.ApplyBoost(1, BoostModifierType.Doobers, lootIdDoober) - 1;
+				// The doober modifiers change a dictionary of drops in place.
+				var boosted = new Dictionary<string, int> { { lootIdDoober, 1 } };
+				boost.ApplyBoost(boosted, BoostModifierType.Doobers, lootIdDoober);
+				int extra = boosted[lootIdDoober] - 1;
 				if (extra > 0)
 				{
 					lootBoostAmounts[boost] = new Dictionary<string, int> { { lootIdDoober, extra } };

@@ -78,6 +78,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheHarvestBoostDoublesTheWheatOfThreeFieldsHarvestedByADrag()
+		{
+			Boot();
+			int wheat = InventoryHelper.Currency.GetCount("wheat");
+			BoostManager.ActivateBoost("Boost_Harvest_2X", NetStatus.ServerTime);
+
+			FarmBoardTests.DragTheHarvestTool(FarmBoardTests.Mills("wheat_field"));
+
+			Assert.Equal(wheat + 6, InventoryHelper.Currency.GetCount("wheat"));
+		}
+
+		[Fact]
 		public void BuyingABoostInTheBoostSlotSpendsItsPriceOnceAndIsRefusedWithoutEnoughCurrency()
 		{
 			Boot();

@@ -86,24 +86,30 @@ namespace Game.Tests
 			Assert.Equal(1, clicks);
 		}
 
+		/// <summary>The finger goes down on the first field, takes the harvest tool that opens and drags it over the others.</summary>
+		internal static void DragTheHarvestTool(System.Collections.Generic.IEnumerable<MillStage> fields)
+		{
+			Vector2 start = ScreenPointOf(fields.First().gameObject);
+			Touch(start, TouchPhase.Began);
+			GameObject tool = Object.FindObjectOfType<HarvestDragWindow>().gameObject;
+			UICamera.Notify(tool, "OnPress", true);
+			Touch(start + new Vector2(5f, 0f), TouchPhase.Moved);
+			foreach (MillStage field in fields.Skip(1))
+			{
+				Touch(ScreenPointOf(field.gameObject), TouchPhase.Moved);
+			}
+			UICamera.Notify(tool, "OnPress", false);
+			Release();
+		}
+
 		[Fact]
 		public void DraggingTheHarvestToolFromAReadyCropHarvestsEachCropOfItsGroupOnce()
 		{
 			Boot();
 			MillStage[] fields = Mills("wheat_field");
 			int wheat = InventoryHelper.Currency.GetCount("wheat");
-			Vector2 start = ScreenPointOf(fields[0].gameObject);
 
-			Touch(start, TouchPhase.Began);
-			GameObject tool = Object.FindObjectOfType<HarvestDragWindow>().gameObject;
-			UICamera.Notify(tool, "OnPress", true);
-			Touch(start + new Vector2(5f, 0f), TouchPhase.Moved);
-			foreach (MillStage field in fields.Skip(1).Concat(fields.Take(2)))
-			{
-				Touch(ScreenPointOf(field.gameObject), TouchPhase.Moved);
-			}
-			UICamera.Notify(tool, "OnPress", false);
-			Release();
+			DragTheHarvestTool(fields.Concat(fields.Take(2)));
 
 			Assert.Equal(wheat + 3, InventoryHelper.Currency.GetCount("wheat"));
 			Assert.DoesNotContain(fields, f => f.State == MillStageState.Done);

@@ -326,7 +326,7 @@ namespace Game.Tests
 				icon = "icon_boost_harvest",
 				mods = new ProtoBoostModifier[]
 				{
-					new BoostModDoobers { sourceIds = new[] { "loot_harvest" }, itemId = "wheat", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 },
+					new BoostModDoobers { sourceIds = new[] { "loot_harvest", "wheat" }, itemId = "wheat", operation = BoostModDoobers.OPERATION.MULTIPLY, multiplier = 2 },
 					new BoostModCost { currencyId = "coins", operation = BoostModCost.Operation.MULTIPLY, amount = 50 }
 				}
 			};
