@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Watch-to-earn: the reward wheels by placement (the board's, the quest's, the daily bonus's),
 /// each with its daily views. Opening a wheel shows an ad video; a video watched to the end lets
-/// the wheel spin, the spin lands on the drawn slot and grants its loot, and collecting it counts
-/// the view. The wheels are kept in the save.
+/// the wheel spin, the spin lands on the drawn slot and grants its loot, and closing the wheel then
+/// collects it, which counts the view. The wheels are kept in the save.
 /// </summary>
 public class RewardWheelManager : MonoBehaviour, IUserBlobCallbacks2
 {
@@ -91,7 +91,7 @@ public class RewardWheelManager : MonoBehaviour, IUserBlobCallbacks2
 			CurrentGameWheel.StartNewGame();
 		}
 		StatManager.Instance.TrackCount("hud_clicks", "dialog", "watch_to_earn", type.ToString().ToLowerInvariant(), "view", 1L);
-		SVUIManager.Instance.OpenDialogByName(WheelDialog);
+		SVUIManager.Instance.OpenDialogByName(WheelDialog).GetComponent<SVDialog>().CloseDelegate = CollectCurrentGameWheel;
 		if (CurrentGameWheel.CurrentState == RewardWheelModel.GameState.WATCHVIDEO)
 		{
 			AdsPlatformManager.Instance.ShowVideoAd(type.ToString(), OnVideoFinished);
@@ -129,7 +129,7 @@ public class RewardWheelManager : MonoBehaviour, IUserBlobCallbacks2
 		wheel.ChangeState();
 	}
 
-	/// <summary>Ends the game whose prize was granted, which counts the view.</summary>
+	/// <summary>Ends the game whose prize was granted, which counts the view: the wheel's closing after the prize.</summary>
 	public void CollectCurrentGameWheel()
 	{
 		if (CurrentGameWheel != null && CurrentGameWheel.CurrentState == RewardWheelModel.GameState.COLLECT)

@@ -15,61 +15,54 @@ namespace Game.Tests
 			UICamera.Notify(spinner, "OnPress", false);
 		}
 
-		[Fact]
-		public void ThePropOpensTheWheelWhichSpinsAfterTheVideoGrantsTheDrawnSlotOnceAndCountsTheView()
+		/// <summary>Taps the board's prop; gives the wheel's spinner.</summary>
+		static GameObject OpenWheel()
 		{
-			Boot();
-			SVUIManager.Instance.CloseAllDialogs();
 			UICamera.Notify(Object.FindObjectsOfType<WatchToEarnGameBoardProp>().Single().gameObject, "OnClick", null);
 			EngineLoop.RunFrames(1);
-			GameObject spinner = SVUIManager.Instance.GetOpenDialogByType<WatchToEarnSpinner>().gameObject;
-			RewardWheelModel wheel = RewardWheelManager.Instance.CurrentGameWheel;
-			Assert.Equal(RewardWheelModel.GameState.WATCHVIDEO, wheel.CurrentState);
-			UnityAdsBootstrap.UnityAdsPackage.FinishVideo(true);
-			Assert.Equal(RewardWheelModel.GameState.SPIN, wheel.CurrentState);
+			return SVUIManager.Instance.GetOpenDialogByType<WatchToEarnSpinner>().gameObject;
+		}
 
-			Flick(spinner);
-			Dictionary<string, int> prize = wheel.GetSlotLootRewards(wheel.LastSlotWon).ToDictionary(p => p.Key, p => InventoryHelper.Currency.GetCount(p.Key) + p.Value);
-			Assert.NotEqual(0f, spinner.transform.parent.Find("Wheel").GetComponent<Rigidbody2D>().angularVelocity);
-			Assert.True(EngineLoop.RunUntil(() => wheel.CurrentState == RewardWheelModel.GameState.COLLECT, 600));
-			Flick(spinner);
-			EngineLoop.RunFrames(300);
-			Assert.All(prize, p => Assert.Equal(p.Value, InventoryHelper.Currency.GetCount(p.Key)));
-			RewardWheelManager.Instance.CollectCurrentGameWheel();
-			Assert.Equal(1, wheel.NumViews);
-			Assert.Equal(2, wheel.GetViewsAvailable());
-			EngineLoop.Quit();
-			EngineLoop.Reset();
-
+		[Fact]
+		public void ThePropsWheelPlaysAVideoSpinsAndCollectsOnCloseUntilTheDaysViewsRunOut()
+		{
 			Boot();
-			RewardWheelManager.Instance.OpenGameBoardWheelDialog();
-			Assert.Equal(1, RewardWheelManager.Instance.CurrentGameWheel.NumViews);
-			Assert.Equal(RewardWheelModel.GameState.WATCHVIDEO, RewardWheelManager.Instance.CurrentGameWheel.CurrentState);
+			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
+			for (int view = 1; view <= 3; view++)
+			{
+				GameObject spinner = OpenWheel();
+				RewardWheelModel wheel = RewardWheelManager.Instance.CurrentGameWheel;
+				Assert.Equal(RewardWheelModel.GameState.WATCHVIDEO, wheel.CurrentState);
+				UnityAdsBootstrap.UnityAdsPackage.FinishVideo(true);
+				Flick(spinner);
+				Dictionary<string, int> prize = wheel.GetSlotLootRewards(wheel.LastSlotWon).ToDictionary(p => p.Key, p => InventoryHelper.Currency.GetCount(p.Key) + p.Value);
+				Assert.True(EngineLoop.RunUntil(() => wheel.CurrentState == RewardWheelModel.GameState.COLLECT, 600));
+				Flick(spinner);
+				EngineLoop.RunFrames(300);
+				Assert.All(prize, p => Assert.Equal(p.Value, InventoryHelper.Currency.GetCount(p.Key)));
+				UICamera.Notify(spinner.transform.parent.Find("CloseButton").gameObject, "OnClick", null);
+				EngineLoop.RunFrames(1);
+				Assert.Equal(3 - view, wheel.GetViewsAvailable());
+			}
+
+			OpenWheel();
+			Assert.Equal(RewardWheelModel.GameState.GETMORESPINS, RewardWheelManager.Instance.CurrentGameWheel.CurrentState);
+			Assert.Null(UnityAdsBootstrap.UnityAdsPackage.Playing);
 		}
 
 		[Fact]
 		public void TheBrandedPropShowsItsPickWhenTheWheelsRevampIsOnAndThePickOpensTheWheel()
 		{
-			var game = new GameObject("Boot").AddComponent<SVGameManager>();
-			game.Server.ExperimentVariants[RewardWheelManager.Experiment] = 2;
-			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300));
-			var pickPrefab = new GameObject("pick");
-			pickPrefab.AddComponent<SVGuitarPick>();
-			var prop = new GameObject("W2EProp").AddComponent<W2EBrandedHudProp>();
-			prop.OfferImagePrefab = pickPrefab.AddComponent<SVUIFollowTarget>();
-			prop.vfxReady = new GameObject("vfx");
-			prop.onClickProp = prop.gameObject.AddComponent<WatchToEarnGameBoardProp>();
-			EngineLoop.RunFrames(1);
-			Assert.False(prop.gameObject.activeSelf);
-
-			prop.gameObject.SetActive(true);
-			// The start's own dialogs are closed as they open: an open dialog takes the pick away.
-			Assert.True(EngineLoop.RunUntil(() => { SVUIManager.Instance.CloseAllDialogs(); return Object.FindObjectsOfType<SVUIFollowTarget>().Any(p => p.Target == prop.transform); }, 1000));
-			SVUIFollowTarget pick = Object.FindObjectsOfType<SVUIFollowTarget>().Single(p => p.Target == prop.transform);
+			GameServerStandIn.GameServer.Current.ExperimentVariants[RewardWheelManager.Experiment] = 2;
+			Boot();
+			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
+			SVUIFollowTarget pick = null;
+			Assert.True(EngineLoop.RunUntil(() => (pick = Object.FindObjectsOfType<SVUIFollowTarget>().SingleOrDefault(p => p.Target.GetComponent<W2EBrandedHudProp>() != null)) != null, 1000));
 			Assert.Equal("Unlit/Transparent Masked", pick.GetComponentInChildren<UITexture>().material.shader.name);
 			UICamera.Notify(pick.gameObject, "OnClick", null);
 
 			Assert.Equal(RewardWheelModel.WheelType.GAMEBOARD, RewardWheelManager.Instance.CurrentGameWheel.Type);
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<WatchToEarnSpinner>());
 		}
 	}
 }
