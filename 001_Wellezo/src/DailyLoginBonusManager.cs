@@ -15,6 +15,8 @@ public class DailyLoginBonusManager : MonoBehaviour, IUserBlobCallbacks2
 
 	public const string RewardDialog = "UI-Prefabs/DailyLoginBonus_Reward";
 
+	public const string ConfirmationDialog = "UI-Prefabs/DailyLoginBonus_Confirmation";
+
 	private DailyLoginBonus_Series _activeSeries;
 
 	private Dictionary<string, object> _savedSeries;

@@ -18,6 +18,13 @@ namespace Game.Tests
 		static void Tap(Component button)
 		{
 			UICamera.Notify(button.gameObject, "OnClick", null);
+			EngineLoop.RunFrames(1);
+		}
+
+		/// <summary>The open dialog's child of that name.</summary>
+		static Transform Button(string name)
+		{
+			return SVUIManager.Instance.GetOpenDialogs().Select(d => d.transform.Find(name)).Single(b => b != null);
 		}
 
 		[Fact]
@@ -56,9 +63,15 @@ namespace Game.Tests
 			EngineLoop.RunFrames(60);
 			Assert.Equal(coins + 40, InventoryHelper.Currency.GetCount("coins"));
 			int cash = InventoryHelper.Currency.GetCount("cash");
-			var confirmation = new GameObject("Confirmation", typeof(SVDialog)).AddComponent<DailyLoginBonus_Confirmation_ViewModel>();
-			confirmation.OnCollectClick();
-			confirmation.OnCollectClick();
+			Tap(Button("FinalRewardButton"));
+			Assert.Equal("0", Button("DaysLeft").GetComponent<UILabel>().text);
+			Tap(Button("WaitButton"));
+			Tap(Button("FinalRewardButton"));
+			Tap(Button("CollectButton"));
+			Assert.Equal(cash + 10, InventoryHelper.Currency.GetCount("cash"));
+			OpenCalendar();
+			Tap(Button("FinalRewardButton"));
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<DailyLoginBonus_Confirmation_ViewModel>());
 			Assert.Equal(cash + 10, InventoryHelper.Currency.GetCount("cash"));
 		}
 	}
