@@ -33,6 +33,7 @@ public class LoginSeriesReward_Quest_HUD_Button_ViewModel : ViewModelBase {
 		}
 	}
 
+	[Observe(ObserveFrequency.Second)]
 	public virtual bool ShouldShowQuestIcon {
 		get {
 			// Needs level 9 or higher and an experiment variant of 1 or more.

@@ -34,9 +34,6 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { "MotdMainDialog" }, TapHud("StarterPack"));
 			Assert.Equal("motd_starterpack", SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>().GetComponentsInChildren<MonoBehaviour>().OfType<IMotdData>().Single().MotdData.id);
-			Assert.Equal(new[] { "MotdMainDialog" }, TapHud("RUXRepop"));
-			Assert.Equal("motd_rux", SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>().GetComponentsInChildren<MonoBehaviour>().OfType<IMotdData>().Single().MotdData.id);
-			Assert.Equal(new[] { "QuestLog" }, TapHud("LoginSeriesQuest"));
 			Assert.Single(TapHud("SpeedSeed"));
 			Assert.Empty(TapHud("ElbowGrease"));
 			InventoryHelper.Currency.Add("xp", 10, "test");

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,34 +6,36 @@ namespace Game.Tests
 {
 	public class LoginSeriesTests : EngineTest
 	{
+		/// <summary>The button of the HUD's widget of that name, or null while the widget hides it.</summary>
+		static GameObject Button(string widget)
+		{
+			GameObject button = HUD.getHUDElementByName(widget).transform.Find("Button").gameObject;
+			return button.activeInHierarchy ? button : null;
+		}
+
 		[Fact]
-		public void TheLoginSeriesButtonShowsFromLevel9AndTheReturningPlayersButtonReopensItsNewsCard()
+		public void ANewPlayerSeesNeitherButtonTheReturningPlayerSeesTheRUXButtonAndTheLoginSeriesButtonShowsFromLevel9()
 		{
 			Boot();
-			var hud = new GameObject("LoginSeriesHud").AddComponent<LoginSeriesReward_Quest_HUD_Button_ViewModel>();
 			EngineLoop.RunFrames(1);
-			Assert.False(hud.ShouldShowQuestIcon);
-			SVLevelManager.Instance.RestoreFromBlobData(new Dictionary<string, object> { { "level", 8 } });
-			Assert.False(hud.ShouldShowQuestIcon);
-			SVLevelManager.Instance.RestoreFromBlobData(new Dictionary<string, object> { { "level", 9 } });
-			Assert.True(hud.ShouldShowQuestIcon);
+			Assert.Null(Button("LoginSeriesQuest"));
+			Assert.Null(Button("RUXRepop"));
+			InventoryHelper.Currency.Add("xp", 280, "play");
+			EngineLoop.RunFrames(31);
+			Assert.Null(Button("LoginSeriesQuest"));
+			InventoryHelper.Currency.Add("xp", 80, "play");
+			EngineLoop.RunFrames(31);
+			Assert.NotNull(Button("LoginSeriesQuest"));
 			EngineLoop.Quit();
 			EngineLoop.Reset();
 
-			var game = new GameObject("Boot").AddComponent<SVGameManager>();
-			game.Server.TimeOffsetSeconds = 8 * 86400;
-			Assert.True(EngineLoop.RunUntil(() => game.GameLoaded, 300));
-			var button = new GameObject("RUXButton").AddComponent<RUXMOTDRepopButton>();
-			button.motdId = "motd_rux";
-			Assert.True(button.shouldShowIcon);
-			Assert.InRange(button.timeUntilDailyDripEnds, 3 * 86400 - 5, 3 * 86400);
-			hud = new GameObject("LoginSeriesHud").AddComponent<LoginSeriesReward_Quest_HUD_Button_ViewModel>();
-			Assert.False(hud.ShouldShowQuestIcon);
-			button.OnClick();
+			GameServerStandIn.GameServer.Current.TimeOffsetSeconds = 8 * 86400;
+			Boot();
+			EngineLoop.RunFrames(1);
+			Assert.Null(Button("LoginSeriesQuest"));
+			UICamera.Notify(Button("RUXRepop"), "OnClick", null);
 			MotdMainDialog motd = SVUIManager.Instance.GetOpenDialogByType<MotdMainDialog>();
-			IMotdData card = motd.Cards.Last();
-			Assert.Equal("motd_rux", card.MotdData.id);
-			motd.DismissCardNow(card);
+			Assert.Equal("motd_rux", motd.Cards.Last().MotdData.id);
 		}
 	}
 }

@@ -66,7 +66,9 @@ namespace Game.Tests
 		public void TheLoginSeriesHudButtonOpensTheQuestLogAndTracksTheTap()
 		{
 			SVGameManager game = Boot();
-			UICamera.Notify(HUD.getHUDElementByName("LoginSeriesQuest"), "OnClick", null);
+			InventoryHelper.Currency.Add("xp", 360, "play");
+			EngineLoop.RunFrames(31);
+			UICamera.Notify(HUD.getHUDElementByName("LoginSeriesQuest").transform.Find("Button").gameObject, "OnClick", null);
 			StatManager.Instance.TrackService.SendImmediately();
 
 			Assert.Contains(SVUIManager.Instance.GetOpenDialogs(), d => d.name.StartsWith("QuestLog"));
