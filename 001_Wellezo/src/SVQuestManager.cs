@@ -9,8 +9,8 @@ using UnityEngine;
 /// opened for UIOpenDialog, its time for CompleteWhenTimeIsUp) and, once its start actions and
 /// tasks are done and it completes by itself, completes: its rewards are granted, QuestEvent
 /// COMPLETE and QuestCompleteEvent are raised and its complete actions run. Quests marked
-/// autoStart start when the game has loaded and their requirements hold. Quest state is in the
-/// player's save.
+/// autoStart start when the game has loaded, or the player's level changes, and their requirements
+/// hold. Quest state is in the player's save.
 /// </summary>
 public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 {
@@ -28,6 +28,7 @@ public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 		SVEngineNotifications.ResourceChanged += OnResourceChanged;
 		SVEngineNotifications.UIOpenDialog += OnDialogOpened;
 		SVEngineNotifications.GameDidLoad += StartAutoStartQuests;
+		SVLevelManager.LevelUp += OnLevelUp;
 		QuestHooks.GenericEvent += OnGenericEvent;
 		SVGameManager.Instance.RegisterComponentForUserBlob(this);
 	}
@@ -37,6 +38,7 @@ public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 		SVEngineNotifications.ResourceChanged -= OnResourceChanged;
 		SVEngineNotifications.UIOpenDialog -= OnDialogOpened;
 		SVEngineNotifications.GameDidLoad -= StartAutoStartQuests;
+		SVLevelManager.LevelUp -= OnLevelUp;
 		QuestHooks.GenericEvent -= OnGenericEvent;
 		if (Instance == this)
 		{
@@ -199,8 +201,21 @@ public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 		SVGameManager.RequestSaveUserBlob();
 	}
 
+	private void OnLevelUp(SVLevelManager levelManager, ProtoLevel level)
+	{
+		StartAutoStartQuests();
+	}
+
+	/// <summary>
+	/// Runs again the start actions of the quests restored active before these had finished, then
+	/// starts the autoStart quests whose requirements hold.
+	/// </summary>
 	private void StartAutoStartQuests()
 	{
+		foreach (ProtoQuest quest in ActiveQuests.Where(q => q.onStartActionSequence != null && !q.onStartActionSequence.IsComplete))
+		{
+			SVActionManager.Instance.Run(quest.onStartActionSequence);
+		}
 		foreach (ProtoQuest quest in AllQuests.Where(q => q.autoStart && q.runtimeState == ProtoQuestState.Idle && string.IsNullOrEmpty(q.spawnsFrom)).ToList())
 		{
 			if (quest.requirements.EvaluateOrDefault(true, new ProtoExpressionAutoEvalContext(quest)))
@@ -274,6 +289,7 @@ public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 			var saved = new BlobSaveDictionary();
 			saved.Add("state", (int)quest.runtimeState);
 			saved.Add("startTime", quest.runtimeStartTime);
+			saved.Add("startDone", quest.onStartActionSequence == null || quest.onStartActionSequence.IsComplete);
 			var progress = new BlobSaveList();
 			foreach (ProtoQuestTask task in quest.tasks ?? new ProtoQuestTask[0])
 			{
@@ -285,7 +301,10 @@ public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 		return data;
 	}
 
-	/// <summary>Puts every quest back as saved; quests that were active go on without their start actions.</summary>
+	/// <summary>
+	/// Puts every quest back as saved; a quest that was active before its start actions had finished
+	/// runs them again from the first once the game has loaded.
+	/// </summary>
 	public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
 	{
 		foreach (ProtoQuest quest in AllQuests)
@@ -293,6 +312,8 @@ public class SVQuestManager : MonoBehaviour, IUserBlobCallbacks2
 			Dictionary<string, object> saved = membersAndValues.GetDictionary(quest.id);
 			quest.runtimeState = saved == null ? ProtoQuestState.Idle : (ProtoQuestState)saved.GetOrDefault("state", 0);
 			quest.runtimeStartTime = saved == null ? 0 : saved.GetOrDefault("startTime", 0L);
+			bool startDone = saved == null || quest.runtimeState != ProtoQuestState.Active || saved.GetOrDefault("startDone", true);
+			quest.onStartActionSequence = startDone ? null : new SVActionSequence(quest.id + "_start", quest.onStartActions);
 			List<int> progress = saved == null ? null : saved.GetList<int>("progress");
 			ProtoQuestTask[] tasks = quest.tasks ?? new ProtoQuestTask[0];
 			for (int i = 0; i < tasks.Length; i++)

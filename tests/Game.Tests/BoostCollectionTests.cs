@@ -11,9 +11,6 @@ namespace Game.Tests
 			Boot();
 			Assert.False(SVQuestManager.isQuestActive("Boost_Collection_Series_01"));
 			InventoryHelper.Currency.Add("xp", 10, "test");
-			EngineLoop.Quit();
-			EngineLoop.Reset();
-			Boot();
 			Assert.True(SVQuestManager.isQuestActive("Boost_Collection_Series_01"));
 
 			BoostCollectionManager manager = BoostCollectionManager.Instance;

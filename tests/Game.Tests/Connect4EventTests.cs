@@ -58,6 +58,20 @@ namespace Game.Tests
 			Assert.Equal("c4_board_2", Connect4EventV2Manager.Instance.Connect4Context.OfferSetManager.ActiveOfferSet.Id);
 		}
 
+		[Fact]
+		public void TheIntroLeftOpenAtQuitShowsAgainAndEndsTheTutorialWhenRead()
+		{
+			MoveServerTimeTo(Boot(), Connect4EventV2Manager.Instance.Connect4Context.StartTimestamp + 60);
+			EngineLoop.RunFrames(3);
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+
+			Boot();
+			Assert.Equal("Connect4EventV2TutorialState", State());
+			TapMessage(IntroText);
+			Assert.Equal("Connect4EventV2ActiveState", State());
+		}
+
 		/// <summary>Reaches the event board's level and opens the event's main screen from the board on the farm: its order board.</summary>
 		static Connect4EventV2_OrderBoardViewModel OpenBoard()
 		{

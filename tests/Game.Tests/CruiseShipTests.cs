@@ -465,6 +465,9 @@ namespace Game.Tests
 			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
 			FillOrder(manager, orders[0]);
 			FillOrder(manager, orders[1]);
+			// The timed events that open with the cruise show their intros; read, they show no more.
+			TapDialogButton("Bingo is here!");
+			TapDialogButton("The Weekly Rally has begun!");
 			int coins = InventoryHelper.Currency.GetCount("coins"), eggs = InventoryHelper.Currency.GetCount("egg");
 			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
 			EngineLoop.RunFrames(2);

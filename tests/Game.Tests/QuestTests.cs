@@ -63,6 +63,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ANewPlayerWhoQuitsWithTheTermsOpenIsShownThemAgainAndAcceptsThem()
+		{
+			Boot(acceptTerms: false);
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<TOSFirstTimeDialog>() != null, 2));
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+
+			Boot();
+			EngineLoop.RunFrames(3);
+			Assert.NotEqual(0, FeatureTOS.TOSDialog.highestAckedVersion);
+			Assert.True(SVQuestManager.isQuestCompleted("quest_tos"));
+		}
+
+		[Fact]
+		public void ReachingLevelTwoByBuyingAPlotStartsTheBoostCollectionsQuest()
+		{
+			Boot().Server.TimeOffsetSeconds = 1893456000 + 3600 - System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			foreach (string part in new[] { "expansion_deed", "expansion_stake", "expansion_mallet" })
+			{
+				InventoryHelper.Currency.Add(part, 10, "test");
+			}
+			EngineLoop.RunFrames(35);
+			// The land sale's card pans to a plot on sale; the plot bought pays 10 xp.
+			UICamera.Notify(HUD.getHUDElementByName("LandExpansionSale"), "OnClick", null);
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<LandExpansionSaleDialog>().transform.Find("ShowMeButton").gameObject, "OnClick", null);
+			TapMessage("Clear this land for 10 coins, 1 expansion_deed, 1 expansion_stake, 2 expansion_mallet?");
+
+			Assert.Equal(2, SVLevelManager.Instance.Level);
+			Assert.True(SVQuestManager.isQuestActive("Boost_Collection_Series_01"));
+		}
+
+		[Fact]
 		public void TheLoginSeriesHudButtonOpensTheQuestLogAndTracksTheTap()
 		{
 			SVGameManager game = Boot();
