@@ -554,6 +554,26 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void ACruiseThatEndsWhileTheConnect4EventRunsLeavesTheConnect4PointsAlone()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			CruiseShipManager manager = ActivateCruise(game);
+			TapDialogButton("Bingo is here!");
+			TapDialogButton("The Harvest Fair has begun!");
+			InventoryHelper.Currency.Add("c4_points", 2, "test");
+
+			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
+			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>() != null, 300));
+			UICamera.Notify(SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>().transform.Find("CollectButton").gameObject, "OnClick", null);
+			Tap(Opened<CruiseShipRewardsPhase3ViewModel>(), "ContinueButton");
+			Tap(Opened<CruiseShipRewardsPhase4ViewModel>(), "CollectButton");
+			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipCooldownState, 100));
+			Assert.Equal("Connect4EventV2ActiveState", StateMachineManager.GetStateName("c4_bingo"));
+			Assert.Equal(2, InventoryHelper.Currency.GetCount("c4_points"));
+			Assert.False(SVUIManager.Instance.IsDialogTypeOpenOrQueued<ItemsCleanedUpViewModel>());
+		}
+	
+		[Fact]
 		public void OutsideAClubTheDockShowsTheLockInAClubTheCountdownAndLeavingTheClubResetsIt()
 		{
 			SVGameManager game = Boot();

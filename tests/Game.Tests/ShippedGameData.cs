@@ -144,7 +144,7 @@ namespace Game.Tests
 				},
 				themes = new[] { new ProtoCoopChallengeTheme { themeId = "theme_orchard" }, new ProtoCoopChallengeTheme { themeId = "theme_dairy" } }
 			};
-			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("!isStateMachineActiveForAll('c4_bingo')") };
 			datas["c4_crops"] = new ProtoConnect4CategorySet { items = new[] { new ProtoConnect4CategoryItem { item = "wheat", weight = 1, amountExp = new ProtoExpression("2"), pointsUnit = 1, coinsUnit = 2, xpUnit = 1 } } };
 			datas["c4_board_1"] = new ProtoConnect4OfferSet { buyThroughPrice = 20, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
 			datas["c4_board_2"] = new ProtoConnect4OfferSet { buyThroughPrice = 30, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
@@ -200,7 +200,7 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
-			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("!isStateMachineActiveForAll('lb_event')") };
 			datas["lb_gold_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 20 } } };
 			datas["lb_silver_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
 			datas["lb_bronze_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 100 } } };
