@@ -179,29 +179,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheOfferSlotsTimedOrderDeliveryActivatesTheEventsPointsBoost()
+		public void TheEventBoardOpensTheOrdersTabWhoseFilledOrdersPostThePointsThatTheLeaderboardTabRanksAndATimedOrderActivatesThePointsBoost()
 		{
 			SVGameManager game = BootPastWelcome();
 			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
-			var slot = new GameObject("OfferSlot").AddComponent<LeaderboardEventV2_OfferSlotViewModel>();
-			slot.Initialize(null, "lb_event_orderboard", 0);
+			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_1", 20);
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
 			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
-			slot.TryDeliveringOrder();
-			Assert.Equal(0, context.CurrentStageData.thresholdCountForTimedOrders);
+			Tap(slot, "FillButton");
 			Assert.Equal(0L, context.CurrentStageData.score);
 
 			InventoryHelper.Currency.Add("wheat", 3, "test");
-			slot.TryDeliveringOrder();
+			Tap(slot, "FillButton");
 			Assert.Equal(1, context.CurrentStageData.thresholdCountForTimedOrders);
 			Assert.Equal(10L, context.CurrentStageData.score);
 			Assert.Empty(BoostManager.GetActiveBoostsByGroupId(EventId));
 			Assert.True(slot.IsTimedOrder);
-
-			slot.TryDeliveringOrder();
-			Boost boost = BoostManager.GetActiveBoostsByGroupId(EventId).Single();
-			Assert.Equal("lb_event_Boost_EventPoints_50", boost.id);
+			Tap(slot, "FillButton");
+			Assert.Equal("lb_event_Boost_EventPoints_50", BoostManager.GetActiveBoostsByGroupId(EventId).Single().id);
 			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
 			Assert.Equal(30L, context.CurrentStageData.score);
+
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[0].gameObject, "OnClick", null);
+			var tab = main.GetComponentInChildren<LeaderboardEventV2_LeaderboardTabViewModel>();
+			Assert.Equal(1, tab.getPlayerPosition);
+			Assert.Equal(new[] { SVGameManager.PlayerIDString, "rival_1" }, tab.getWorldleaderboardPlayerDataInfo.Select(p => p.PlayerId));
 		}
 	}
 }

@@ -728,7 +728,8 @@ namespace Game.Tests
 			((ProtoEventV2)datas["lb_event"]).gemTabs = new[]
 			{
 				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Leaderboard", icon = "icon_tab_leaderboard", prefab = "UI-Prefabs-F2M/Leaderboard_LeaderboardTab" },
-				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Info", icon = "icon_tab_info", prefab = "UI-Prefabs-F2M/Leaderboard_InfoTab" }
+				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Info", icon = "icon_tab_info", prefab = "UI-Prefabs-F2M/Leaderboard_InfoTab" },
+				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Orders", icon = "icon_tab_orders", prefab = "UI-Prefabs-F2M/Leaderboard_OrderTab" }
 			};
 			ProtoEventV2 weekly = (ProtoEventV2)datas["weekly_challenge"];
 			weekly.GemDialog = "UI-Prefabs-F2M/WeeklyChallenge_Main";
