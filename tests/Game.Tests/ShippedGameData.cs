@@ -719,6 +719,14 @@ namespace Game.Tests
 			ProtoEventV2 festival = (ProtoEventV2)datas["event_harvest_festival"];
 			festival.bonusQuests = new[] { new ProtoEventV2BonusQuest { questId = "festival_bonus_1", lootTableId = "loot_harvest" } };
 			festival.BonusRewardDialog = "UI-Prefabs-F2M/Crafting_BonusReward";
+			datas["wc_harvest"] = new ProtoQuest
+			{
+				questLine = "wc_ftue",
+				spawnsFrom = "wc_intro",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("wc_harvest_task", "wc_harvest") { type = QuestTaskType.ResourceChanged, param = "wheat", amount = 3 } },
+				rewards = new[] { new ProtoQuestReward("wc_points", 100) }
+			};
 		}
 
 		/// <summary>The timed events' screens: their main screens' tabs and the event board's.</summary>

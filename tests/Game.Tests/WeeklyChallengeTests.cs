@@ -84,6 +84,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DuringTheWeekHarvestingTheCropsItsQuestAsksForEarnsItsPointsTheTournamentsScoreAndItsFirstTier()
+		{
+			SVGameManager game = BootPastWelcome();
+			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			foreach (MillStage field in FarmBoardTests.Mills("wheat_field"))
+			{
+				FarmBoardTests.Tap(FarmBoardTests.ScreenPointOf(field.gameObject));
+			}
+			EngineLoop.RunFrames(2);
+			Assert.Equal(100, context.Tournament.CurrentScore);
+			Assert.Equal(0, context.getTierAttained());
+		}
+
+		[Fact]
 		public void TheEventBoardOpensTheLastWeeksResultAndTheBuffsScreensWithTheTopThreeThePlayersRankTheLeagueChangeAndTheReels()
 		{
 			SVGameManager game = BootPastWelcome();
