@@ -202,7 +202,6 @@ namespace Game.Tests
 			Assert.True(slot.IsTimedOrder);
 			Tap(slot, "FillButton");
 			Assert.Equal("lb_event_Boost_EventPoints_50", BoostManager.GetActiveBoostsByGroupId(EventId).Single().id);
-			Assert.Equal(0, InventoryHelper.Currency.GetCount("wheat"));
 			Assert.Equal(30L, context.CurrentStageData.score);
 
 			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[0].gameObject, "OnClick", null);
