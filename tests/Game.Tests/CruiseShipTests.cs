@@ -560,7 +560,12 @@ namespace Game.Tests
 			CruiseShipManager manager = ActivateCruise(game);
 			TapDialogButton("Bingo is here!");
 			TapDialogButton("The Harvest Fair has begun!");
-			InventoryHelper.Currency.Add("c4_points", 2, "test");
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			EngineLoop.RunFrames(1);
+			var board = EventBoardPlay.OpenEventScreen("c4_bingo").GetComponentInChildren<Connect4EventV2_OrderBoardViewModel>();
+			Tap(board.GetComponentsInChildren<Connect4EventV2_OrderBoardOfferViewModel>()[0], "FillButton");
+			SVUIManager.Instance.CloseAllDialogs();
 
 			SetServerTime(game, CruiseStart + 7 * 86400 + 60);
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<LeaderboardEventV2_RewardDialogViewModel>() != null, 300));
