@@ -144,7 +144,7 @@ namespace Game.Tests
 				},
 				themes = new[] { new ProtoCoopChallengeTheme { themeId = "theme_orchard" }, new ProtoCoopChallengeTheme { themeId = "theme_dairy" } }
 			};
-			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["c4_points"] = new ProtoInventoryItem { icon = "icon_c4_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("!isStateMachineActiveForAll('c4_bingo')") };
 			datas["c4_crops"] = new ProtoConnect4CategorySet { items = new[] { new ProtoConnect4CategoryItem { item = "wheat", weight = 1, amountExp = new ProtoExpression("2"), pointsUnit = 1, coinsUnit = 2, xpUnit = 1 } } };
 			datas["c4_board_1"] = new ProtoConnect4OfferSet { buyThroughPrice = 20, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
 			datas["c4_board_2"] = new ProtoConnect4OfferSet { buyThroughPrice = 30, offers = Enumerable.Range(0, 16).Select(i => new ProtoConnect4Offer { category = "c4_crops" }).ToArray() };
@@ -200,7 +200,7 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
-			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("true") };
+			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("!isStateMachineActiveForAll('lb_event')") };
 			datas["lb_gold_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 20 } } };
 			datas["lb_silver_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
 			datas["lb_bronze_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 100 } } };
@@ -720,6 +720,14 @@ namespace Game.Tests
 			ProtoEventV2 festival = (ProtoEventV2)datas["event_harvest_festival"];
 			festival.bonusQuests = new[] { new ProtoEventV2BonusQuest { questId = "festival_bonus_1", lootTableId = "loot_harvest" } };
 			festival.BonusRewardDialog = "UI-Prefabs-F2M/Crafting_BonusReward";
+			datas["wc_harvest"] = new ProtoQuest
+			{
+				questLine = "wc_ftue",
+				spawnsFrom = "wc_intro",
+				autoComplete = true,
+				tasks = new[] { new ProtoQuestTask("wc_harvest_task", "wc_harvest") { type = QuestTaskType.ResourceChanged, param = "wheat", amount = 3 } },
+				rewards = new[] { new ProtoQuestReward("wc_points", 100) }
+			};
 		}
 
 		/// <summary>The timed events' screens: their main screens' tabs and the event board's.</summary>
@@ -729,7 +737,8 @@ namespace Game.Tests
 			((ProtoEventV2)datas["lb_event"]).gemTabs = new[]
 			{
 				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Leaderboard", icon = "icon_tab_leaderboard", prefab = "UI-Prefabs-F2M/Leaderboard_LeaderboardTab" },
-				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Info", icon = "icon_tab_info", prefab = "UI-Prefabs-F2M/Leaderboard_InfoTab" }
+				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Info", icon = "icon_tab_info", prefab = "UI-Prefabs-F2M/Leaderboard_InfoTab" },
+				new ProtoEventV2GemTab { name = "Leaderboard_Tab_Orders", icon = "icon_tab_orders", prefab = "UI-Prefabs-F2M/Leaderboard_OrderTab" }
 			};
 			ProtoEventV2 weekly = (ProtoEventV2)datas["weekly_challenge"];
 			weekly.GemDialog = "UI-Prefabs-F2M/WeeklyChallenge_Main";
