@@ -160,7 +160,10 @@ public class SVUIManager : MonoBehaviour
 		return prefab;
 	}
 
-	/// <summary>Opens a copy of the dialog prefab over the others; depth -1 puts it in front.</summary>
+	/// <summary>
+	/// Opens a copy of the dialog prefab over the others, with its full-screen collider, so that it
+	/// takes the touches under it; depth -1 puts it in front.
+	/// </summary>
 	public GameObject OpenDialog(SVDialog prefab, int depth = -1)
 	{
 		if (prefab == null)
@@ -172,6 +175,7 @@ public class SVUIManager : MonoBehaviour
 		svDialog.DialogId = prefab.name;
 		svDialog.Depth = depth >= 0 ? depth : (_openDialogs.Count + 1) * 10;
 		dialog.name = prefab.name;
+		AddFullScreenCollider(svDialog);
 		_openDialogs.Add(svDialog);
 		SVEngineNotifications.RaiseUIOpenDialog(svDialog.DialogId);
 		return dialog;

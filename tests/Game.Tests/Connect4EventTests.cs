@@ -64,6 +64,7 @@ namespace Game.Tests
 			InventoryHelper.Currency.Add("xp", 210, "test");
 			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(1);
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
 			return EventBoardPlay.OpenEventScreen(EventId).GetComponentInChildren<Connect4EventV2_OrderBoardViewModel>();
 		}
 

@@ -77,6 +77,9 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroState, 200));
 			TapHud();
 			Assert.True(EngineLoop.RunUntil(() => manager.GetState() is CruiseShipIntroFTUEState, 100));
+			// The timed events that open with the cruise show their intros, which stand in front of the farm.
+			TapDialogButton("Bingo is here!");
+			TapDialogButton("The Harvest Fair has begun!");
 			TapDock();
 			var card = Opened<CruiseShipIntroMotdViewModel>();
 			Tap(card, "OkayButton");
@@ -368,9 +371,6 @@ namespace Game.Tests
 		{
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = ActivateCruise(game);
-			// The timed events that open with the cruise show their intros, which would stand in front of its screens.
-			TapDialogButton("Bingo is here!");
-			TapDialogButton("The Harvest Fair has begun!");
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
 			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
 			FillOrder(manager, orders[0]);
@@ -380,6 +380,7 @@ namespace Game.Tests
 			AllianceManager.CurrentAlliance.RefreshMembers(null);
 
 			// The main screen's goal panel shows the club's and the player's happiness; its button opens the stats.
+			TapDialogButton("The Weekly Rally has begun!");
 			CruiseShipMainViewModel main = OpenMain();
 			var goal = main.GetComponentInChildren<CruiseShipClubGoalViewModel>();
 			Assert.True(EngineLoop.RunUntil(() => goal.GetGuildHappiness == 100 && goal.GetPlayerHappiness == 50, 400));
@@ -407,7 +408,6 @@ namespace Game.Tests
 			int coins = InventoryHelper.Currency.GetCount("coins"), cash = InventoryHelper.Currency.GetCount("cash");
 			FillOrder(manager, orders[3]);
 			coins = InventoryHelper.Currency.GetCount("coins");
-			TapDialogButton("The Weekly Rally has begun!");
 			Tap(Opened<CruiseShipExcursionRewardViewModel>(), "CollectButton");
 			Assert.Equal(new[] { coins + 50, cash + 2 }, new[] { InventoryHelper.Currency.GetCount("coins"), InventoryHelper.Currency.GetCount("cash") });
 			EngineLoop.RunFrames(1);
@@ -480,8 +480,6 @@ namespace Game.Tests
 			EngineLoop.Reset();
 			Boot();
 			manager = CruiseShipManager.Instance;
-			// The leaderboard event that ended while the player was away shows its end message in front of the cruise's result.
-			TapDialogButton("The Harvest Fair is over.");
 			Assert.True(EngineLoop.RunUntil(() => SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>() != null, 300));
 			var placement = SVUIManager.Instance.GetOpenDialogByType<CruiseShipRewardsPhase3ViewModel>();
 			Assert.Equal(1, placement.Rank);
@@ -512,9 +510,6 @@ namespace Game.Tests
 			SVGameManager game = BootInClub(out Club club);
 			game.Server.Leaderboards.Post("cruise_guild---cruise_1", 0, "club_rival", 60);
 			CruiseShipManager manager = ActivateCruise(game);
-			// The timed events that open with the cruise show their intros, which would stand in front of its result.
-			TapDialogButton("Bingo is here!");
-			TapDialogButton("The Harvest Fair has begun!");
 			Assert.True(EngineLoop.RunUntil(() => manager.CruiseShipOrders.Count == CruiseShipManager.MAX_ORDERS / 2, 100));
 			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
 			Assert.True(EngineLoop.RunUntil(() => manager.MyContext.CurrentCruise.GuildLeaderboard.IsSuccessfullyInitialized, 200));

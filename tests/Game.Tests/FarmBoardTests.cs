@@ -66,6 +66,16 @@ namespace Game.Tests
 			Assert.Equal("Unlocks at level 7", notice.LevelText);
 			Assert.Equal("Events", notice.Title);
 		}
+
+		[Fact]
+		public void ASecondTapOnTheSiloOpensNothingMore()
+		{
+			Boot();
+			Vector2 silo = ScreenPointOf(Entity<TapOpenSilo>());
+			Tap(silo);
+			Tap(silo);
+			Assert.Equal("Silo-New", SVUIManager.Instance.GetOpenDialogs().Single().DialogId);
+		}
 	
 		[Fact]
 		public void ATapOutsideAPopupRunsItsClickHandlersAndATapOnItDoesNot()
@@ -134,6 +144,7 @@ namespace Game.Tests
 			EngineLoop.RunFrames(10);
 			Assert.Equal(MillStageState.Done, mill.State);
 
+			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
 			// The mill is alone in its group: a drag from it opens no harvest tool.
 			Touch(at, TouchPhase.Began);
 			Touch(at + new Vector2(40f, 0f), TouchPhase.Moved);

@@ -24,6 +24,7 @@ namespace Game.Tests
 		public void TheFarmIsAsItWasLeftAfterARestartWithTheMillStillProducing()
 		{
 			Boot();
+			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
 			InventoryHelper.Currency.Add("pickaxe", 1, "test");
 			DragItsToolOnto<ObstacleClearWindow>(Entity<RemovableObstacle>());
 			EngineLoop.RunFrames(60);

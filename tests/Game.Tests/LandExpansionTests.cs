@@ -71,6 +71,7 @@ namespace Game.Tests
 			// The next plot shows beside it: a tap on it asks to buy it; a tap on the bought plot asks nothing.
 			Vector3 plot = Camera.main.WorldToViewportPoint(lands.GetLandExpansion("expansion_2_0").position + new Vector3(0.5f, 0.5f, 0f));
 			Assert.True(plot.x > 0f && plot.x < 1f && plot.y > 0f && plot.y < 1f);
+			TapMessage("The Weekly Rally has begun!");
 			FarmBoardTests.Tap(new Vector2(plot.x * Screen.width, plot.y * Screen.height));
 			Buy();
 			Assert.True(lands.IsPurchased("expansion_2_0"));

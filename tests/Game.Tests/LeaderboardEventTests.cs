@@ -75,6 +75,7 @@ namespace Game.Tests
 			InventoryHelper.Currency.Add("xp", 210, "test");
 			SVUIManager.Instance.CloseAllDialogs();
 			EngineLoop.RunFrames(1);
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
 			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
 			Assert.Equal("Leaderboard_Main", main.GetComponent<SVDialog>().DialogId);
 			var tab = main.GetComponentInChildren<LeaderboardEventV2_LeaderboardTabViewModel>();
