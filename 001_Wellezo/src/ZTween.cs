@@ -101,9 +101,13 @@ public static class ZTween
 		private object _from;
 		private float _elapsed;
 
-		/// <summary>Moves the tween on; says whether it is still running.</summary>
+		/// <summary>Moves the tween on; says whether it is still running (a tween whose target is destroyed ends).</summary>
 		public bool Step(float delta)
 		{
+			if (Target == null)
+			{
+				return false;
+			}
 			_elapsed += delta;
 			if (_elapsed < Delay)
 			{
@@ -114,10 +118,7 @@ public static class ZTween
 				_from = From();
 			}
 			float ratio = Duration <= 0f ? 1f : Mathf.Clamp01((_elapsed - Delay) / Duration);
-			if (Target != null)
-			{
-				Apply(Target, _from, To, Ease, ratio);
-			}
+			Apply(Target, _from, To, Ease, ratio);
 			if (ratio < 1f)
 			{
 				return true;

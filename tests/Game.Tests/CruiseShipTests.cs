@@ -232,7 +232,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AClaimedOrdersVisitorStandsOnTheBoardATapOpensItsRequestAndTheDroppedItemsFillIt()
+		public void AClaimedOrdersVisitorStandsOnTheBoardATapOpensItsRequestAndTheDroppedItemsFillItLeavingTheFrameLoopWithoutErrors()
 		{
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = ActivateCruise(game);
@@ -269,6 +269,17 @@ namespace Game.Tests
 			Assert.Equal(0, InventoryHelper.Currency.GetCount(task.ItemId));
 			Assert.True(manager.MyContext.ExcursionOrderHistory.Single().Fulfilled);
 			Assert.False(node.IsOccupied);
+
+			// The player reads the message of the level the order reached and closes the request while its icon flies: no errors follow.
+			System.IO.TextWriter stderr = Console.Error;
+			var errors = new System.IO.StringWriter();
+			Console.SetError(errors);
+			TapDialogButton("The Weekly Rally has begun!");
+			Input.PressKey(KeyCode.Escape);
+			EngineLoop.RunFrames(60);
+			Console.SetError(stderr);
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<VisitorRequestViewModel>());
+			Assert.Equal("", errors.ToString());
 		}
 
 		/// <summary>The main screen's cell of a visitor slot in that state.</summary>
