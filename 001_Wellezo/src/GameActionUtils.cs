@@ -31,18 +31,35 @@ public static class GameActionUtils
 	}
 
 	/// <summary>
-	/// Pans the main camera over the position (keeping its distance) and then calls onComplete;
-	/// a positive zoom also sets the camera's size. Without a camera, onComplete runs at once.
+	/// Pans the board's camera over the position (keeping its distance) and then calls onComplete;
+	/// a positive zoom also sets the camera's size. Without a camera, onComplete runs at once. While
+	/// the camera pans it allows no control, so the pan is refused (unless ignoreAllowControlCheck):
+	/// with handleFailure, onComplete still runs; without, nothing does.
 	/// </summary>
 	public static void PanCameraUninterrupted(Vector3 position, float zoom, Action onComplete, bool handleFailure = false, bool ignoreAllowControlCheck = false)
 	{
-		Camera camera = Camera.main;
-		if (camera == null || SVGameManager.Instance == null)
+		SVRtsCameraController camera = SVRtsCameraController.Instance;
+		if (camera == null)
 		{
 			onComplete?.Invoke();
 			return;
 		}
-		SVGameManager.Instance.StartCoroutine(Pan(camera, new Vector3(position.x, position.y, camera.transform.position.z), zoom, onComplete));
+		if (camera.IsPanning && !ignoreAllowControlCheck)
+		{
+			if (handleFailure)
+			{
+				onComplete?.Invoke();
+			}
+			return;
+		}
+		camera.FocusAtLocation(position, 0f, PanSeconds, true, delegate
+		{
+			if (zoom > 0f)
+			{
+				camera.GetComponent<Camera>().orthographicSize = zoom;
+			}
+			onComplete?.Invoke();
+		}, false, false);
 	}
 
 	/// <summary>
@@ -57,24 +74,5 @@ public static class GameActionUtils
 			offset = camera.ViewportToWorldPoint(new Vector3(0.5f + offset.x / Screen.width, 0.5f + offset.y / Screen.height, 0f)) - camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0f));
 		}
 		PanCameraUninterrupted(position + offset, zoom, onComplete);
-	}
-
-	private static IEnumerator Pan(Camera camera, Vector3 target, float zoom, Action onComplete)
-	{
-		Vector3 start = camera.transform.position;
-		for (float t = 0f; t < PanSeconds && camera != null; t += Time.deltaTime)
-		{
-			camera.transform.position = Vector3.Lerp(start, target, t / PanSeconds);
-			yield return null;
-		}
-		if (camera != null)
-		{
-			camera.transform.position = target;
-			if (zoom > 0f)
-			{
-				camera.orthographicSize = zoom;
-			}
-		}
-		onComplete?.Invoke();
 	}
 }

@@ -53,6 +53,18 @@ namespace Game.Tests
 			Assert.Equal(Object.FindObjectsOfType<CruiseShipGameboardViewModel>().Single().transform.position.x, Camera.main.transform.position.x);
 		}
 
+		[Fact]
+		public void ASecondTapOnTheClubButtonDuringItsPanOpensNothingMore()
+		{
+			Boot();
+			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
+			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
+			EngineLoop.RunFrames(2);
+			UICamera.Notify(HUD.getHUDElementByName("Club"), "OnClick", null);
+			EngineLoop.RunFrames(40);
+			Assert.Single(SVUIManager.Instance.GetOpenDialogs());
+		}
+
 		/// <summary>A finger goes down on the board object and, a frame later, up.</summary>
 		internal static void TapBoard(GameObject target)
 		{
