@@ -476,8 +476,7 @@ namespace Game.Tests
 			CruiseShipOrderModel[] orders = manager.CruiseShipOrders.Values.ToArray();
 			FillOrder(manager, orders[0]);
 			FillOrder(manager, orders[1]);
-			// The timed events that open with the cruise show their intros; read, they show no more.
-			TapDialogButton("Bingo is here!");
+			// The Weekly Rally's intro, read, shows no more.
 			TapDialogButton("The Weekly Rally has begun!");
 			int coins = InventoryHelper.Currency.GetCount("coins"), eggs = InventoryHelper.Currency.GetCount("egg");
 			int cash = InventoryHelper.Currency.GetCount("cash"), tickets = InventoryHelper.Currency.GetCount("tickets");
@@ -567,10 +566,9 @@ namespace Game.Tests
 		{
 			SVGameManager game = BootInClub(out Club club);
 			CruiseShipManager manager = ActivateCruise(game);
-			TapDialogButton("Bingo is here!");
-			TapDialogButton("The Harvest Fair has begun!");
 			InventoryHelper.Currency.Add("xp", 210, "test");
 			SVUIManager.Instance.CloseAllDialogs();
+			TapDialogButton("The Weekly Rally has begun!");
 			EngineLoop.RunFrames(1);
 			var board = EventBoardPlay.OpenEventScreen("c4_bingo").GetComponentInChildren<Connect4EventV2_OrderBoardViewModel>();
 			Tap(board.GetComponentsInChildren<Connect4EventV2_OrderBoardOfferViewModel>()[0], "FillButton");

@@ -187,7 +187,7 @@ namespace Game.Tests
 			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_1", 20);
 			InventoryHelper.Currency.Add("xp", 210, "test");
 			SVUIManager.Instance.CloseAllDialogs();
-			EngineLoop.RunFrames(1);
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
 			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
 			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
 			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
