@@ -435,6 +435,31 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void TheClubGoalsInviteMoreButtonOpensTheExcursionTab()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			ActivateCruise(game);
+			CruiseShipMainViewModel main = OpenMain();
+			Assert.False(main.ShowExcursionTab);
+			Tap(main.transform.Find("ClubGoal"), "InviteMoreButton");
+			Assert.True(main.ShowExcursionTab);
+		}
+
+		[Fact]
+		public void TheExcursionsOptInButtonClosesTheCruiseAndOpensTheClubDialog()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			ActivateCruise(game);
+			// The clubs open at level 2; the level-up starts the Weekly Rally, whose intro is read.
+			InventoryHelper.Currency.Add("xp", 35, "test");
+			TapDialogButton("The Weekly Rally has begun!");
+			Tap(OpenMain().transform.Find("Excursion"), "OptInButton");
+			BeachClubDialog dialog = Opened<BeachClubDialog>();
+			Assert.Null(SVUIManager.Instance.GetOpenDialogByType<CruiseShipMainViewModel>());
+			Assert.Equal(BeachClubDialog.ViewState.MyClub, dialog.CurrentView);
+		}
+
+		[Fact]
 		public void TheShipsStateAndContextSurviveARestart()
 		{
 			SVGameManager game = BootInClub(out Club club);
