@@ -8,8 +8,9 @@ using UnityEngine;
 /// sequence in turn ("item:amount,…" tasks and rewards; an order with rushed seconds is timed).
 /// Delivering takes the order's items and leaves its rewards pending until they are granted; a
 /// trashed order's slot refills once its skip time is over, or at once for its skip cost in cash.
+/// Each board's slots (their orders and skip times) and its next order are kept in the player's save.
 /// </summary>
-public class OrderboardManager : MonoBehaviour
+public class OrderboardManager : MonoBehaviour, IUserBlobCallbacks2
 {
 	private const string SkipCurrency = "cash";
 
@@ -28,9 +29,10 @@ public class OrderboardManager : MonoBehaviour
 	/// <summary>A slot got its next order.</summary>
 	public static event OrderboardOrderEvent OrderReplaced;
 
-	private void Awake()
+	public void Awake()
 	{
 		Instance = this;
+		SVGameManager.Instance.RegisterComponentForUserBlob(this);
 	}
 
 	private void OnDestroy()
@@ -88,6 +90,11 @@ public class OrderboardManager : MonoBehaviour
 			parsed[parts[0].Trim()] = parts.Length > 1 ? int.Parse(parts[1]) : 1;
 		}
 		return parsed;
+	}
+
+	private static string FormatItems(Dictionary<string, int> items)
+	{
+		return string.Join(",", items.Select(i => i.Key + ":" + i.Value));
 	}
 
 	public OrderSlot GetSlot(string orderboardId, int index)
@@ -154,6 +161,7 @@ public class OrderboardManager : MonoBehaviour
 		{
 			onNewOrder(slot.CurrentOrder);
 		}
+		SVGameManager.RequestSaveUserBlob();
 		if (OrderReplaced != null)
 		{
 			OrderReplaced(board.Data.id, slot.CurrentOrder, slot.Index);
@@ -181,6 +189,7 @@ public class OrderboardManager : MonoBehaviour
 		OrderSlot slot = GetSlot(orderboardId, index);
 		int seconds = GetBoard(orderboardId).Data.skipRefreshSecondsExpression.EvaluateOrDefault(0);
 		slot.SkippedUntil = NetStatus.GetServerAuthoritativeTime(orderboardId) + seconds;
+		SVGameManager.RequestSaveUserBlob();
 		AbstractOrderboard.RaiseOrderSkipped(orderboardId, slot.CurrentOrder, index);
 	}
 
@@ -219,6 +228,64 @@ public class OrderboardManager : MonoBehaviour
 					AssignNextOrder(board, slot, null);
 				}
 			}
+		}
+	}
+
+	public BlobSaveDictionary GetBlobDataToSave()
+	{
+		var data = new BlobSaveDictionary();
+		foreach (KeyValuePair<string, Board> board in _boards)
+		{
+			var slots = new BlobSaveList();
+			foreach (OrderSlot slot in board.Value.Slots)
+			{
+				Order order = slot.CurrentOrder;
+				var saved = new BlobSaveDictionary();
+				saved.Add("tasks", FormatItems(order.Tasks.ToDictionary(t => t.ItemId, t => t.Amount)));
+				saved.Add("rewards", FormatItems(order.Rewards));
+				saved.Add("unboosted", FormatItems(order.UnboostedRewards));
+				saved.Add("rushedSeconds", order.RushedTimeSeconds);
+				saved.Add("rushTimestamp", order.RushTimestamp);
+				saved.Add("boost50Duration", order.boost50Duration);
+				saved.Add("skippedUntil", order.SkippedUntil);
+				slots.Add(saved);
+			}
+			var saveBoard = new BlobSaveDictionary();
+			saveBoard.Add("nextOrder", board.Value.NextOrder);
+			saveBoard.Add("slots", slots);
+			data.Add(board.Key, saveBoard);
+		}
+		return data;
+	}
+
+	/// <summary>Restores the saved boards that the game data still has, with their slots' orders.</summary>
+	public void RestoreFromBlobData(Dictionary<string, object> membersAndValues)
+	{
+		_boards.Clear();
+		foreach (KeyValuePair<string, object> saved in membersAndValues)
+		{
+			var data = saved.Value as Dictionary<string, object>;
+			var board = new Board { Data = SVProtoDatabase.GetDataByTypeAndId<ProtoOrderboard>(saved.Key) };
+			if (data == null || board.Data == null)
+			{
+				continue;
+			}
+			board.NextOrder = data.GetOrDefault("nextOrder", 0);
+			foreach (Dictionary<string, object> slot in data.GetOrDefault<List<object>>("slots", new List<object>()).OfType<Dictionary<string, object>>())
+			{
+				Order order = new Order { RushedTimeSeconds = slot.GetOrDefault("rushedSeconds", 0), RushTimestamp = slot.GetOrDefault("rushTimestamp", 0L) };
+				order.IsTimedOrder = order.RushedTimeSeconds > 0;
+				order.boost50Duration = slot.GetOrDefault("boost50Duration", 0);
+				order.SkippedUntil = slot.GetOrDefault("skippedUntil", 0L);
+				foreach (KeyValuePair<string, int> task in ParseItems(slot.GetOrDefault("tasks", string.Empty)))
+				{
+					order.Tasks.Add(new OrderTask { ItemId = task.Key, Amount = task.Value });
+				}
+				order.Rewards = ParseItems(slot.GetOrDefault("rewards", string.Empty));
+				order.UnboostedRewards = ParseItems(slot.GetOrDefault("unboosted", string.Empty));
+				board.Slots.Add(new OrderSlot { Index = board.Slots.Count, CurrentOrder = order });
+			}
+			_boards[saved.Key] = board;
 		}
 	}
 }

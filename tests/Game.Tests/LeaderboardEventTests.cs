@@ -210,5 +210,32 @@ namespace Game.Tests
 			Assert.Equal(1, tab.getPlayerPosition);
 			Assert.Equal(new[] { SVGameManager.PlayerIDString, "rival_1" }, tab.getWorldleaderboardPlayerDataInfo.Select(p => p.PlayerId));
 		}
+
+		[Fact]
+		public void TheOrdersTabsSlotKeepsItsOrderAndItsTrashedWaitAcrossARestartAndRefreshStillCostsCash()
+		{
+			SVGameManager game = BootPastWelcome();
+			PlayStage(game, Start + 60, Intro1);
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			InventoryHelper.Currency.Add("wheat", 2, "test");
+			Tap(main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>(), "FillButton");
+			Tap(main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>(), "TrashButton");
+			EngineLoop.RunFrames(1);
+			EngineLoop.Reset();
+
+			BootPastWelcome();
+			main = EventBoardPlay.OpenEventScreen(EventId);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
+			Assert.True(slot.IsTimedOrder);
+			Assert.True(slot.isSkipped);
+			InventoryHelper.Currency.Add("cash", 5, "test");
+			Tap(slot, "RefreshButton");
+			Assert.Equal(4, InventoryHelper.Currency.GetCount("cash"));
+		}
 	}
 }
