@@ -443,6 +443,11 @@ public class BoostCollectionManager : MonoBehaviour, IUserBlobCallbacks2
 			_previousPointsCount = membersAndValues.GetOrDefault("ppc", 0);
 			timestampBoostedTill = membersAndValues.GetOrDefault("tsbt", (long)0);
             _nextQuestSeen = membersAndValues.GetOrDefault("nqs", 0);
+			// The quest manager has restored its quests by now; a started quest is held as when it was added.
+			if (SVQuestManager.isQuestStarted(BOOST_COLLECTION_QUEST_ID))
+			{
+				bcQuest = SVQuestManager.Instance.GetQuest(BOOST_COLLECTION_QUEST_ID);
+			}
 
 			// Fills slots in the order entries come back, starting at 0; more than three entries
 			// would overflow the array, and slots not listed keep their current values.

@@ -38,5 +38,22 @@ namespace Game.Tests
 			Assert.True(script.IsComplete);
 			Assert.Equal("BoostCollection", SVUIManager.Instance.GetOpenDialogByType<CommunityDialog>().SelectedTab);
 		}
+
+		[Fact]
+		public void AfterARestartTheBoostCollectionQuestKeepsItsPointsAndStillFillsARewardSlot()
+		{
+			Boot();
+			InventoryHelper.Currency.Add("xp", 10, "test");
+			InventoryHelper.Currency.Add("boost_points", 4, "test");
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+
+			BoostCollectionManager manager = BoostCollectionManager.Instance;
+			Assert.Equal(0.4f, manager.normalizedPointsCollected);
+			InventoryHelper.Currency.Add("boost_points", 6, "test");
+			EngineLoop.RunFrames(1);
+			Assert.Equal(BoostCollectionManager.BoostCollectionRewardTypes.Bronze, manager.collectedRewards[0].type);
+		}
 	}
 }
