@@ -54,6 +54,19 @@ public class WatchToEarnSpinner : MonoBehaviour {
 		rb.interpolation = RigidbodyInterpolation2D.None;
 		// Only rotation is left free.
 		rb.constraints = RigidbodyConstraints2D.FreezePosition;
+		RewardWheelModel.ChangeStateEvent += OnChangeState;
+		OnChangeState(RewardWheelManager.Instance.CurrentGameWheel.CurrentState);
+	}
+
+	void OnDestroy()
+	{
+		RewardWheelModel.ChangeStateEvent -= OnChangeState;
+	}
+
+	// The spinner takes a flick only while the wheel can spin.
+	void OnChangeState(RewardWheelModel.GameState state)
+	{
+		GetComponent<Collider>().enabled = state == RewardWheelModel.GameState.SPIN;
 	}
 	
 	// Update is called once per frame

@@ -33,7 +33,9 @@ namespace Game.Tests
 				GameObject spinner = OpenWheel();
 				RewardWheelModel wheel = RewardWheelManager.Instance.CurrentGameWheel;
 				Assert.Equal(RewardWheelModel.GameState.WATCHVIDEO, wheel.CurrentState);
+				Assert.False(spinner.GetComponent<Collider>().enabled);
 				UnityAdsBootstrap.UnityAdsPackage.FinishVideo(true);
+				Assert.True(spinner.GetComponent<Collider>().enabled);
 				Flick(spinner);
 				Dictionary<string, int> prize = wheel.GetSlotLootRewards(wheel.LastSlotWon).ToDictionary(p => p.Key, p => InventoryHelper.Currency.GetCount(p.Key) + p.Value);
 				Assert.True(EngineLoop.RunUntil(() => wheel.CurrentState == RewardWheelModel.GameState.COLLECT, 600));
@@ -45,8 +47,9 @@ namespace Game.Tests
 				Assert.Equal(3 - view, wheel.GetViewsAvailable());
 			}
 
-			OpenWheel();
+			GameObject spent = OpenWheel();
 			Assert.Equal(RewardWheelModel.GameState.GETMORESPINS, RewardWheelManager.Instance.CurrentGameWheel.CurrentState);
+			Assert.False(spent.GetComponent<Collider>().enabled);
 			Assert.Null(UnityAdsBootstrap.UnityAdsPackage.Playing);
 		}
 
