@@ -138,7 +138,7 @@ public class LeaderboardEventV2_OfferSlotViewModel : OrderDetailViewModel
                 // The boost proto id is built from the event id, so each event needs its own
                 // "<eventId>_Boost_EventPoints_50" entry.
                 ProtoBoost oneAndaHalfBoost = BoostManager.GetProtoBoostByID(eventId + "_Boost_EventPoints_50");
-                BoostManager.ActivateBoost(oneAndaHalfBoost.id, SVTime.CurrentUnix(),durationToOverride,0);
+                BoostManager.ActivateBoost(oneAndaHalfBoost.id, NetStatus.GetServerAuthoritativeTime("boosts"),durationToOverride,0);
                 DooberOneAndaHalfBoost(oneAndaHalfBoost);
             }
         }
@@ -158,7 +158,7 @@ public class LeaderboardEventV2_OfferSlotViewModel : OrderDetailViewModel
         Boost activeHighest = boosts[0];
         ProtoBoost oneAndaHalfBoost = BoostManager.GetProtoBoostByID(eventId + "_Boost_EventPoints_50");
         if(EventV2PurchaseManager.GetAmountOfProtoBoost(oneAndaHalfBoost) > EventV2PurchaseManager.GetAmountOfProtoBoost(SVProtoDatabase.GetDataByTypeAndId<ProtoBoost>(activeHighest.id))){
-            BoostManager.ActivateBoost(oneAndaHalfBoost.id, SVTime.CurrentUnix(),durationToOverride,0);
+            BoostManager.ActivateBoost(oneAndaHalfBoost.id, NetStatus.GetServerAuthoritativeTime("boosts"),durationToOverride,0);
             DooberOneAndaHalfBoost(oneAndaHalfBoost);
         }
     }

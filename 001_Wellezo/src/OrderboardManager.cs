@@ -132,7 +132,7 @@ public class OrderboardManager : MonoBehaviour
 		{
 			int pending;
 			board.PendingRewards.TryGetValue(reward.Key, out pending);
-			board.PendingRewards[reward.Key] = pending + reward.Value;
+			board.PendingRewards[reward.Key] = pending + BoostManager.ApplyBoost(reward.Value, BoostModifierType.EventPoints, SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>(reward.Key));
 		}
 		if (onOrderDelivered != null)
 		{

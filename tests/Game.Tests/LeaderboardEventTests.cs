@@ -210,5 +210,30 @@ namespace Game.Tests
 			Assert.Equal(1, tab.getPlayerPosition);
 			Assert.Equal(new[] { SVGameManager.PlayerIDString, "rival_1" }, tab.getWorldleaderboardPlayerDataInfo.Select(p => p.PlayerId));
 		}
+
+		[Fact]
+		public void AFilledTimedOrdersBoostPaysTheNextOrderOneAndAHalfTimesItsPointsUntilItExpires()
+		{
+			SVGameManager game = BootPastWelcome();
+			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
+			InventoryHelper.Currency.Add("wheat", 6, "test");
+			Tap(slot, "FillButton");
+			Tap(slot, "FillButton");
+			Assert.Equal(30L, context.CurrentStageData.score);
+			EngineLoop.RunFrames(10);
+			Tap(slot, "FillButton");
+			Assert.Equal(45L, context.CurrentStageData.score);
+
+			MoveServerTimeTo(game, Start + 60 + 1900);
+			EngineLoop.RunFrames(2);
+			Tap(slot, "FillButton");
+			Assert.Equal(65L, context.CurrentStageData.score);
+		}
 	}
 }

@@ -200,7 +200,7 @@ namespace Game.Tests
 				prizeBoxReward2x = "c4_prize_2x",
 				prizeBoxReward3x = "c4_prize_3x"
 			};
-			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", sellPrice = 1, eventCleanupExpression = new ProtoExpression("!isStateMachineActiveForAll('lb_event')") };
+			datas["lb_points"] = new ProtoInventoryItem { icon = "icon_lb_points", isEventPoint = true, sellPrice = 1, eventCleanupExpression = new ProtoExpression("!isStateMachineActiveForAll('lb_event')") };
 			datas["lb_gold_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 20 } } };
 			datas["lb_silver_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "cash", amount = 10 } } };
 			datas["lb_bronze_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "coins", amount = 100 } } };
