@@ -15,7 +15,8 @@ public static class CleanUpManager
 		InitiateCleanUp(cleanupDialog, cleanupDialog, sellForCoins, themedContent, onComplete);
 	}
 
-	public static void InitiateCleanUp(string cleanupDialog, string cleanupDialogWithNoCoin, bool sellForCoins, ProtoThemedContent themedContent, Action onComplete)
+	/// <summary>Cleans up; with sellForCoins, anything cleaned up pays at least minCoins.</summary>
+	public static void InitiateCleanUp(string cleanupDialog, string cleanupDialogWithNoCoin, bool sellForCoins, ProtoThemedContent themedContent, Action onComplete, int minCoins = 0)
 	{
 		int coins = 0;
 		bool cleaned = false;
@@ -29,6 +30,7 @@ public static class CleanUpManager
 				cleaned = true;
 			}
 		}
+		coins = cleaned && sellForCoins ? Math.Max(coins, minCoins) : coins;
 		if (coins > 0)
 		{
 			InventoryHelper.Currency.Add(GameProtoDatabase.GetSoftCostCurrencyName(), coins, "cleanup");

@@ -24,4 +24,13 @@ public abstract class EventV2EndState<TriggerType, ContextType> : EventV2State<T
 	{
 		get { return 0; }
 	}
+
+	/// <summary>Cleans up the event's items, as the Connect4 end does.</summary>
+	protected override void DoEntering()
+	{
+		if (_context.ProtoEventV2 != null)
+		{
+			CleanUpManager.InitiateCleanUp(_context.ProtoEventV2.CleanupDialog, _context.ProtoEventV2.CleanupDialog, true, null, null, MinCleanUpCoinsAmount);
+		}
+	}
 }

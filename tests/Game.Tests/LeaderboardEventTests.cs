@@ -101,7 +101,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EachStagesEndPaysTheTierItsRankReachesOnceThenTheEventCoolsDownAndEndsAfterTheLastStage()
+		public void EachStagesEndPaysTheTierItsRankReachesOnceThenTheEventCoolsDownAndEndsAfterTheLastStageCleaningUpItsPointsForItsLeastCoins()
 		{
 			SVGameManager game = BootPastWelcome();
 			new GameObject("Camera").AddComponent<Camera>();
@@ -150,6 +150,8 @@ namespace Game.Tests
 			Assert.Equal("LeaderboardEventV2EndState", State());
 			Assert.False(context.ActiveForMe);
 			Assert.Equal(-1, context.StageIndex);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("lb_points"));
+			Assert.Equal(coins + 10 + 1000, InventoryHelper.Currency.GetCount("coins"));
 		}
 
 		[Fact]
