@@ -196,6 +196,8 @@ namespace Game.Tests
 			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
 			Tap(slot, "FillButton");
 			Assert.Equal(0L, context.CurrentStageData.score);
+			Tap(SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "NotEnoughItems"), "OkayButton");
+			Assert.DoesNotContain(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "NotEnoughItems");
 
 			InventoryHelper.Currency.Add("wheat", 3, "test");
 			Tap(slot, "FillButton");
