@@ -101,7 +101,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EachStagesEndPaysTheTierItsRankReachesOnceThenTheEventCoolsDownAndEndsAfterTheLastStage()
+		public void EachStagesEndPaysTheTierItsRankReachesOnceThenTheEventCoolsDownAndEndsAfterTheLastStageCleaningUpItsPointsForItsLeastCoins()
 		{
 			SVGameManager game = BootPastWelcome();
 			new GameObject("Camera").AddComponent<Camera>();
@@ -150,6 +150,8 @@ namespace Game.Tests
 			Assert.Equal("LeaderboardEventV2EndState", State());
 			Assert.False(context.ActiveForMe);
 			Assert.Equal(-1, context.StageIndex);
+			Assert.Equal(0, InventoryHelper.Currency.GetCount("lb_points"));
+			Assert.Equal(coins + 10 + 1000, InventoryHelper.Currency.GetCount("coins"));
 		}
 
 		[Fact]
@@ -194,6 +196,8 @@ namespace Game.Tests
 			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
 			Tap(slot, "FillButton");
 			Assert.Equal(0L, context.CurrentStageData.score);
+			Tap(SVUIManager.Instance.GetOpenDialogs().Single(d => d.DialogId == "NotEnoughItems"), "OkayButton");
+			Assert.DoesNotContain(SVUIManager.Instance.GetOpenDialogs(), d => d.DialogId == "NotEnoughItems");
 
 			InventoryHelper.Currency.Add("wheat", 3, "test");
 			Tap(slot, "FillButton");
