@@ -165,6 +165,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BelowTheCreateLevelTheCreatePanelShowsItsLockInsteadOfTheCreateButton()
+		{
+			Boot();
+			SVEngineNotifications.RaiseResourceChanged("player", SVLevelManager.XpItemId, 15, 15);
+			foreach (bool canCreate in new[] { false, true })
+			{
+				TapClubButton();
+				Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "CreateTab");
+				EngineLoop.RunFrames(1);
+				Transform create = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().GetComponentInChildren<BeachClubCreateContents>().transform;
+				GameObject locked = create.Find("CreateLockedLabel").gameObject;
+				Assert.Equal(canCreate, create.Find("CreateButton").gameObject.activeSelf);
+				Assert.Equal(canCreate ? null : "Create a club from level 3.", locked.activeSelf ? locked.GetComponent<UILabel>().text : null);
+				SVUIManager.Instance.CloseAllDialogs();
+				EngineLoop.RunFrames(2);
+				ReachLevel3();
+			}
+		}
+
+		[Fact]
 		public void TheFeaturedTabShowsTheSampleClubsOnTheFirstVisitThenTheOpenClubsFromTheServerWhoseClubOfTheMomentJoins()
 		{
 			Boot();
