@@ -178,10 +178,35 @@ namespace Game.Tests
 				GameObject locked = create.Find("CreateLockedLabel").gameObject;
 				Assert.Equal(canCreate, create.Find("CreateButton").gameObject.activeSelf);
 				Assert.Equal(canCreate ? null : "Create a club from level 3.", locked.activeSelf ? locked.GetComponent<UILabel>().text : null);
+				Assert.False(create.Find("Save/SaveButton").gameObject.activeSelf);
 				SVUIManager.Instance.CloseAllDialogs();
 				EngineLoop.RunFrames(2);
 				ReachLevel3();
 			}
+		}
+
+		[Fact]
+		public void TheLeaderEditsTheClubAndSaveSendsTheEditToTheServer()
+		{
+			Boot();
+			ReachLevel3();
+			var club = new Club { Name = "Sandy Toes", Description = "Sun", Language = "en_US" };
+			SVGameManager.Instance.Server.Guilds.Create(SVGameManager.PlayerIDString, club);
+			AllianceManager.Refresh(null);
+			TapClubButton();
+			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
+			Tap(dialog.GetComponentInChildren<BeachClubInfoContents>(), "EditButton");
+			var create = dialog.GetComponentInChildren<BeachClubCreateContents>();
+			Assert.Equal("Sun", create.GetComponentsInChildren<UIInput>()[1].value);
+			create.GetComponentsInChildren<UIInput>()[1].value = "Sun all day";
+			Tap(create, "PrivacyToggleButton");
+			Tap(create, "SaveButton");
+			EngineLoop.RunFrames(1);
+
+			Assert.Equal("Sun all day", club.Description);
+			Assert.True(club.Closed);
+			Assert.Equal("Your club is updated.", Message("Club details").Label("Body").text);
+			Assert.Equal(BeachClubDialog.ViewState.MyClub, dialog.CurrentView);
 		}
 
 		[Fact]
