@@ -23,15 +23,14 @@ namespace Game.Tests
 			UICamera.Notify(screen.transform.Find(button).gameObject, "OnClick", null);
 		}
 
-		[Fact]
-		public void MyClubListsMembersWithRolesTheLeaderPromotesDemotesAndKicksAndLeaving()
+		/// <summary>At level 3 the player leads Sandy Toes with Ann and Bob, and opens its My Club tab.</summary>
+		static BeachClubInfoContents OpenMyClub(out Club club)
 		{
-			Boot();
 			SVEngineNotifications.RaiseResourceChanged("player", SVLevelManager.XpItemId, 35, 35);
 			GameServer server = SVGameManager.Instance.Server;
 			server.Social.SetPlayer(new PlayerProfile { Id = "200", Name = "Ann", Level = 5 });
 			server.Social.SetPlayer(new PlayerProfile { Id = "201", Name = "Bob", Level = 6 });
-			var club = new Club { Name = "Sandy Toes", Language = "en_US" };
+			club = new Club { Name = "Sandy Toes", Language = "en_US" };
 			server.Guilds.Create(SVGameManager.PlayerIDString, club);
 			server.Guilds.Join("200", club.Id, 5);
 			server.Guilds.Join("201", club.Id, 6);
@@ -41,8 +40,14 @@ namespace Game.Tests
 			var dialog = SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>();
 			Tap(dialog, "MyClubTab");
 			EngineLoop.RunFrames(2);
+			return dialog.GetComponentInChildren<BeachClubInfoContents>();
+		}
 
-			var info = dialog.GetComponentInChildren<BeachClubInfoContents>();
+		[Fact]
+		public void MyClubListsMembersWithRolesTheLeaderPromotesDemotesAndKicksAndLeaving()
+		{
+			Boot();
+			var info = OpenMyClub(out Club club);
 			Assert.Equal(BeachClubInfoContents.ViewState.Ready, info.CurrentState);
 			Assert.True(info.IsPlayerLeader);
 			BeachClubMemberInfoCell[] cells = info.GetComponentsInChildren<BeachClubMemberInfoCell>();
@@ -70,6 +75,14 @@ namespace Game.Tests
 			Assert.Null(AllianceManager.CurrentAlliance);
 			Assert.Equal(new[] { "200" }, club.Roles.Keys);
 			Assert.Equal("LEADER", club.Roles["200"]);
+		}
+
+		[Fact]
+		public void InviteWithoutFacebookOpensTheFriendsConnectDialog()
+		{
+			Boot();
+			Tap(OpenMyClub(out Club club), "InviteButton");
+			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>());
 		}
 	}
 }
