@@ -84,5 +84,17 @@ namespace Game.Tests
 			Tap(OpenMyClub(out Club club), "InviteButton");
 			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>());
 		}
+
+		[Fact]
+		public void BlockingAMemberHidesTheirClubChatMessages()
+		{
+			Boot();
+			BeachClubMemberInfoCell ann = OpenMyClub(out Club club).GetComponentsInChildren<BeachClubMemberInfoCell>().Single(c => c.MemberName == "Ann");
+			Tap(ann, "BlockButton");
+			Assert.Equal("Hide this farmer's messages in the club chat?", Object.FindObjectsOfType<SVGenericMultifunctionDialog>().Last().Label("Body").text);
+			Confirm();
+			Assert.Equal("AllianceCommon_Unblock", ann.BlockedLocKey);
+			Assert.True(AllianceChatManager.ChatConversation.ArePlayerIdMessagesHidden("200"));
+		}
 	}
 }
