@@ -7,8 +7,9 @@ using UnityEngine;
 /// event is active for the player they run one after another: the first not yet started starts
 /// once the ones before it are complete and rewarded. A completed quest's loot table is granted at
 /// once when its autoGrantReward is set or the event has no bonus reward dialog; else the event's
-/// BonusRewardDialog shows it and grants it when it closes. The quests' progress is the quest
-/// manager's; which rewards were granted is kept in the event's save.
+/// BonusRewardDialog shows it and grants it when it closes; a SingleRepeatableQuest then starts
+/// again. The quests' progress is the quest manager's; which rewards were granted is kept in the
+/// event's save.
 /// </summary>
 public class EventV2BonusQuestManager
 {
@@ -86,7 +87,14 @@ public class EventV2BonusQuestManager
 		{
 			return;
 		}
-		_rewarded.Add(bonusQuest.questId);
+		if (bonusQuest.questType == (int)BonusQuestType.SingleRepeatableQuest)
+		{
+			SVQuestManager.Instance.ResetQuest(bonusQuest.questId);
+		}
+		else
+		{
+			_rewarded.Add(bonusQuest.questId);
+		}
 		foreach (BaseReward reward in LootTableManager.Instance.RollRewards(bonusQuest.lootTableId))
 		{
 			if (reward is IGrantableReward)

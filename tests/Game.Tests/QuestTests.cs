@@ -32,7 +32,7 @@ namespace Game.Tests
 				Assert.Equal(1, InventoryHelper.GetFlag("SeenWelcome"));
 				Assert.True(SVQuestManager.isQuestCompleted("quest_welcome"));
 				Assert.Contains("quest_welcome:PROGRESS", events);
-				Assert.Equal("quest_welcome:COMPLETE", events.Last());
+				Assert.Equal("quest_welcome:COMPLETE", events.Last(e => e.StartsWith("quest_welcome")));
 				Assert.Equal(5, InventoryHelper.Currency.GetCount("wheat"));
 			}
 			finally

@@ -722,12 +722,12 @@ namespace Game.Tests
 			festival.BonusRewardDialog = "UI-Prefabs-F2M/Crafting_BonusReward";
 			datas["wc_harvest"] = new ProtoQuest
 			{
-				questLine = "wc_ftue",
-				spawnsFrom = "wc_intro",
+				questLine = "weekly_challenge",
 				autoComplete = true,
-				tasks = new[] { new ProtoQuestTask("wc_harvest_task", "wc_harvest") { type = QuestTaskType.ResourceChanged, param = "wheat", amount = 3 } },
-				rewards = new[] { new ProtoQuestReward("wc_points", 100) }
+				tasks = new[] { new ProtoQuestTask("wc_harvest_task", "wc_harvest") { type = QuestTaskType.ResourceChanged, param = "wheat", amount = 3 } }
 			};
+			datas["wc_harvest_reward"] = new ProtoLootTable { fixedDrops = new[] { new ProtoFixedLootInfo { item = "wc_points", amount = 100 } } };
+			((ProtoEventV2)datas["weekly_challenge"]).bonusQuests = new[] { new ProtoEventV2BonusQuest { questId = "wc_harvest", lootTableId = "wc_harvest_reward", questType = (int)BonusQuestType.SingleRepeatableQuest } };
 		}
 
 		/// <summary>The timed events' screens: their main screens' tabs and the event board's.</summary>

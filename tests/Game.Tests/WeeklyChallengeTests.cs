@@ -46,6 +46,7 @@ namespace Game.Tests
 			game.Server.Leaderboards.Post("wc_tournament", period, "rival_1", 500);
 			game.Server.Leaderboards.Post("wc_tournament", period, "rival_2", 150);
 			InventoryHelper.Currency.Add("wc_points", 250, "test");
+			// The first week has ended on the device's clock; its rewards collected, the second week starts.
 			EngineLoop.RunFrames(200);
 			Assert.Equal("WeeklyChallengeEventV2RewardState", State());
 		}
@@ -83,8 +84,28 @@ namespace Game.Tests
 			Assert.Equal(1, context.History.SilverTier);
 		}
 
+		/// <summary>The player plants the wheat fields with their recipe tool, waits for them and harvests them with the harvest tool.</summary>
+		static void GrowAndHarvestWheat()
+		{
+			MillStage[] fields = FarmBoardTests.Mills("wheat_field");
+			Vector2 at = FarmBoardTests.ScreenPointOf(fields[0].gameObject);
+			FarmBoardTests.Tap(at);
+			GameObject tool = UnityEngine.Object.FindObjectOfType<MillRecipeWindow>().gameObject;
+			FarmBoardTests.Touch(at, TouchPhase.Began);
+			UICamera.Notify(tool, "OnPress", true);
+			foreach (MillStage field in fields)
+			{
+				FarmBoardTests.Touch(FarmBoardTests.ScreenPointOf(field.gameObject) + new Vector2(5f, 0f), TouchPhase.Moved);
+			}
+			UICamera.Notify(tool, "OnPress", false);
+			FarmBoardTests.Release();
+			Assert.True(EngineLoop.RunUntil(() => fields.All(f => f.State == MillStageState.Done), 61 * 30));
+			FarmBoardTests.DragTheHarvestTool(fields);
+			EngineLoop.RunFrames(2);
+		}
+
 		[Fact]
-		public void DuringTheWeekHarvestingTheCropsItsQuestAsksForEarnsItsPointsTheTournamentsScoreAndItsFirstTier()
+		public void EveryWeekHarvestingTheCropsItsRepeatingQuestAsksForEarnsItsPointsTheTournamentsScoreAndEachTier()
 		{
 			SVGameManager game = BootPastWelcome();
 			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
@@ -95,6 +116,22 @@ namespace Game.Tests
 			EngineLoop.RunFrames(2);
 			Assert.Equal(100, context.Tournament.CurrentScore);
 			Assert.Equal(0, context.getTierAttained());
+
+			// The first week has ended on the device's clock; its rewards collected, the second week starts.
+			EngineLoop.RunFrames(200);
+			Assert.Equal("WeeklyChallengeEventV2RewardState", State());
+			game.Server.TimeOffsetSeconds = 0;
+			WeeklyChallengeEventV2_RatingRewardViewModel rating = SVUIManager.Instance.GetOpenDialogByType<WeeklyChallengeEventV2_RatingRewardViewModel>();
+			UICamera.Notify(rating.transform.Find("CollectButton").gameObject, "OnClick", null);
+			EngineLoop.RunFrames(60);
+			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
+			Assert.Equal(new[] { 100, 200, 400 }, context.GetRewardThresholdFromSaveData);
+			foreach (int tier in new[] { 0, 1, 1, 2 })
+			{
+				GrowAndHarvestWheat();
+				Assert.Equal(tier, context.getTierAttained());
+			}
+			Assert.Equal(400, context.Tournament.CurrentScore);
 		}
 
 		[Fact]
