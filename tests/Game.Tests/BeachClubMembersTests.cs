@@ -1,4 +1,5 @@
 using System.Linq;
+using Facebook.Unity;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -78,11 +79,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void InviteWithoutFacebookOpensTheFriendsConnectDialog()
+		public void InviteOpensTheFriendsConnectDialogAndOnceConnectedTheFriendSelector()
 		{
 			Boot();
-			Tap(OpenMyClub(out Club club), "InviteButton");
-			Assert.NotNull(SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>());
+			SocialGraph graph = SVGameManager.Instance.Server.Social;
+			graph.SetPlayer(new PlayerProfile { Id = "202", Name = "Cy", Level = 4 });
+			graph.MakeFriends(SVGameManager.PlayerIDString, "202");
+			graph.LinkAccount(SVGameManager.PlayerIDString, (int)Wellezo.Core.Util.Snid.Facebook, "fb_me");
+			FB.SetDeviceUser(graph, "fb_me");
+			BeachClubInfoContents info = OpenMyClub(out Club club);
+			Tap(info, "InviteButton");
+			var connect = SVUIManager.Instance.GetOpenDialogByType<FriendsConnectDialog>();
+			UICamera.Notify(connect.transform.Find("FacebookIncentiveButton").gameObject, "OnClick", null);
+			Assert.True(EngineLoop.RunUntil(() => SocialManager.IsFacebookAuthenticated, 30));
+
+			Tap(info, "InviteButton");
+			Assert.Equal(new[] { "202" }, SVUIManager.Instance.GetOpenDialogByType<MFSMainDialog>().Candidates);
 		}
 
 		[Fact]
