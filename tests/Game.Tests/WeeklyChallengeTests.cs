@@ -46,7 +46,6 @@ namespace Game.Tests
 			game.Server.Leaderboards.Post("wc_tournament", period, "rival_1", 500);
 			game.Server.Leaderboards.Post("wc_tournament", period, "rival_2", 150);
 			InventoryHelper.Currency.Add("wc_points", 250, "test");
-			// The first week has ended on the device's clock; its rewards collected, the second week starts.
 			EngineLoop.RunFrames(200);
 			Assert.Equal("WeeklyChallengeEventV2RewardState", State());
 		}
