@@ -181,17 +181,30 @@ namespace Game.Tests
 			Assert.True(LeaderboardEventV2Manager.Instance.GetContext().GetStageData(0).isRewarded);
 		}
 
+		/// <summary>The player opens the fair from the event board and taps its orders tab.</summary>
+		static EventV2_GEM_MainViewModel OpenOrdersTab()
+		{
+			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
+			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			return main;
+		}
+
+		/// <summary>The player levels up, reads the Weekly Rally's intro and opens the fair's orders tab.</summary>
+		static EventV2_GEM_MainViewModel LevelUpAndOpenOrdersTab()
+		{
+			InventoryHelper.Currency.Add("xp", 210, "test");
+			SVUIManager.Instance.CloseAllDialogs();
+			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
+			return OpenOrdersTab();
+		}
+
 		[Fact]
 		public void TheEventBoardOpensTheOrdersTabWhoseFilledOrdersPostThePointsThatTheLeaderboardTabRanksAndATimedOrderActivatesThePointsBoost()
 		{
 			SVGameManager game = BootPastWelcome();
 			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
 			game.Server.Leaderboards.Post("lb_event_stage1", 0, "rival_1", 20);
-			InventoryHelper.Currency.Add("xp", 210, "test");
-			SVUIManager.Instance.CloseAllDialogs();
-			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
-			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
-			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			EventV2_GEM_MainViewModel main = LevelUpAndOpenOrdersTab();
 			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
 			InventoryHelper.Currency.Remove("wheat", InventoryHelper.Currency.GetCount("wheat"), "test");
 			Tap(slot, "FillButton");
@@ -220,11 +233,7 @@ namespace Game.Tests
 		{
 			SVGameManager game = BootPastWelcome();
 			PlayStage(game, Start + 60, Intro1);
-			InventoryHelper.Currency.Add("xp", 210, "test");
-			SVUIManager.Instance.CloseAllDialogs();
-			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
-			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
-			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			EventV2_GEM_MainViewModel main = LevelUpAndOpenOrdersTab();
 			InventoryHelper.Currency.Add("wheat", 2, "test");
 			Tap(main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>(), "FillButton");
 			Tap(main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>(), "TrashButton");
@@ -232,8 +241,7 @@ namespace Game.Tests
 			EngineLoop.Reset();
 
 			BootPastWelcome();
-			main = EventBoardPlay.OpenEventScreen(EventId);
-			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			main = OpenOrdersTab();
 			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
 			Assert.True(slot.IsTimedOrder);
 			Assert.True(slot.isSkipped);
@@ -247,11 +255,7 @@ namespace Game.Tests
 		{
 			SVGameManager game = BootPastWelcome();
 			LeaderboardEventV2Manager.EventContext context = PlayStage(game, Start + 60, Intro1);
-			InventoryHelper.Currency.Add("xp", 210, "test");
-			SVUIManager.Instance.CloseAllDialogs();
-			TapMessage("The Weekly Rally has begun! Earn its points this week to reach its rewards.");
-			EventV2_GEM_MainViewModel main = EventBoardPlay.OpenEventScreen(EventId);
-			UICamera.Notify(main.GetComponentsInChildren<TabViewModel>()[2].gameObject, "OnClick", null);
+			EventV2_GEM_MainViewModel main = LevelUpAndOpenOrdersTab();
 			var slot = main.GetComponentInChildren<LeaderboardEventV2_OfferSlotViewModel>();
 			InventoryHelper.Currency.Add("wheat", 6, "test");
 			Tap(slot, "FillButton");
