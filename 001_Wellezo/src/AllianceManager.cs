@@ -5,6 +5,7 @@ using System.Linq;
 using Legacy.Wellezo.Dravalin;
 using Legacy.Wellezo.Dravalin.GuildsModelV2;
 using Legacy.Wellezo.Dravalin.GuildsV2;
+using Legacy.Wellezo.Dravalin.ZMiniJSON;
 
 /// <summary>
 /// The player's co-op (beach club): the club they are in as the guilds service last answered it,
@@ -279,7 +280,8 @@ public static class AllianceManager
 	/// <summary>
 	/// The open clubs with room that the player may join (their level is enough), but the player's own
 	/// club, at most count of them; the first becomes the club of the moment when there is none or
-	/// it is not among them (the first visit's sample club).
+	/// it is not among them (the first visit's sample club). With no club found and none held, the
+	/// club of the moment is the first sample club, as on the first visit.
 	/// </summary>
 	public static void FeaturedAlliances(int count, Action<bool, List<AllianceInfo>> callback)
 	{
@@ -292,8 +294,22 @@ public static class AllianceManager
 			{
 				GuildOfTheMoment = found[0].GetGuildDataModel();
 			}
+			if (GuildOfTheMoment == null)
+			{
+				GuildOfTheMoment = FirstSampleClub();
+			}
 			callback(success, found);
 		});
+	}
+
+	/// <summary>The first of the sample clubs that the first visit's featured tab shows (DummyData/guildDummyData).</summary>
+	private static GuildDataModel FirstSampleClub()
+	{
+		var sample = Json.Deserialize(SVAssetManager.Load<UnityEngine.TextAsset>("DummyData/guildDummyData").ToString()) as Dictionary<string, object>;
+		var match = ((sample["data"] as Dictionary<string, object>)["matches"] as List<object>)[0] as Dictionary<string, object>;
+		var guild = new GuildDataModel();
+		guild.LoadJson(match["guild"]);
+		return guild;
 	}
 
 	/// <summary>The clubs whose name matches the pattern ("*" for all), a page at a time.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The friend selector: lists the player's friends that can be asked to something (here, to join
-/// the player's club) and sends the invites to those picked.
+/// the player's club). It sends no invite.
 /// </summary>
 public class MFSMainDialog : MonoBehaviour
 {

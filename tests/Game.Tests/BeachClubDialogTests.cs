@@ -242,5 +242,33 @@ namespace Game.Tests
 			Assert.Equal(sunny.Id, AllianceManager.CurrentAlliance.Id);
 			Assert.Equal("MEMBER", sunny.Roles[SVGameManager.PlayerIDString]);
 		}
+
+		[Fact]
+		public void WithNoOpenClubTheFeaturedTabAfterARestartShowsTheFirstSampleClubThenALaterVisitListsAnOpenClub()
+		{
+			Boot();
+			InventoryHelper.Currency.Add("xp", 35, "test");
+			var guilds = SVGameManager.Instance.Server.Guilds;
+			guilds.Create("201", new Club { Name = "Closed Club", Language = "en_US", Closed = true });
+			// The first visit is the tutorial's; the restart forgets its club of the moment.
+			TapClubButton();
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			Boot();
+			foreach (string[] clubs in new[] { new string[0], new[] { "Sunny Club" } })
+			{
+				SVUIManager.Instance.CloseAllDialogs();
+				EngineLoop.RunFrames(2);
+				TapClubButton();
+				Tap(SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>(), "FeaturedTab");
+				EngineLoop.RunFrames(2);
+				var featured = SVUIManager.Instance.GetOpenDialogByType<BeachClubFeaturedContents>();
+				Assert.Equal(BeachClubDialog.ViewState.FeaturedClubs, SVUIManager.Instance.GetOpenDialogByType<BeachClubDialog>().CurrentView);
+				Assert.Equal(BeachClubFeaturedContents.ViewState.ViewResults, featured.CurrentState);
+				Assert.Equal(clubs, System.Array.ConvertAll(featured.transform.Find("FeaturedClubs").GetComponentsInChildren<BeachClubInfoCell>(), c => c.ClubName));
+				Assert.Equal(clubs.Length > 0 ? clubs[0] : "Sunny Shores", featured.transform.Find("ClubOfTheMoment").GetComponentInChildren<BeachClubInfoCell>().ClubName);
+				guilds.Create("200", new Club { Name = "Sunny Club", Language = "en_US" });
+			}
+		}
 	}
 }
