@@ -82,7 +82,7 @@ public class ActiveContext
 		if (context.ProtoIdScopeName == "Event000")
 			return true;
 
-		if (_scopes == null)
+		if (_scopes.Count == 0)
 			GenerateScopes();
 
 		// Only the newest scope that is neither deleted nor stripped counts as in scope.
