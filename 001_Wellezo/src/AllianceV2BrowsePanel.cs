@@ -64,6 +64,9 @@ public class AllianceV2BrowsePanel : AllianceV2BasePanel, ISVStreamingScrollPane
         card.AllianceInfo = alliance;
         // The join button shows only while the player has no alliance.
         card.ShowJoinButton = Manager.Alliance == null;
+        card.MoreInfoClicked -= OnMoreInfoClicked;
+        card.JoinClicked -= OnJoinClicked;
+        card.MoreOptionsClicked -= OnMoreOptionsClicked;
         card.MoreInfoClicked += OnMoreInfoClicked;
         card.JoinClicked += OnJoinClicked;
         card.MoreOptionsClicked += OnMoreOptionsClicked;
