@@ -81,7 +81,7 @@ public class AssetReferenceManager : MonoBehaviour
 
 	public void AddObject<T>(T newObject) where T : UnityEngine.Object
 	{
-		if (_objectLookupDict == null)
+		if (_objectLookupDict == null || _objectLookupDict.Count == 0)
 		{
 			ConvertListsToDictionary();
 		}
