@@ -180,7 +180,7 @@ public class BeachClubFeaturedContents : BeachClubBaseContents
 	private void UpdateFeaturedAtTheMoment()
 	{
 		// If the clubIdFeaturedAtTheMoment is same as the AllianceManager.GuildOfTheMoment, we don't need to drow a other cell.
-		if (clubIdFeaturedAtTheMoment != AllianceManager.GuildOfTheMoment.GuildId && clubOfTheMomentAnchor != null)
+		if (AllianceManager.GuildOfTheMoment != null && clubIdFeaturedAtTheMoment != AllianceManager.GuildOfTheMoment.GuildId && clubOfTheMomentAnchor != null)
 		{
 			clubIdFeaturedAtTheMoment = AllianceManager.GuildOfTheMoment.GuildId;
 
