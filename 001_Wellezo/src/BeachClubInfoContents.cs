@@ -827,9 +827,9 @@ public partial class BeachClubInfoContents : BeachClubBaseContents, ISVStreaming
 			CommonAsyncProcess_ShowPleaseWait(mfd, locTitle, locBodyPleaseWait, locBodySuccess, locBodyFailure, yesAction);
 		}
 
-		// Index 1 is the "Yes" button in the confirm layout. This is set after the dialog is
+		// Index 0 is the "No" button in the confirm layout. This is set after the dialog is
 		// opened on either path.
-		mfd.HardwareBackButtonIndex = 1;
+		mfd.HardwareBackButtonIndex = 0;
 	}
 	private void CommonAsyncProcess_ShowPleaseWait(SVGenericMultifunctionDialog mfd, string locTitle,
 	                                               string locBodyPleaseWait, string locBodySuccess, string locBodyFailure,
