@@ -93,6 +93,7 @@ public class BeachClubSelectFlagDialog : ViewModelBase
 		if(_parentViewModel == null)
 		{
 			CloseDialog();
+			return;
 		}
 		
 		// The two digits after the 14-character "alliancesFlag_" prefix are parsed back into the
