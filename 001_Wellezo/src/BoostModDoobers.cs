@@ -160,8 +160,9 @@ public class BoostModDoobers : ProtoBoostModifier
     public override void InitializeFromConfig(Dictionary<string, object> config)
     {
         base.InitializeFromConfig(config);
-        // Throws when sourceIds is absent from the config, because Split is called on null.
-        this.sourceIds = config.GetOrDefault("sourceIds", (string)null).Split(',');
+        // When sourceIds is absent from the config, the list stays null and applies to every source.
+        string sourceIdsStr = config.GetOrDefault("sourceIds", (string)null);
+        this.sourceIds = sourceIdsStr != null ? sourceIdsStr.Split(',') : null;
         this.itemId = config.GetOrDefault("itemId", (string)null);
         string operationStr = config.GetOrDefault("operation", "ADD");
         // Enum.Parse is case-sensitive and throws on any name other than ADD or MULTIPLY.
