@@ -12,8 +12,8 @@ public class CancellableWaitForSeconds
 
     public static IEnumerator Wait(float waitSeconds, string cancelKey)
     {
-        // Two waits sharing a key share one flag, so one Cancel stops both, and the first to
-        // finish removes the flag for both.
+        // Two waits sharing a key share one flag; the first to finish or be cancelled removes it,
+        // and the other then runs out its time and can no longer be cancelled.
         if (!cancelledKeys.ContainsKey(cancelKey))
         {
             cancelledKeys.Add(cancelKey, false);
@@ -26,7 +26,8 @@ public class CancellableWaitForSeconds
         {
             yield return new WaitForEndOfFrame();
 
-            if (cancelledKeys[cancelKey])
+            bool cancelled;
+            if (cancelledKeys.TryGetValue(cancelKey, out cancelled) && cancelled)
             {
                 break;
             }
