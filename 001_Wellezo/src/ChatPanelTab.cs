@@ -53,7 +53,7 @@ public class ChatPanelTab : GameSettingsTab
             NGUITools.SetActiveChildren(targetPrefabParent, false);
             if (AllianceManager.CurrentAlliance != null)
             {
-                ChatAlertBadge.ListenForChatChanges(false);
+                if (ChatAlertBadge != null) ChatAlertBadge.ListenForChatChanges(false);
                 target = NGUITools.AddChild(targetPrefabParent, targetPrefab);
             }
             else
