@@ -82,9 +82,9 @@ public class CruiseShipRewardsPhase4ViewModel : CruiseShipViewModelBase
     {
         get
         {
-            // The finalized branches dereference _availableCruise without checking it, so they
-            // throw if no cruise was found.
-            if (_isFinalized == true)
+            // The finalized branches read the current league only when a cruise was found;
+            // otherwise the default value is returned.
+            if (_isFinalized == true && _availableCruise != null)
             {
                 return _availableCruise.getCurrentLeague().leagueIcon;
             }
@@ -101,7 +101,7 @@ public class CruiseShipRewardsPhase4ViewModel : CruiseShipViewModelBase
     {
         get
         {
-            if (_isFinalized == true)
+            if (_isFinalized == true && _availableCruise != null)
             {
                 return _availableCruise.getCurrentLeague().leagueLevel;
             }
@@ -118,7 +118,7 @@ public class CruiseShipRewardsPhase4ViewModel : CruiseShipViewModelBase
     {
         get
         {
-            if (_isFinalized == true)
+            if (_isFinalized == true && _availableCruise != null)
             {
                 return _availableCruise.getLeagueIdentifierName();
             }
@@ -191,7 +191,7 @@ public class CruiseShipRewardsPhase4ViewModel : CruiseShipViewModelBase
     {
         get
         {
-            if (_isFinalized == true)
+            if (_isFinalized == true && _availableCruise != null)
             {
                 return _availableCruise.getLeagueIdentifierCode();
             }
@@ -219,7 +219,7 @@ public class CruiseShipRewardsPhase4ViewModel : CruiseShipViewModelBase
     {
         get
         {
-            if (_isFinalized == true)
+            if (_isFinalized == true && _availableCruise != null)
             {
                 // League categories are compared as strings against the invariant form of Diamond.
                 return (_availableCruise.getCurrentLeague().leagueCategory.ToString() == WellezoConvert.ToStringInvariant(CruiseShip.LeagueGroups.Diamond));
