@@ -165,6 +165,8 @@ public abstract class CruiseShipStateBase : StateMachineStateBase, ISolidState
         _machine = _context != null ? _context.Machine as SolidMachine<CruiseShipTrigger> : null;
         _manager = CruiseShipManager.Instance;
 
+        SVExperimentManagerBase.OnNewExperimentOverrides -= CheckAndReenter;
+
         if (!isContextValid("Exiting"))
         {
             return;
@@ -173,6 +175,7 @@ public abstract class CruiseShipStateBase : StateMachineStateBase, ISolidState
         // A state that never finished entering has nothing to tear down, so DoExiting is skipped.
         if (_isInitialized)
         {
+            _isInitialized = false;
             DoExiting();
         }
     }
