@@ -24,8 +24,12 @@ public class CruiseShipStatsViewModel : ViewModelBase
         get
         {
             List<CruiseShipActiveMemberModel> members = new List<CruiseShipActiveMemberModel>();
-            // Builds a new list on every read and assumes a cruise is running; when CurrentCruise
-            // is null this throws.
+            // Builds a new list on every read; when CurrentCruise
+            // is null the list is empty.
+            if (CruiseShipManager.Instance.MyContext.CurrentCruise == null)
+            {
+                return members;
+            }
             foreach (LeaderboardPlayerData lideboardPlayerData in CruiseShipManager.Instance.MyContext.CurrentCruise.ExcursionScores)
             {
                 CruiseShipActiveMemberModel member = new CruiseShipActiveMemberModel(lideboardPlayerData.PlayerId);

@@ -446,6 +446,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheStatsOpenedAfterThePlayerLeftTheClubListNoClubMembers()
+		{
+			SVGameManager game = BootInClub(out Club club);
+			ActivateCruise(game);
+			CruiseShipMainViewModel main = OpenMain();
+			Assert.Equal("SUCCESS", game.Server.Guilds.Leave(SVGameManager.PlayerIDString, club.Id));
+			AllianceManager.Refresh(null);
+			Assert.True(EngineLoop.RunUntil(() => CruiseShipManager.Instance.MyContext.CurrentCruise == null, 60));
+			Tap(main, "StatsButton");
+			Assert.Empty(Opened<CruiseShipStatsViewModel>().ClubMembers);
+		}
+
+		[Fact]
 		public void TheExcursionsOptInButtonClosesTheCruiseAndOpensTheClubDialog()
 		{
 			SVGameManager game = BootInClub(out Club club);
