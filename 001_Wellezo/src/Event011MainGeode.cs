@@ -48,9 +48,9 @@ public class Event011MainGeode : RemovableObstacle
 		foreach (KeyValuePair<string, int> item in loot)
 		{
 			createDobberForItemAndTrackSpecialInventoryGain(item.Key, item.Value, num2);
-			// Each pass overwrites num, so only the last loot entry's points are granted, e.g.
-			// loot {a:2, b:3} with 5 points each grants 15.
-			num = getProgressPointForItem(item.Key) * item.Value;
+			// Each pass adds to num, so every loot entry's points are granted, e.g.
+			// loot {a:2, b:3} with 5 points each grants 25.
+			num += getProgressPointForItem(item.Key) * item.Value;
 			stringBuilder.Append(item.Key).Append(":").Append(item.Value)
 				.Append(",");
 			num2++;
