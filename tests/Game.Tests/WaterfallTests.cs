@@ -75,7 +75,7 @@ namespace Game.Tests
 			GameObject board = Object.FindObjectsOfType<WaterfallLTAViewModel>().Single().gameObject;
 			HudAndBoardTests.TapBoard(board);
 			var main = SVUIManager.Instance.GetOpenDialogByType<WaterfallMainScreenViewModel>();
-			Assert.Equal("0/100", main.ConstructionMilestoneProgressText);
+			Assert.Equal("0/30", main.ConstructionMilestoneProgressText);
 
 			Tap(main, "PlayButton");
 			Tap(SVUIManager.Instance.GetOpenDialogByType<WaterfallMinigame1ConversionViewModel>(), "PlayButton");
@@ -122,7 +122,7 @@ namespace Game.Tests
 			HudAndBoardTests.TapBoard(Object.FindObjectsOfType<WaterfallLTAViewModel>().Single().gameObject);
 			var screen = SVUIManager.Instance.GetOpenDialogByType<WaterfallMainScreenViewModel>();
 
-			Assert.Equal("20/100", screen.ConstructionMilestoneProgressText);
+			Assert.Equal("20/30", screen.ConstructionMilestoneProgressText);
 			Assert.Equal(0.2f, screen.Progress, 3);
 			Assert.False(screen.isMoreThanOneMinigameEnabled);
 			Assert.Equal("waterfall_daily_wheat", screen.DailyObjectiveTaskName);

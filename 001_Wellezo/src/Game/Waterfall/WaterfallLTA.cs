@@ -99,9 +99,10 @@ namespace Game.Waterfall
 				int milestoneMinCap = _Manager.GetSettingsValueOrDefault<int>("MilestoneMinCap", 0);
 				int milestoneMaxCap = _Manager.GetSettingsValueOrDefault<int>("MilestoneMaxCap", 50000);
 				// The tuning result is clamped to the settings caps (0 and 50000 by default), so a
-				// tuned value of 60000 is stored as 50000; the field initializer of 1400 never
-				// survives this path.
-				LTATokenTarget = Mathf.Clamp(ProtoExpressionExtensions.EvaluateOrDefault(finalLTATuning.expressionValue, 0), milestoneMinCap, milestoneMaxCap);
+				// tuned value of 60000 is stored as 50000; the field initializer of 1400 survives
+				// this path only when the tuning entry is missing.
+				if (finalLTATuning != null)
+					LTATokenTarget = Mathf.Clamp(ProtoExpressionExtensions.EvaluateOrDefault(finalLTATuning.expressionValue, 0), milestoneMinCap, milestoneMaxCap);
 
 				foreach (ProtoWaterfallLTAMilestone milestoneData in _Manager.CurrentLTAData.milestoneData)
 				{
@@ -248,11 +249,12 @@ namespace Game.Waterfall
 			{
 				int nextToken = 0;
 
-				// Count and NumMilestones are the same value, so this branch is never taken and
-				// the property always returns 0.
-				if (MilestoneProgress.Count < NumMilestones)
+				// The next milestone to reach is the first unfinished one, which CurrentMilestone
+				// already gives as a 1-based id (the last one once all are finished); 0 only when
+				// there are no milestones.
+				if (NumMilestones > 0)
 				{
-					int nextMilestone = CurrentMilestone + 1;	// ids begin at index 1
+					int nextMilestone = CurrentMilestone;
 
 					nextToken = GetLTATokenTargetUptoMilestone(nextMilestone);
 				}
@@ -372,6 +374,8 @@ namespace Game.Waterfall
 				if (progressFinished)
 				{
 					int currentMilestone = CurrentMilestone;
+					if (MilestoneProgress[currentMilestone - 1].FinishedTimestamp <= 0)
+						currentMilestone -= 1;
 
 					// StartTimestamp is the starting time of the first milestone, EndTimestamp is the finish of the last one
 
@@ -718,7 +722,7 @@ namespace Game.Waterfall
 				BoostId = membersAndValues.GetOrDefault(kBoostId, string.Empty);
 				BoostActiveDurationSec = (int)membersAndValues.GetOrDefault(kBoostDuration, 0);
 				LTATokenTargetBase = (int)membersAndValues.GetOrDefault(kLTATokenTargetBase, 0);
-				LTATokenTarget = (int)membersAndValues.GetOrDefault(kLTATokenTarget, 0);
+				LTATokenTarget = (int)membersAndValues.GetOrDefault(kLTATokenTarget, LTATokenTarget);
 				RewardDeco = membersAndValues.GetOrDefault(kRewardDeco, string.Empty);
 				FTUEOutro = membersAndValues.GetOrDefault(kFTUEOutro, string.Empty);
 
