@@ -48,8 +48,10 @@ namespace Game.Waterfall
 			if (_Manager.CurrentLTAData != null)
 			{
 				ProtoWaterfallTuning upkeepTuning = WaterfallManager.Instance.WaterfallData.tuning.GetOrDefault<ProtoWaterfallTuning>("Waterfall_01_Upkeep", null);
-				// Unlike the building stage, this target is not clamped by the milestone caps.
-				LTATokenTarget = ProtoExpressionExtensions.EvaluateOrDefault(upkeepTuning.expressionValue, 0);
+				// Unlike the building stage, this target is not clamped by the milestone caps; without
+				// the tuning entry it keeps its initializer of 200.
+				if (upkeepTuning != null)
+					LTATokenTarget = ProtoExpressionExtensions.EvaluateOrDefault(upkeepTuning.expressionValue, 0);
 			}
 		}
 
@@ -158,9 +160,8 @@ namespace Game.Waterfall
 			if (membersAndValues == null)
 				return;
 
-			// A missing key restores a target of 0, which makes IsLTATargetReached true for any
-			// non-negative count.
-			LTATokenTarget = (int)membersAndValues.GetOrDefault(kLTATokenTarget, 0);
+			// A missing key keeps the current target.
+			LTATokenTarget = (int)membersAndValues.GetOrDefault(kLTATokenTarget, LTATokenTarget);
 		}
 
 		#endregion
