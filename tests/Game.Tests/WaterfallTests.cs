@@ -124,6 +124,7 @@ namespace Game.Tests
 
 			Assert.Equal("20/30", screen.ConstructionMilestoneProgressText);
 			Assert.Equal(0.2f, screen.Progress, 3);
+			Assert.Equal(3, screen.LTAMilestone1DurationDays);
 			Assert.False(screen.isMoreThanOneMinigameEnabled);
 			Assert.Equal("waterfall_daily_wheat", screen.DailyObjectiveTaskName);
 

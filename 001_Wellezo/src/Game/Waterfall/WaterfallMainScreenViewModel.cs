@@ -405,23 +405,22 @@ public class WaterfallMainScreenViewModel : ViewModelBase
 	public int LTAMilestone1DurationDays
 	{
 		get {
-			// Despite the Days name, this returns the value from GetMilestoneDurationSec without
-			// any conversion.
-			return _WaterfallManager.CurrentLTAProgress.GetMilestoneDurationSec(1);
+			// Converts the value from GetMilestoneDurationSec to whole days.
+			return _WaterfallManager.CurrentLTAProgress.GetMilestoneDurationSec(1) / Game.Waterfall.WaterfallLTAProgress.SECONDS_PER_DAY;
 		}
 	}
 
 	public int LTAMilestone2DurationDays
 	{
 		get {
-			return _WaterfallManager.CurrentLTAProgress.GetMilestoneDurationSec(2);
+			return _WaterfallManager.CurrentLTAProgress.GetMilestoneDurationSec(2) / Game.Waterfall.WaterfallLTAProgress.SECONDS_PER_DAY;
 		}
 	}
 
 	public int LTAMilestone3DurationDays
 	{
 		get {
-			return _WaterfallManager.CurrentLTAProgress.GetMilestoneDurationSec(3);
+			return _WaterfallManager.CurrentLTAProgress.GetMilestoneDurationSec(3) / Game.Waterfall.WaterfallLTAProgress.SECONDS_PER_DAY;
 		}
 	}
 
