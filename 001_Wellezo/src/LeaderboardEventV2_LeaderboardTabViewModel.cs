@@ -36,7 +36,8 @@ public class LeaderboardEventV2_LeaderboardTabViewModel : ViewModelBase
             stage = _eventContext.CurrentStageData;
             // Cached stage data is expired on each open so the tab does not show rankings left
             // over from an earlier visit.
-            stage.ExpireCachedData();
+            if (stage != null)
+                stage.ExpireCachedData();
         }
         UpdateCachedMembers (true);
     }
