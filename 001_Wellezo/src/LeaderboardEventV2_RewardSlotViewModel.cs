@@ -139,10 +139,9 @@ public class LeaderboardEventV2_RewardSlotViewModel : ViewModelBase
 		{
 			if (_rewardCard == null)
 			{
-				// This getter and the hint look up the card by tier and slot, while the icon and
-				// amount use stage and tier; whichever getter runs first fills the shared cached
-				// card.
-				_rewardCard = _eventContext.GetRewardCardTier(_tierIdx, _slotIdx);
+				// This getter, the hint, the icon and the amount all look up the card by stage and
+				// tier; whichever getter runs first fills the shared cached card.
+				_rewardCard = _eventContext.GetRewardCardTier(_eventContext.StageIndex, _tierIdx);
 			}
 			ProtoInventoryItem item = ItemManager.Instance.GetItem(_rewardCard.ItemName);
 			return (item == null)? string.Empty : item.GetItemName();
@@ -217,7 +216,7 @@ public class LeaderboardEventV2_RewardSlotViewModel : ViewModelBase
 			
 			if (_rewardCard == null)
 			{
-				_rewardCard = _eventContext.GetRewardCardTier(_tierIdx, _slotIdx);
+				_rewardCard = _eventContext.GetRewardCardTier(_eventContext.StageIndex, _tierIdx);
 			}
 			ProtoInventoryItem item = ItemManager.Instance.GetItem(_rewardCard.ItemName);
 			return (item == null)? string.Empty : item.GetHintText(null);

@@ -169,9 +169,8 @@ public class LeaderBoard_prizeSlot : ViewModelBase
 		{
 			if (this._rewardCard == null)
 			{
-				// The name and hint getters fill the cache with (tier, slot), while the icon and
-				// amount getters use (stage, tier). Whichever runs first decides the cached card.
-				this._rewardCard = this._eventContext.GetRewardCardTier(this._tierIdx, this._slotIdx);
+				// The name, hint, icon and amount getters all look up the card by (stage, tier).
+				this._rewardCard = this._eventContext.GetRewardCardTier(this._eventContext.StageIndex, this._tierIdx);
 			}
 			ProtoInventoryItem item = ItemManager.Instance.GetItem(this._rewardCard.ItemName);
 			IProtoMarketItem protoMarketItem = null;
@@ -250,7 +249,7 @@ public class LeaderBoard_prizeSlot : ViewModelBase
 			}
 			if (this._rewardCard == null)
 			{
-				this._rewardCard = this._eventContext.GetRewardCardTier(this._tierIdx, this._slotIdx);
+				this._rewardCard = this._eventContext.GetRewardCardTier(this._eventContext.StageIndex, this._tierIdx);
 			}
 			ProtoInventoryItem item = ItemManager.Instance.GetItem(this._rewardCard.ItemName);
 			return (item != null) ? item.GetHintText(null) : string.Empty;
