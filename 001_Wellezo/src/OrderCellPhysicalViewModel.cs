@@ -42,6 +42,7 @@ public class OrderCellPhysicalViewModel : OrderCellViewModel
 		if (_parentModel != null && _model == null && !IsInitialized)
 		{
 			var newOrderModel = new OrderModel(_parentModel.OrderboardId, _orderIndex);
+			_orderExists = true;
 			Initialize(_parentModel, newOrderModel);
 
             // Make sure the OrderExists property is accounted for on initialization
