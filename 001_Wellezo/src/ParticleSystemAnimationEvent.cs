@@ -18,14 +18,14 @@ public class ParticleSystemAnimationEvent : MonoBehaviour {
     public List<ParticleSystemToPlay> particleSystems;
     public bool is3DSound = true;
     /// <summary>
-    /// Stops and hides every system, including prefabs not yet cloned, since their entries still
-    /// hold the prefab reference.
+    /// Stops and hides every cloned system; entries not yet cloned still hold the prefab
+    /// reference and are skipped.
     /// </summary>
     public void StopAllNow()
     {
         foreach(ParticleSystemToPlay sys in particleSystems)
         {
-            if(sys.particleSystem != null)
+            if(sys.loaded && sys.particleSystem != null)
             {
                 sys.particleSystem.Stop();
                 sys.particleSystem.gameObject.SetActive(false);
