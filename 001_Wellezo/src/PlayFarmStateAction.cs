@@ -19,6 +19,11 @@ public class PlayFarmStateAction : SVProtoActionController
     {
         target = GameActionUtils.FindObjectByName(targetObjectName);
         stateObj = GameActionUtils.FindObjectByName(stateObjectName);
+        if (stateObj == null)
+        {
+            _isComplete = true;
+            return;
+        }
         // Missing state parameters are added to the state object so the state always has some to
         // play with.
         stateParams = stateObj.GetComponentInChildren<FarmStateParams>();
