@@ -12,11 +12,12 @@ public class ShowTreasureChest : SVProtoActionController
 	{
 		// Prefers the object cached by HideTreasureChest, since a search by name may not reach an
 		// inactive object; the cache is cleared once the chest is shown again.
-		var treasureChest = HideTreasureChest.chest ?? GameActionUtils.FindObjectByName ("TreasureChest");
+		var treasureChest = HideTreasureChest.chest != null ? HideTreasureChest.chest : GameActionUtils.FindObjectByName ("TreasureChest");
 		if (treasureChest != null) {
 			treasureChest.SetActive (true);
 			HideTreasureChest.chest = null;
 		} else {
+			HideTreasureChest.chest = null;
 			GameProtoActions.LogError ("ShowTreasureChest could not find target game object: TreasureChest");
 			return;
 		}
