@@ -75,7 +75,7 @@ public class ProtoLandExpansion : ProtoData
     {
         // Plots whose contents mention a critter habitat take their cost list from the habitat
         // data looked up by the hero id, so the three part amounts below are ignored for them.
-        if (dc_plotContains.Contains("CritterHabitat"))
+        if (dc_plotContains != null && dc_plotContains.Contains("CritterHabitat"))
         {
             ProtoCritterHabitat critterHabitat = SVProtoDatabase.GetDataByTypeAndId<ProtoCritterHabitat>(hero);
             return critterHabitat.expansionCosts.ToArray();

@@ -142,6 +142,8 @@ namespace Game.Tests
 			try
 			{
 				Assert.False(lands.PurchaseExpansion(plot));
+				// A plot whose data leaves out its contents costs its coins and parts.
+				lands.GetLandExpansion("expansion_1_0").dc_plotContains = null;
 				Assert.True(lands.PurchaseExpansion(lands.GetLandExpansion("expansion_1_0")));
 				Assert.True(lands.PurchaseExpansion(plot));
 				Assert.Equal(210, InventoryHelper.Currency.GetCount("coins"));
