@@ -1,3 +1,4 @@
+using System.Linq;
 using Legacy.Wellezo.Dravalin;
 
 /// <summary>
@@ -15,7 +16,7 @@ public class BuyPageCardMOTD : ViewModelBase, IMotdData
 
 	public void Start()
 	{
-		ProtoInAppPurchase pack = MotdData == null ? null : SVProtoDatabase.GetDataByTypeAndId<ProtoInAppPurchase>(MotdData.getCardDataProtoIds()[0]);
+		ProtoInAppPurchase pack = MotdData == null ? null : SVProtoDatabase.GetDataByTypeAndId<ProtoInAppPurchase>(MotdData.getCardDataProtoIds().FirstOrDefault());
 		if (pack != null && pack.cardType == IAPCardType.StarterPack)
 		{
 			pack = IAPDynamicStarterPack.Instance.GetCurrentStarterPack();

@@ -101,7 +101,7 @@ public class ProtoMotd : ProtoData
 	{
 		// Ids are split only on commas, so whitespace is kept and empty entries stay in the array,
 		// for example "a,,b" gives three entries.
-		return cardDataProtoId.Split(new char[] { ',' });
+		return cardDataProtoId == null ? new string[0] : cardDataProtoId.Split(new char[] { ',' });
 	}
 
     public int getAutopopCooldownSeconds
