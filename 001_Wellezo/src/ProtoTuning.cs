@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using ProtoBuf;
 
@@ -36,14 +37,14 @@ public class ProtoTuning : ProtoData
 	}
 
 	/// <summary>
-	/// float.Parse uses the current culture, so "1.5" may read differently on devices with a comma
+	/// float.Parse uses the invariant culture, so "1.5" reads the same on devices with a comma
 	/// decimal separator.
 	/// </summary>
 	public static implicit operator float(ProtoTuning d)
 	{
 		if( d == null || string.IsNullOrEmpty(d.stringValue) )
 			return 0f;
-		return float.Parse(d.stringValue);
+		return float.Parse(d.stringValue, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
