@@ -303,8 +303,9 @@ public class SimpleLeaderboardAccessor : IDisposable
 			return;
 		}
 		
-		// RemoveExpectedCompetitor removes from _scores during this loop, so the entry that shifts
-		// into index i is not checked on this pass.
+		// Ids are collected first and removed after the loop, since RemoveExpectedCompetitor
+		// removes from and re-sorts _scores.
+		List<string> idsToRemove = new List<string>();
 		for(int i = 0; i < _scores.Count; ++i)
 		{
 			if(_scores[i].FriendData == null)
@@ -315,15 +316,19 @@ public class SimpleLeaderboardAccessor : IDisposable
 					if(_scores[i].FriendHelperInstance != null && _scores[i].FriendHelperInstance.IsInvalid)
 					{
 						// Player is invalid
-						RemoveExpectedCompetitor(_scores[i].PlayerId);
+						idsToRemove.Add(_scores[i].PlayerId);
 					}
 				}
 			}
 			else if(_scores[i].FriendData.Level < level)
 			{
 				// The player is low level. Remove them.
-				RemoveExpectedCompetitor(_scores[i].PlayerId);
+				idsToRemove.Add(_scores[i].PlayerId);
 			}
+		}
+		foreach(string id in idsToRemove)
+		{
+			RemoveExpectedCompetitor(id);
 		}
 	}
 
