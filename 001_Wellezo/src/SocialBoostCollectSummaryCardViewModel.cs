@@ -22,8 +22,8 @@ public class SocialBoostCollectSummaryCardViewModel : DynamicBoostConfigViewMode
 			return;
 		}
 		// Unwraps the card model and hands only its BoostConfig to the base view model, which
-		// expects a config rather than this wrapper; a null model here would throw on config.
+		// expects a config rather than this wrapper; a null model gives the card no config.
 		model = models[0] as SocialBoostCollectSummaryCardModel;
-		base.Initialize(parent, model.config);
+		base.Initialize(parent, model != null ? model.config : null);
 	}
 }
