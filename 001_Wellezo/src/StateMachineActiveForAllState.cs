@@ -51,6 +51,7 @@ public abstract class StateMachineActiveForAllState<TriggerType, ContextType> : 
 
     protected virtual void UnregisterHandlers()
     {
+        registeredHandlers = false;
     }
 
     public virtual void StartEventIfEligible()
