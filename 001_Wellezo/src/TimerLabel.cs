@@ -52,7 +52,7 @@ public class TimerLabel : MonoBehaviour
     {
         _endTime = endTime;            
         _hideWhenDone = hideWhenDone;
-        _lastTimeLeft = 0;
+        _lastTimeLeft = -1;
 
         if (null == _label)
         {
