@@ -52,7 +52,7 @@ public class TooltipShower : MonoBehaviour
 		{
 			_anchor = new GameObject("Tooltip Anchor");
 			_anchor.transform.parent = gameObject.transform;
-			_anchor.transform.localPosition = new Vector3(transform.position.x, transform.position.y + YOffset, transform.position.z);
+			_anchor.transform.position = new Vector3(transform.position.x, transform.position.y + YOffset, transform.position.z);
 		}
 		// Press-and-hold: shown on mouse down, destroyed on mouse up.
 		_tooltip = SVTooltip.AddTooltip(_anchor, TooltipPrefab, _localizedText);
