@@ -81,9 +81,8 @@ public class UISpriteShufflerBinder : UIBinderBase
 			_millisecondsShuffling = 0;
 			if (obj != null && obj is IEnumerable<string>)
 			{
-				// Only a string array survives this cast; another IEnumerable<string> yields null
-				// here and the later Count() call will throw.
-				sprites = obj as string[];
+				// Any IEnumerable<string> is copied into an array here.
+				sprites = (obj as IEnumerable<string>).ToArray();
 				if (randomize)
 				{
 					Shuffle.InPlaceShuffle(sprites);
@@ -91,7 +90,7 @@ public class UISpriteShufflerBinder : UIBinderBase
 			}
 			if (obj2 != null && obj2 is IEnumerable<Color>)
 			{
-				colors = obj2 as Color[];
+				colors = (obj2 as IEnumerable<Color>).ToArray();
 			}
 			if (sprites.Count() > 0 || colors.Count() > 0)
 			{
