@@ -92,8 +92,11 @@ public class WeeklyChallengeEventV2TournamentRewardState : EventV2State<WeeklyCh
 	
 	private void OnTournamentRewardCollected(string id, List<BaseReward> rolledRewards)
 	{
-		// Assumes Tournament is set; with a null tournament this path still runs.
-		_context.Tournament.AssignLeaderboard();
+		// Tournament may be null here; the leaderboard is only assigned when it is set.
+		if (_context.Tournament != null)
+		{
+			_context.Tournament.AssignLeaderboard();
+		}
 		
 		// Add history if thresholds are initialized
 		if (_context.GetRewardThresholdFromSaveData != null && _context.GetRewardThresholdFromSaveData.Length >= 3)
