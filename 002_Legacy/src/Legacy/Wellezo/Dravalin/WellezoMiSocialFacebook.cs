@@ -896,11 +896,11 @@ namespace Legacy.Wellezo.Dravalin {
         }
 
         /// <summary>
-        /// Success is decided by FB.IsLoggedIn rather than by the result alone, and the token and
-        /// expiry are read from the result.
+        /// Success needs FB.IsLoggedIn and an access token in the result, from which the token and
+        /// expiry are read; a result without one (a cancelled dialog) fails.
         /// </summary>
         private static void _CreateAuthResponse(string callbackId, Facebook.Unity.ILoginResult result) {
-            if (FB.IsLoggedIn) {
+            if (FB.IsLoggedIn && (result != null) && (result.AccessToken != null)) {
                 Dictionary<string, object> authResponse = new Dictionary<string, object>();
                 authResponse.Add("authToken", result.AccessToken.TokenString);
                 authResponse.Add("authTokenExpiry", result.AccessToken.ExpirationTime);
