@@ -123,7 +123,7 @@ namespace System.Collections.Generic
 
             }
 
-            return traverseDict[keys.Last()];
+            return traverseDict.ContainsKey(keys.Last()) ? traverseDict[keys.Last()] : null;
         }
 
 
@@ -952,6 +952,8 @@ namespace System.Collections.Generic
             {
                 debugMsg.AppendFormat("\nOriginating call site (callback call stack is further down):\n{0}", debugTrace);
             }
+
+            Debug.Log(debugMsg.ToString());
         }         
 
         /// <summary>
