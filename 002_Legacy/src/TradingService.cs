@@ -875,8 +875,8 @@ public class TradingService
             }
             else
             {
-                // The follow-up request is sent without passing watchOffers.
-                Search(search, onFailure);
+                // The follow-up request carries the same watchOffers setting.
+                Search(search, onFailure, watchOffers);
             }
         };
         
@@ -964,7 +964,7 @@ public class TradingService
             {
                 search.SetNewNumSearch(numUsersWithoutOffers);
             }
-            SearchRandomOffers(search, onFailure);
+            SearchRandomOffers(search, onFailure, watchOffers);
         };
         
         Action<HTTP.Response> failure = delegate (HTTP.Response response)
@@ -1166,7 +1166,7 @@ public class TradingService
     /// </summary>
     private void    RePostPendingCreateOffers()
     {
-        foreach (var kvp in _cacheData.pendingCreateOffers)
+        foreach (var kvp in _cacheData.pendingCreateOffers.ToList())
         {
             TradingOffer offer = kvp.Value;
 
@@ -1354,10 +1354,11 @@ public class TradingService
         if (response != null)
         {
             Dictionary<string, object> dict = Json.Deserialize(response.Text) as Dictionary<string, object>;
-            if (dict != null)
+            object errorValue;
+            if (dict != null && dict.TryGetValue("error_data", out errorValue))
             {
-                // Error details are read from error_data; a missing key throws from the indexer.
-                data = dict["error_data"] as Dictionary<string, object>;
+                // Error details are read from error_data; a missing key gives null.
+                data = errorValue as Dictionary<string, object>;
             }
         }
 
