@@ -15,9 +15,9 @@ public static class WellezoConvert
     {
         s = RemoveCurrencySymbols(s);
 
-        // The invariant culture is tried first and accepts grouping commas, so "1,5" returns 15
-        // before a comma-decimal culture is ever tried.
-        if (float.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out result))
+        // The invariant culture is tried first without grouping separators, so "1,5" falls
+        // through to a comma-decimal culture.
+        if (float.TryParse(s, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
         {
             return true;
         }
@@ -51,7 +51,7 @@ public static class WellezoConvert
 
         // The order is the same as in the float overload: invariant, then CurrentCulture, then
         // CurrentUICulture.
-        if (double.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out result))
+        if (double.TryParse(s, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
         {
             return true;
         }
@@ -84,7 +84,7 @@ public static class WellezoConvert
 
         // The order is the same as in the float overload: invariant, then CurrentCulture, then
         // CurrentUICulture.
-        if (decimal.TryParse(s, NumberStyles.Any, CultureInfo.InvariantCulture, out result))
+        if (decimal.TryParse(s, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
         {
             return true;
         }
