@@ -1,5 +1,6 @@
 using ProtoBuf;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// A typed setting stored as text, read through implicit conversions.
@@ -51,8 +52,8 @@ public class ProtoSetting : ProtoData
 	}
 
 	/// <summary>
-	/// Same fallback as the int conversion; float.TryParse follows the current culture's number
-	/// format.
+	/// Same fallback as the int conversion; float.TryParse uses the invariant culture, so "0.25"
+	/// reads the same on devices with a comma decimal separator.
 	/// </summary>
 	public static implicit operator float(ProtoSetting d)
 	{
@@ -60,12 +61,12 @@ public class ProtoSetting : ProtoData
 		if (d == null)
 		{
 		}
-		else if (!float.TryParse(d.stringValue, out num))
+		else if (!float.TryParse(d.stringValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num))
 		{
 			if (d.isOverridden)
 			{
 				SVDebugLog.SplunkLog("ProtoSetting: override float parse failure! Attempting to use original value.", "ParseFailure", string.Format("{0}: override - {1}", d.id, d.stringValue), false, SVDebugLog.SplunkSampleId.Default);
-				if (!float.TryParse(d.originalStringValue, out num))
+				if (!float.TryParse(d.originalStringValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num))
 				{
 					SVDebugLog.SplunkLog("ProtoSetting: float parse failure! ProtoDB has an invalid setting and override.", "ParseFailure", string.Format("{0}: override - {1}, original - {2}", d.id, d.stringValue, d.originalStringValue), false, SVDebugLog.SplunkSampleId.Default);
 				}
