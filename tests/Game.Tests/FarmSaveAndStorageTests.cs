@@ -20,9 +20,12 @@ namespace Game.Tests
 			Release();
 		}
 
-		[Fact]
-		public void TheFarmIsAsItWasLeftAfterARestartWithTheMillStillProducing()
+		[Theory]
+		[InlineData("")]
+		[InlineData("de-DE")]
+		public void TheFarmIsAsItWasLeftAfterARestartWithTheMillStillProducing(string culture)
 		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
 			Boot();
 			TapMessage("Welcome to your farm! Plant, harvest and trade to grow it.");
 			InventoryHelper.Currency.Add("pickaxe", 1, "test");

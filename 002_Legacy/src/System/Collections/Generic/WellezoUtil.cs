@@ -172,8 +172,8 @@ namespace System.Collections.Generic
 
             float result;
             // NumberStyles.Any with the invariant culture allows thousands separators, so "1,5"
-            // parses as 15, not 1.5.
-            if (!Single.TryParse(val.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture,out result))
+            // parses as 15, not 1.5; a boxed number is therefore written out invariantly.
+            if (!Single.TryParse(val.ToStringInvariant(), NumberStyles.Any, CultureInfo.InvariantCulture,out result))
             {
                 SVDebugLog.SplunkLog("GetOrDefault failed Single.TryParse for key="
                     + key, string.Empty, string.Empty);
@@ -191,7 +191,7 @@ namespace System.Collections.Generic
             }
 
             double result;
-            if (!Double.TryParse(val.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out result))
+            if (!Double.TryParse(val.ToStringInvariant(), NumberStyles.Any, CultureInfo.InvariantCulture, out result))
             {
                 SVDebugLog.SplunkLog("GetOrDefault failed double.TryParse for key="
                     + key, string.Empty, string.Empty);
