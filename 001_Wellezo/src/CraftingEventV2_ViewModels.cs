@@ -41,18 +41,18 @@ public class CraftingEventV2_IntroMOTDViewModel : EventV2_MOTDViewModel<Crafting
 
 	private void SetupCustomLabel()
 	{
-		ProtoHero dataByTypeAndId = SVProtoDatabase.GetDataByTypeAndId<ProtoHero>(_itemId);
+		ProtoHero hero = SVProtoDatabase.GetDataByTypeAndId<ProtoHero>(_itemId);
 		// The label only changes for temporary heroes with a non-empty duration; in every other
 		// case it keeps its authored text.
-		if ((dataByTypeAndId != null) && dataByTypeAndId.isTemp && (CustomDurationLabel != null) && !dataByTypeAndId.limitedTimeDuration.IsNullOrEmpty())
+		if ((hero != null) && hero.isTemp && (CustomDurationLabel != null) && !hero.limitedTimeDuration.IsNullOrEmpty())
 		{
 			// EvaluateOrDefault(0) yields zero when the duration cannot be evaluated, which shows
 			// as "0" days.
-			long num = (long)dataByTypeAndId.limitedTimeDuration.EvaluateOrDefault(0);
+			long durationSeconds = (long)hero.limitedTimeDuration.EvaluateOrDefault(0);
 			// limitedTimeDuration is read as seconds; 86400 seconds make one day and the division
 			// truncates, so 172800 gives 2 and 129600 (a day and a half) gives 1.
-			int num2 = (int)num / 86400;
-			CustomDurationLabel.Localize("daysCount", num2.ToString());
+			int days = (int)durationSeconds / 86400;
+			CustomDurationLabel.Localize("daysCount", days.ToString());
 		}
 	}
 }

@@ -12,19 +12,19 @@ public class DynamicAnimationLoader : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = SVAssetManager.Load<GameObject>(prefabPath);
-		if ((bool)gameObject)
+		GameObject prefab = SVAssetManager.Load<GameObject>(prefabPath);
+		if ((bool)prefab)
 		{
-			Animation component = gameObject.GetComponent<Animation>();
+			Animation prefabAnimation = prefab.GetComponent<Animation>();
 			Animation animation = GetComponent<Animation>();
 			if (animation == null)
 			{
 				animation = base.gameObject.AddComponent<Animation>();
 			}
-			if ((bool)component && (bool)animation)
+			if ((bool)prefabAnimation && (bool)animation)
 			{
-				animation.clip = component.GetClip(originalClip);
-				foreach (AnimationState item in component)
+				animation.clip = prefabAnimation.GetClip(originalClip);
+				foreach (AnimationState item in prefabAnimation)
 				{
 					animation.AddClip(item.clip, item.clip.name);
 				}

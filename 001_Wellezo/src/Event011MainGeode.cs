@@ -35,7 +35,7 @@ public class Event011MainGeode : RemovableObstacle
 	public override void ClearingDoneSequence(ObstacleClearingPart part)
 	{
 		Dictionary<string, int> loot = part.GetLoot();
-		int num = 0;
+		int progressPoints = 0;
 		StorageCheckResult storageCheckResult = FarmStorageManager.Instance.CheckForOverflow(loot);
 		if (!storageCheckResult.success && !FTUEManager.IsFTUEActive())
 		{
@@ -43,31 +43,31 @@ public class Event011MainGeode : RemovableObstacle
 			return;
 		}
 		checkUpdateState(loot, part);
-		int num2 = 1;
+		int dooberIndex = 1;
 		StringBuilder stringBuilder = new StringBuilder();
 		foreach (KeyValuePair<string, int> item in loot)
 		{
-			createDobberForItemAndTrackSpecialInventoryGain(item.Key, item.Value, num2);
-			// Each pass adds to num, so every loot entry's points are granted, e.g.
+			createDobberForItemAndTrackSpecialInventoryGain(item.Key, item.Value, dooberIndex);
+			// Each pass adds to progressPoints, so every loot entry's points are granted, e.g.
 			// loot {a:2, b:3} with 5 points each grants 25.
-			num += getProgressPointForItem(item.Key) * item.Value;
+			progressPoints += getProgressPointForItem(item.Key) * item.Value;
 			stringBuilder.Append(item.Key).Append(":").Append(item.Value)
 				.Append(",");
-			num2++;
+			dooberIndex++;
 		}
 		// Only geodes not generated on expansion are tracked, as "id:count," pairs.
 		if (!ProtoData.generateOnExpansion)
 		{
 			StatManager.Instance.TrackCount("game_actions", "geode_obstructions", "collect_geode", ProtoData.id, stringBuilder.ToString());
 		}
-		ThemedContentManager.Instance.GrantProgressPointsToEventAndDobberPoints(num, base.transform.position);
+		ThemedContentManager.Instance.GrantProgressPointsToEventAndDobberPoints(progressPoints, base.transform.position);
 		StartCoroutine(GrantFinalLoot(part.Item));
 		SVGameManager.RequestSaveUserBlob();
 	}
 
 	private int getProgressPointForItem(string itemId)
 	{
-		ProtoInventoryItem dataByTypeAndId = SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>(itemId);
-		return (dataByTypeAndId != null) ? dataByTypeAndId.itemProgressPoints : 0;
+		ProtoInventoryItem item = SVProtoDatabase.GetDataByTypeAndId<ProtoInventoryItem>(itemId);
+		return (item != null) ? item.itemProgressPoints : 0;
 	}
 }

@@ -47,29 +47,29 @@ public class UISpriteSwitchBinder : UIBinderBase
 		}
 		if (!(_target == null))
 		{
-			object obj = Invoke(hostViewModel, stateProperty);
-			if (obj != null)
+			object state = Invoke(hostViewModel, stateProperty);
+			if (state != null)
 			{
-				string text = obj.ToString();
-				string text2 = null;
-				if (!string.IsNullOrEmpty(text))
+				string stateName = state.ToString();
+				string spriteName = null;
+				if (!string.IsNullOrEmpty(stateName))
 				{
 					StateSpritePair[] array = sprites;
 					foreach (StateSpritePair stateSpritePair in array)
 					{
 						// Matching is substring based: state "Locked,Open" matches a value of
 						// "Open", and the first matching entry in array order wins.
-						if (!string.IsNullOrEmpty(stateSpritePair.sprite) && stateSpritePair.state.Contains(text))
+						if (!string.IsNullOrEmpty(stateSpritePair.sprite) && stateSpritePair.state.Contains(stateName))
 						{
-							text2 = stateSpritePair.sprite;
+							spriteName = stateSpritePair.sprite;
 							break;
 						}
 					}
 				}
 				// When nothing matches, the current sprite is left as is rather than cleared.
-				if (!string.IsNullOrEmpty(text2))
+				if (!string.IsNullOrEmpty(spriteName))
 				{
-					UIHelper.SetIcon(text2, _target, makePixelPerfect);
+					UIHelper.SetIcon(spriteName, _target, makePixelPerfect);
 					if (scaleToFit)
 					{
 						UIHelper.ScaleToSize(_target, (int)_originalSize.y, (int)_originalSize.x);

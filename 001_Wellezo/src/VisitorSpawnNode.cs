@@ -64,22 +64,22 @@ public class VisitorSpawnNode : MonoBehaviour
 			CruiseShipManager.Error("visitor model is not active. not spawning visitor on gameboard.");
 			return;
 		}
-		GameObject gameObject = null;
+		GameObject visitorObject = null;
 		if (_attachAnimate == null)
 		{
 			if (model.VisitorPrefab == null)
 			{
 				return;
 			}
-			gameObject = SVEntitiesManager.CreateEntity(model.VisitorPrefab, Vector3.zero, 1f);
-			gameObject.transform.parent = base.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.transform.localRotation = Quaternion.identity;
+			visitorObject = SVEntitiesManager.CreateEntity(model.VisitorPrefab, Vector3.zero, 1f);
+			visitorObject.transform.parent = base.transform;
+			visitorObject.transform.localPosition = Vector3.zero;
+			visitorObject.transform.localRotation = Quaternion.identity;
 			model.SetNode(this);
-			VisitorGameboardViewModel component5 = gameObject.GetComponent<VisitorGameboardViewModel>();
-			if (component5 != null)
+			VisitorGameboardViewModel visitor = visitorObject.GetComponent<VisitorGameboardViewModel>();
+			if (visitor != null)
 			{
-				_visitor = component5;
+				_visitor = visitor;
 				_visitor.Initialize(null, this, model);
 			}
 		}
