@@ -396,7 +396,7 @@ namespace Game.Waterfall
 					StatManager.Instance.TrackMilestone("waterfall_lighthouse_milestone", variantName);
 
 					// get the boost duration in days
-					int boostDurDays = BoostDuration / 86400;
+					int boostDurDays = BoostDuration / WaterfallLTAProgress.SECONDS_PER_DAY;
 					if (currentMilestone == NumMilestones)
 					{
 						StatManager.Instance.TrackCount("complete_building", null, "waterfall", CurrentLTAName, boostDurDays.ToString(), "building_stage", LTATokenTarget);

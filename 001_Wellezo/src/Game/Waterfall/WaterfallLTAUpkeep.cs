@@ -98,7 +98,7 @@ namespace Game.Waterfall
 				// target reports again.
 				if (IsLTATargetReached)
 				{
-					int days = _Manager.CurrentLTAProgress.BoostDuration / 86400;
+					int days = _Manager.CurrentLTAProgress.BoostDuration / WaterfallLTAProgress.SECONDS_PER_DAY;
 					StatManager.Instance.TrackCount("reach_upkeep_target", null, "waterfall", _Manager.CurrentLTAProgress.CurrentLTAName, boostVariantStr, "upkeep_stage", LTATokenTarget);
 
 					string variantName = "reach_target_boost_" + days;
