@@ -90,7 +90,7 @@ public class CruiseShip
 
 	public int TargetGuildLeaderboardRank
 	{
-		get { return GuildLeaderboard != null && GuildLeaderboard.TargetPlayerData != null ? (int)GuildLeaderboard.TargetPlayerData.Rank + 1 : 0; }
+		get { return GuildLeaderboard != null && GuildLeaderboard.TargetPlayerData != null ? GuildLeaderboard.TargetPlayerData.Rank + 1 : 0; }
 	}
 
 	public string TierID { get { return Data.leaderboardRewardId; } }

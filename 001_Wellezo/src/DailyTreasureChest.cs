@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class DailyTreasureChest : SVTouchBehavior
 {
-	private const long SecondsPerDay = 86400;
+	private const long SecondsPerDay = SVTime.kSecondsInDay;
 
 	public string treasureChestId;
 
@@ -23,7 +23,7 @@ public class DailyTreasureChest : SVTouchBehavior
 		{
 			return;
 		}
-		_chest = (GameObject)Instantiate(Resources.Load<GameObject>(data.prefab), transform);
+		_chest = Instantiate(Resources.Load<GameObject>(data.prefab), transform);
 	}
 
 	public override bool OnTouch(SVGestureEvent gesture)
