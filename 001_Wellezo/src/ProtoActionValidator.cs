@@ -41,7 +41,7 @@ public class ProtoActionValidator : DataValidatorAttribute, IActionValidator
 			}
 			else
 			{
-				// MIGRATION - HACKFIX - BUG-186641
+				// MIGRATION - HACKFIX
 				protoId = true;
 			}
 		}
