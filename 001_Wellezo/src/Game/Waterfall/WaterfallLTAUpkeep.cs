@@ -48,8 +48,10 @@ namespace Game.Waterfall
 			if (_Manager.CurrentLTAData != null)
 			{
 				ProtoWaterfallTuning upkeepTuning = WaterfallManager.Instance.WaterfallData.tuning.GetOrDefault<ProtoWaterfallTuning>("Waterfall_01_Upkeep", null);
-				// Unlike the building stage, this target is not clamped by the milestone caps.
-				LTATokenTarget = ProtoExpressionExtensions.EvaluateOrDefault(upkeepTuning.expressionValue, 0);
+				// Unlike the building stage, this target is not clamped by the milestone caps; without
+				// the tuning entry it keeps its initializer of 200.
+				if (upkeepTuning != null)
+					LTATokenTarget = ProtoExpressionExtensions.EvaluateOrDefault(upkeepTuning.expressionValue, 0);
 			}
 		}
 
@@ -96,7 +98,7 @@ namespace Game.Waterfall
 				// target reports again.
 				if (IsLTATargetReached)
 				{
-					int days = _Manager.CurrentLTAProgress.BoostDuration / 86400;
+					int days = _Manager.CurrentLTAProgress.BoostDuration / WaterfallLTAProgress.SECONDS_PER_DAY;
 					StatManager.Instance.TrackCount("reach_upkeep_target", null, "waterfall", _Manager.CurrentLTAProgress.CurrentLTAName, boostVariantStr, "upkeep_stage", LTATokenTarget);
 
 					string variantName = "reach_target_boost_" + days;
@@ -158,9 +160,8 @@ namespace Game.Waterfall
 			if (membersAndValues == null)
 				return;
 
-			// A missing key restores a target of 0, which makes IsLTATargetReached true for any
-			// non-negative count.
-			LTATokenTarget = (int)membersAndValues.GetOrDefault(kLTATokenTarget, 0);
+			// A missing key keeps the current target.
+			LTATokenTarget = (int)membersAndValues.GetOrDefault(kLTATokenTarget, LTATokenTarget);
 		}
 
 		#endregion
