@@ -97,8 +97,8 @@ public class ProtoLandExpansion : ProtoData
 
     public bool HasCostRequirements()
     {
-        // This is true only when all three part amounts are positive. A plot that needs only
-        // common parts, for example 0, 0 and 5, reports that it has no cost requirements.
-        return aSymPartRareAmount > 0 && aSymPartUncommonAmount > 0 && aSymPartCommonAmount > 0;
+        // True when any of the three part amounts is positive, so a plot that needs only common
+        // parts, for example 0, 0 and 5, has cost requirements.
+        return aSymPartRareAmount > 0 || aSymPartUncommonAmount > 0 || aSymPartCommonAmount > 0;
     }
 }

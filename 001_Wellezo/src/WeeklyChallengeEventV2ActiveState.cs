@@ -40,6 +40,14 @@ public class WeeklyChallengeEventV2ActiveState : EventV2State<WeeklyChallengeEve
 		
 		ScheduleNotifications();
 
+		// Subscribed before the first progress check, which may end the challenge and leave this
+		// state at once; leaving unsubscribes them.
+		SVGameNotifications.PeriodicUpdate3Sec               += CheckChallengeProgress;
+		SVEngineNotifications.ResourceChanged                += SVEngineNotifications_ResourceChanged;
+		LeaderboardManager.OnLeaderboardScoresUpdated        += LeaderboardManager_OnLeaderboardUpdated;
+		LeaderboardManager.OnLeaderboardUnlocked             += LeaderboardManager_OnLeaderboardUpdated;
+		LeaderboardManager.OnLeaderboardStarted              += LeaderboardManager_OnLeaderboardStarted;
+
 		if (LeaderboardManager.Instance != null && LeaderboardManager.Instance.IsInitialized)
 		{
 			LeaderboardManager_OnLeaderboardsInitialized();
@@ -51,12 +59,6 @@ public class WeeklyChallengeEventV2ActiveState : EventV2State<WeeklyChallengeEve
 			_isWaitingForLeaderboard = true;
 			LeaderboardManager.OnLeaderboardsInitialized += LeaderboardManager_OnLeaderboardsInitialized;
 		}
-		
-		SVGameNotifications.PeriodicUpdate3Sec               += CheckChallengeProgress;
-		SVEngineNotifications.ResourceChanged                += SVEngineNotifications_ResourceChanged;
-		LeaderboardManager.OnLeaderboardScoresUpdated        += LeaderboardManager_OnLeaderboardUpdated;
-		LeaderboardManager.OnLeaderboardUnlocked             += LeaderboardManager_OnLeaderboardUpdated;
-		LeaderboardManager.OnLeaderboardStarted              += LeaderboardManager_OnLeaderboardStarted;
 	}
 	
 	private void ScheduleNotifications()

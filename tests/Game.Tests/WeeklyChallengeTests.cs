@@ -185,6 +185,28 @@ namespace Game.Tests
 			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
 		}
 
+		/// <summary>
+		/// The player quits as the ended week's final scores arrive; restored, the week ends at once
+		/// and counts one completion however long the reward waits.
+		/// </summary>
+		[Fact]
+		public void AWeekRestoredAfterItsEndWithItsFinalScoresReadEndsOnceAndStopsCheckingIt()
+		{
+			SVGameManager game = BootPastWelcome();
+			WeeklyChallengeEventV2Manager.EventContext context = StartWeek(game);
+			InventoryHelper.Currency.Add("wc_points", 250, "test");
+			Assert.True(EngineLoop.RunUntil(() => !context.Tournament.NeedFinalScores(), 200));
+			Assert.Equal("WeeklyChallengeEventV2ActiveState", State());
+			EngineLoop.Quit();
+			EngineLoop.Reset();
+			BootPastWelcome();
+
+			context = WeeklyChallengeEventV2Manager.Instance.WeeklyContext;
+			Assert.Equal("WeeklyChallengeEventV2RewardState", State());
+			EngineLoop.RunFrames(200);
+			Assert.Equal(1, context.TotalCompletions);
+		}
+
 		[Fact]
 		public void APlayerWhoseVariantHasNoThresholdsIsDisabledAndStaysDisabled()
 		{
